@@ -1,0 +1,66 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using CrystalDecisions.ReportSource;
+using CrystalDecisions.Shared;
+
+namespace POS.NORVENO
+{
+    /// <summary>
+    /// Design-time factory that hands out fresh PurchaseOrderThermalReport instances to a report
+    /// cache; only CreateReport does work.
+    /// </summary>
+    [ToolboxBitmap(typeof(ExportOptions), "report.bmp")]
+    public class CachedPurchaseOrderThermalReport : Component, ICachedReport
+    {
+
+        public CachedPurchaseOrderThermalReport()
+        {
+        }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public virtual bool IsCacheable
+        {
+            // Always true; the empty setter below discards assignments so the value cannot be
+            // switched off.
+            get { return true; }
+            set { }
+        }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public virtual bool ShareDBLogonInfo
+        {
+            // Always false, and the setter ignores writes, so each cached instance keeps its own
+            // logon info.
+            get { return false; }
+            set { }
+        }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public virtual TimeSpan CacheTimeOut
+        {
+            get { return CachedReportConstants.DEFAULT_TIMEOUT; }
+            set { }
+        }
+
+        public virtual CrystalDecisions.CrystalReports.Engine.ReportDocument CreateReport()
+        {
+            // A new document on every call; its FIRM, RPHEAD and SNO parameters still have to be
+            // set by the caller.
+            PurchaseOrderThermalReport rpt = new PurchaseOrderThermalReport();
+            rpt.Site = Site;
+            return rpt;
+        }
+
+        public virtual string GetCustomizedCacheKey(RequestContext request)
+        {
+            // A null key leaves the cache to build its own key rather than a per-request one.
+            string key = null;
+
+            return (key);
+        }
+    }
+}
