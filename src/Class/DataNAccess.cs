@@ -1,0 +1,9 @@
+namespace POS.Class
+{
+    /// <summary>
+    /// A second firm-and-session connection, for work that reads one session while writing another.
+    /// </summary>
+    public class DataNAccess : DataLAccess
+    {
+    }
+}
