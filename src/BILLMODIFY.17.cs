@@ -7,7 +7,6 @@ using System.Timers;
 using Microsoft.VisualBasic;
 using CrystalDecisions.Shared;
 using CrystalDecisions.CrystalReports.Engine;
-using FontAwesome.Sharp;
 
 using System.Media;
 

@@ -9,16 +9,8 @@ using System.Text;
 using System.Timers;
 using System.Web;
 using System.Windows.Forms;
-using POS.Billings;
-using POS.Main;
-using POS.main;
-using POS.Master;
-using POS.MasterForm;
-using POS.Premium;
-using POS.Reports;
 using CsvHelper;
 using ExcelDataReader;
-using MANTRA.MFS100;
 using File = System.IO.File;
 
 namespace POS

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using FontAwesome.Sharp;
 using Newtonsoft.Json.Linq;
 using CrystalDecisions.CrystalReports.Engine;
 

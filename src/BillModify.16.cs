@@ -9,7 +9,6 @@ using POS.Class;
 using Point = System.Drawing.Point;
 using POS.Properties;
 using CrystalDecisions.CrystalReports.Engine;
-using POS.Net.Jobs_Class;
 using CrystalDecisions.Shared;
 using ClosedXML.Excel;
 using ExcelDataReader;
@@ -19,9 +18,7 @@ using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.Smo;
 using System.Data.OleDb;
 using CrystalDecisions.Windows.Forms;
-using System.Speech.Synthesis;
 using ZXing;
-using FontAwesome.Sharp;
 
 namespace POS
 {

@@ -1,9 +1,5 @@
 using System;
 using System.Windows.Forms;
-using POS.Mask;
-using POS.BLL;
-using POS.BE;
-using Microsoft.VisualBasic.PowerPacks;
 namespace POS
 {
     public partial class BillModify : Form

@@ -10,7 +10,6 @@ using System.Linq;
 using System.Media;
 using System.Net.Http;
 using System.Text.RegularExpressions;
-using System.Speech.Synthesis;
 using System.IO;
 using POS.Class;
 using System.Drawing;

@@ -1,5 +1,3 @@
-using EPOS;
-using FontAwesome.Sharp;
 using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.Smo;
 using System;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net.NetworkInformation;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using FontAwesome.Sharp;
 using System.Net.Sockets;
 
 namespace POS

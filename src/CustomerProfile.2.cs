@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using ZXing;
 using ZXing.Common;
 using ZXing.QrCode;
-using POS.ClassFile;
 
 namespace POS
 {

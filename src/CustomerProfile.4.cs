@@ -1,4 +1,3 @@
-using MANTRA.MFS100;
 using System;
 using System.ComponentModel;
 using System.Data;

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Net.Mail;
-using System.Speech.Synthesis;
 using System.Drawing.Imaging;
 using ZXing.Rendering;
 using ZXing;

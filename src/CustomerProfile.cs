@@ -10,9 +10,7 @@ using System.Text.RegularExpressions;
 using System.IO;
 using System.Drawing.Imaging;
 using System.Linq;
-using System.Speech.Synthesis;
 using System.DirectoryServices;
-using MANTRA.MFS100;
 using System.IO.Ports;
 using System.Net.Http;
 

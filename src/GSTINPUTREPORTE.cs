@@ -15,7 +15,6 @@ using POS.Report;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
 using CrystalDecisions.CrystalReports;
-using Microsoft.VisualBasic.PowerPacks;
 namespace POS
 {
     public partial class GSTINPUTREPORTE : Form

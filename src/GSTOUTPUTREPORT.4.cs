@@ -1,12 +1,8 @@
-using Google.Apis.Auth.OAuth2;
-using Google.Apis.Drive.v3;
-using Google.Apis.Services;
 using System.Collections.Generic;
 using System.Dynamic;
 using System.IO;
 using System;
 using System.Windows.Forms;
-using Google.Apis.Drive.v3.Data;
 using System.Security.Cryptography;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using ExcelDataReader;
-using FontAwesome.Sharp;
 
 namespace POS
 {

@@ -3,7 +3,6 @@ using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using POS;
-using POS.Transaction;
 
 namespace POS
 {

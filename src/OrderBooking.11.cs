@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
-using System.Speech.Synthesis;
 using System.Windows.Forms;
 using ZXing;
 using ZXing.Common;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Data;
 
-using FontAwesome.Sharp;
 using System.Text.RegularExpressions;
 
 namespace POS

@@ -7,11 +7,8 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using POS.Class;
 using System.Text.RegularExpressions;
-using POS.Model;
-using POS.ViewModel;
 using System.Media;
 using System.IO;
-using System.Speech.Synthesis;
 using System.Net.NetworkInformation;
 using System.Drawing.Printing;
 

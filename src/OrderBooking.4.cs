@@ -8,7 +8,6 @@ using System.Data.SqlClient;
 using System.Net.NetworkInformation;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement;
 using System.Web.UI.WebControls;
-using POS.Resources;
 
 using System.Linq;
 using OfficeOpenXml;

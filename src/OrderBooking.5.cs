@@ -1,8 +1,3 @@
-using DGVPrinterHelper;
-using DGVPrinterHelper.Imported;
-using FontAwesome.Sharp;
-using POS.POSFunctions;
-using POS.QRCode;
 using System;
 using System.Drawing.Imaging;
 using System.Linq;

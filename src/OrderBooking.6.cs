@@ -9,7 +9,6 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Linq;
 using System.Management;
-using System.Speech.Synthesis;
 
 using System.Windows.Forms;
 using ZXing;

@@ -6,7 +6,6 @@ using System.Drawing.Text;
 using System.Linq;
 using System.Windows.Forms;
 using CrystalDecisions.CrystalReports.Engine;
-using PNT2;
 using System.Data.SqlClient;
 
 namespace POS

@@ -21,11 +21,7 @@ using System.Windows.Forms;
 using ClosedXML.Excel;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
-using FontAwesome.Sharp;
-using Google.Apis.Auth.OAuth2;
-using Google.Apis.Drive.v3;
 using Microsoft.Win32;
-using Microsoft.VisualBasic.PowerPacks.Printing.Compatibility.VB6;
 
 namespace POS
 {

@@ -7,8 +7,6 @@ using System.Linq;
 using System.Windows.Forms;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
-using FontAwesome.Sharp;
-using POS.Classes;
 using ClosedXML.Excel;
 
 namespace POS

@@ -10,20 +10,10 @@ using ClosedXML.Excel;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
 using ExcelDataReader;
-using Google.Apis.Auth.OAuth2;
-using Google.Apis.Drive.v3;
-using Google.Apis.Util.Store;
 using Newtonsoft.Json;
 using OfficeOpenXml;
 using OfficeOpenXml.Style;
-using PREMIER;
-using ReportProject.Class;
-using ReportProject.UI;
-using Sutra_POS.Pages;
-using RendaLor;
-using RendaLorAPI;
 using POS.Class;
-using POS.Pages;
 
 namespace POS
 {

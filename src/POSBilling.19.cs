@@ -1,7 +1,6 @@
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Windows.Forms;
 using Microsoft.VisualBasic.CompilerServices;
-using Microsoft.VisualBasic.PowerPacks;
 using System;
 using System.CodeDom.Compiler;
 using System.Data;

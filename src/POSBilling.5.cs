@@ -1,12 +1,4 @@
-using Google.Apis.Auth.OAuth2;
-using Google.Apis.Drive.v3;
-using Google.Apis.Services;
-using POS.AppCode;
 using POS.Class;
-using POS.HelperClasses;
-using POS.HQModel;
-using POS.Model;
-using POS.POSApp;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,16 +1,8 @@
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
-using Google.Apis.Auth.OAuth2;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.FileIO;
 using Newtonsoft.Json;
-using POS.APP_Data;
-using POS.APP_Data.POSMode;
-using POS.CONSTANTS;
-using POS.CONSTANTS.DataAccess;
-using POS.CONSTANTS.FEL;
-using POS.RestoWare.FolderSetup;
-using POS.RestoWare.SetPaymentMode;
 using System;
 using System.Data;
 using System.Data.SqlClient;
@@ -24,15 +16,9 @@ using System.Management;
 using System.Net.Http;
 using System.Net.NetworkInformation;
 using System.Security.Cryptography;
-using System.Speech.Synthesis;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using CrystalDecisions.Windows.Forms;
-using FontAwesome.Sharp;
-using Microsoft.VisualBasic.PowerPacks;
-using Code128;
-using Selenium.Scripts;
-using SysSearch.Scripts;
 
 
 namespace POS

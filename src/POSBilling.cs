@@ -13,13 +13,11 @@ using ZXing.Common;
 using CrystalDecisions.CrystalReports.Engine;
 using System.Drawing.Printing;
 using System.Windows.Forms.DataVisualization.Charting;
-using DGVPrinterHelper;
 using Newtonsoft.Json;
 using System.DirectoryServices;
 using System.Web;
 using CsvHelper;
 using CsvHelper.Configuration;
-using System.Speech;
 using System.Net.Http;
 
 namespace POS

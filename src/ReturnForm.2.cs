@@ -7,7 +7,6 @@ using System.Windows.Forms.DataVisualization.Charting;
 using System.Linq;
 using System.Drawing.Printing;
 using System.Net.Http;
-using System.Speech.Synthesis;
 using UglyToad.PdfPig;
 using UglyToad.PdfPig.Content;
 using Microsoft.VisualBasic.Devices;
@@ -19,15 +18,8 @@ using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Security;
 using System.Web;
-using Google.Apis.Auth.OAuth2;
-using Google.Apis.Drive.v3;
-using Google.Apis.Drive.v3.Data;
-using Google.Apis.Services;
-using Google.Apis.Upload;
 using File = System.IO.File;
 using Newtonsoft.Json;
-using MANTRA.MFS100;
-using static POS.POSForm;
 
 namespace POS
 {

@@ -10,9 +10,7 @@ using System.Windows.Forms;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
 using System.Management;
-using System.Speech.Synthesis;
 using CrystalDecisions.ReportSource;
-using FontAwesome.Sharp;
 
 #endregion
 

@@ -4,11 +4,8 @@ using System.Data;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Windows.Forms;
-using POS.Reports;
-using DGVPrinterHelper;
 using System.Data.SqlClient;
 using CrystalDecisions.Windows.Forms;
-using System.Speech.Synthesis;
 using ZXing;
 using System.Drawing.Imaging;
 

@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Data;
 using CrystalDecisions.Shared;
 using System.Resources;
-using MANTRA.MFS100;
 using System.Drawing;
 
 namespace POS

@@ -4,11 +4,9 @@ using System.Data.SqlClient;
 using System.Drawing.Printing;
 using System.Linq;
 using System.Management;
-using System.Speech.Synthesis;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
-using MANTRA.MFS100;
 using POS.Class;
 using POS.Report;
 

@@ -3,7 +3,6 @@ using System.Data.SqlClient;
 using System.Data;
 using System.Windows.Forms;
 using System.Data.Common;
-using FontAwesome.Sharp;
 using ClosedXML.Excel;
 using Forms = System.Windows.Forms;
 using ExcelDataReader;

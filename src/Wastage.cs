@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Forms;
-using transferdll;
 using System.Data;
 
 namespace POS

@@ -1,6 +1,7 @@
+using POS.Class;
 using System.Data.SqlClient;
 
-namespace POS.Class
+namespace POS
 {
     /// <summary>
     /// Connection to the database server itself (its master database), for work that is done at

@@ -5,7 +5,7 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 
-namespace POS.Class
+namespace POS
 {
     /// <summary>
     /// Connection to a firm's session database. AUTO_Session (login database) names, for each firm

@@ -1,4 +1,4 @@
-namespace POS.Class
+namespace POS
 {
     /// <summary>
     /// A second firm-and-session connection, for work that reads one session while writing another.

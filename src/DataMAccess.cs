@@ -1,7 +1,8 @@
 using System;
+using POS.Class;
 using System.Data.SqlClient;
 
-namespace POS.Class
+namespace POS
 {
     /// <summary>
     /// Connection to the login (master) database named in the [DB] section of SETTING.ini, which
