@@ -802,8 +802,8 @@ CREATE TABLE dbo.APOS_Customer_Disc (
 GO
 
 CREATE TABLE dbo.APOS_CustomerLevel (
-    Amount      decimal(18,2) NULL DEFAULT 0,
-    MAmount     decimal(18,2) NULL DEFAULT 0,
+    Amount      nvarchar(50) NULL,
+    MAmount     nvarchar(50) NULL,
     MDAMT       decimal(18,2) NULL,
     Member_Type nvarchar(50) NULL,
     MUPOINT     decimal(18,2) NULL
@@ -1846,6 +1846,7 @@ GO
 
 CREATE TABLE dbo.AUTO_CHECKDISC (
     Active   nvarchar(20) NULL,
+    Discday  nvarchar(100) NULL,
     DiscCode nvarchar(50) NULL,
     DiscType nvarchar(50) NULL,
     Firm     nvarchar(120) NULL,
