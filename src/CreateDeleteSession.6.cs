@@ -513,8 +513,8 @@ namespace POS
                 da.Fill(dsSSN, "AUTO_Session");
                 if (dsSSN.Tables["AUTO_Session"].Rows.Count > 0)
                 {
-                    dateStart.Text = dsSSN.Tables["AUTO_Session"].Rows[0]["StartDate"].ToString();
-                    dateEnd.Text = dsSSN.Tables["AUTO_Session"].Rows[0]["EndDate"].ToString();
+                    dateStart.Value = Convert.ToDateTime(dsSSN.Tables["AUTO_Session"].Rows[0]["StartDate"]);
+                    dateEnd.Value = Convert.ToDateTime(dsSSN.Tables["AUTO_Session"].Rows[0]["EndDate"]);
                     if (dsSSN.Tables["AUTO_Session"].Rows[0]["SsnType"].ToString().Equals("AS"))
                     {
                         rbtnAttachSame.Checked = true;
@@ -545,8 +545,8 @@ namespace POS
                     da.Fill(dsSSN, "AUTO_Session");
                     if (dsSSN.Tables["AUTO_Session"].Rows.Count > 0)
                     {
-                        dateStart.Text = dsSSN.Tables["AUTO_Session"].Rows[0]["StartDate"].ToString();
-                        dateEnd.Text = dsSSN.Tables["AUTO_Session"].Rows[0]["EndDate"].ToString();
+                        dateStart.Value = Convert.ToDateTime(dsSSN.Tables["AUTO_Session"].Rows[0]["StartDate"]);
+                        dateEnd.Value = Convert.ToDateTime(dsSSN.Tables["AUTO_Session"].Rows[0]["EndDate"]);
                         if (dsSSN.Tables["AUTO_Session"].Rows[0]["SsnType"].ToString().Equals("AS"))
                         {
                             rbtnAttachSame.Checked = true;
@@ -564,8 +564,8 @@ namespace POS
                     {
                         // There is no session to copy from, so both dates are set to the current
                         // time and attach-same becomes the default.
-                        dateStart.Text = System.DateTime.Now.ToString();
-                        dateEnd.Text = System.DateTime.Now.ToString();
+                        dateStart.Value = System.DateTime.Now;
+                        dateEnd.Value = System.DateTime.Now;
                         rbtnAttachSame.Checked = true;
                         chkSession.Checked = false;
                         filetext = "";
