@@ -19,6 +19,12 @@ namespace POS
                 form.FormClosed += (fs, fe) => FirmBind();
                 ShowOwned(form);
             });
+            AddMenu("Company", "Session", (s, e) =>
+            {
+                CreateDeleteSession form = new CreateDeleteSession();
+                form.LevelDATA(userlevel, userid, companycode);
+                ShowOwned(form);
+            });
         }
 
         /// <summary>The busy cursor that the session form shows while it backs up and deletes.</summary>

@@ -14,6 +14,17 @@ namespace POS.Tests
 
         static string Year(int start) => start + "-" + (start + 1);
 
+        /// <summary>Opens Company > Session of a signed-in main window and types a session with its dates.</summary>
+        static Form SessionForm(Login login, int start)
+        {
+            Company.Open(login, "Company", "Session");
+            Form form = login.OwnedForms.Single(f => f is CreateDeleteSession);
+            Ui.Find<ComboBox>(form, "cmbSession").Text = Year(start);
+            Ui.Find<DateTimePicker>(form, "dateStart").Value = new DateTime(start, 4, 1);
+            Ui.Find<DateTimePicker>(form, "dateEnd").Value = new DateTime(start + 1, 3, 31);
+            return form;
+        }
+
         [Fact]
         public void CreateCompanySavesFirmSessionAndSuperUser()
         {
@@ -93,6 +104,102 @@ namespace POS.Tests
                 Assert.False(form.ValidateGSTIN("39ABCDE1234F1Z5"));
                 Assert.False(form.ValidateGSTIN("09ABCDE1234F1Z"));
                 Assert.False(form.ValidateGSTIN("09ABCDE1234F1Z-"));
+            });
+        }
+
+        [Fact]
+        public void NewSessionAttachedToSameDatabaseCarriesSeries()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Company.SignIn();
+                int y = Company.StartYear;
+                string old = "INV/" + (y % 100) + "-" + ((y + 1) % 100) + "/";
+                Db.Execute(Db.Session(Company.Firm, Company.Session), "insert into APOS_Series_Master(OrderBill,Series_No,Current_No,POS_Code,Type,Firm,Session)values('Bill',@No,@No,'P1','Bill',@F,@S)",
+                    "@No", old, "@F", Company.Firm, "@S", Company.Session);
+                Form form = SessionForm(login, y + 1);
+                Ui.Find<Button>(form, "btnCREATESESSION").PerformClick();
+                Said("Session Saved Successfully");
+                var con = Db.Login();
+                Assert.Equal("AS", Db.Query(con, "select SsnType from AUTO_Session where Firm=@F and Session=@S", "@F", Company.Firm, "@S", Year(y + 1)).Rows[0][0]);
+                DataRow series = Db.Query(Db.Session(Company.Firm, Year(y + 1)), "select Series_No,Current_No from APOS_Series_Master where Session=@S", "@S", Year(y + 1)).Rows[0];
+                string now = "INV/" + ((y + 1) % 100) + "-" + ((y + 2) % 100) + "/";
+                Assert.Equal(now, series["Series_No"]);
+                Assert.Equal(now + "1", series["Current_No"]);
+            });
+        }
+
+        [Fact]
+        public void NewSessionInNewDatabaseCarriesDataOver()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Company.SignIn();
+                int y = Company.StartYear + 5;
+                Db.Execute(Db.Session(Company.Firm, Company.Session), "insert into APOS_Transaction_Type(Transaction_Type,Transaction_Description,LTrnType,Prefix,Reference_No,Session,Firm)values('GIN','Goods In','All','GI','000007',@S,@F)",
+                    "@F", Company.Firm, "@S", Company.Session);
+                Form form = SessionForm(login, y);
+                Ui.Find<RadioButton>(form, "rbtnCreateNew").Checked = true;
+                Ui.Find<TextBox>(form, "txtDBName").Text = "POSS" + y;
+                Ui.Find<Button>(form, "btnSave").PerformClick();
+                Said("Session Saved Successfully");
+                DataRow ssn = Db.Query(Db.Login(), "select SsnType,FileName from AUTO_Session where Firm=@F and Session=@S", "@F", Company.Firm, "@S", Year(y)).Rows[0];
+                Assert.Equal("CN", ssn["SsnType"]);
+                Assert.True(File.Exists(AppDomain.CurrentDomain.BaseDirectory + ssn["FileName"]));
+                var con = Db.Session(Company.Firm, Year(y));
+                Assert.Equal("POSS" + y, con.Database);
+                Assert.Equal(Year(y), Db.Query(con, "select Session from APOS_Transaction_Type where Transaction_Type='GIN'").Rows[0][0]);
+                Assert.True(Db.Query(con, "select City from AUTO_City").Rows.Count > 0);
+            });
+        }
+
+        [Fact]
+        public void DeleteSessionBacksUpDatabaseAndRemovesCurrentSessionOnly()
+        {
+            Ui.Run(() =>
+            {
+                int y = Company.StartYear + 10;
+                Company.SignIn().Close();
+                Db.Execute(Db.Login(), "insert into AUTO_Session(Session,Running_Date,StartDate,EndDate,SsnType,FileName,Status,Firm)values(@S,'01/04/2000',@Start,@End,'AS','','False',@F)",
+                    "@S", Year(y), "@Start", new DateTime(y, 4, 1), "@End", new DateTime(y + 1, 3, 31), "@F", Company.Firm);
+                Login login = Company.SignIn(Year(y));
+                Form form = SessionForm(login, Company.StartYear);
+                Ui.Messages.Clear();
+                Ui.Find<Button>(form, "btnDelete").PerformClick();
+                Said("MUST BE EQUAL TO CURRENT SESSION");
+                Ui.Find<ComboBox>(form, "cmbSession").Text = Year(y);
+                Ui.Find<RadioButton>(form, "rbtnSINGLEFIRM").Checked = true;
+                Ui.Find<Button>(form, "btnDelete").PerformClick();
+                Said("Session Deleted Successfully for " + Company.Firm);
+                Assert.Empty(Db.Query(Db.Login(), "select Session from AUTO_Session where Session=@S", "@S", Year(y)).Rows);
+                string[] backups = Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "POSLOGIN*.bak");
+                Assert.NotEmpty(backups);
+                Array.ForEach(backups, File.Delete);
+            });
+        }
+
+        [Fact]
+        public void SessionFormRefusesWrongInput()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Company.SignIn();
+                Form form = SessionForm(login, Company.StartYear - 1);
+                Ui.Messages.Clear();
+                Ui.Find<Button>(form, "btnSave").PerformClick();
+                Said("The new financial year must be after the current year");
+                Ui.Find<ComboBox>(form, "cmbSession").Text = Year(Company.StartYear + 20);
+                Ui.Find<DateTimePicker>(form, "dateStart").Value = new DateTime(Company.StartYear + 20, 5, 1);
+                Ui.Find<Button>(form, "btnSave").PerformClick();
+                Said("start date and end date must be correct");
+                Ui.Find<RadioButton>(form, "rbtnCreateNew").Checked = true;
+                Ui.Find<TextBox>(form, "txtDBName").Text = "";
+                Ui.Find<Button>(form, "btnSave").PerformClick();
+                Said("Database Name Shouldn't Empty");
+                Ui.Find<ComboBox>(form, "cmbSession").Text = "";
+                Ui.Find<Button>(form, "btnSave").PerformClick();
+                Said("Session Shouldn't Empty");
+                Assert.Empty(Db.Query(Db.Login(), "select Session from AUTO_Session where Session=@S", "@S", Year(Company.StartYear + 20)).Rows);
             });
         }
     }
