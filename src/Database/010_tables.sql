@@ -15,6 +15,18 @@ CREATE TABLE dbo.APOS_Form (
 )
 GO
 
+CREATE TABLE dbo.APOS_OperationalLog (
+    Firm         nvarchar(120) NULL,
+    Form_Name    nvarchar(200) NULL,
+    Log_Date     datetime NULL,
+    Machine_Name nvarchar(100) NULL,
+    Operation    nvarchar(20) NULL,
+    Reference_No nvarchar(50) NULL,
+    Session      nvarchar(20) NULL,
+    User_Id      nvarchar(50) NULL
+)
+GO
+
 CREATE TABLE dbo.APOS_ReportPath (
     ReportPath nvarchar(260) NULL
 )
@@ -49,13 +61,21 @@ CREATE TABLE dbo.AUTO_Firm (
     City           nvarchar(50) NULL,
     Company_Code   nvarchar(50) NULL,
     Company_Name   nvarchar(200) NULL,
+    Contact_Person nvarchar(200) NULL,
     Country        nvarchar(50) NULL,
     CS_Name        nvarchar(200) NULL,
+    CST_No         nvarchar(50) NULL,
     Email          nvarchar(200) NULL,
+    Fax            nvarchar(50) NULL,
+    Location       nvarchar(50) NULL,
     Office_PhoneNo nvarchar(50) NULL,
     PinCode        nvarchar(50) NULL,
+    Reg_Address    nvarchar(250) NULL,
+    Reg_Address1   nvarchar(250) NULL,
+    Resi_PhoneNo   nvarchar(50) NULL,
     State          nvarchar(50) NULL,
-    TIN_No         nvarchar(50) NULL
+    TIN_No         nvarchar(50) NULL,
+    WebSite        nvarchar(200) NULL
 )
 GO
 

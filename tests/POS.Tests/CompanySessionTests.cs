@@ -17,6 +17,7 @@ namespace POS.Tests
         /// <summary>Opens Company > Session of a signed-in main window and types a session with its dates.</summary>
         static Form SessionForm(Login login, int start)
         {
+            Ui.Messages.Clear();
             Company.Open(login, "Company", "Session");
             Form form = login.OwnedForms.Single(f => f is CreateDeleteSession);
             Ui.Find<ComboBox>(form, "cmbSession").Text = Year(start);
@@ -43,6 +44,10 @@ namespace POS.Tests
                 Assert.Equal(AppDomain.CurrentDomain.BaseDirectory, Db.Query(con, "select ReportPath from APOS_ReportPath").Rows[0][0]);
                 Assert.Equal(91, Db.Query(con, "select Form_Name from APOS_Form").Rows.Count);
                 Assert.True(Db.Query(con, "select State from AUTO_State where StateCode='09'").Rows.Count == 1);
+                Ui.Messages.Clear();
+                Company.Open(login, "Company", "Create Company");
+                Said("Database Already Exist");
+                Assert.DoesNotContain(login.OwnedForms, f => f is CreateCompany && f.Visible);
             });
         }
 
