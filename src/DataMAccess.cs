@@ -12,9 +12,15 @@ namespace POS
     {
         public SqlConnection SqlCon;
 
+        /// <summary>The program's folder, ending in a separator as the forms' report path does.</summary>
+        public static string ProgramFolder()
+        {
+            return AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\') + System.IO.Path.DirectorySeparatorChar;
+        }
+
         public static IniFile Settings()
         {
-            return new IniFile(AppDomain.CurrentDomain.BaseDirectory + "SETTING.ini");
+            return new IniFile(ProgramFolder() + "SETTING.ini");
         }
 
         public static string ConnectionString(string server, string database, string uid, string pwd)
@@ -27,6 +33,9 @@ namespace POS
             }
             builder.UserID = uid;
             builder.Password = pwd;
+            // A database that does not exist yet (the login database before the first company) is
+            // reported at once instead of after a reconnect attempt.
+            builder["ConnectRetryCount"] = 0;
             return builder.ConnectionString;
         }
 

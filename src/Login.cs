@@ -90,8 +90,17 @@ namespace POS
 
         private void Login_Load(object sender, EventArgs e)
         {
-            txtReportPath.Text = AppDomain.CurrentDomain.BaseDirectory;
-            cmbDrive.Items.Add(AppDomain.CurrentDomain.BaseDirectory);
+            txtReportPath.Text = DataMAccess.ProgramFolder();
+            // The drive is kept in AUTO_Drive.Drive (12 characters): the data folder under the working
+            // folder comes first, then the machine's drives.
+            cmbDrive.Items.Add(".data" + Path.DirectorySeparatorChar);
+            foreach (DriveInfo d in DriveInfo.GetDrives())
+            {
+                if (d.Name.Length <= 12 && d.DriveType == DriveType.Fixed)
+                {
+                    cmbDrive.Items.Add(d.Name);
+                }
+            }
             cmbDrive.SelectedIndex = 0;
             FirmBind();
         }
@@ -114,6 +123,9 @@ namespace POS
             }
             catch (SqlException ex)
             {
+                // The failed attempt would otherwise be kept by the connection pool and given back
+                // to the forms for a while after Create Company has made the database.
+                SqlConnection.ClearPool(dmac.SqlCon);
                 lblStatus.Text = "Create a company first (Company > Create Company). " + ex.Message;
             }
         }

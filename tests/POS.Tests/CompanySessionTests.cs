@@ -41,7 +41,7 @@ namespace POS.Tests
                 DataRow user = Db.Query(con, "select Password,User_Level from AUTO_Login where User_Id=@U", "@U", Company.User).Rows[0];
                 Assert.Equal(DataLAccess.Encrypt(Company.Password), user["Password"]);
                 Assert.Equal("T", user["User_Level"]);
-                Assert.Equal(AppDomain.CurrentDomain.BaseDirectory, Db.Query(con, "select ReportPath from APOS_ReportPath").Rows[0][0]);
+                Assert.Equal(DataMAccess.ProgramFolder(), Db.Query(con, "select ReportPath from APOS_ReportPath").Rows[0][0]);
                 Assert.Equal(91, Db.Query(con, "select Form_Name from APOS_Form").Rows.Count);
                 Assert.True(Db.Query(con, "select State from AUTO_State where StateCode='09'").Rows.Count == 1);
                 Ui.Messages.Clear();
@@ -150,7 +150,7 @@ namespace POS.Tests
                 Said("Session Saved Successfully");
                 DataRow ssn = Db.Query(Db.Login(), "select SsnType,FileName from AUTO_Session where Firm=@F and Session=@S", "@F", Company.Firm, "@S", Year(y)).Rows[0];
                 Assert.Equal("CN", ssn["SsnType"]);
-                Assert.True(File.Exists(AppDomain.CurrentDomain.BaseDirectory + ssn["FileName"]));
+                Assert.True(File.Exists(DataMAccess.ProgramFolder() + ssn["FileName"]));
                 var con = Db.Session(Company.Firm, Year(y));
                 Assert.Equal("POSS" + y, con.Database);
                 Assert.Equal(Year(y), Db.Query(con, "select Session from APOS_Transaction_Type where Transaction_Type='GIN'").Rows[0][0]);
@@ -177,7 +177,7 @@ namespace POS.Tests
                 Ui.Find<Button>(form, "btnDelete").PerformClick();
                 Said("Session Deleted Successfully for " + Company.Firm);
                 Assert.Empty(Db.Query(Db.Login(), "select Session from AUTO_Session where Session=@S", "@S", Year(y)).Rows);
-                string[] backups = Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "POSLOGIN*.bak");
+                string[] backups = Directory.GetFiles(DataMAccess.ProgramFolder(), "POSLOGIN*.bak");
                 Assert.NotEmpty(backups);
                 Array.ForEach(backups, File.Delete);
             });
