@@ -23,7 +23,9 @@ namespace POS
         {
             DataMAccess dmac = new DataMAccess();
             dmac.CreateConnection();
-            SqlCon = dmac.SqlCon;
+            // A connection of its own: dmac's is opened below, and an opened connection's string no
+            // longer holds the password that the forms copy it with.
+            SqlCon = new SqlConnection(dmac.SqlCon.ConnectionString);
             DataTable dt = new DataTable();
             SqlDataAdapter da = new SqlDataAdapter("select top 1 s.FileName, (select top 1 ReportPath from APOS_ReportPath) as ReportPath from AUTO_Session s where s.Firm=@Firm and s.Session=@Session", dmac.SqlCon);
             da.SelectCommand.Parameters.AddWithValue("@Firm", firm ?? "");
@@ -39,7 +41,10 @@ namespace POS
                 return;
             }
             string[] fields = Decrypt(File.ReadAllLines(file)[0].Trim()).Split(',');
-            SqlCon = new SqlConnection(DataMAccess.ConnectionString(fields[1], fields[0], fields[2], fields[3]));
+            // The server may carry its port after a comma ("127.0.0.1,1433"): the database comes
+            // first and the user id, the password and six flags last, so the server lies between.
+            int n = fields.Length;
+            SqlCon = new SqlConnection(DataMAccess.ConnectionString(string.Join(",", fields, 1, n - 9), fields[0], fields[n - 8], fields[n - 7]));
         }
 
         public static string Encrypt(string text)

@@ -117,8 +117,10 @@ namespace POS
                 DataTable dt = new DataTable();
                 SqlDataAdapter da = new SqlDataAdapter("select Company_Name from AUTO_Firm order by Company_Name", dmac.SqlCon);
                 da.Fill(dt);
-                cmbFirm.DataSource = dt;
+                // DisplayMember first: setting DataSource selects the first firm, whose sessions are
+                // then looked up by its name.
                 cmbFirm.DisplayMember = "Company_Name";
+                cmbFirm.DataSource = dt;
                 lblStatus.Text = dt.Rows.Count > 0 ? "" : "Create a company first (Company > Create Company).";
             }
             catch (SqlException ex)

@@ -40,7 +40,7 @@ namespace POS.Tests
             Ui.Find<Button>(login, "btnSignIn").PerformClick();
             if (login.firm != Firm)
             {
-                throw new InvalidOperationException("Sign-in failed: " + string.Join(" | ", Ui.Messages));
+                throw new InvalidOperationException("Sign-in failed (" + Ui.Find<ComboBox>(login, "cmbSession").Items.Count + " sessions listed): " + string.Join(" | ", Ui.Messages));
             }
             return login;
         }

@@ -123,7 +123,9 @@ namespace POS.Tests
                 Db.Execute(Db.Session(Company.Firm, Company.Session), "insert into APOS_Series_Master(OrderBill,Series_No,Current_No,POS_Code,Type,Firm,Session)values('Bill',@No,@No,'P1','Bill',@F,@S)",
                     "@No", old, "@F", Company.Firm, "@S", Company.Session);
                 Form form = SessionForm(login, y + 1);
+                Ui.Find<RadioButton>(form, "rbtnSINGLEFIRM").Checked = true;
                 Ui.Find<Button>(form, "btnCREATESESSION").PerformClick();
+                Ui.Pump();
                 Said("Session Saved Successfully");
                 var con = Db.Login();
                 Assert.Equal("AS", Db.Query(con, "select SsnType from AUTO_Session where Firm=@F and Session=@S", "@F", Company.Firm, "@S", Year(y + 1)).Rows[0][0]);
@@ -146,7 +148,9 @@ namespace POS.Tests
                 Form form = SessionForm(login, y);
                 Ui.Find<RadioButton>(form, "rbtnCreateNew").Checked = true;
                 Ui.Find<TextBox>(form, "txtDBName").Text = "POSS" + y;
+                Ui.Answer(DialogResult.OK);
                 Ui.Find<Button>(form, "btnSave").PerformClick();
+                Ui.Pump();
                 Said("Session Saved Successfully");
                 DataRow ssn = Db.Query(Db.Login(), "select SsnType,FileName from AUTO_Session where Firm=@F and Session=@S", "@F", Company.Firm, "@S", Year(y)).Rows[0];
                 Assert.Equal("CN", ssn["SsnType"]);
@@ -167,6 +171,8 @@ namespace POS.Tests
                 Company.SignIn().Close();
                 Db.Execute(Db.Login(), "insert into AUTO_Session(Session,Running_Date,StartDate,EndDate,SsnType,FileName,Status,Firm)values(@S,'01/04/2000',@Start,@End,'AS','','False',@F)",
                     "@S", Year(y), "@Start", new DateTime(y, 4, 1), "@End", new DateTime(y + 1, 3, 31), "@F", Company.Firm);
+                string drive = Path.GetTempPath();
+                Db.Execute(Db.Login(), "update AUTO_Drive set Drive=@D", "@D", drive);
                 Login login = Company.SignIn(Year(y));
                 Form form = SessionForm(login, Company.StartYear);
                 Ui.Messages.Clear();
@@ -174,10 +180,13 @@ namespace POS.Tests
                 Said("MUST BE EQUAL TO CURRENT SESSION");
                 Ui.Find<ComboBox>(form, "cmbSession").Text = Year(y);
                 Ui.Find<RadioButton>(form, "rbtnSINGLEFIRM").Checked = true;
+                Ui.Answer(DialogResult.OK);
                 Ui.Find<Button>(form, "btnDelete").PerformClick();
+                Ui.Pump();
                 Said("Session Deleted Successfully for " + Company.Firm);
                 Assert.Empty(Db.Query(Db.Login(), "select Session from AUTO_Session where Session=@S", "@S", Year(y)).Rows);
-                string[] backups = Directory.GetFiles(DataMAccess.ProgramFolder(), "POSLOGIN*.bak");
+                Db.Execute(Db.Login(), "update AUTO_Drive set Drive=@D", "@D", ".data" + Path.DirectorySeparatorChar);
+                string[] backups = Directory.GetFiles(drive, "POSLOGIN*.bak");
                 Assert.NotEmpty(backups);
                 Array.ForEach(backups, File.Delete);
             });
