@@ -202,6 +202,9 @@ namespace POS.Tests
                 Ui.Messages.Clear();
                 Ui.Find<Button>(form, "btnSave").PerformClick();
                 Said("The new financial year must be after the current year");
+                Ui.Find<ComboBox>(form, "cmbSession").Text = Company.Session;
+                Ui.Find<Button>(form, "btnSave").PerformClick();
+                Said("Session Already Exist");
                 Ui.Find<ComboBox>(form, "cmbSession").Text = Year(Company.StartYear + 20);
                 Ui.Find<DateTimePicker>(form, "dateStart").Value = new DateTime(Company.StartYear + 20, 5, 1);
                 Ui.Find<Button>(form, "btnSave").PerformClick();
