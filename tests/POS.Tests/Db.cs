@@ -1,5 +1,7 @@
+using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Linq;
 using POS.Class;
 
 namespace POS.Tests
@@ -21,6 +23,25 @@ namespace POS.Tests
             DataLAccess dlac = new DataLAccess();
             dlac.CreateConnection(firm, session);
             return dlac.SqlCon;
+        }
+
+        /// <summary>A new database of its own (a copy of model, as the server makes it), through the program's server-level connection.</summary>
+        public static SqlConnection Scratch()
+        {
+            DataGAccess dgac = new DataGAccess();
+            dgac.CreateConnection();
+            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(dgac.SqlCon.ConnectionString);
+            builder.InitialCatalog = "T" + Guid.NewGuid().ToString("N");
+            Execute(dgac.SqlCon, "CREATE DATABASE [" + builder.InitialCatalog + "]");
+            return new SqlConnection(builder.ConnectionString);
+        }
+
+        /// <summary>Inserts one row: column, value, column, value …</summary>
+        public static int Insert(SqlConnection con, string table, params object[] columnValues)
+        {
+            string[] columns = columnValues.Where((v, i) => i % 2 == 0).Cast<string>().ToArray();
+            return Execute(con, "insert into " + table + "(" + string.Join(",", columns) + ")values(@" + string.Join(",@", columns) + ")",
+                columnValues.Select((v, i) => i % 2 == 0 ? "@" + v : v).ToArray());
         }
 
         public static DataTable Query(SqlConnection con, string sql, params object[] nameValues)
