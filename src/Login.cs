@@ -117,8 +117,9 @@ namespace POS
                 DataTable dt = new DataTable();
                 SqlDataAdapter da = new SqlDataAdapter("select Company_Name from AUTO_Firm order by Company_Name", dmac.SqlCon);
                 da.Fill(dt);
-                cmbFirm.DataSource = dt;
                 cmbFirm.DisplayMember = "Company_Name";
+                cmbFirm.DataSource = dt;
+                cmbFirm_SelectedIndexChanged(cmbFirm, EventArgs.Empty);
                 lblStatus.Text = dt.Rows.Count > 0 ? "" : "Create a company first (Company > Create Company).";
             }
             catch (SqlException ex)
