@@ -51,6 +51,9 @@ namespace POS.Tests
                     catch (Exception ex) { error = ex; }
                     finally
                     {
+                        // The program's own Application.Exit leaves a quit message that would end the
+                        // next test's first message box.
+                        Pump(50);
                         foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                         {
                             f.Dispose();
