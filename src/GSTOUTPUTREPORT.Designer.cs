@@ -126,7 +126,7 @@ namespace POS
             // 
             // dateFROM
             // 
-            this.dateFROM.CustomFormat = "dd MMMM yyyy";
+            this.dateFROM.CustomFormat = "dd/MM/yyyy";
             this.dateFROM.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.dateFROM.Location = new System.Drawing.Point(170, 108);
             this.dateFROM.Name = "dateFROM";
@@ -142,7 +142,7 @@ namespace POS
             // 
             // dateTO
             // 
-            this.dateTO.CustomFormat = "dd MMMM yyyy";
+            this.dateTO.CustomFormat = "dd/MM/yyyy";
             this.dateTO.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.dateTO.Location = new System.Drawing.Point(170, 138);
             this.dateTO.Name = "dateTO";

@@ -44,7 +44,7 @@ namespace POS
 
         private DateTimePicker Picker(string name, int y, DateTime date)
         {
-            DateTimePicker p = new DateTimePicker { Name = name, Format = DateTimePickerFormat.Custom, CustomFormat = "dd MMMM yyyy", Value = date, Location = new Point(140, y), Size = new Size(220, 22) };
+            DateTimePicker p = new DateTimePicker { Name = name, Format = DateTimePickerFormat.Custom, CustomFormat = "dd/MM/yyyy", Value = date, Location = new Point(140, y), Size = new Size(220, 22) };
             Controls.Add(p);
             return p;
         }

@@ -250,7 +250,7 @@ namespace POS
             // 
             // dateTO
             // 
-            this.dateTO.CustomFormat = "dd MMMM yyyy";
+            this.dateTO.CustomFormat = "dd/MM/yyyy";
             this.dateTO.Font = new Font("Tahoma", 11.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             this.dateTO.Format = DateTimePickerFormat.Custom;
             this.dateTO.Location = new Point(126, 96);
@@ -260,7 +260,7 @@ namespace POS
             // 
             // dateFROM
             // 
-            this.dateFROM.CustomFormat = "dd MMMM yyyy";
+            this.dateFROM.CustomFormat = "dd/MM/yyyy";
             this.dateFROM.Font = new Font("Tahoma", 11.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             this.dateFROM.Format = DateTimePickerFormat.Custom;
             this.dateFROM.Location = new Point(126, 68);
