@@ -1165,6 +1165,7 @@ CREATE TABLE dbo.APOS_PETotal (
     IGST12       decimal(18,2) NULL DEFAULT 0,
     IGST18       decimal(18,2) NULL DEFAULT 0,
     IGST28       decimal(18,2) NULL DEFAULT 0,
+    IGST40       decimal(18,2) NULL DEFAULT 0,
     IGST5        decimal(18,2) NULL DEFAULT 0,
     Location     nvarchar(50) NULL,
     Reference_No nvarchar(50) NULL,
@@ -1173,12 +1174,14 @@ CREATE TABLE dbo.APOS_PETotal (
     ST1          decimal(18,2) NULL DEFAULT 0,
     ST14         decimal(18,2) NULL DEFAULT 0,
     ST2          decimal(18,2) NULL DEFAULT 0,
+    ST20         decimal(18,2) NULL DEFAULT 0,
     TaxableAmt   decimal(18,2) NULL DEFAULT 0,
     TaxPayable   nvarchar(50) NULL,
     VAT          decimal(18,2) NULL,
     VT1          decimal(18,2) NULL DEFAULT 0,
     VT12         decimal(18,2) NULL DEFAULT 0,
     VT14         decimal(18,2) NULL DEFAULT 0,
+    VT20         decimal(18,2) NULL DEFAULT 0,
     VT4          decimal(18,2) NULL DEFAULT 0,
     VT5          decimal(18,2) NULL DEFAULT 0
 )
