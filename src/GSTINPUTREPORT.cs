@@ -470,7 +470,7 @@ namespace POS
                     da = new SqlDataAdapter(mSQLexp, con);
                     da.SelectCommand.Parameters.AddWithValue("@Location", poscode);
                     // These dates are parsed on the client with the current culture and sent as
-                    // DateTime. Text like "dd MMMM yyyy" gives midnight, so the upper bound is the
+                    // DateTime. Text like "dd/MM/yyyy" gives midnight, so the upper bound is the
                     // start of the to-date.
                     da.SelectCommand.Parameters.AddWithValue("@FRMDT", Convert.ToDateTime(frmdt)); da.SelectCommand.Parameters.AddWithValue("@TODT", Convert.ToDateTime(todt));
                     da.SelectCommand.Parameters.AddWithValue("@RISTATUS", "Canceled"); da.SelectCommand.Parameters.AddWithValue("@Session", session); da.SelectCommand.Parameters.AddWithValue("@Firm", firm);

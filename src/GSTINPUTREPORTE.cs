@@ -75,7 +75,7 @@ namespace POS
                 // firm's TIN.
                 dlac.CreateConnection(firm, session); con = new SqlConnection(dlac.SqlCon.ConnectionString);
                 // Both pickers start on the first digits/digits/digits date found in the owner's
-                // title. After that, their Text follows the designer's "dd MMMM yyyy" custom
+                // title. After that, their Text follows the designer's "dd/MM/yyyy" custom
                 // format, and that text is what the queries receive.
                 Regex r = new Regex(@"(\d+)[/](\d+)[/](\d+)"); Match M = r.Match(frm); dateFROM.Text = M.Value; dateTO.Text = M.Value; mname = System.Environment.MachineName;
 

@@ -124,7 +124,7 @@ namespace POS
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            // These are display texts, so the dates go to the report in "dd MMMM yyyy" form.
+            // These are display texts, so the dates go to the report in "dd/MM/yyyy" form.
             location = cmbLOCATION.Text;
             frmdt = dateFROM.Text;
             todt = dateTO.Text;
