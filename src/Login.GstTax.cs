@@ -42,6 +42,7 @@ namespace POS
             });
             AddMenu("GST", "Tax Computation", (s, e) => ShowOwned(new TAXCOMPUTATIONE()));
             AddMenu("GST", "Sale Export", (s, e) => ShowOwned(new SaleExport()));
+            AddMenu("GST", "E-Invoice Configuration", (s, e) => ShowOwned(new ConfigureEInvoice()));
         }
 
         /// <summary>Asks for the GSTR-3B period, section (OS, IE, OSIS) and POS of the signed-in firm.</summary>
