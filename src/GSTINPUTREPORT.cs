@@ -274,6 +274,8 @@ namespace POS
                     // plus the timestamp. Each file reopens this same workbook and adds its own
                     // sheet.
                     string sExcelConnectionString = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + csvpath + @"\" + filename + "_" + currentdatetime + @";Extended Properties=""Excel 12.0 Xml;HDR=YES;""";
+                    // Mono has no OLE DB: its OleDbConnection constructor throws, and the half-made object's finalizer then ends the program.
+                    if (Type.GetType("Mono.Runtime") != null) throw new NotSupportedException("OleDb is not implemented.");
                     OleDbConnection objExcelConnection = new OleDbConnection();
                     OleDbCommand objCmd = new OleDbCommand();
                     objExcelConnection.ConnectionString = sExcelConnectionString;
@@ -544,7 +546,7 @@ namespace POS
                     // The Log folder must exist before the merge, because the merge writes its
                     // error log there. The merge catches its own errors, so the success message
                     // below still appears if the merge failed.
-                    Directory.CreateDirectory(path + @"Log\"); MCSVICSV();
+                    Directory.CreateDirectory(Path.Combine(path, "Log")); MCSVICSV();
                     MessageBox.Show("GSTR2 EXPORTED SUCCESSFULLY");
                 }
 

@@ -203,6 +203,8 @@ namespace POS
                     String cs = @"Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + excel_file + @"\" + xlsname + @"_" + fixd + @";Extended Properties=""Excel 12.0 Xml;HDR=YES;""";
 
                     // new OleDbConnection
+                    // Mono has no OLE DB: its OleDbConnection constructor throws, and the half-made object's finalizer then ends the program.
+                    if (Type.GetType("Mono.Runtime") != null) throw new NotSupportedException("OleDb is not implemented.");
                     OleDbConnection con = new OleDbConnection();
                     OleDbCommand cmd = new OleDbCommand();
                     // OleDbConnection
@@ -425,7 +427,7 @@ namespace POS
                     File.WriteAllLines(fil3.FullName, input3.Select(x => string.Join(",", x)));
                     // The Log folder must exist before the merge, because MCSVICSV writes its
                     // error log there. The merge runs only for "ALL".
-                    Directory.CreateDirectory(path + @"Log\"); MCSVICSV(); MessageBox.Show("GSTR2 EXPORTED SUCCESSFULLY");
+                    Directory.CreateDirectory(Path.Combine(path, "Log")); MCSVICSV(); MessageBox.Show("GSTR2 EXPORTED SUCCESSFULLY");
                 }
                 if (type == "B2B")
                 {

@@ -690,7 +690,7 @@ namespace POS
                         #endregion CDNR
                         // This runs only after all eight CSV files exist. The Log subfolder is
                         // created under path before MCSVICSV is called.
-                        Directory.CreateDirectory(path + "Log\\");
+                        Directory.CreateDirectory(Path.Combine(path, "Log"));
                         // MCSVICSV runs only on the "ALL" path, never for a single section.
                         MCSVICSV();
                         // This message appears only if every section and MCSVICSV finished without
@@ -1734,7 +1734,7 @@ namespace POS
 
                         #endregion CDNR
                         // The Log subfolder is created only on this "ALL" path, ahead of MCSVICSV.
-                        Directory.CreateDirectory(path + "Log\\");
+                        Directory.CreateDirectory(Path.Combine(path, "Log"));
                         MCSVICSV();
                         // Shown only when all eight sections and MCSVICSV finished.
                         MessageBox.Show("GSTR1 EXPORTED SUCCESSFULLY");

@@ -322,6 +322,8 @@ namespace POS
                     // All CSV files found in the folder go into one workbook named with the
                     // timestamp taken once at the start, so each file becomes its own sheet in it.
                     string con = @"Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + fileLocation + "\\" + ccsheetname + "_" + fileTimestamp + ";Extended Properties=\"Excel 12.0 Xml;HDR=YES;\"";
+                    // Mono has no OLE DB: its OleDbConnection constructor throws, and the half-made object's finalizer then ends the program.
+                    if (Type.GetType("Mono.Runtime") != null) throw new NotSupportedException("OleDb is not implemented.");
                     System.Data.OleDb.OleDbConnection excelConnection = new System.Data.OleDb.OleDbConnection();
                     System.Data.OleDb.OleDbCommand excelCommand = new System.Data.OleDb.OleDbCommand();
                     excelConnection.ConnectionString = con;
