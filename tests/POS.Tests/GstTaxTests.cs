@@ -294,6 +294,9 @@ namespace POS.Tests
             Ui.Run(() =>
             {
                 Login login = Start();
+                // The export reads every bill line of the session, of every test: lines that other tests
+                // store without amounts or date (billing always stores them) would end it early.
+                Db.Execute(Db.Session(Company.Firm, Company.Session), "update APOS_Billing set Taxable_Amt=isnull(Taxable_Amt,0), NonTax_Amt=isnull(NonTax_Amt,0), Date=isnull(Date,@Day)", "@Day", Day);
                 SaleExport form = Opened<SaleExport>(login, "Sale Export");
                 string dir = Path.Combine(Path.GetTempPath(), "sale" + Guid.NewGuid().ToString("N"));
                 Ui.Find<TextBox>(form, "txtPATH").Text = dir;
