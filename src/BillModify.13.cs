@@ -8,6 +8,7 @@ namespace POS
 {
     public partial class BillModify : Form
     {
+#if REPEATED_FIELDS // these fields repeat BillModify.cs, which the build keeps
         SqlDataAdapter da;
         DataSet dsGMRP, dsCUSTDISC, dsIF, dsIFRate, dsIFQoh, dsI,dsC,dsG;
         bool imactaltuom;
@@ -28,6 +29,7 @@ namespace POS
         ToolTip tooltip;
 
         public string taxcode, getposcode, expire,idisctype,getlpcost,getappdisc;
+#endif
 
         /// <summary>
         /// Sets txtDisc and getappdisc for the current item. Sodexo sales always get zero discount

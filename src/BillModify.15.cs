@@ -8,6 +8,7 @@ namespace POS
 {
     public partial class BillModify : Form
     {
+#if REPEATED_FIELDS // these fields repeat BillModify.cs, which the build keeps
         public double vat, rate, total, disc;
         public string taxon, cumtype, valuetype, stax, taxcode;
         public double calTaxAmt, calVAT, totalquan, subtotal, subtotal2, totalNonTax, netAmount, discount, VAT, taxAmt, getroundvalue;
@@ -53,6 +54,7 @@ namespace POS
         private DataGridViewTextBoxColumn UNIT_TYPE;
         private SqlConnection con;
         private ToolTip tooltip;
+#endif
                 private void addCOUDISC()
                 {
                     try

@@ -1,0 +1,190 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace POS.Tests
+{
+    /// <summary>
+    /// Billing > Bill Modify and Bill Mismatch, on bills of today at one POS: each test reopens a
+    /// bill of its own, saved with two lines (2 x item BI1 at 100 with 18 % GST = 236, and 1 x
+    /// untaxed item BI2 at 50), and works on it as a cashier would.
+    /// </summary>
+    public class BillModifyTests
+    {
+        const string Pos = "BMPOS", Loc = "BMLOC";
+        static bool seeded;
+
+        static SqlConnection Con() => Db.Session(Company.Firm, Company.Session);
+
+        static void Ins(SqlConnection con, string table, params object[] colValue)
+        {
+            Db.Insert(con, table, colValue.Concat(new object[] { "Firm", Company.Firm }).ToArray());
+        }
+
+        static Login Start()
+        {
+            Login login = Company.SignIn();
+            if (!seeded)
+            {
+                SqlConnection con = Con();
+                Ins(con, "APOS_SaleInfo", "POS_Code", Pos, "Default_SettlementMode", "C", "Copies", 1, "Bill_Printing", "Y", "Bill_Type", "GA4-B1", "ED", "False");
+                Ins(con, "APOS_LocationAssign", "POS_Code", Pos, "Location", Loc);
+                Ins(con, "APOS_DefaultLocation", "Location", Loc, "Default_Set", "True");
+                Db.Insert(con, "APOS_Settlement_Master", "Settlement_Code", "C", "Settlement_Mode", "C - CASH PAYMENT");
+                Db.Insert(con, "APOS_Customer", "Cust_Code", "BC1", "Title", "Mr", "Cust_Name", "Mohan", "Cust_StateType", "INTRA", "Cust_MobileNo", "9811111111", "DueDays", 0, "Value", 0m, "Point", 0m);
+                Db.Insert(con, "APOS_Tax_Structure", "S_No", "90", "Tax_Structure_Code", "NT", "Factor", 0m, "TaxOn", "On Value", "STax", "Extra", "Cummulative_Type", "Percentage", "Tax_Type", "N-NonTaxable", "Tax_Serial_No", "0");
+                Db.Insert(con, "APOS_Tax_Structure", "S_No", "91", "Tax_Structure_Code", "SGST9", "Factor", 9m, "TaxOn", "On Value", "STax", "Extra", "Cummulative_Type", "Percentage", "Tax_Type", "T-Taxable", "Tax_Serial_No", "0");
+                Db.Insert(con, "APOS_Tax_Structure", "S_No", "92", "Tax_Structure_Code", "GST18", "Factor", 9m, "TaxOn", "On Tax", "STax", "Extra", "Cummulative_Type", "Percentage", "Tax_Type", "T-Taxable", "Tax_Serial_No", "91");
+                foreach (var item in new[] { new object[] { "BI1", "Steel Glass", 100m, "GST18" }, new object[] { "BI2", "Cotton Towel", 50m, "NT" } })
+                {
+                    Ins(con, "APOS_Item_Master", "Item_Code", item[0], "Description", item[1], "Rate", item[2], "Tax", item[3], "Active", "Y", "POS_Code", Pos, "UOM", "PCS", "Purchase_Tax", "NT");
+                    Ins(con, "APOS_PurchaseMaster", "Item_Code", item[0], "Item_Description", item[1], "Location", Loc, "QOH", 100m, "FQOH", 0m, "Free_Qty", 0m, "MRP", 120m,
+                        "Purchase_Cost", 60m, "IType", "I", "Disc_Type", "P - Percentage", "OpnRate", "N", "SerialNo", "False", "Expire", "N", "Active", "Y");
+                    Ins(con, "APOS_TempRate", "Item_Code", item[0], "Item_Description", item[1], "MRP", 120m, "POS_Code", Pos, "Location", Loc, "QOH", 100m, "Rate_F", item[2], "Rate_S", 0m, "Rate_T", 0m, "ModifyDate", DateTime.Today);
+                }
+                seeded = true;
+            }
+            return login;
+        }
+
+        /// <summary>A bill of today: 2 x BI1 at 100 + 18 % (236.00) and 1 x BI2 at 50 untaxed: 286.00.</summary>
+        static void SaveBill(string bill)
+        {
+            SqlConnection con = Con();
+            object[] Line(string sno, string item, string name, decimal qty, decimal rate, decimal half, string tax) => new object[] {
+                "S_No", sno, "Bill_No", bill, "Item_Code", item, "Item_Description", name, "Rate", rate, "Item_Rate", rate, "Quantity", qty, "SubTotal", qty * rate,
+                "Discount_Percentage", 0m, "Discount", 0m, "VAT_Percentage", half * 2 > 0 ? 18m : 0m, "VAT", half * 2, "Taxable_Amt", half > 0 ? qty * rate : 0m, "NonTax_Amt", half > 0 ? 0m : qty * rate,
+                "NetAmount", qty * rate + 2 * half, "Tax_Code", tax, "Type", "Billed", "ST", half > 0 ? "9" : "NT", "ST_Value", half, "VT", half > 0 ? "9" : "NT", "VT_Value", half, "MRP", 120m, "ITYPE", "I",
+                "CessPer", 0m, "CessAmt", 0m, "TRDDISCPER", 0m, "TRDDISCAMT", 0m, "PDISCPER", 0m, "PDISCAMT", 0m, "COUDISCPER", 0m, "COUDISCAMT", 0m, "SalePerson", "", "SPCommPer", 0m, "SPCommAmt", 0m,
+                "Pur_Cost", 60m, "APur_Cost", 60m, "Pur_GST", "NT", "SUOM", "PCS", "MUOM", "PCS", "UC", 0m, "UnitType", "MU", "Cust_Code", "BC1", "Bill_Status", "Paid", "Sett_Type", "Bill",
+                "POS_Code", Pos, "DPOS", Pos, "Location", Loc, "Date", DateTime.Today, "Session", Company.Session };
+            Ins(con, "APOS_Billing", Line("1", "BI1", "Steel Glass", 2, 100, 18, "GST18"));
+            Ins(con, "APOS_Billing", Line("2", "BI2", "Cotton Towel", 1, 50, 0, "NT"));
+            Ins(con, "APOS_BillPrint", "Bill_No", bill, "Cust_Code", "BC1", "SubTotal", 250m, "Taxable_Amt", 200m, "NonTax_Amt", 50m, "VAT", 36m, "Amount", 286m, "Cash", 286m,
+                "Bill_Status", "Paid", "Sett_Type", "Bill", "Sett_Mode", "C", "Point", 0m, "Point_Discount", "0", "PointAmt_Discount", 0m, "RefPoint", 0m, "CouAmt", 0m, "CNAmt", 0m, "Loyality_Card", 0m, "OADType", "P", "Special_Discount", "0", "Special_DiscAmt", 0m, "RCM", false, "CalPointAct", false, "RefPointAct", false, "ConsActive", false,
+                "Advance_Amt", 0m, "Balance_Amt", 0m, "BInvoiceType", "B2CS", "CBillType", "Default", "OrderType", "M-Customer", "POS_Code", Pos, "DPOS", Pos, "Location", Loc, "Date", DateTime.Today, "Session", Company.Session);
+        }
+
+        /// <summary>Opens Billing > Bill Modify and picks the POS and the bill, as the cashier does.</summary>
+        static BillModify Open(Login login, string bill)
+        {
+            SaveBill(bill);
+            Company.Open(login, "Billing", "Bill Modify");
+            BillModify form = login.MdiChildren.OfType<BillModify>().Last();
+            Ui.Find<ComboBox>(form, "cmbPOS").Text = Pos;
+            Ui.Pump(50);
+            ComboBox bills = Ui.Find<ComboBox>(form, "cmbBillNo");
+            bills.SelectedIndex = bills.FindStringExact(bill);
+            Ui.Pump(50);
+            return form;
+        }
+
+        static string Text(Control form, string name) => Ui.Find<Control>(form, name).Text;
+
+        static void Row(BillModify form, int row, DialogResult answer)
+        {
+            DataGridView grid = Ui.Find<DataGridView>(form, "dgvBILL");
+            grid.CurrentCell = grid.Rows[row].Cells["S_No"];
+            Ui.Answer(answer);
+            Ui.Call(form, "dgvBILL_RowHeaderMouseClick", grid, new DataGridViewCellMouseEventArgs(-1, row, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+            Ui.Pump(50);
+            if (answer == DialogResult.Yes)
+            {
+                Ui.Call(form, "txtCode_Leave", form, EventArgs.Empty);   // focus moves on from the code, as the handler makes it
+            }
+        }
+
+        static void Item(BillModify form, string code, decimal qty)
+        {
+            Ui.Find<TextBox>(form, "txtCode").Text = code;
+            Ui.Call(form, "txtCode_Leave", form, EventArgs.Empty);
+            Ui.Find<NumericUpDown>(form, "numericUpDown3").Value = qty;
+            Ui.Find<Button>(form, "btnNext").PerformClick();
+            Ui.Pump(50);
+        }
+
+        static DataTable Saved(string bill, string table, string columns) => Db.Query(Con(), "select " + columns + " from " + table + " where Bill_No=@b order by 1", "@b", bill);
+
+        [Fact]
+        public void OpenedBillShowsItsLinesCustomerAndTotals()
+        {
+            Ui.Run(() =>
+            {
+                BillModify form = Open(Start(), "BM1");
+                Assert.Equal(2, Ui.Find<DataGridView>(form, "dgvBILL").Rows.Count);
+                Assert.Equal(new[] { "BM1", "Mohan", "250.00", "36.00", "286.00", "3" },
+                    new[] { "txtBillNo", "txtCName", "txtSTotal", "txtVAT", "txtNAmount", "txtSNo" }.Select(n => Text(form, n)));
+            });
+        }
+
+        [Fact]
+        public void AddedChangedAndDeletedLinesRecomputeTheTotals()
+        {
+            Ui.Run(() =>
+            {
+                BillModify form = Open(Start(), "BM2");
+                DataGridView grid = Ui.Find<DataGridView>(form, "dgvBILL");
+                Item(form, "BI2", 3);   // a line of an item the bill has: its quantity grows to 4
+                Assert.Equal(2, grid.Rows.Count);
+                Assert.Equal("436.00", Text(form, "txtNAmount"));
+                Row(form, 0, DialogResult.Yes);   // BI1 back into the entry boxes: 1 instead of 2
+                Assert.Equal("BI1", Text(form, "txtCode"));
+                Ui.Find<NumericUpDown>(form, "numericUpDown3").Value = 1;
+                Ui.Find<Button>(form, "btnNext").PerformClick();
+                Ui.Pump(50);
+                Assert.Equal(new[] { "318.00", "100.00", "18.00" }, new[] { "txtNAmount", "txtTaxAmt", "txtVAT" }.Select(n => Text(form, n)));
+                Row(form, 1, DialogResult.No);    // BI2 deleted
+                Assert.Equal(1, grid.Rows.Count);
+                Assert.Equal("118.00", Text(form, "txtNAmount"));
+            });
+        }
+
+        [Fact]
+        public void SaveStoresTheModifiedBillAfterItsReasonIsGiven()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start();
+                BillModify form = Open(login, "BM3");
+                Item(form, "BI2", 3);
+                Ui.Find<Button>(form, "btnnextbill").PerformClick();   // the totals are taken and Save is enabled
+                Assert.True(Ui.Find<Button>(form, "btnSave").Enabled);
+                Ui.Find<Button>(form, "btnSave").PerformClick();
+                Assert.Equal(286m, Saved("BM3", "APOS_BillPrint", "Amount").Rows[0][0]);   // no reason: nothing saved
+                Ui.Messages.Clear();
+                Ui.Find<Control>(form, "cmbReason").Text = "Customer took three more towels";
+                Ui.Find<Button>(form, "btnSave").PerformClick();
+                Ui.Pump(50);
+                Assert.Contains(": BILL MODIFIED SUCCESSFULLY", Ui.Messages);
+                DataRow bill = Saved("BM3", "APOS_BillPrint", "Amount,SubTotal,NonTax_Amt,BillModify_Person").Rows[0];
+                Assert.Equal(new object[] { 436m, 400m, 200m, Company.User }, bill.ItemArray);
+                Assert.Equal(new[] { "BI1 2.000 236.00", "BI2 4.000 200.00" }, Saved("BM3", "APOS_Billing", "Item_Code,Quantity,NetAmount").Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)));
+                Assert.Equal(2, Saved("BM3", "APOS_BillModify", "Item_Code").Rows.Count);   // the lines as they were
+                Assert.Equal("MODIFY", Db.Query(Db.Login(), "select Operation from APOS_OperationalLog where Reference_No='BM3'").Rows[0][0]);
+            });
+        }
+
+        [Fact]
+        public void VoidCancelsTheBillOnceItsReasonIsGiven()
+        {
+            Ui.Run(() =>
+            {
+                BillModify form = Open(Start(), "BM5");
+                Ui.Find<Button>(form, "btnVOIDBILL").PerformClick();
+                Assert.Equal("Paid", Saved("BM5", "APOS_BillPrint", "Bill_Status").Rows[0][0]);   // no reason: refused
+                Ui.Find<Control>(form, "cmbReason").Text = "Wrong customer";
+                Ui.Answer(DialogResult.OK);
+                Ui.Find<Button>(form, "btnVOIDBILL").PerformClick();
+                Ui.Pump(50);
+                Assert.Equal("Cancelled", Saved("BM5", "APOS_BillPrint", "Bill_Status").Rows[0][0]);
+                Assert.All(Saved("BM5", "APOS_Billing", "Bill_Status").Rows.Cast<DataRow>(), r => Assert.Equal("Cancelled", r[0]));
+                Ui.Find<ComboBox>(form, "cmbPOS").Text = "";
+                Ui.Find<ComboBox>(form, "cmbPOS").Text = Pos;
+                Assert.Equal(-1, Ui.Find<ComboBox>(form, "cmbBillNo").FindStringExact("BM5"));   // no longer offered
+            });
+        }
+    }
+}
