@@ -1,8 +1,10 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using POS.Class;
 using Xunit;
 
 namespace POS.Tests
@@ -184,6 +186,82 @@ namespace POS.Tests
                 Ui.Find<ComboBox>(form, "cmbPOS").Text = "";
                 Ui.Find<ComboBox>(form, "cmbPOS").Text = Pos;
                 Assert.Equal(-1, Ui.Find<ComboBox>(form, "cmbBillNo").FindStringExact("BM5"));   // no longer offered
+            });
+        }
+        [Fact]
+        public void SaveAndPrintStoresTheBillAndWritesItsPaymentQr()
+        {
+            Ui.Run(() =>
+            {
+                Db.Insert(Con(), "AUTO_Bank", "Bank_Name", "State Bank", "AccountName", "Test Traders", "UPI", "testtraders@upi", "DefQR", "UPI QR", "DefBank", true);
+                string qr = Path.Combine(Directory.GetCurrentDirectory(), Pos + "-BM4-" + Company.Session + "PQR.jpg");
+                try
+                {
+                    BillModify form = Open(Start(), "BM4");
+                    Row(form, 1, DialogResult.No);   // the towel goes: 236.00 is left
+                    Ui.Find<Control>(form, "cmbReason").Text = "Towel returned";
+                    Ui.Find<Button>(form, "btnnextbill").PerformClick();
+                    Ui.Find<Button>(form, "btnSavePrint").PerformClick();
+                    Ui.Pump(50);
+                    Assert.Equal(236m, Saved("BM4", "APOS_BillPrint", "Amount").Rows[0][0]);
+                    Assert.Equal(new[] { "BI1" }, Saved("BM4", "APOS_Billing", "Item_Code").Rows.Cast<DataRow>().Select(r => r[0]));
+                    Assert.True(File.Exists(qr));   // the UPI payment QR of the new amount, which the bill prints
+                }
+                finally
+                {
+                    Db.Execute(Con(), "delete from AUTO_Bank");
+                    File.Delete(qr);
+                }
+            });
+        }
+
+        [Fact]
+        public void MismatchCheckOpensOnlyWithTheSecurityAssistAndGeneratesANewOne()
+        {
+            Ui.Run(() =>
+            {
+                SqlConnection con = Con();
+                Login login = Start();
+                Db.Execute(con, "delete from PCS_SECURITYASSIST");
+                Db.Insert(con, "PCS_SECURITYASSIST", "SECURITYASSIST", SECURITYASSIST.Encrypt("assist@1"));
+                Company.Open(login, "Billing", "Bill Mismatch");
+                Form form = login.OwnedForms.OfType<BILLMISMATCH>().Single();
+                Company.Fill(form, "txtSECURITYASSIST", "assist@2");
+                Ui.Find<Button>(form, "btnAUTHORIZE").PerformClick();
+                Assert.Contains(": SECURITY ASSIST WRONG...PLEASE ENTER CORRECT ONE", Ui.Messages);
+                Assert.False(Ui.Find<Button>(form, "btnCHECK").Enabled);
+                Company.Fill(form, "txtSECURITYASSIST", "assist@1");
+                Ui.Answer(DialogResult.OK);   // and generate a new one
+                Ui.Find<Button>(form, "btnAUTHORIZE").PerformClick();
+                Assert.True(Ui.Find<Button>(form, "btnCHECK").Enabled);
+                Company.Fill(form, "txtSECURITYASSISTGEN", "assist@3");
+                Ui.Find<Button>(form, "btnGENERATE").PerformClick();
+                Assert.Equal("assist@3", SECURITYASSIST.Decrypt((string)Db.Query(con, "select SECURITYASSIST from PCS_SECURITYASSIST").Rows[0][0]));
+            });
+        }
+
+        [Fact]
+        public void MismatchCheckSetsTheLinesTotalsBesideTheBillsTotals()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start();
+                Db.Execute(Con(), "delete from PCS_SECURITYASSIST");
+                Db.Insert(Con(), "PCS_SECURITYASSIST", "SECURITYASSIST", SECURITYASSIST.Encrypt("assist@1"));
+                Company.Open(login, "Billing", "Bill Mismatch");
+                Form form = login.OwnedForms.OfType<BILLMISMATCH>().Single();
+                string pos = Text(form, "cmbPOS"), loc = Ui.Field<string>(form, "defloc");
+                DateTime day = new DateTime(2001, 1, 5);   // a day of its own: lines of 100.00 + 18.00 under a bill of 120.00
+                Ins(Con(), "APOS_Billing", "Bill_No", "MM1", "Item_Code", "BI1", "Taxable_Amt", 100m, "NonTax_Amt", 0m, "NetAmount", 118m, "Bill_Status", "Paid", "POS_Code", pos, "Location", loc, "Date", day, "Session", Company.Session);
+                Ins(Con(), "APOS_BillPrint", "Bill_No", "MM1", "Taxable_Amt", 100m, "NonTax_Amt", 0m, "Round_Value", 0m, "Amount", 120m, "Bill_Status", "Paid", "POS_Code", pos, "Location", loc, "Date", day, "Session", Company.Session);
+                Company.Fill(form, "txtSECURITYASSIST", "assist@1");
+                Ui.Answer(DialogResult.Cancel);
+                Ui.Find<Button>(form, "btnAUTHORIZE").PerformClick();
+                Ui.Find<DateTimePicker>(form, "dateFROM").Value = day.AddDays(-1);
+                Ui.Find<DateTimePicker>(form, "dateTO").Value = day.AddDays(1);
+                Ui.Find<Button>(form, "btnCHECK").PerformClick();
+                Assert.Equal(new[] { "1", "1", "100", "100", "118", "120" },
+                    new[] { "txtTBILLB", "txtTBILLBP", "txtTAXAMTB", "txtTAXAMTBP", "txtAMOUNTB", "txtAMOUNTBP" }.Select(n => Text(form, n)));
             });
         }
     }
