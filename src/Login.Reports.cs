@@ -56,7 +56,7 @@ namespace POS
             AddMenu(R, "E-Sale Report", (s, e) =>
             {
                 ESaleReportForm f = new ESaleReportForm();
-                Ask(f, new[] { "POS", "From Date", "To Date" }, new[] { "", today, today }, v => f.PDData(v[1], v[0], v[2], session, firm, PosDefault(v[0])));
+                Ask(f, new[] { "POS", "Date" }, new[] { "", today }, v => f.PDData(v[1], v[0], v[1], session, firm, PosDefault(v[0])));
             });
             AddMenu(R, "Expired Items", (s, e) =>
             {

@@ -65,10 +65,9 @@ namespace POS
                 // If no session row exists, the pickers keep their designer defaults.
                 if (ds.Tables["AUTO_Session"].Rows.Count > 0)
                 {
-                    // Assigns through Text, so the stored value is parsed back into a date; an
-                    // unparsable value throws and the rest of Load is skipped.
-                    dateFROM.Text = ds.Tables["AUTO_Session"].Rows[0]["StartDate"].ToString();
-                    dateTO.Text = ds.Tables["AUTO_Session"].Rows[0]["EndDate"].ToString();
+                    // An unreadable stored date throws and the rest of Load is skipped.
+                    dateFROM.Value = Convert.ToDateTime(ds.Tables["AUTO_Session"].Rows[0]["StartDate"]);
+                    dateTO.Value = Convert.ToDateTime(ds.Tables["AUTO_Session"].Rows[0]["EndDate"]);
                 }
 
                 dateFROM.Focus();                

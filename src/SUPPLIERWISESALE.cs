@@ -104,11 +104,11 @@ namespace POS
 
                 System.Text.RegularExpressions.Regex regex1 = new System.Text.RegularExpressions.Regex(@"(\d+)[/](\d+)[/](\d+)");
                 // The first d/d/d group in the title seeds both pickers, so the default range is a
-                // single day. If a picker cannot parse it, the general catch below reports the
-                // error and the counter list is never loaded.
+                // single day. If it is not a date, the general catch below reports the error and
+                // the counter list is never loaded.
                 System.Text.RegularExpressions.Match match1 = regex1.Match(s);
-                dateTimePicker1.Text = Convert.ToString(match1.Value);
-                dateTimePicker2.Text = Convert.ToString(match1.Value);
+                dateTimePicker1.Value = Convert.ToDateTime(match1.Value);
+                dateTimePicker2.Value = Convert.ToDateTime(match1.Value);
 
                 mname = Environment.MachineName;
                 string montht = "select Active from APOS_Attributes where Attributes='SD POS' and Machine_Name=@Machine_Name";

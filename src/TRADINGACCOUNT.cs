@@ -68,8 +68,8 @@ namespace POS
                 // When no session row matches, the pickers keep their current dates.
                 if (ds.Tables["AUTO_Session"].Rows.Count > 0)
                 {
-                    dateFROM.Text = ds.Tables["AUTO_Session"].Rows[0]["StartDate"].ToString();
-                    dateTO.Text = ds.Tables["AUTO_Session"].Rows[0]["EndDate"].ToString();
+                    dateFROM.Value = Convert.ToDateTime(ds.Tables["AUTO_Session"].Rows[0]["StartDate"]);
+                    dateTO.Value = Convert.ToDateTime(ds.Tables["AUTO_Session"].Rows[0]["EndDate"]);
                 }
                 dateFROM.Focus();
             }

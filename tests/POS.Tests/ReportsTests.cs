@@ -1,0 +1,303 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ClosedXML.Excel;
+using CrystalDecisions.CrystalReports.Engine;
+using CrystalDecisions.Shared;
+using CrystalDecisions.Windows.Forms;
+using Xunit;
+
+namespace POS.Tests
+{
+    /// <summary>
+    /// The Reports menu on the sales, day book, bank, coupon, staff, enquiry and stock rows that
+    /// Seed writes into the test company's session (days past the 12th, as the dd/MM/yyyy text
+    /// that the report windows read shows).
+    /// </summary>
+    public class ReportsTests
+    {
+        static readonly int Y = Company.StartYear;
+        static readonly string May1 = "01/05/" + Y, May31 = "31/05/" + Y, May14 = "14/05/" + Y;
+        static readonly DateTime Apr10 = new DateTime(Y, 4, 10), May = new DateTime(Y, 5, 14), May20 = new DateTime(Y, 5, 20), June = new DateTime(Y, 6, 20);
+        static bool seeded;
+
+        static void Run(Action<Login> body)
+        {
+            Ui.Run(() =>
+            {
+                Login login = Company.SignIn();
+                Seed();
+                body(login);
+            });
+        }
+
+        static void Row(string table, params object[] columnValue)
+        {
+            if (!new[] { "APOS_Customer", "APOS_Supplier_Master", "APOS_DayBook_Master", "AUTO_Employee", "AUTO_EMPATTENDANCE", "AUTO_CUSTOMERENQUIRY", "AUTO_CUSTOMERFOLLOWUP" }.Contains(table))
+            {
+                columnValue = columnValue.Concat(new object[] { "Firm", Company.Firm }).ToArray();
+            }
+            string[] cols = Enumerable.Range(0, columnValue.Length / 2).Select(i => (string)columnValue[2 * i]).ToArray();
+            Db.Execute(Db.Session(Company.Firm, Company.Session), "insert into " + table + " (" + string.Join(",", cols) + ") values (@" + string.Join(",@", cols) + ")",
+                columnValue.Select((v, i) => i % 2 == 0 ? "@" + v : v).ToArray());
+        }
+
+        static void Bill(string no, DateTime date, string status, decimal amount, params object[] itemQtyNet)
+        {
+            Row("APOS_BillPrint", "Bill_No", no, "Prefix", "B", "POS_Code", "P1", "DPOS", "P1", "Location", "L1", "Date", date, "Bill_Status", status, "Sett_Type", "Bill", "Cust_Code", "C1",
+                "Taxable_Amt", amount - 10, "NonTax_Amt", 0m, "VT_Value", 5m, "ST_Value", 5m, "IGST", 0m, "Cess", 0m, "Round_Value", 0m, "Amount", amount, "Session", Company.Session);
+            for (int i = 0; i < itemQtyNet.Length; i += 3)
+            {
+                Row("APOS_Billing", "Bill_No", no, "POS_Code", "P1", "DPOS", "P1", "Location", "L1", "Date", date, "Bill_Status", status, "Sett_Type", "Bill", "ITYPE", i == 0 ? "N" : "I",
+                    "Item_Code", itemQtyNet[i], "Item_Description", "Item " + itemQtyNet[i], "Quantity", itemQtyNet[i + 1], "NetAmount", itemQtyNet[i + 2], "Item_Rate", 50m,
+                    "UnitType", "SU", "UC", itemQtyNet[i] as string == "102" ? 2m : 0m, "APur_Cost", 30m, "Pur_Cost", 40m, "Taxable_Amt", itemQtyNet[i + 2], "Session", Company.Session);
+            }
+        }
+
+        static void Seed()
+        {
+            if (seeded) return;
+            seeded = true;
+            Row("APOS_SaleInfo", "POS_Code", "P1", "Company_Name", Company.Firm);
+            Row("APOS_Customer", "Cust_Code", "C1", "Cust_Name", "Asha Rao", "Cust_MobileNo", "9811111111");
+            Row("APOS_Supplier_Master", "Supplier_Code", "S1", "Supplier_Name", "Sun Foods");
+            Row("APOS_Supplier_Master", "Supplier_Code", "S2", "Supplier_Name", "Star Mills");
+            foreach (var it in new[] { new object[] { "101", "G1", "S1", 2m }, new object[] { "102", "G2", "S2", 80m } })
+            {
+                Row("APOS_PurchaseMaster", "Item_Code", it[0], "Item_Description", "Item " + it[0], "Item_Group", it[1], "Supplier_Code", it[2], "QOH", it[3], "Minimum_Level", 5m,
+                    "Maximum_Level", 50m, "Location", "L1", "Brand", "B1", "Category", "C1", "Expire", "Y", "MRP", 60m);
+                Row("APOS_Item_Master", "Item_Code", it[0], "Location", "L1", "POS_Code", "P1", "Purchase_Tax", "5");
+            }
+            Bill("B1", May, "Billed", 150m, "101", 2m, 100m, "102", 1m, 50m);
+            Bill("B2", June, "Billed", 160m, "101", 3m, 160m);
+            Bill("B3", May, "Cancelled", 999m, "102", 9m, 999m);
+            Row("APOS_TempRate", "Item_Code", "101", "Item_Description", "Item 101", "Location", "L1", "Expiry_Date", May20, "MRP", 60m);
+            Row("APOS_DayBook_Master", "DBHead", "Rent", "DBType", "Indirect Expense");
+            Row("APOS_DayBook_Master", "DBHead", "Commission", "DBType", "Indirect Income");
+            Row("APOS_DayBook_Master", "DBHead", "Cartage", "DBType", "Direct Expense");
+            foreach (var d in new[] { new object[] { "Rent", "Payment", 700m }, new object[] { "Commission", "Receipt", 250m }, new object[] { "Cartage", "Payment", 80m } })
+            {
+                Row("APOS_DayBook_Management", "DayBook_Head", d[0], "DayBook_Type", d[1], "Amount", d[2], "Date", May, "Status", "Saved", "Settlement_Mode", "Cash", "Session", Company.Session);
+            }
+            Row("AUTO_BANKBALANCE", "Bank_Name", "SBI", "Receipt", 1000m, "Payment", 0m, "Date", Apr10, "Status", "Saved", "Session", Company.Session);
+            Row("AUTO_BANKBALANCE", "Bank_Name", "SBI", "Receipt", 0m, "Payment", 400m, "Date", May, "Status", "Saved", "Session", Company.Session, "RPNO", "PY1");
+            Row("AUTO_BANKBALANCE", "Bank_Name", "SBI", "Receipt", 0m, "Payment", 300m, "Date", May, "Status", "Cancelled", "Session", Company.Session);
+            Row("AUTO_BANKBALANCE", "Bank_Name", "SBI", "Receipt", 500m, "Payment", 0m, "Date", June, "Status", "Saved", "Session", Company.Session);
+            Row("AUTO_COUPON", "Cust_Code", "C1", "CouponNo", "CP1", "CouponAmt", 20m, "CouDate", May, "GU", "Y", "Session", Company.Session);
+            Row("AUTO_COUPON", "Cust_Code", "C1", "CouponNo", "CP2", "CouponAmt", 30m, "CouDate", May, "GU", "N", "Session", Company.Session);
+            foreach (var e in new[] { new[] { "E1", "Ravi Kumar" }, new[] { "E2", "Meena Das" } })
+            {
+                Row("AUTO_Employee", "Employee_Id", e[0], "Employee_Name", e[1]);
+                Row("AUTO_EMPATTENDANCE", "Employee_Id", e[0], "Date", May, "Present", "1", "Dsalary", 500m);
+            }
+            Row("AUTO_CUSTOMERENQUIRY", "MobileNo", "9822222222", "Name", "Kiran Shah", "EnquiryDate", May);
+            Row("AUTO_CUSTOMERFOLLOWUP", "MobNo", "9822222222", "EnqDate", May, "Followupdate", June, "FollowupStatus", "Open");
+        }
+
+        /// <summary>Opens a report window through its menu item and prompt; returns what its report exports.</summary>
+        static string Report(Login login, string item, params string[] boxText)
+        {
+            Company.Open(login, "Reports", item);
+            Form ask = login.OwnedForms.Last(f => f.Name == "ReportPrompt");
+            Company.Fill(ask, boxText);
+            Ui.Find<Button>(ask, "btnOK").PerformClick();
+            Ui.Pump();
+            ReportDocument doc = (ReportDocument)Ui.Find<CrystalReportViewer>(login.MdiChildren.Last(), "crystalReportViewer1").ReportSource;
+            Assert.True(doc != null, string.Join(" | ", Ui.Messages));
+            string file = Path.GetTempFileName();
+            doc.ExportToDisk(ExportFormatType.PortableDocFormat, file);
+            return File.ReadAllText(file);
+        }
+
+        /// <summary>The exported data rows that hold that value in a column.</summary>
+        static int Rows(string text, string value)
+        {
+            return text.Split('\n').Count(l => !l.StartsWith("PARAMETER\t") && l.Split('\t').Contains(value));
+        }
+
+        static decimal Parameter(string text, string name)
+        {
+            return decimal.Parse(text.Split('\n').Single(l => l.StartsWith("PARAMETER\t" + name + "\t")).Split('\t')[2], CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Shows a date-range sheet (SHOW), then writes it with EXCEL; returns the grid and the workbook.</summary>
+        static XLWorkbook Sheet(Login login, string item, string grid, out DataGridView rows)
+        {
+            Company.Open(login, "Reports", item);
+            Form form = login.OwnedForms.Last();
+            Ui.Find<Button>(form, "btnSHOW").PerformClick();
+            rows = Ui.Find<DataGridView>(form, grid);
+            DateTime start = DateTime.Now.AddSeconds(-1);
+            Ui.Find<Button>(form, "btnEXCEL").PerformClick();
+            return new XLWorkbook(Directory.GetFiles(Path.GetTempPath(), "Export_*.xlsx").Single(f => File.GetLastWriteTime(f) >= start));
+        }
+
+        [Fact]
+        public void MonthlySaleReportSumsEachMonthAndTheYearAndExportsAWorkbook()
+        {
+            Run(login =>
+            {
+                Company.Open(login, "Reports", "Monthly Sale Report");
+                Form form = login.OwnedForms.OfType<MonthlySaleReport>().Single();
+                Assert.Equal("P1", Ui.Find<ComboBox>(form, "cmbPOS").Text);
+                Ui.Find<Button>(form, "btnGET").PerformClick();
+                DataGridView grid = Ui.Find<DataGridView>(form, "dgvMONTHLYSR");
+                Assert.Equal(14, grid.Rows.Count);
+                Assert.Equal(new[] { "May", "1", "140.00", "150.00" }, new[] { 0, 1, 2, 9 }.Select(c => grid.Rows[1].Cells[c].Value.ToString()));
+                Assert.Equal(new[] { "Total", "2", "290.00", "310.00" }, new[] { 0, 1, 2, 9 }.Select(c => grid.Rows[13].Cells[c].Value.ToString()));
+                DateTime start = DateTime.Now;
+                Ui.Find<Button>(form, "btnEXPORTTOEXCEL").PerformClick();
+                string book = Directory.GetFiles(Path.GetTempPath(), "Book_*.xlsx").Single(f => File.GetLastWriteTime(f) >= start.AddSeconds(-1));
+                using (XLWorkbook wb = new XLWorkbook(book))
+                {
+                    Assert.Equal(Company.Firm, wb.Worksheet(1).Cell("A2").GetString());
+                    Assert.Equal("Total", wb.Worksheet(1).Cell("A22").GetString());
+                    Assert.Equal(310d, wb.Worksheet(1).Cell("J22").GetDouble());
+                }
+                Ui.Find<ComboBox>(form, "cmbMONTH").Text = "june";
+                Ui.Find<Button>(form, "btnGET").PerformClick();
+                Assert.Equal(new[] { "June", "1", "160.00" }, new[] { 0, 1, 9 }.Select(c => grid.Rows[0].Cells[c].Value.ToString()));
+                Ui.Find<ComboBox>(form, "cmbMONTH").Text = "Smarch";
+                Ui.Find<Button>(form, "btnGET").PerformClick();
+                Assert.StartsWith("Error 387", Ui.Messages.Last());
+            });
+        }
+
+        [Fact]
+        public void BankLedgerCarriesOpeningAndClosingBalances()
+        {
+            Run(login =>
+            {
+                string text = Report(login, "Bank Ledger", "txtBank", "SBI", "txtFromDate", May1, "txtToDate", May31);
+                Assert.Contains("PARAMETER\tCRAMT\t1000.00\n", text);
+                Assert.Contains("PARAMETER\tTRDR\t400.00\n", text);
+                Assert.Contains("PARAMETER\tTCRDR\t600.00\n", text);
+                Assert.Single(text.Split('\n').Where(l => l.StartsWith("SBI\t")));
+            });
+        }
+    
+        [Fact]
+        public void ProfitAndLossAccountShowsTheYearAndExportsAWorkbook()
+        {
+            Run(login =>
+            {
+                using (XLWorkbook wb = Sheet(login, "Profit & Loss Account", "dgvPLACCOUNT", out DataGridView grid))
+                {
+                    string[] sides = grid.Rows.Cast<DataGridViewRow>().SelectMany(r => new[] { 0, 2 }.Select(c => r.Cells[c].Value + "=" + string.Format("{0:0.00}", r.Cells[c + 1].Value))).ToArray();
+                    Assert.Subset(new HashSet<string>(sides), new HashSet<string> { "Rent=700.00", "Cartage=80.00", "Gross Profit=310.00", "Net Loss=470.00" });
+                    Assert.Equal("PROFIT AND LOSS SHEET", wb.Worksheet(1).Cell("A2").GetString());
+                    Assert.Contains(wb.Worksheet(1).CellsUsed(), c => c.GetString() == "Net Loss");
+                }
+            });
+        }
+
+        [Fact]
+        public void TradingAccountShowsTheYearAndExportsAWorkbook()
+        {
+            Run(login =>
+            {
+                using (XLWorkbook wb = Sheet(login, "Trading Account", "dgvTRADINGACCOUNT", out DataGridView grid))
+                {
+                    DataGridViewRow sales = grid.Rows.Cast<DataGridViewRow>().Single(r => "Sales".Equals(r.Cells["Particulars"].Value));
+                    Assert.Equal(310m, Convert.ToDecimal(sales.Cells["Credit"].Value));
+                    Assert.Contains(wb.Worksheet(1).CellsUsed(), c => c.GetString() == "Sales");
+                }
+            });
+        }
+
+        [Fact]
+        public void ProfitAndLossReportSplitsTheDayBookAndSumsTheBilledCost()
+        {
+            Run(login =>
+            {
+                string text = Report(login, "Profit & Loss Report", "txtFromDate", May1, "txtToDate", May31);
+                string[] parts = text.Split(new[] { "SUBREPORT\t" }, StringSplitOptions.None);
+                Assert.Equal(new[] { 1, 1, 1 }, new[] { "Rent", "Commission", "Cartage" }.Select(h => Rows(parts[0], h)));
+                Assert.Equal(new[] { 1, 0, 0 }, new[] { "Rent", "Commission", "Cartage" }.Select(h => Rows(parts[1], h)));
+                Assert.Equal(new[] { 0, 1, 0 }, new[] { "Rent", "Commission", "Cartage" }.Select(h => Rows(parts[2], h)));
+                // 2 x 30 + 1 x 30 / 2 (a unit conversion of 2) without tax, 2 x 40 + 40 / 2 with it.
+                Assert.Equal(75m, Parameter(text, "WOTAXBILLPURCHASE"));
+                Assert.Equal(100m, Parameter(text, "WTAXBILLPURCHASE"));
+                Assert.Equal(150m, Parameter(text, "BAMOUNT"));
+            });
+        }
+
+        [Fact]
+        public void TradingAccountReportListsDirectExpenses()
+        {
+            Run(login =>
+            {
+                string text = Report(login, "Trading Account Report", "txtFromDate", May1, "txtToDate", May31);
+                string sub = text.Split(new[] { "SUBREPORT\t" }, StringSplitOptions.None)[1];
+                Assert.True(Rows(sub, "Cartage") == 1 && Rows(sub, "Rent") == 0);
+                Assert.Equal(150m, Parameter(text, "BAMOUNT"));
+            });
+        }
+
+        [Fact]
+        public void CouponDetailListsAllOrOnlyTheCouponsNotApplied()
+        {
+            Run(login =>
+            {
+                Assert.Equal(2, Rows(Report(login, "Coupon Detail", "txtType", "ALL", "txtFromDate", May1, "txtToDate", May31), "C1"));
+                string open = Report(login, "Coupon Detail", "txtType", "N", "txtFromDate", May1, "txtToDate", May31);
+                Assert.True(Rows(open, "C1") == 1 && Rows(open, "CP2") == 1);
+            });
+        }
+
+        [Fact]
+        public void SaleReportsOfATillListTheBilledLines()
+        {
+            Run(login =>
+            {
+                // Bill B1 of 14 May: item 101 (type N) and 102; B2 falls in June, B3 is cancelled.
+                string range = "txtPOS|P1|txtFromDate|" + May1 + "|txtToDate|" + May31;
+                Assert.Equal(2, Rows(Report(login, "Department Summary", range.Split('|')), "P1"));
+                string items = Report(login, "Item Summary", range.Split('|')), itemsE = Report(login, "Item Summary (E)", range.Split('|'));
+                Assert.True(Rows(items, "102") == 1 && Rows(items, "101") == 0 && Rows(itemsE, "101") == 1 && Rows(itemsE, "102") == 0);
+                Assert.Equal(1, Rows(Report(login, "Item Sale History Bill Wise", range.Split('|')), "B1"));
+                string groups = Report(login, "Group Wise Item Sale", (range + "|txtGroup|G2").Split('|'));
+                Assert.True(Rows(groups, "102") == 1 && Rows(groups, "101") == 0);
+                string day = Report(login, "E-Sale Report", "txtPOS", "", "txtDate", May14);
+                Assert.True(Rows(day, "B1") == 1 && Rows(day, "Asha Rao") == 1);
+            });
+        }
+
+        [Fact]
+        public void StockReportsListExpiredLowAndHighStock()
+        {
+            Run(login =>
+            {
+                Assert.Equal(1, Rows(Report(login, "Expired Items", "txtLocation", "L1", "txtFromDate", May1, "txtToDate", May31), "101"));
+                Assert.Equal(1, Rows(Report(login, "Min-Max Stock", "txtLocation", "L1", "txtStock", "MIN"), "101"));
+                Assert.Equal(1, Rows(Report(login, "Min-Max Stock", "txtLocation", "L1", "txtStock", "MAX"), "102"));
+                Assert.Equal(2, Rows(Report(login, "GBC Stock", "txtDate", May14), "L1"));
+            });
+        }
+
+        [Fact]
+        public void EmployeeSalaryForAllOrOneEmployee()
+        {
+            Run(login =>
+            {
+                string all = Report(login, "Employee Salary", "txtFromDate", May1, "txtToDate", May31);
+                Assert.True(Rows(all, "E1") == 1 && Rows(all, "E2") == 1);
+                string one = Report(login, "Employee Salary", "txtFromDate", May1, "txtToDate", May31, "txtFromEmployee", "E2", "txtChoice", "ONE");
+                Assert.True(Rows(one, "E2") == 2 && Rows(one, "E1") == 0, one);
+            });
+        }
+
+        [Fact]
+        public void EnquiryFollowUpByEnquiryOrFollowUpDate()
+        {
+            Run(login =>
+            {
+                Assert.Equal(1, Rows(Report(login, "Enquiry Follow-up", "txtFromDate", May1, "txtToDate", May31, "txtType", "Enquiry"), "9822222222"));
+                Assert.Equal(0, Rows(Report(login, "Enquiry Follow-up", "txtFromDate", May1, "txtToDate", May31, "txtType", "Followup"), "9822222222"));
+            });
+        }
+    }
+}
