@@ -90,8 +90,17 @@ namespace POS
 
         private void Login_Load(object sender, EventArgs e)
         {
-            txtReportPath.Text = AppDomain.CurrentDomain.BaseDirectory;
-            cmbDrive.Items.Add(AppDomain.CurrentDomain.BaseDirectory);
+            txtReportPath.Text = DataMAccess.ProgramFolder();
+            // The drive is kept in AUTO_Drive.Drive (12 characters): the data folder under the working
+            // folder comes first, then the machine's drives.
+            cmbDrive.Items.Add(".data" + Path.DirectorySeparatorChar);
+            foreach (DriveInfo d in DriveInfo.GetDrives())
+            {
+                if (d.Name.Length <= 12 && d.DriveType == DriveType.Fixed)
+                {
+                    cmbDrive.Items.Add(d.Name);
+                }
+            }
             cmbDrive.SelectedIndex = 0;
             FirmBind();
         }
@@ -108,12 +117,16 @@ namespace POS
                 DataTable dt = new DataTable();
                 SqlDataAdapter da = new SqlDataAdapter("select Company_Name from AUTO_Firm order by Company_Name", dmac.SqlCon);
                 da.Fill(dt);
-                cmbFirm.DataSource = dt;
                 cmbFirm.DisplayMember = "Company_Name";
+                cmbFirm.DataSource = dt;
+                cmbFirm_SelectedIndexChanged(cmbFirm, EventArgs.Empty);
                 lblStatus.Text = dt.Rows.Count > 0 ? "" : "Create a company first (Company > Create Company).";
             }
             catch (SqlException ex)
             {
+                // The failed attempt would otherwise be kept by the connection pool and given back
+                // to the forms for a while after Create Company has made the database.
+                SqlConnection.ClearPool(dmac.SqlCon);
                 lblStatus.Text = "Create a company first (Company > Create Company). " + ex.Message;
             }
         }
