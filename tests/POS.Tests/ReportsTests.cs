@@ -97,7 +97,7 @@ namespace POS.Tests
             Row("AUTO_CUSTOMERFOLLOWUP", "MobNo", "9822222222", "EnqDate", May, "Followupdate", June, "FollowupStatus", "Open");
         }
 
-        /// <summary>Opens a report window through its menu item and prompt; returns what its report exports.</summary>
+        /// <summary>Opens a report window through its menu item and prompt; returns what its report exports (null: no report).</summary>
         static string Report(Login login, string item, params string[] boxText)
         {
             Company.Open(login, "Reports", item);
@@ -106,7 +106,7 @@ namespace POS.Tests
             Ui.Find<Button>(ask, "btnOK").PerformClick();
             Ui.Pump();
             ReportDocument doc = (ReportDocument)Ui.Find<CrystalReportViewer>(login.MdiChildren.Last(), "crystalReportViewer1").ReportSource;
-            Assert.True(doc != null, string.Join(" | ", Ui.Messages));
+            if (doc == null) return null;
             string file = Path.GetTempFileName();
             doc.ExportToDisk(ExportFormatType.PortableDocFormat, file);
             return File.ReadAllText(file);
@@ -175,7 +175,10 @@ namespace POS.Tests
                 Assert.Contains("PARAMETER\tCRAMT\t1000.00\n", text);
                 Assert.Contains("PARAMETER\tTRDR\t400.00\n", text);
                 Assert.Contains("PARAMETER\tTCRDR\t600.00\n", text);
-                Assert.Single(text.Split('\n').Where(l => l.StartsWith("SBI\t")));
+                Assert.True(Rows(text, "PY1") == 1 && Rows(text, "SBI") == 1);
+                int shown = Ui.Messages.Count;
+                Assert.Null(Report(login, "Bank Ledger", "txtBank", "SBI", "txtFromDate", "31/13/" + Y, "txtToDate", May31));
+                Assert.Equal(shown + 1, Ui.Messages.Count);
             });
         }
     
