@@ -40,9 +40,7 @@ namespace POS.Tests
             {
                 columnValue = columnValue.Concat(new object[] { "Firm", Company.Firm }).ToArray();
             }
-            string[] cols = Enumerable.Range(0, columnValue.Length / 2).Select(i => (string)columnValue[2 * i]).ToArray();
-            Db.Execute(Db.Session(Company.Firm, Company.Session), "insert into " + table + " (" + string.Join(",", cols) + ") values (@" + string.Join(",@", cols) + ")",
-                columnValue.Select((v, i) => i % 2 == 0 ? "@" + v : v).ToArray());
+            Db.Insert(Db.Session(Company.Firm, Company.Session), table, columnValue);
         }
 
         static void Bill(string no, DateTime date, string status, decimal amount, params object[] itemQtyNet)
