@@ -9,7 +9,7 @@ using POS.Report;
 namespace POS
 {
     /// <summary>
-    /// The Reports menu. MonthlySaleReport, PROFITLOSS and TRADINGACCOUNT read their firm and session
+    /// The Reports menu. MonthlySaleReport, PROFITLOSS, TRADINGACCOUNT and SUPPLIERWISESALE read their firm and session
     /// from the owner's title. The report windows of POS.Report take their range from the window that
     /// opens them, which the program does not have: the menu asks for the range in a plain prompt,
     /// passes it with the firm and session through the window's own method, and shows the window.
@@ -23,6 +23,7 @@ namespace POS
             AddMenu(R, "Monthly Sale Report", (s, e) => ShowOwned(new MonthlySaleReport()));
             AddMenu(R, "Profit & Loss Account", (s, e) => ShowOwned(new PROFITLOSS()));
             AddMenu(R, "Trading Account", (s, e) => ShowOwned(new TRADINGACCOUNT()));
+            AddMenu(R, "Supplier Wise Sale", (s, e) => ShowOwned(new SUPPLIERWISESALE()));
             AddMenu(R, "Profit & Loss Report", (s, e) =>
             {
                 PROFITLOSSFORM f = new PROFITLOSSFORM();
