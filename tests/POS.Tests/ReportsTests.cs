@@ -8,6 +8,7 @@ using ClosedXML.Excel;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
 using CrystalDecisions.Windows.Forms;
+using POS.Report;
 using Xunit;
 
 namespace POS.Tests
@@ -301,6 +302,36 @@ namespace POS.Tests
             {
                 Assert.Equal(1, Rows(Report(login, "Enquiry Follow-up", "txtFromDate", May1, "txtToDate", May31, "txtType", "Enquiry"), "9822222222"));
                 Assert.Equal(0, Rows(Report(login, "Enquiry Follow-up", "txtFromDate", May1, "txtToDate", May31, "txtType", "Followup"), "9822222222"));
+            });
+        }
+    
+        [Fact]
+        public void SupplierWiseSaleListsTheSalesOfTheSupplierPickedFromTheList()
+        {
+            Run(login =>
+            {
+                Company.Open(login, "Reports", "Supplier Wise Sale");
+                SUPPLIERWISESALE form = login.OwnedForms.OfType<SUPPLIERWISESALE>().Single();
+                Ui.Find<ComboBox>(form, "cmbPOS").Text = "RP1";
+                Ui.Find<DateTimePicker>(form, "dateTimePicker1").Value = new DateTime(Y, 5, 1);
+                Ui.Find<DateTimePicker>(form, "dateTimePicker2").Value = new DateTime(Y, 5, 31);
+                Ui.Call(form, "pbFRMHELP_Click", form, EventArgs.Empty);
+                Ui.Pump();
+                ListofUser list = Application.OpenForms.OfType<ListofUser>().Single();
+                DataGridView grid = Ui.Find<DataGridView>(list, "dgvHELP");
+                DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => "RS1".Equals(r.Cells[0].Value));
+                grid.CurrentCell = row.Cells[0];
+                Ui.Call(list, "dataGridView1_KeyDown", list, new KeyEventArgs(Keys.Return));
+                Ui.Pump();
+                Assert.Equal(new[] { "RS1", "RS1" }, new[] { "cmbFSupp", "cmbTSupp" }.Select(c => Ui.Find<ComboBox>(form, c).Text));
+                Ui.Find<Button>(form, "btnOK").PerformClick();
+                Ui.Pump();
+                ReportDocument doc = (ReportDocument)Ui.Find<CrystalReportViewer>(Application.OpenForms.OfType<SUPPLIERWISESALEFORM>().Single(), "crystalReportViewer1").ReportSource;
+                string file = Path.GetTempFileName();
+                doc.ExportToDisk(ExportFormatType.PortableDocFormat, file);
+                string text = File.ReadAllText(file);
+                // RB1 sold R101 (of RS1) and R102 (of RS2) on 14 May; RB2 is June's, RB3 was cancelled.
+                Assert.True(Rows(text, "R101") == 1 && Rows(text, "R102") == 0 && Rows(text, "Sun Foods") == 1, text);
             });
         }
     }
