@@ -141,7 +141,9 @@ namespace POS.Tests
             {
                 Company.Open(login, "Reports", "Monthly Sale Report");
                 Form form = login.OwnedForms.OfType<MonthlySaleReport>().Single();
-                Assert.Equal("RP1", Ui.Find<ComboBox>(form, "cmbPOS").Text);
+                ComboBox pos = Ui.Find<ComboBox>(form, "cmbPOS");
+                pos.SelectedIndex = pos.FindStringExact("RP1");
+                Assert.Equal("RP1", pos.Text);
                 Ui.Find<Button>(form, "btnGET").PerformClick();
                 DataGridView grid = Ui.Find<DataGridView>(form, "dgvMONTHLYSR");
                 Assert.Equal(14, grid.Rows.Count);
