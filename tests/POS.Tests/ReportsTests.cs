@@ -193,7 +193,7 @@ namespace POS.Tests
                     string[] sides = grid.Rows.Cast<DataGridViewRow>().SelectMany(r => new[] { 0, 2 }.Select(c => r.Cells[c].Value + "=" + string.Format("{0:0.00}", r.Cells[c + 1].Value))).ToArray();
                     // The year's sums are the procedure's (other tests' bills of the year count too).
                     Assert.Subset(new HashSet<string>(sides), new HashSet<string> { "Rent=700.00", "Cartage=80.00" });
-                    Assert.Contains(sides, x => x.StartsWith("Gross Profit="));
+                    Assert.Contains(sides, x => x.StartsWith("Gross Profit=") || x.StartsWith("Gross Loss="));
                     Assert.Equal("PROFIT AND LOSS SHEET", wb.Worksheet(1).Cell("A2").GetString());
                     Assert.Contains(wb.Worksheet(1).CellsUsed(), c => c.GetString() == "Rent");
                 }
