@@ -165,7 +165,7 @@ namespace POS.Report
                         da.SelectCommand.Parameters.AddWithValue("@ToDate", Convert.ToDateTime(TDate));
                         // Cancelled returns are left out. A NULL RISTATUS also fails the <> test
                         // in SQL, so such rows are dropped too.
-                        da.SelectCommand.Parameters.AddWithValue("@RISTATUS", "Cancelled");
+                        da.SelectCommand.Parameters.AddWithValue("@RISTATUS", "Canceled");
                         da.SelectCommand.Parameters.AddWithValue("@Session", session);
                         da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
                         dt = new DataTable();
@@ -191,7 +191,7 @@ namespace POS.Report
                         da.SelectCommand.Parameters.AddWithValue("@Location", location);
                         da.SelectCommand.Parameters.AddWithValue("@FromDate", Convert.ToDateTime(FDate));
                         da.SelectCommand.Parameters.AddWithValue("@ToDate", Convert.ToDateTime(TDate));
-                        da.SelectCommand.Parameters.AddWithValue("@RISTATUS", "Cancelled");
+                        da.SelectCommand.Parameters.AddWithValue("@RISTATUS", "Canceled");
                         da.SelectCommand.Parameters.AddWithValue("@Session", session);
                         da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
                         dt = new DataTable();
@@ -217,7 +217,7 @@ namespace POS.Report
                         da.SelectCommand.Parameters.AddWithValue("@Location", location);
                         da.SelectCommand.Parameters.AddWithValue("@FromDate", Convert.ToDateTime(FDate));
                         da.SelectCommand.Parameters.AddWithValue("@ToDate", Convert.ToDateTime(TDate));
-                        da.SelectCommand.Parameters.AddWithValue("@RISTATUS", "Cancelled");
+                        da.SelectCommand.Parameters.AddWithValue("@RISTATUS", "Canceled");
                         da.SelectCommand.Parameters.AddWithValue("@Session", session);
                         da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
                         dt = new DataTable();
@@ -240,7 +240,7 @@ namespace POS.Report
                         da.SelectCommand.Parameters.AddWithValue("@Location", location);
                         da.SelectCommand.Parameters.AddWithValue("@FromDate", Convert.ToDateTime(FDate));
                         da.SelectCommand.Parameters.AddWithValue("@ToDate", Convert.ToDateTime(TDate));
-                        da.SelectCommand.Parameters.AddWithValue("@RISTATUS", "Cancelled");
+                        da.SelectCommand.Parameters.AddWithValue("@RISTATUS", "Canceled");
                         da.SelectCommand.Parameters.AddWithValue("@Session", session);
                         da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
                         dt = new DataTable();
