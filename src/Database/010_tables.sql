@@ -1570,8 +1570,8 @@ CREATE TABLE dbo.APOS_TempRate (
     Pur_CostLP       decimal(18,2) NULL,
     QOH              decimal(18,3) NULL DEFAULT 0,
     Rate_F           decimal(18,2) NULL,
-    Rate_S           decimal(18,2) NULL,
-    Rate_T           decimal(18,2) NULL
+    Rate_S           float NULL,
+    Rate_T           float NULL
 )
 GO
 

@@ -13,7 +13,7 @@ namespace POS.Report
     /// The label sheet that the barcode screen's Show opens for its sheet sizes: the labels queued for
     /// printing (AUTO_SUBITEM, VPRINT '1') laid out across the page (three for A46X3, two for T33X35A),
     /// each with its description, a Code 128 barcode of BarCode, the printed code, MRP and rate, and the
-    /// best-before text when asked; Print sends the sheet to the default printer.
+    /// best-before text when asked, drawn into the window; Print sends the sheet to the default printer.
     /// </summary>
     public class PrintBarcodes : Form
     {
@@ -22,15 +22,17 @@ namespace POS.Report
         private int qty, next;
         private DataTable labels = new DataTable();
         private PrintDocument document = new PrintDocument();
-        private PrintPreviewControl preview;
+        private PictureBox picSheet;
         private Button btnPrint;
 
         public PrintBarcodes()
         {
-            preview = new PrintPreviewControl { Name = "preview", Dock = DockStyle.Fill, Zoom = 0.75 };
+            picSheet = new PictureBox { Name = "picSheet", SizeMode = PictureBoxSizeMode.AutoSize };
+            Panel sheet = new Panel { Dock = DockStyle.Fill, AutoScroll = true, BackColor = Color.White };
+            sheet.Controls.Add(picSheet);
             btnPrint = new Button { Name = "btnPrint", Text = "PRINT", Dock = DockStyle.Bottom, Height = 35 };
             btnPrint.Click += btnPrint_Click;
-            Controls.Add(preview);
+            Controls.Add(sheet);
             Controls.Add(btnPrint);
             Name = "PrintBarcodes";
             Text = "BARCODE LABELS";
@@ -63,7 +65,14 @@ namespace POS.Report
                     new SqlConnection(dlac.SqlCon.ConnectionString));
                 da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
                 da.Fill(labels);
-                preview.Document = document;
+                int rows = (labels.Rows.Count + Across - 1) / Across;
+                Bitmap page = new Bitmap(800, Math.Max(1, rows) * LabelHeight + 40);
+                using (Graphics g = Graphics.FromImage(page))
+                {
+                    g.Clear(Color.White);
+                    DrawLabels(g, new RectangleF(20, 20, 760, rows * LabelHeight), 0);
+                }
+                picSheet.Image = page;
             }
             catch (Exception ex)
             {
@@ -78,38 +87,50 @@ namespace POS.Report
             return writer.Write(text);
         }
 
-        private void document_PrintPage(object sender, PrintPageEventArgs e)
+        private int Across
         {
-            int across = type == "A46X3" ? 3 : 2;
-            float width = e.MarginBounds.Width / (float)across, height = 150;
+            get { return type == "A46X3" ? 3 : 2; }
+        }
+
+        private const int LabelHeight = 150;
+
+        /// <summary>Draws the labels from the first given, row by row, while rows fit; the next label to draw.</summary>
+        private int DrawLabels(Graphics g, RectangleF area, int first)
+        {
+            float width = area.Width / Across, top = area.Top;
             using (Font font = new Font(FontFamily.GenericSansSerif, 8))
             {
-                float top = e.MarginBounds.Top;
-                while (next < labels.Rows.Count && top + height <= e.MarginBounds.Bottom)
+                while (first < labels.Rows.Count && top + LabelHeight <= area.Bottom)
                 {
-                    for (int col = 0; col < across && next < labels.Rows.Count; col++, next++)
+                    for (int col = 0; col < Across && first < labels.Rows.Count; col++, first++)
                     {
-                        DataRow row = labels.Rows[next];
-                        float left = e.MarginBounds.Left + col * width;
-                        e.Graphics.DrawString(row["Description"].ToString(), font, Brushes.Black, left, top);
+                        DataRow row = labels.Rows[first];
+                        float left = area.Left + col * width;
+                        g.DrawString(row["Description"].ToString(), font, Brushes.Black, left, top);
                         if (row["BarCode"].ToString().Length > 0)
                         {
                             using (Bitmap bar = Barcode(row["BarCode"].ToString(), (int)width - 20, 50))
                             {
-                                e.Graphics.DrawImage(bar, left, top + 16);
+                                g.DrawImage(bar, left, top + 16);
                             }
                         }
-                        e.Graphics.DrawString(row["BarCode_Print"].ToString(), font, Brushes.Black, left, top + 70);
-                        e.Graphics.DrawString("MRP " + row["MRP"] + "  RATE " + row["SaleRate"], font, Brushes.Black, left, top + 86);
+                        g.DrawString(row["BarCode_Print"].ToString(), font, Brushes.Black, left, top + 70);
+                        g.DrawString("MRP " + row["MRP"] + "  RATE " + row["SaleRate"], font, Brushes.Black, left, top + 86);
                         if (prntbbd == "Y")
                         {
-                            e.Graphics.DrawString(row["BBD"].ToString(), font, Brushes.Black, left, top + 102);
+                            g.DrawString(row["BBD"].ToString(), font, Brushes.Black, left, top + 102);
                         }
-                        e.Graphics.DrawString(row["FSSAI"].ToString(), font, Brushes.Black, left, top + 118);
+                        g.DrawString(row["FSSAI"].ToString(), font, Brushes.Black, left, top + 118);
                     }
-                    top += height;
+                    top += LabelHeight;
                 }
             }
+            return first;
+        }
+
+        private void document_PrintPage(object sender, PrintPageEventArgs e)
+        {
+            next = DrawLabels(e.Graphics, e.MarginBounds, next);
             e.HasMorePages = next < labels.Rows.Count;
         }
 

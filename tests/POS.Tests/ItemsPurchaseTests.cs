@@ -233,7 +233,7 @@ namespace POS.Tests
             {
                 // The import keeps a dump of the bill's text in D:\NORVENO, which the working folder must hold.
                 string folder = Path.Combine(Path.GetTempPath(), "pdfbill" + Guid.NewGuid().ToString("N")), before = Directory.GetCurrentDirectory();
-                Directory.CreateDirectory(Path.Combine(folder, @"D:\NORVENO"));
+                Directory.CreateDirectory(Path.Combine(folder, "D:", "NORVENO"));
                 Directory.SetCurrentDirectory(folder);
                 try
                 {
