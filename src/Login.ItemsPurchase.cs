@@ -7,7 +7,7 @@ using POS.Report;
 namespace POS
 {
     /// <summary>
-    /// The Purchase menu: upload a purchase from a supplier's PDF bill, the item-wise purchase dialog
+    /// The Purchase menu: barcode labels, upload a purchase from a supplier's PDF bill, the item-wise purchase dialog
     /// (which reads the firm and session from its owner's title), and the purchase report windows. Those
     /// take their range from a window that the program does not have: the menu asks for it in a plain
     /// prompt and hands it, with the firm and session, to the window's own method.
@@ -18,6 +18,7 @@ namespace POS
         {
             const string P = "Purchase";
             string today = DateTime.Today.ToString("dd/MM/yyyy");
+            AddMenu(P, "Barcode Printing", (s, e) => ShowOwned(new BarCodePrinting()));
             AddMenu(P, "Upload Purchase from PDF", (s, e) => ShowOwned(new UploadPurchasefromPDF()));
             AddMenu(P, "Item Wise Purchase Entry (E)", (s, e) => ShowOwned(new ITEMWISEPURCHASEENTRYE()));
             AddMenu(P, "Purchase Return Report", (s, e) =>

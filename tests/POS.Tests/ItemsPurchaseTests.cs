@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -18,7 +17,7 @@ namespace POS.Tests
     /// <summary>
     /// The Purchase menu on purchases, returns, orders, acknowledgements and bills of materials that Seed
     /// writes into the test company's session under codes of their own (location PL1, till PP1, suppliers
-    /// PS1/PS2, items 501–503).
+    /// PS1/PS2, items 501–503), and the barcode screen on items of its own at the location it works in.
     /// </summary>
     public class ItemsPurchaseTests
     {
@@ -263,6 +262,148 @@ namespace POS.Tests
                     Directory.SetCurrentDirectory(before);
                     Directory.Delete(folder, true);
                 }
+            });
+        }
+
+        /// <summary>Purchase > Barcode Printing with an empty label queue, and the location it works in.</summary>
+        static Form Barcodes(Login login, out string location)
+        {
+            Db.Execute(Db.Session(Company.Firm, Company.Session), "delete from AUTO_SUBITEM where Firm=@Firm", "@Firm", Company.Firm);
+            Company.Open(login, "Purchase", "Barcode Printing");
+            Form form = login.OwnedForms.Single(f => f is BarCodePrinting);
+            location = Ui.Field<string>(form, "location");
+            Company.Fill(form, "cmbPOS", "PP1");
+            return form;
+        }
+
+        /// <summary>An item at the location: its barcode, 12 in stock, MRP 30, rates 28, the given second rate and 0.</summary>
+        static void Item(string location, string code, string barcode, double rateS = 0)
+        {
+            Row("APOS_PurchaseMaster", "Item_Code", code, "Item_Description", "Item " + code, "BarCode", barcode, "BarCode_Print", "P" + code, "QOH", 12m, "Location", location);
+            Row("APOS_TempRate", "Item_Code", code, "POS_Code", "PP1", "Location", location, "MRP", 30m, "Rate_F", 28.0, "Rate_S", rateS, "Rate_T", 0.0, "ModifyDate", May);
+        }
+
+        static void Add(Form form, string code, string qty)
+        {
+            Ui.Find<TextBox>(form, "textBox1").Text = code;
+            Company.Fill(form, "textBox2", qty);
+            Ui.Find<Button>(form, "btnADD").PerformClick();
+        }
+
+        /// <summary>Prints the queue in a one-across size through its template; the filled template of the last label.</summary>
+        static string Print(Form form, string size)
+        {
+            File.WriteAllText(DataMAccess.ProgramFolder() + size + ".prn", "FIRM1|DESCRIPTION1|!10500746679|00746679|MRP1|RATE1|BBD1|IPKDDATE1|B/B6MONTHS1|BATCH021926|FSSAINo1|WQTY1");
+            Ui.Find<ComboBox>(form, "cmbPSIZE").SelectedItem = size;
+            Ui.Find<Button>(form, "btnPRINT").PerformClick();
+            return File.ReadAllText(DataMAccess.ProgramFolder() + "PCSNPTEMPBAT.txt").TrimEnd();
+        }
+
+        static DataTable Queue()
+        {
+            return Db.Query(Db.Session(Company.Firm, Company.Session), "select Code,MRP,SaleRate,BATCHNO,BBD,FSSAI,BTYPE from AUTO_SUBITEM where Firm=@Firm and VPRINT='1' order by ID", "@Firm", Company.Firm);
+        }
+
+        [Fact]
+        public void BarcodeLabelsOfChosenItemsAndRatesAreQueuedAndPrintedThroughTheSizesTemplate()
+        {
+            Run(login =>
+            {
+                Form form = Barcodes(login, out string location);
+                Item(location, "511", "8901234");
+                Item(location, "512", "89012345", 25);
+                Add(form, "511", "x");
+                Assert.Contains("Input string was not in a correct format.", Ui.Messages.Last());
+                Assert.Empty(Queue().Rows);
+                Ui.Find<TextBox>(form, "textBox1").Text = "511";
+                Assert.Equal(new[] { "Item 511", "12.000", "30.00", "28.00" }, new[] { "txtPARTICULAR", "label9", "textBox3", "textBox4" }.Select(n => Ui.Find<Control>(form, n).Text));
+                Add(form, "511", "2");
+                // A second rate at the item's MRP opens the rate list; the rate chosen there goes on the label.
+                Timer pick = new Timer { Interval = 100 };
+                pick.Tick += (s, e) =>
+                {
+                    RATELIST list = Application.OpenForms.OfType<RATELIST>().FirstOrDefault(f => f.Visible);
+                    if (list == null) return;
+                    DataGridView rates = Ui.Find<DataGridView>(list, "dgvRATE");
+                    rates.CurrentCell = rates.Rows[1].Cells[0];
+                    Ui.Call(list, "RATELIST_KeyDown", list, new KeyEventArgs(Keys.Return));
+                };
+                pick.Start();
+                Ui.Find<TextBox>(form, "textBox1").Text = "512";
+                pick.Stop();
+                Assert.Equal("25", Ui.Find<TextBox>(form, "textBox4").Text);
+                Company.Fill(form, "txtBATCHNO", "B7", "txtYMD", "6", "cmbYMD", "MONTHS", "txtWQTY", "500 G");
+                Ui.Find<DateTimePicker>(form, "datePKD").Value = May;
+                foreach (string box in new[] { "chkPKD", "chkBBD", "chkFSSAI" }) Ui.Find<CheckBox>(form, box).Checked = true;
+                Company.Fill(form, "textBox2", "1");
+                Ui.Find<Button>(form, "btnADD").PerformClick();
+                Assert.Equal(new[] { "511|30.00|28.00|||", "511|30.00|28.00|||", "512|30.00|25|B7|BBD - 90 days|FSSAI No. 12345678901234" },
+                    Queue().Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray.Take(6))));
+                Assert.All(Queue().Rows.Cast<DataRow>(), r => Assert.Equal("NOR", r["BTYPE"]));
+                Assert.Equal("Test Traders|Item 512|!10589012345|89012345|30.00|25|BBD - 90 days|PKD. 14/05/" + Y + "|B/B 6 MONTHS|BATCH  B7|FSSAI No. 12345678901234|500 G",
+                    Print(form, "T50X25S"));
+                Assert.Empty(Queue().Rows);
+                Assert.Empty(Db.Query(Db.Session(Company.Firm, Company.Session), "select IROW from APOS_TEMPSI where IFIRMCOL1=@Firm", "@Firm", Company.Firm).Rows);
+            });
+        }
+
+        [Fact]
+        public void LabelBarcodeCommandFollowsTheBarcodesLength()
+        {
+            Run(login =>
+            {
+                Form form = Barcodes(login, out string location);
+                foreach (var (code, barcode, command) in new[] { ("521", "7", "!1047|7|"), ("522", "8901234", "!105890123!1004|8901234|"), ("523", "89012345", "!10589012345|89012345|") })
+                {
+                    Item(location, code, barcode);
+                    Add(form, code, "1");
+                    Assert.Contains("|Item " + code + "|" + command, Print(form, "T25X25S"));
+                }
+            });
+        }
+
+        [Fact]
+        public void PurchaseWiseLabelsComeFromThePurchaseChosenInTheReferenceList()
+        {
+            Run(login =>
+            {
+                Form form = Barcodes(login, out string location);
+                Item(location, "531", "5310");
+                Item(location, "532", "5320");
+                foreach (var (code, qty) in new[] { ("531", 2m), ("532", 1m) })
+                {
+                    Row("APOS_PurchaseEntry", "Reference_No", "PB1", "Pur_EntryNo", "PE1", "Supplier_Name", "Paper Co", "PESTATUS", "Completed", "Item_Code", code, "Item_Description", "Item " + code,
+                        "Quantity", qty, "Batch_No", "X" + code, "Location", location, "Session", Company.Session);
+                }
+                Ui.Find<RadioButton>(form, "radioButton4").Checked = true;
+                Ui.Call(form, "pictureBox2_Click", form, EventArgs.Empty);
+                ListofUser list = Application.OpenForms.OfType<ListofUser>().Single();
+                DataGridView refs = Ui.Find<DataGridView>(list, "dgvHELP");
+                refs.CurrentCell = refs.Rows[0].Cells[0];
+                Ui.Call(list, "dataGridView1_KeyDown", list, new KeyEventArgs(Keys.Return));
+                Ui.Find<Button>(form, "btnADD").PerformClick();
+                Assert.Equal(new[] { "531|30.00|28.00|X531|PUR", "531|30.00|28.00|X531|PUR", "532|30.00|28.00|X532|PUR" },
+                    Queue().Rows.Cast<DataRow>().Select(r => string.Join("|", r["Code"], r["MRP"], r["SaleRate"], r["BATCHNO"], r["BTYPE"])));
+            });
+        }
+
+        [Fact]
+        public void LabelSheetShowsTheQueuedLabelsWithReadableBarcodes()
+        {
+            Run(login =>
+            {
+                Form form = Barcodes(login, out string location);
+                Item(location, "541", "8905541");
+                Add(form, "541", "2");
+                Ui.Find<ComboBox>(form, "cmbPSIZE").SelectedItem = "A46X3";
+                Ui.Find<Button>(form, "btnSHOW").PerformClick();
+                Ui.Pump();
+                Form sheet = Application.OpenForms.OfType<Report.PrintBarcodes>().Single();
+                Assert.Equal(2, Ui.Field<DataTable>(sheet, "labels").Rows.Count);
+                ZXing.Result read = new ZXing.BarcodeReader().Decode((System.Drawing.Bitmap)Ui.Find<PictureBox>(sheet, "picSheet").Image);
+                Assert.Equal("8905541", read.Text);
+                Ui.Find<Button>(sheet, "btnPrint").PerformClick();
+                Assert.Contains("No printer is installed.", Ui.Messages.Last());
             });
         }
     }
