@@ -132,8 +132,8 @@ namespace POS
         }
 
         /// <summary>
-        /// Sends a filled label template to the named printer as one document, through the printing
-        /// system; false when there is no such printer (nothing is printed then).
+        /// Sends a filled label template to the named printer (the default one when no name is set) as one
+        /// document, through the printing system; false when there is no such printer (nothing is printed then).
         /// </summary>
         public static bool SendBytesToPrinter(string szPrinterName, IntPtr pBytes, int dwCount)
         {
@@ -144,7 +144,10 @@ namespace POS
             using (Font font = new Font(FontFamily.GenericMonospace, 8))
             {
                 doc.DocumentName = di.pDocName;
-                doc.PrinterSettings.PrinterName = szPrinterName;
+                if (!string.IsNullOrEmpty(szPrinterName))
+                {
+                    doc.PrinterSettings.PrinterName = szPrinterName;
+                }
                 if (PrinterSettings.InstalledPrinters.Count == 0 || !doc.PrinterSettings.IsValid)
                 {
                     return false;
