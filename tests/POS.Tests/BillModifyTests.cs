@@ -145,6 +145,30 @@ namespace POS.Tests
         }
 
         [Fact]
+        public void BillDiscountIsSpreadOverTheLinesWithOverallDiscountOn()
+        {
+            Ui.Run(() =>
+            {
+                Ins(Con(), "APOS_Attributes", "Attributes", "Overall Discount", "Active", "True", "Machine_Name", Environment.MachineName);
+                try
+                {
+                    BillModify form = Open(Start(), "BM6");
+                    Ui.Find<RadioButton>(form, "rbtnP").Checked = true;
+                    Ui.Find<TextBox>(form, "txtDiscPer").Text = "10";
+                    Ui.Call(form, "txtDiscPer_Leave", form, EventArgs.Empty);
+                    DataGridView grid = Ui.Find<DataGridView>(form, "dgvBILL");
+                    Assert.Equal("25.00", Text(form, "txtDiscAmt"));   // 10 % of 250.00; each line gives 10 %, its tax stays on the full value
+                    Assert.Equal(new[] { "20.00 216.00", "5.00 45.00" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["TRDDISC_Value"].FormattedValue + " " + r.Cells["Net_Amount"].FormattedValue));
+                    Assert.Equal(new[] { "200.00", "36.00", "261.00" }, new[] { "txtTaxAmt", "txtVAT", "txtNAmount" }.Select(n => Text(form, n)));
+                }
+                finally
+                {
+                    Db.Execute(Con(), "delete from APOS_Attributes where Attributes='Overall Discount'");
+                }
+            });
+        }
+
+        [Fact]
         public void SaveStoresTheModifiedBillAfterItsReasonIsGiven()
         {
             Ui.Run(() =>
