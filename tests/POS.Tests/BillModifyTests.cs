@@ -37,6 +37,7 @@ namespace POS.Tests
                 Ins(con, "APOS_DefaultLocation", "Location", Loc, "Default_Set", "True");
                 Db.Insert(con, "APOS_Settlement_Master", "Settlement_Code", "C", "Settlement_Mode", "C - CASH PAYMENT");
                 Db.Insert(con, "APOS_Customer", "Cust_Code", "BC1", "Title", "Mr", "Cust_Name", "Mohan", "Cust_StateType", "INTRA", "Cust_MobileNo", "9811111111", "DueDays", 0, "Value", 0m, "Point", 0m);
+                Db.Insert(con, "APOS_Customer", "Cust_Code", "BC2", "Title", "Ms", "Cust_Name", "Leela", "Cust_StateType", "INTRA", "Cust_Identifier", "CARD2", "AD", "1", "DueDays", 0, "Value", 0m, "Point", 50m);
                 Db.Insert(con, "APOS_Tax_Structure", "S_No", "90", "Tax_Structure_Code", "NT", "Factor", 0m, "TaxOn", "On Value", "STax", "Extra", "Cummulative_Type", "Percentage", "Tax_Type", "N-NonTaxable", "Tax_Serial_No", "0");
                 Db.Insert(con, "APOS_Tax_Structure", "S_No", "91", "Tax_Structure_Code", "SGST9", "Factor", 9m, "TaxOn", "On Value", "STax", "Extra", "Cummulative_Type", "Percentage", "Tax_Type", "T-Taxable", "Tax_Serial_No", "0");
                 Db.Insert(con, "APOS_Tax_Structure", "S_No", "92", "Tax_Structure_Code", "GST18", "Factor", 9m, "TaxOn", "On Tax", "STax", "Extra", "Cummulative_Type", "Percentage", "Tax_Type", "T-Taxable", "Tax_Serial_No", "91");
@@ -53,7 +54,7 @@ namespace POS.Tests
         }
 
         /// <summary>A bill of today: 2 x BI1 at 100 + 18 % (236.00) and 1 x BI2 at 50 untaxed: 286.00.</summary>
-        static void SaveBill(string bill)
+        static void SaveBill(string bill, string cust = "BC1")
         {
             SqlConnection con = Con();
             object[] Line(string sno, string item, string name, decimal qty, decimal rate, decimal half, string tax) => new object[] {
@@ -61,19 +62,19 @@ namespace POS.Tests
                 "Discount_Percentage", 0m, "Discount", 0m, "VAT_Percentage", half * 2 > 0 ? 18m : 0m, "VAT", half * 2, "Taxable_Amt", half > 0 ? qty * rate : 0m, "NonTax_Amt", half > 0 ? 0m : qty * rate,
                 "NetAmount", qty * rate + 2 * half, "Tax_Code", tax, "Type", "Billed", "ST", half > 0 ? "9" : "NT", "ST_Value", half, "VT", half > 0 ? "9" : "NT", "VT_Value", half, "MRP", 120m, "ITYPE", "I",
                 "CessPer", 0m, "CessAmt", 0m, "TRDDISCPER", 0m, "TRDDISCAMT", 0m, "PDISCPER", 0m, "PDISCAMT", 0m, "COUDISCPER", 0m, "COUDISCAMT", 0m, "SalePerson", "", "SPCommPer", 0m, "SPCommAmt", 0m,
-                "Pur_Cost", 60m, "APur_Cost", 60m, "Pur_GST", "NT", "SUOM", "PCS", "MUOM", "PCS", "UC", 0m, "UnitType", "MU", "Cust_Code", "BC1", "Bill_Status", "Paid", "Sett_Type", "Bill",
+                "Pur_Cost", 60m, "APur_Cost", 60m, "Pur_GST", "NT", "SUOM", "PCS", "MUOM", "PCS", "UC", 0m, "UnitType", "MU", "Cust_Code", cust, "Bill_Status", "Paid", "Sett_Type", "Bill",
                 "POS_Code", Pos, "DPOS", Pos, "Location", Loc, "Date", DateTime.Today, "Session", Company.Session };
             Ins(con, "APOS_Billing", Line("1", "BI1", "Steel Glass", 2, 100, 18, "GST18"));
             Ins(con, "APOS_Billing", Line("2", "BI2", "Cotton Towel", 1, 50, 0, "NT"));
-            Ins(con, "APOS_BillPrint", "Bill_No", bill, "Cust_Code", "BC1", "SubTotal", 250m, "Taxable_Amt", 200m, "NonTax_Amt", 50m, "VAT", 36m, "Amount", 286m, "Cash", 286m,
+            Ins(con, "APOS_BillPrint", "Bill_No", bill, "Cust_Code", cust, "SubTotal", 250m, "Taxable_Amt", 200m, "NonTax_Amt", 50m, "VAT", 36m, "Amount", 286m, "Cash", 286m,
                 "Bill_Status", "Paid", "Sett_Type", "Bill", "Sett_Mode", "C", "Point", 0m, "Point_Discount", "0", "PointAmt_Discount", 0m, "RefPoint", 0m, "CouAmt", 0m, "CNAmt", 0m, "Loyality_Card", 0m, "OADType", "P", "Special_Discount", "0", "Special_DiscAmt", 0m, "RCM", false, "CalPointAct", false, "RefPointAct", false, "ConsActive", false,
                 "Advance_Amt", 0m, "Balance_Amt", 0m, "BInvoiceType", "B2CS", "CBillType", "Default", "OrderType", "M-Customer", "POS_Code", Pos, "DPOS", Pos, "Location", Loc, "Date", DateTime.Today, "Session", Company.Session);
         }
 
         /// <summary>Opens Billing > Bill Modify and picks the POS and the bill, as the cashier does.</summary>
-        static BillModify Open(Login login, string bill)
+        static BillModify Open(Login login, string bill, string cust = "BC1")
         {
-            SaveBill(bill);
+            SaveBill(bill, cust);
             Company.Open(login, "Billing", "Bill Modify");
             BillModify form = login.MdiChildren.OfType<BillModify>().Last();
             Ui.Find<ComboBox>(form, "cmbPOS").Text = Pos;
@@ -190,6 +191,24 @@ namespace POS.Tests
                 Assert.Equal(new[] { "BI1 2.000 236.00", "BI2 4.000 200.00" }, Saved("BM3", "APOS_Billing", "Item_Code,Quantity,NetAmount").Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)));
                 Assert.Equal(2, Saved("BM3", "APOS_BillModify", "Item_Code").Rows.Count);   // the lines as they were
                 Assert.Equal("MODIFY", Db.Query(Db.Login(), "select Operation from APOS_OperationalLog where Reference_No='BM3'").Rows[0][0]);
+            });
+        }
+
+        [Fact]
+        public void SaveGivesTheCardHolderPointsOnTheNewAmount()
+        {
+            Ui.Run(() =>
+            {
+                BillModify form = Open(Start(), "BM7", "BC2");   // a card holder with 50 points
+                Ui.Find<CheckBox>(form, "chkCalPoint").Checked = true;
+                Ui.Find<RadioButton>(form, "rbtnpercent").Checked = true;
+                Ui.Find<TextBox>(form, "txtPoint").Text = "2";   // 2 % of the bill
+                Ui.Find<Control>(form, "cmbReason").Text = "Points on the bill";
+                Ui.Find<Button>(form, "btnnextbill").PerformClick();
+                Ui.Find<Button>(form, "btnSave").PerformClick();
+                Ui.Pump(50);
+                Assert.Equal(5.72m, Saved("BM7", "APOS_BillPrint", "Point").Rows[0][0]);   // 2 % of 286.00
+                Assert.Equal(55.72m, Db.Query(Con(), "select Point from APOS_Customer where Cust_Code='BC2'").Rows[0][0]);
             });
         }
 
