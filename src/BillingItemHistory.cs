@@ -119,8 +119,8 @@ namespace POS
 				this.con = new SqlConnection(this.dlac.SqlCon.ConnectionString);
 				// Both pickers start on the same date, the first d/d/d group in the title.
 				string text3 = new System.Text.RegularExpressions.Regex("(\\d+)[/](\\d+)[/](\\d+)").Match(text).Value;
-				this.dateTimePicker1.Text = text3;
-				this.dateTimePicker2.Text = text3;
+				this.dateTimePicker1.Value = Convert.ToDateTime(text3);
+				this.dateTimePicker2.Value = Convert.ToDateTime(text3);
 				this.mname = Environment.MachineName;
 				this.cmd = new SqlCommand("ATTRIBUTESRECORD", this.con);
 				this.cmd.CommandType = CommandType.StoredProcedure;
