@@ -36,7 +36,7 @@ namespace POS.Tests
             Db.Insert(Con, "APOS_SaleInfo", "POS_Code", Pos, "Firm", Company.Firm, "Default_SettlementMode", "Cash", "Company_Name", Company.Firm);
             Db.Insert(Con, "APOS_DefaultLocation", "Location", Loc, "Default_Set", "True", "Firm", Company.Firm);
             Db.Insert(Con, "APOS_LocationAssign", "POS_Code", Pos, "Location", Loc, "Firm", Company.Firm);
-            Db.Insert(Con, "APOS_Customer", "Cust_Code", "OC1", "Cust_Name", "Asha", "Cust_Identifier", "OLC1", "Value", 50m);
+            Db.Insert(Con, "APOS_Customer", "Cust_Code", "OC1", "Cust_Name", "Asha", "Cust_Identifier", "OLC1", "Value", 50m, "Cust_Status", "Active");
             foreach (string item in new[] { "OI1", "OI2" })
             {
                 Db.Insert(Con, "APOS_PurchaseMaster", "Item_Code", item, "Item_Description", "Item " + item, "QOH", 10m, "FQOH", 10m, "UOM", "PCS", "Location", Loc, "Firm", Company.Firm);
@@ -213,6 +213,27 @@ namespace POS.Tests
         }
 
         [Fact]
+        public void CustomerListHandsTheChosenCustomerToTheCancellation()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Company.SignIn();
+                Bill("B311", "Pending");
+                Form form = Operation(login, 2, "B311");
+                Ui.Call(form, "Bill_Operation_KeyDown", form, new KeyEventArgs(Keys.F5));
+                Ui.Pump();
+                ListofUser list = form.OwnedForms.OfType<ListofUser>().Single();
+                Assert.Equal("Customer Code for Bill Cancellation", list.Text);
+                Ui.Find<TextBox>(list, "txtSearch").Text = "OC1";
+                DataGridView grid = Ui.Find<DataGridView>(list, "dgvHELP");
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                Ui.Call(list, "dataGridView1_KeyDown", list, new KeyEventArgs(Keys.Return));
+                Ui.Pump();
+                Assert.Equal(new[] { "OC1", "Asha" }, new[] { Ui.Find<TextBox>(form, "txtBCId").Text, Ui.Find<TextBox>(form, "txtBCustName").Text });
+            });
+        }
+
+        [Fact]
         public void UndoesACancellationAndTakesTheStockOutAgain()
         {
             Ui.Run(() =>
@@ -286,7 +307,7 @@ namespace POS.Tests
             Ui.Messages.Clear();
             Form[] before = login.MdiChildren;
             Company.Open(login, "Billing", item);
-            Form ask = login.OwnedForms.Single(f => f.Name == "BillPrompt" && f.Visible);
+            Form ask = login.OwnedForms.Single(f => f.Name == "ReportPrompt" && f.Visible);
             Company.Fill(ask, nameText);
             Ui.Find<Button>(ask, "btnOK").PerformClick();
             Ui.Pump();
