@@ -135,15 +135,15 @@ namespace POS
         /// </summary>
         private void Ask(Form report, string[] labels, string[] values, Action<string[]> pass)
         {
-            Form ask = new Form { Name = "ReportPrompt", Text = report.Text, FormBorderStyle = FormBorderStyle.FixedDialog, MaximizeBox = false, MinimizeBox = false, ClientSize = new Size(380, 50 + 30 * labels.Length) };
+            Form ask = new Form { Name = "ReportPrompt", Text = report.Text, FormBorderStyle = FormBorderStyle.FixedDialog, MaximizeBox = false, MinimizeBox = false, ClientSize = new Size(400, 50 + 30 * labels.Length) };
             TextBox[] boxes = new TextBox[labels.Length];
             for (int i = 0; i < labels.Length; i++)
             {
                 ask.Controls.Add(new Label { Text = labels[i], Location = new Point(12, 15 + 30 * i), AutoSize = true });
-                boxes[i] = new TextBox { Name = "txt" + new string(labels[i].TakeWhile(c => c != '(').Where(char.IsLetter).ToArray()), Text = values[i], Location = new Point(160, 12 + 30 * i), Width = 200 };
+                boxes[i] = new TextBox { Name = "txt" + new string(labels[i].TakeWhile(c => c != '(').Where(char.IsLetter).ToArray()), Text = values[i], Location = new Point(190, 12 + 30 * i), Width = 190 };
                 ask.Controls.Add(boxes[i]);
             }
-            Button ok = new Button { Name = "btnOK", Text = "&OK", Location = new Point(285, 15 + 30 * labels.Length) };
+            Button ok = new Button { Name = "btnOK", Text = "&OK", Location = new Point(305, 15 + 30 * labels.Length) };
             ok.Click += (s, e) =>
             {
                 pass(boxes.Select(b => b.Text.Trim()).ToArray());

@@ -89,7 +89,7 @@ namespace POS.Tests
         static string Report(Login login, string item, params string[] nameText)
         {
             Company.Open(login, "Purchase", item);
-            Form ask = login.OwnedForms.Last(f => f.Name == "PurchasePrompt");
+            Form ask = login.OwnedForms.Last(f => f.Name == "ReportPrompt");
             Company.Fill(ask, nameText);
             Ui.Find<Button>(ask, "btnOK").PerformClick();
             Ui.Pump();
@@ -201,7 +201,7 @@ namespace POS.Tests
             Run(login =>
             {
                 Company.Open(login, "Purchase", "Purchase Return Report");
-                Form ask = login.OwnedForms.Last(f => f.Name == "PurchasePrompt");
+                Form ask = login.OwnedForms.Last(f => f.Name == "ReportPrompt");
                 Company.Fill(ask, "txtLocation", "PL1", "txtFromDate", "31/02/" + Y);
                 Ui.Find<Button>(ask, "btnOK").PerformClick();
                 Ui.Pump();
