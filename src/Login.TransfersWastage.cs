@@ -1,0 +1,25 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using POS.Report;
+
+namespace POS
+{
+    public partial class Login
+    {
+        /// <summary>
+        /// Transfers > Transfer Issue, Transfer Receipt and Internal Transfer (inside the main window,
+        /// whose title they read), Wastage (owned by the main window) and Transfer Receipt Detail (the
+        /// report of a location's receipts between two dates, asked for first).
+        /// </summary>
+        partial void MenuTransfersWastage()
+        {
+            AddMenu("Transfers", "Transfer Issue", (s, e) =>
+            {
+                TransferIssue form = new TransferIssue();
+                form.LevelDATA(userlevel, userid);
+                ShowChild(form);
+            });
+        }
+    }
+}

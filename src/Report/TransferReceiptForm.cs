@@ -1,0 +1,62 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Windows.Forms;
+using CrystalDecisions.CrystalReports.Engine;
+
+namespace POS.Report
+{
+    /// <summary>
+    /// The printed transfer receipt: the lines saved under one reference number at the location of the
+    /// form that prints it, on the report TRANSFERRECEIPT.rpt of the report folder.
+    /// </summary>
+    public class TransferReceiptForm : Form
+    {
+        private readonly CrystalDecisions.Windows.Forms.CrystalReportViewer crystalReportViewer1 = new CrystalDecisions.Windows.Forms.CrystalReportViewer();
+        private string refno, location, session, firm;
+
+        public TransferReceiptForm()
+        {
+            crystalReportViewer1.Name = "crystalReportViewer1";
+            crystalReportViewer1.Dock = DockStyle.Fill;
+            Controls.Add(crystalReportViewer1);
+            Name = "TransferReceiptForm";
+            Text = "TRANSFER RECEIPT";
+            Load += TransferReceiptForm_Load;
+        }
+
+        /// <summary>The reference number, the location box of the opener, session and firm; called before Show.</summary>
+        public void RDATA(string rno, ComboBox loc, string ssn, string fm)
+        {
+            refno = rno;
+            location = loc.Text.Trim();
+            session = ssn;
+            firm = fm;
+        }
+
+        private void TransferReceiptForm_Load(object sender, EventArgs e)
+        {
+            try
+            {
+                DataLAccess dlac = new DataLAccess();
+                dlac.CreateConnection(firm, session);
+                SqlDataAdapter da = new SqlDataAdapter("select * from APOS_Transfer_Receipt where Reference_No=@Reference_No and Location=@Location and TRSTATUS<>'Cancelled' and Session=@Session and Firm=@Firm", dlac.SqlCon);
+                da.SelectCommand.Parameters.AddWithValue("@Reference_No", refno);
+                da.SelectCommand.Parameters.AddWithValue("@Location", location);
+                da.SelectCommand.Parameters.AddWithValue("@Session", session);
+                da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
+                DataTable dt = new DataTable();
+                da.Fill(dt);
+                ReportDocument rd = new ReportDocument();
+                rd.Load(DataMAccess.ProgramFolder() + "TRANSFERRECEIPT.rpt");
+                rd.SetDataSource(dt);
+                rd.SetParameterValue("FIRM", firm);
+                crystalReportViewer1.ReportSource = rd;
+            }
+            catch (SqlException ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+    }
+}

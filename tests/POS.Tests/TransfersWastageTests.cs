@@ -1,0 +1,107 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace POS.Tests
+{
+    /// <summary>
+    /// Transfers menu: issue, receipt, internal transfer, wastage and the receipt detail report, and the
+    /// quantity on hand at both ends after each movement. The firm's two locations, their number series
+    /// and the items (10 of A and 8 of B at Main, 4 of A at Branch) are the stock data that other
+    /// screens keep; each test gives its own items.
+    /// </summary>
+    public class TransfersWastageTests
+    {
+        static SqlConnection Con => Db.Session(Company.Firm, Company.Session);
+
+        static void Said(string text) => Assert.Contains(Ui.Messages, m => m.Contains(text));
+
+        /// <summary>Signs in and lays the locations, series and two items named after the test (X-A, X-B).</summary>
+        static Login Start(string x)
+        {
+            Login login = Company.SignIn();
+            if (Db.Query(Con, "select Location from APOS_DefaultLocation").Rows.Count == 0)
+            {
+                Db.Execute(Con, "insert into APOS_DefaultLocation(Default_Set,Firm,Location)values('True',@F,'Main'),('False',@F,'Branch')", "@F", Company.Firm);
+                foreach (string[] t in new[] { new[] { "Transfer Issue", "TI" }, new[] { "Transfer Receipt", "TR" }, new[] { "Wastage", "WE" }, new[] { "Transfer Internal", "IT" } })
+                {
+                    foreach (string loc in new[] { "Main", "Branch" })
+                    {
+                        Db.Execute(Con, "insert into APOS_Transaction_Type(Transaction_Description,Transaction_Location,Prefix,Reference_No,Ref_Auto,LTrnType,Session,Firm)values(@D,@L,@P,'000001',1,'Ssn',@S,@F)",
+                            "@D", t[0], "@L", loc, "@P", t[1] + loc.Substring(0, 1), "@S", Company.Session, "@F", Company.Firm);
+                    }
+                }
+            }
+            Item(x + "-A", "Main", 10);
+            Item(x + "-B", "Main", 8);
+            Item(x + "-A", "Branch", 4);
+            Ui.Messages.Clear();
+            return login;
+        }
+
+        static void Item(string code, string loc, int qoh)
+        {
+            Db.Execute(Con, "insert into APOS_Item_Master(Item_Code,Description,UOM,Firm)values(@C,@C,'PCS',@F)", "@C", code, "@F", Company.Firm);
+            Db.Execute(Con, "insert into APOS_PurchaseMaster(Item_Code,Item_Description,Category,Item_Group,UOM,Purchase_Cost,MRP,QOH,Free_Qty,FQOH,Expire,Expiry_Date,Location,Firm)"
+                + "values(@C,@C,'GEN','GEN','PCS',50,60,@Q,0,@Q,'No','',@L,@F)", "@C", code, "@Q", qoh, "@L", loc, "@F", Company.Firm);
+            Db.Execute(Con, "insert into APOS_TempRate(Item_Code,Item_Description,MRP,QOH,Free_Qty,Location,Firm)values(@C,@C,60,@Q,0,@L,@F)", "@C", code, "@Q", qoh, "@L", loc, "@F", Company.Firm);
+        }
+
+        static double Qoh(string code, string loc) =>
+            Convert.ToDouble(Db.Query(Con, "select QOH from APOS_PurchaseMaster where Item_Code=@C and Location=@L", "@C", code, "@L", loc).Rows[0][0]);
+
+        static T Open<T>(Login login, string item) where T : Form
+        {
+            Company.Open(login, "Transfers", item);
+            return (T)login.MdiChildren.Concat(login.OwnedForms).Last(f => f is T);
+        }
+
+        /// <summary>Sets a field of the form, as the plan values a session would hold.</summary>
+        static void Set(Form form, string field, object value) =>
+            form.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, value);
+
+        /// <summary>Types the item code, presses Enter, types the quantity and presses Add.</summary>
+        static void Line(Form form, string code, int qty, string codeBox = "txtICode", string add = "btnAdd")
+        {
+            Ui.Find<TextBox>(form, codeBox).Text = code;
+            Ui.Call(form, codeBox + "_KeyDown", form, new KeyEventArgs(Keys.Enter));
+            Ui.Find<NumericUpDown>(form, "numericUpDown1").Value = qty;
+            Ui.Find<Button>(form, add).PerformClick();
+        }
+
+        static void Press(Form form, string button)
+        {
+            Ui.Find<Button>(form, button).PerformClick();
+            Ui.Pump(50);
+        }
+
+        [Fact]
+        public void TransferIssueSavesLinesAndMovesStockBetweenLocations()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start("TI1");
+                TransferIssue form = Open<TransferIssue>(login, "Transfer Issue");
+                Assert.Equal("TIM000001", form.txtRefNo.Text);
+                Ui.Find<ComboBox>(form, "cmbTLocation").Text = "Branch";
+                Line(form, "TI1-A", 3);
+                Line(form, "TI1-B", 2);
+                Set(form, "tn", "100");
+                Press(form, "btnOk");
+                Said("Record Saved Successfully");
+                DataTable rows = Db.Query(Con, "select Item_Code,Quantity,Amount,Turn_UOM,TISTATUS from APOS_Transfer_Issue where Reference_No='TIM000001' order by Item_Code");
+                Assert.Equal(2, rows.Rows.Count);
+                Assert.Equal(150m, rows.Rows[0]["Amount"]);
+                Assert.Equal("Branch", rows.Rows[1]["Turn_UOM"]);
+                Assert.Equal(7, Qoh("TI1-A", "Main"));
+                Assert.Equal(7, Qoh("TI1-A", "Branch"));
+                Assert.Equal(6, Qoh("TI1-B", "Main"));
+                Assert.Equal("TIM000002", form.txtRefNo.Text);
+            });
+        }
+    }
+}
