@@ -86,21 +86,102 @@ namespace POS.Tests
             {
                 Login login = Start("TI1");
                 TransferIssue form = Open<TransferIssue>(login, "Transfer Issue");
-                Assert.Equal("TIM000001", form.txtRefNo.Text);
+                string refno = form.txtRefNo.Text;
+                Assert.StartsWith("TIM0000", refno);
                 Ui.Find<ComboBox>(form, "cmbTLocation").Text = "Branch";
                 Line(form, "TI1-A", 3);
                 Line(form, "TI1-B", 2);
                 Set(form, "tn", "100");
                 Press(form, "btnOk");
                 Said("Record Saved Successfully");
-                DataTable rows = Db.Query(Con, "select Item_Code,Quantity,Amount,Turn_UOM,TISTATUS from APOS_Transfer_Issue where Reference_No='TIM000001' order by Item_Code");
+                DataTable rows = Db.Query(Con, "select Item_Code,Quantity,Amount,Turn_UOM,TISTATUS from APOS_Transfer_Issue where Reference_No=@R order by Item_Code", "@R", refno);
                 Assert.Equal(2, rows.Rows.Count);
                 Assert.Equal(150m, rows.Rows[0]["Amount"]);
                 Assert.Equal("Branch", rows.Rows[1]["Turn_UOM"]);
                 Assert.Equal(7, Qoh("TI1-A", "Main"));
                 Assert.Equal(7, Qoh("TI1-A", "Branch"));
                 Assert.Equal(6, Qoh("TI1-B", "Main"));
-                Assert.Equal("TIM000002", form.txtRefNo.Text);
+                Assert.Equal("TIM" + (int.Parse(refno.Substring(3)) + 1).ToString("000000"), form.txtRefNo.Text);
+            });
+        }
+
+        /// <summary>Saves an issue of 3 of X-A from Main to Branch and returns its number.</summary>
+        static string Issue(TransferIssue form, string x)
+        {
+            string refno = form.txtRefNo.Text;
+            Ui.Find<ComboBox>(form, "cmbTLocation").Text = "Branch";
+            Line(form, x + "-A", 3);
+            Set(form, "tn", "100");
+            Press(form, "btnOk");
+            return refno;
+        }
+
+        [Fact]
+        public void TransferIssueModifiedPutsStockBackAndMovesTheNewLines()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start("TI2");
+                TransferIssue form = Open<TransferIssue>(login, "Transfer Issue");
+                string refno = Issue(form, "TI2");
+                Ui.Find<RadioButton>(form, "rbtnMODIFY").Checked = true;
+                form.PassValue1(refno, "");
+                Assert.Equal("Branch", Ui.Find<ComboBox>(form, "cmbTLocation").Text);
+                Line(form, "TI2-B", 2);
+                Press(form, "btnOk");
+                Said("Record Saved Successfully");
+                Assert.Equal(2, Db.Query(Con, "select Item_Code from APOS_Transfer_Issue where Reference_No=@R", "@R", refno).Rows.Count);
+                Assert.Equal(7, Qoh("TI2-A", "Main"));
+                Assert.Equal(7, Qoh("TI2-A", "Branch"));
+                Assert.Equal(6, Qoh("TI2-B", "Main"));
+            });
+        }
+
+        [Fact]
+        public void TransferIssueDeletedIsCancelledAndStockReturns()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start("TI3");
+                TransferIssue form = Open<TransferIssue>(login, "Transfer Issue");
+                string refno = Issue(form, "TI3");
+                Ui.Find<RadioButton>(form, "rbtnMODIFY").Checked = true;
+                form.PassValue1(refno, "");
+                Ui.Answer(DialogResult.OK);
+                Press(form, "btnDelete");
+                Said("Transfer Issue Deleted Succesfully");
+                Assert.Equal("Cancelled", Db.Query(Con, "select distinct TISTATUS from APOS_Transfer_Issue where Reference_No=@R", "@R", refno).Rows[0][0]);
+                Assert.Equal(10, Qoh("TI3-A", "Main"));
+                Assert.Equal(4, Qoh("TI3-A", "Branch"));
+                Assert.Equal("DELETE", Db.Query(Db.Login(), "select Operation from APOS_OperationalLog where Reference_No=@R order by Log_Date desc", "@R", refno).Rows[0][0]);
+            });
+        }
+
+        [Fact]
+        public void TransferIssueRefusesWrongInputStockBeyondHandAndPlanLimit()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start("TI4");
+                Db.Execute(Con, "insert into APOS_Attributes(Attributes,Active,Machine_Name,Firm)values('Do not allow Negative TI QOH','True',@M,@F)", "@M", Environment.MachineName, "@F", Company.Firm);
+                TransferIssue form = Open<TransferIssue>(login, "Transfer Issue");
+                DataGridView grid = Ui.Find<DataGridView>(form, "dgvTI");
+                Press(form, "btnOk");
+                Assert.Equal(0, grid.Rows.Count);
+                Ui.Find<ComboBox>(form, "cmbTLocation").Text = "Main";
+                Line(form, "TI4-A", 1);
+                Said("BOTH LOCATION SHOULD NOT BE SAME");
+                Ui.Find<ComboBox>(form, "cmbTLocation").Text = "Branch";
+                Press(form, "btnOk");
+                Said("MUST BE ONE ITEM IN A TRANSFER ISSUE");
+                Line(form, "TI4-A", 11);
+                Said("Quantity should be less than or equal to Curr. QOH");
+                Assert.Equal(0, grid.Rows.Count);
+                Line(form, "TI4-A", 10);
+                Press(form, "btnOk");
+                Said("You can't create more than  Transfer Issue");
+                Assert.Equal(10, Qoh("TI4-A", "Main"));
+                Assert.Equal(0, Db.Query(Con, "select Item_Code from APOS_Transfer_Issue where Item_Code='TI4-A'").Rows.Count);
             });
         }
     }
