@@ -20,6 +20,12 @@ namespace POS
                 form.LevelDATA(userlevel, userid);
                 ShowChild(form);
             });
+            AddMenu("Transfers", "Wastage", (s, e) =>
+            {
+                Wastage form = new Wastage();
+                form.LevelDATA(userlevel, userid);
+                ShowOwned(form);
+            });
         }
     }
 }

@@ -1785,12 +1785,25 @@ CREATE TABLE dbo.APOS_UserHelp (
 GO
 
 CREATE TABLE dbo.APOS_Wastage (
-    Date         datetime NULL,
-    Firm         nvarchar(120) NULL,
-    POS_Code     nvarchar(50) NULL,
-    Reference_No nvarchar(50) NULL,
-    Session      nvarchar(20) NULL,
-    WSTATUS      nvarchar(50) NULL
+    Amount           decimal(18,2) NULL,
+    Cal_Vat          decimal(18,2) NULL,
+    Date             datetime NULL,
+    Firm             nvarchar(120) NULL,
+    Item_Code        nvarchar(50) NULL,
+    Item_Description nvarchar(200) NULL,
+    MRP              decimal(18,2) NULL,
+    MUOM             nvarchar(50) NULL,
+    POS_Code         nvarchar(50) NULL,
+    Quantity         decimal(18,3) NULL,
+    Rate             decimal(18,2) NULL,
+    Reference_No     nvarchar(50) NULL,
+    Session          nvarchar(20) NULL,
+    SUOM             nvarchar(50) NULL,
+    Tax_Code         nvarchar(50) NULL,
+    UC               decimal(18,3) NULL,
+    UnitType         nvarchar(50) NULL,
+    UOM              nvarchar(50) NULL,
+    WSTATUS          nvarchar(50) NULL
 )
 GO
 

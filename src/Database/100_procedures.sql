@@ -41,7 +41,7 @@ BEGIN
 END
 GO
 
--- Callers: SALERETURN.5.cs, OrderBooking.8.cs, Transfer_Receipt.3.cs, CustomerProfile.2.cs, TransferIssue.3.cs
+-- Callers: SALERETURN.5.cs, OrderBooking.8.cs, Transfer_Receipt.3.cs, CustomerProfile.2.cs, TransferIssue.3.cs, Wastage.Added.cs
 CREATE PROCEDURE SP_CHECKDBCONFIG
     @Action nvarchar(20),
     @TN nvarchar(120) = NULL,
@@ -86,6 +86,9 @@ BEGIN
             AND (ISNULL(@PLANTYPE, '') <> 'M' OR (DATEPART(mm, Date) = DATEPART(mm, @TranDate) AND DATEPART(yyyy, Date) = DATEPART(yyyy, @TranDate)))
     ELSE IF @Action = 'Receipt'
         SELECT @Count = COUNT(DISTINCT Reference_No) FROM APOS_Transfer_Receipt WHERE Session = @Session AND Firm = @Firm
+            AND (ISNULL(@PLANTYPE, '') <> 'M' OR (DATEPART(mm, Date) = DATEPART(mm, @TranDate) AND DATEPART(yyyy, Date) = DATEPART(yyyy, @TranDate)))
+    ELSE IF @Action = 'Wastage'
+        SELECT @Count = COUNT(DISTINCT Reference_No) FROM APOS_Wastage WHERE Session = @Session AND Firm = @Firm
             AND (ISNULL(@PLANTYPE, '') <> 'M' OR (DATEPART(mm, Date) = DATEPART(mm, @TranDate) AND DATEPART(yyyy, Date) = DATEPART(yyyy, @TranDate)))
     ELSE IF @Action = 'Customer'
         SELECT @Count = COUNT(*) FROM APOS_Customer

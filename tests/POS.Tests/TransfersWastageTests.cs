@@ -184,5 +184,49 @@ namespace POS.Tests
                 Assert.Equal(0, Db.Query(Con, "select Item_Code from APOS_Transfer_Issue where Item_Code='TI4-A'").Rows.Count);
             });
         }
+
+        [Fact]
+        public void WastageSavesLinesAndTakesThemOutOfStock()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start("WE1");
+                Wastage form = Open<Wastage>(login, "Wastage");
+                string refno = form.txtRefNo.Text;
+                Line(form, "WE1-A", 4, "txtCode");
+                Line(form, "WE1-B", 1, "txtCode");
+                Set(form, "tn", "100");
+                Press(form, "btnSave");
+                Said("Record Saved Successfully");
+                DataTable rows = Db.Query(Con, "select Item_Code,Quantity,Amount,POS_Code from APOS_Wastage where Reference_No=@R order by Item_Code", "@R", refno);
+                Assert.Equal(2, rows.Rows.Count);
+                Assert.Equal(200m, rows.Rows[0]["Amount"]);
+                Assert.Equal("Main", rows.Rows[1]["POS_Code"]);
+                Assert.Equal(6, Qoh("WE1-A", "Main"));
+                Assert.Equal(7, Qoh("WE1-B", "Main"));
+                Assert.Equal(4, Qoh("WE1-A", "Branch"));
+                Assert.NotEqual(refno, form.txtRefNo.Text);
+            });
+        }
+
+        [Fact]
+        public void WastageRefusesEmptyEntryStockBeyondHandAndPlanLimit()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start("WE2");
+                Db.Execute(Con, "insert into APOS_Attributes(Attributes,Active,Machine_Name,Firm)values('Do Not Allow Negative WASTAGE QOH','True',@M,@F)", "@M", Environment.MachineName, "@F", Company.Firm);
+                Wastage form = Open<Wastage>(login, "Wastage");
+                Press(form, "btnSave");
+                Said("MUST BE ONE ITEM IN A WASTAGE");
+                Line(form, "WE2-A", 11, "txtCode");
+                Said("Quantity should be less than or equal to Curr. QOH");
+                Assert.Equal(0, Ui.Find<DataGridView>(form, "dgvWASTAGE").Rows.Count);
+                Line(form, "WE2-A", 10, "txtCode");
+                Press(form, "btnSave");
+                Said("You can't create more than  Wastage");
+                Assert.Equal(10, Qoh("WE2-A", "Main"));
+            });
+        }
     }
 }
