@@ -20,6 +20,7 @@ namespace POS
                 form.LevelDATA(userlevel, userid);
                 ShowChild(form);
             });
+            AddMenu("Transfers", "Internal Transfer", (s, e) => ShowChild(new Transfer_Internal()));
             AddMenu("Transfers", "Wastage", (s, e) =>
             {
                 Wastage form = new Wastage();

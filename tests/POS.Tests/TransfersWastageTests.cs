@@ -18,7 +18,7 @@ namespace POS.Tests
     {
         static SqlConnection Con => Db.Session(Company.Firm, Company.Session);
 
-        static void Said(string text) => Assert.Contains(Ui.Messages, m => m.Contains(text));
+        static void Said(string text) => Assert.True(Ui.Messages.Any(m => m.Contains(text)), text + " not in: " + string.Join(" | ", Ui.Messages));
 
         /// <summary>Signs in and lays the locations, series and two items named after the test (X-A, X-B).</summary>
         static Login Start(string x)
@@ -46,8 +46,8 @@ namespace POS.Tests
         static void Item(string code, string loc, int qoh)
         {
             Db.Execute(Con, "insert into APOS_Item_Master(Item_Code,Description,UOM,Firm)values(@C,@C,'PCS',@F)", "@C", code, "@F", Company.Firm);
-            Db.Execute(Con, "insert into APOS_PurchaseMaster(Item_Code,Item_Description,Category,Item_Group,UOM,Purchase_Cost,MRP,QOH,Free_Qty,FQOH,Expire,Expiry_Date,Location,Firm)"
-                + "values(@C,@C,'GEN','GEN','PCS',50,60,@Q,0,@Q,'No','',@L,@F)", "@C", code, "@Q", qoh, "@L", loc, "@F", Company.Firm);
+            Db.Execute(Con, "insert into APOS_PurchaseMaster(Item_Code,Item_Description,Category,Item_Group,UOM,Purchase_Cost,MRP,QOH,Free_Qty,FQOH,Expire,Expiry_Date,ReOrder_Qty,ReOrder_Level,Minimum_Level,Maximum_Level,Location,Firm)"
+                + "values(@C,@C,'GEN','GEN','PCS',50,60,@Q,0,@Q,'No','31/12/2030',0,0,0,0,@L,@F)", "@C", code, "@Q", qoh, "@L", loc, "@F", Company.Firm);
             Db.Execute(Con, "insert into APOS_TempRate(Item_Code,Item_Description,MRP,QOH,Free_Qty,Location,Firm)values(@C,@C,60,@Q,0,@L,@F)", "@C", code, "@Q", qoh, "@L", loc, "@F", Company.Firm);
         }
 
@@ -226,6 +226,55 @@ namespace POS.Tests
                 Press(form, "btnSave");
                 Said("You can't create more than  Wastage");
                 Assert.Equal(10, Qoh("WE2-A", "Main"));
+            });
+        }
+
+        [Fact]
+        public void InternalTransferSavesLinesAndMovesStockCreatingTheItemWhereMissing()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start("IT1");
+                Transfer_Internal form = Open<Transfer_Internal>(login, "Internal Transfer");
+                string refno = form.txtRefNo.Text;
+                Ui.Find<ComboBox>(form, "cmbToLocation").Text = "Branch";
+                form.PassValue1("E01", "Ravi");
+                Line(form, "IT1-A", 3);
+                Line(form, "IT1-B", 2);
+                Press(form, "btnGETotal");
+                Press(form, "btnOk");
+                Said("Record Saved Successfully");
+                DataTable rows = Db.Query(Con, "select Item_Code,Quantity,To_Location,Received_By from APOS_Transfer_Internal where Reference_No=@R order by Item_Code", "@R", refno);
+                Assert.Equal(2, rows.Rows.Count);
+                Assert.Equal("E01", rows.Rows[0]["Received_By"]);
+                Assert.Equal(7, Qoh("IT1-A", "Main"));
+                Assert.Equal(7, Qoh("IT1-A", "Branch"));
+                Assert.Equal(6, Qoh("IT1-B", "Main"));
+                Assert.Equal(2, Qoh("IT1-B", "Branch"));
+                Assert.NotEqual(refno, form.txtRefNo.Text);
+            });
+        }
+
+        [Fact]
+        public void InternalTransferRefusesSameLocationsMissingReceiverAndStockBeyondHand()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start("IT2");
+                Transfer_Internal form = Open<Transfer_Internal>(login, "Internal Transfer");
+                Ui.Find<ComboBox>(form, "cmbToLocation").Text = "Branch";
+                Line(form, "IT2-A", 11);
+                Said("Transfer Quantity Should be less than or equal to QOH");
+                Assert.Equal(0, Ui.Find<DataGridView>(form, "dgvTI").Rows.Count);
+                Ui.Find<ComboBox>(form, "cmbToLocation").Text = "Main";
+                Line(form, "IT2-A", 2);
+                Press(form, "btnGETotal");
+                Press(form, "btnOk");
+                Said("From location & To location should not be same");
+                Ui.Find<ComboBox>(form, "cmbToLocation").Text = "Branch";
+                Press(form, "btnOk");
+                Assert.Equal(0, Db.Query(Con, "select Item_Code from APOS_Transfer_Internal where Item_Code='IT2-A'").Rows.Count);
+                Assert.Equal(10, Qoh("IT2-A", "Main"));
             });
         }
     }
