@@ -277,5 +277,27 @@ namespace POS.Tests
                 Assert.Equal(10, Qoh("IT2-A", "Main"));
             });
         }
+
+        [Fact]
+        public void TransferReceiptDetailShowsTheLocationsReceiptsOfThePeriod()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start("RD1");
+                foreach (string[] r in new[] { new[] { "RD-TR10", "RD1-A", "Completed" }, new[] { "RD-TR9", "RD1-B", "Completed" }, new[] { "RD-TR8", "RD1-A", "Cancelled" } })
+                {
+                    Db.Execute(Con, "insert into APOS_Transfer_Receipt(Location,Turn_UOM,Reference_No,Date,Item_Code,Item_Description,Quantity,Rate,Amount,TRSTATUS,Session,Firm)"
+                        + "values('Main','Branch',@R,@D,@C,@C,2,50,100,@S,@N,@F)", "@R", r[0], "@D", DateTime.Today, "@C", r[1], "@S", r[2], "@N", Company.Session, "@F", Company.Firm);
+                }
+                Company.Open(login, "Transfers", "Transfer Receipt Detail");
+                Form ask = login.OwnedForms.Last(f => f.Name == "TransferRangePrompt");
+                Company.Fill(ask, "txtLocation", "Main");
+                Press(ask, "btnOK");
+                Form report = login.MdiChildren.Last(f => f is POS.Report.TRANSFERRECEIPTDETAIL);
+                DataGridView grid = (DataGridView)Ui.Find<Control>(report, "crystalReportViewer1").Controls[0];
+                string[] refs = grid.Rows.Cast<DataGridViewRow>().Select(g => g.Cells["Reference_No"].Value.ToString()).Where(v => v.StartsWith("RD-")).ToArray();
+                Assert.Equal(new[] { "RD-TR9", "RD-TR10" }, refs);
+            });
+        }
     }
 }
