@@ -193,7 +193,7 @@ namespace POS
                     cmd.Parameters.AddWithValue("@RoundValue", txtRNDVALUE.Text.Trim());
 
                     cmd.Parameters.AddWithValue("@Transfer_IssueNo", txtTINO.Text.Trim());
-                    cmd.Parameters.AddWithValue("@TransferDate", Convert.ToDateTime(dateTI.Text));
+                    cmd.Parameters.AddWithValue("@TransferDate", dateTI.Value.Date);
 
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
