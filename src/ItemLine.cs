@@ -60,6 +60,16 @@ namespace POS
             taxcode.Text = r["Tax"].ToString();
         }
 
+        /// <summary>
+        /// The reference number that a help list hands on as id and name (one of them is the date):
+        /// the part before the first comma, as the transfer issue list joins number, location and remark.
+        /// </summary>
+        public static string RefNo(string id, string nm)
+        {
+            DateTime when;
+            return (DateTime.TryParse(id, out when) ? nm : id).Split(',')[0].Trim();
+        }
+
         public static void Log(SqlConnection mcon, string form, string operation, string refno, string uid, string machine, string firm, string session)
         {
             SqlCommand cmd = new SqlCommand("insert into APOS_OperationalLog(Form_Name,Operation,Reference_No,User_Id,Machine_Name,Log_Date,Firm,Session)values(@Form_Name,@Operation,@Reference_No,@User_Id,@Machine_Name,@Log_Date,@Firm,@Session)", mcon);

@@ -20,6 +20,12 @@ namespace POS
                 form.LevelDATA(userlevel, userid);
                 ShowChild(form);
             });
+            AddMenu("Transfers", "Transfer Receipt", (s, e) =>
+            {
+                Transfer_Receipt form = new Transfer_Receipt();
+                form.LevelDATA(userlevel, userid);
+                ShowChild(form);
+            });
             AddMenu("Transfers", "Internal Transfer", (s, e) => ShowChild(new Transfer_Internal()));
             AddMenu("Transfers", "Wastage", (s, e) =>
             {

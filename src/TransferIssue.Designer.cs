@@ -90,11 +90,13 @@ namespace POS
             this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
             this.rbtnMODIFY.CheckedChanged += new System.EventHandler(this.rbtnMODIFY_CheckedChanged);
             this.txtICode.KeyDown += new KeyEventHandler(this.txtICode_KeyDown);
+            this.pictureBox1.Click += new System.EventHandler(this.pictureBox1_Click);
             this.txtRemark.KeyPress += new KeyPressEventHandler(this.txtRemark_KeyPress);
             this.txtIRemark.KeyPress += new KeyPressEventHandler(this.txtIRemark_KeyPress);
             this.txtTranAmt.KeyPress += new KeyPressEventHandler(this.txtTranAmt_KeyPress);
             this.numericUpDown1.ValueChanged += new System.EventHandler(this.numericUpDown1_ValueChanged);
             this.txtRate.TextChanged += new System.EventHandler(this.txtRate_TextChanged);
+            this.cmbLocation.SelectedIndexChanged += new System.EventHandler(this.cmbLocation_SelectedIndexChanged);
             this.cmbLocation.KeyDown += new KeyEventHandler(this.cmbLocation_KeyDown);
             this.cmbTLocation.KeyDown += new KeyEventHandler(this.cmbTLocation_KeyDown);
             this.txtRefNo.KeyPress += new KeyPressEventHandler(this.txtRefNo_KeyPress);

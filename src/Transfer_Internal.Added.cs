@@ -53,18 +53,28 @@ namespace POS
                 Bind(cmbFLocation, Table("select Location from APOS_DefaultLocation where Firm=@Firm order by Default_Set desc, Location"), "Location", 0);
                 Bind(cmbToLocation, Table("select Location from APOS_DefaultLocation where Firm=@Firm order by Location"), "Location", -1);
                 Bind(cmbTSCode, Table("select Tax_Structure_Code from APOS_Tax_Structure where Status='A-Active' order by Tax_Structure_Code"), "Tax_Structure_Code", -1);
-                dt = Table("select Prefix,Reference_No from APOS_Transaction_Type where Transaction_Description='Transfer Internal' and Transaction_Location=@Location and Session=@Session and Firm=@Firm",
-                    "@Location", cmbFLocation.Text.Trim(), "@Session", session);
-                if (dt.Rows.Count > 0)
-                {
-                    string last = dt.Rows[0]["Reference_No"].ToString();
-                    txtRefNo.Text = dt.Rows[0]["Prefix"] + (Convert.ToInt32(last) + 1).ToString(new string('0', last.Length));
-                }
+                cmbFLocation_SelectedIndexChanged(cmbFLocation, EventArgs.Empty);
                 ActiveControl = cmbToLocation;
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>The next number of the from location's series: the last one handed out (Reference_No), plus one.</summary>
+        private void cmbFLocation_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (session == null)
+            {
+                return;
+            }
+            DataTable dt = Table("select Prefix,Reference_No from APOS_Transaction_Type where Transaction_Description='Transfer Internal' and Transaction_Location=@Location and Session=@Session and Firm=@Firm",
+                "@Location", cmbFLocation.Text.Trim(), "@Session", session);
+            if (dt.Rows.Count > 0)
+            {
+                string last = dt.Rows[0]["Reference_No"].ToString();
+                txtRefNo.Text = dt.Rows[0]["Prefix"] + (Convert.ToInt32(last) + 1).ToString(new string('0', last.Length));
             }
         }
 
@@ -125,6 +135,7 @@ namespace POS
         /// </summary>
         public void PassValue2(string id, string nm)
         {
+            id = ItemLine.RefNo(id, nm);
             DataTable dt = Table("select * from APOS_Transfer_Internal where Reference_No=@Reference_No and From_Location=@From_Location and Session=@Session",
                 "@Reference_No", id, "@From_Location", cmbFLocation.Text.Trim(), "@Session", session);
             if (dt.Rows.Count == 0)

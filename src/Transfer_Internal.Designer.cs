@@ -63,6 +63,7 @@ namespace POS
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             this.btnGETotal.Click += new System.EventHandler(this.btnGETotal_Click);
             this.btnOk.Click += new System.EventHandler(this.btnOk_Click);
+            this.cmbFLocation.SelectedIndexChanged += new System.EventHandler(this.cmbFLocation_SelectedIndexChanged);
             this.txtICode.KeyDown += new KeyEventHandler(this.txtICode_KeyDown);
 
             this.ClientSize = new System.Drawing.Size(970, 520);

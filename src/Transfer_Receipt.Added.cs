@@ -77,6 +77,7 @@ namespace POS
         /// </summary>
         public void PassValue1(string id, string nm)
         {
+            id = ItemLine.RefNo(id, nm);
             GETRESET();
             txtRefNo.Text = id;
             da = new SqlDataAdapter("select * from APOS_Transfer_Receipt where Reference_No=@Reference_No and Location=@Location and TRSTATUS<>'Cancelled' and Session=@Session and Firm=@Firm", con);
@@ -108,12 +109,30 @@ namespace POS
             cmbSTType.Enabled = false;
         }
 
+        /// <summary>Modify: the location's saved documents in the help list, which hands the one picked to PassValue1.</summary>
+        private void pictureBox1_Click(object sender, EventArgs e)
+        {
+            ListofUser f2 = new ListofUser(this);
+            f2.TXTSSNData("Help Ref No for Transfer Receipt", cmbLocation, firm, session);
+            f2.Owner = this;
+            f2.Show();
+        }
+
         private void txtICode_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Enter && txtICode.Text.Trim().Length > 0)
             {
                 PassValue(txtICode.Text.Trim(), "");
                 numericUpDown1.Focus();
+            }
+        }
+
+        /// <summary>A new document's number follows the chosen location's series.</summary>
+        private void cmbLocation_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (session != null && rbtnNEW.Checked)
+            {
+                GETTRSERIES();
             }
         }
 

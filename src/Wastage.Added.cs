@@ -70,6 +70,15 @@ namespace POS
             }
         }
 
+        /// <summary>The next number follows the chosen location's series.</summary>
+        private void cmbPOS_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (session != null)
+            {
+                GETWESERIES();
+            }
+        }
+
         /// <summary>
         /// Writes the item line into the grid: over the same item's line when there is one, else as a
         /// new numbered line; value is quantity x rate, and the tax of the structure is added to it.

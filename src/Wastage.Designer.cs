@@ -52,6 +52,7 @@ namespace POS
             this.btnAdd.Click += new System.EventHandler(this.btnAdd_Click);
             this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
             this.btnExit.Click += new System.EventHandler(this.btnExit_Click);
+            this.cmbPOS.SelectedIndexChanged += new System.EventHandler(this.cmbPOS_SelectedIndexChanged);
             this.txtCode.KeyDown += new KeyEventHandler(this.txtCode_KeyDown);
 
             this.ClientSize = new System.Drawing.Size(820, 490);

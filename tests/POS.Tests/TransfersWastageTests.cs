@@ -24,7 +24,7 @@ namespace POS.Tests
         static Login Start(string x)
         {
             Login login = Company.SignIn();
-            if (Db.Query(Con, "select Location from APOS_DefaultLocation").Rows.Count == 0)
+            if (Db.Query(Con, "select Location from APOS_DefaultLocation where Location='Main'").Rows.Count == 0)
             {
                 Db.Execute(Con, "insert into APOS_DefaultLocation(Default_Set,Firm,Location)values('True',@F,'Main'),('False',@F,'Branch')", "@F", Company.Firm);
                 foreach (string[] t in new[] { new[] { "Transfer Issue", "TI" }, new[] { "Transfer Receipt", "TR" }, new[] { "Wastage", "WE" }, new[] { "Transfer Internal", "IT" } })
@@ -54,10 +54,15 @@ namespace POS.Tests
         static double Qoh(string code, string loc) =>
             Convert.ToDouble(Db.Query(Con, "select QOH from APOS_PurchaseMaster where Item_Code=@C and Location=@L", "@C", code, "@L", loc).Rows[0][0]);
 
+        /// <summary>Opens the form from the menu and chooses Main, the location the test's stock is at.</summary>
         static T Open<T>(Login login, string item) where T : Form
         {
             Company.Open(login, "Transfers", item);
-            return (T)login.MdiChildren.Concat(login.OwnedForms).Last(f => f is T);
+            T form = (T)login.MdiChildren.Concat(login.OwnedForms).Last(f => f is T);
+            ComboBox location = new[] { "cmbLocation", "cmbPOS", "cmbFLocation" }.Select(n => form.Controls.Find(n, true)).First(c => c.Length > 0).Cast<ComboBox>().First();
+            location.SelectedIndex = location.FindStringExact("Main");
+            Ui.Pump(50);
+            return form;
         }
 
         /// <summary>Sets a field of the form, as the plan values a session would hold.</summary>
@@ -71,6 +76,21 @@ namespace POS.Tests
             Ui.Call(form, codeBox + "_KeyDown", form, new KeyEventArgs(Keys.Enter));
             Ui.Find<NumericUpDown>(form, "numericUpDown1").Value = qty;
             Ui.Find<Button>(form, add).PerformClick();
+        }
+
+        /// <summary>Modify's reference help: the help list of saved documents, the one numbered refno picked with Enter.</summary>
+        static void PickRef(Form form, string refno)
+        {
+            Ui.Find<RadioButton>(form, "rbtnMODIFY").Checked = true;
+            Ui.Call(form, "pictureBox1_Click", form, EventArgs.Empty);
+            Ui.Pump();
+            ListofUser list = form.OwnedForms.OfType<ListofUser>().Last();
+            DataGridView grid = Ui.Find<DataGridView>(list, "dgvHELP");
+            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells.Cast<DataGridViewCell>().Any(c => Convert.ToString(c.Value).StartsWith(refno)));
+            grid.CurrentCell = row.Cells[0];
+            row.Selected = true;
+            Ui.Call(list, "dataGridView1_KeyDown", list, new KeyEventArgs(Keys.Return));
+            Ui.Pump(100);
         }
 
         static void Press(Form form, string button)
@@ -124,8 +144,7 @@ namespace POS.Tests
                 Login login = Start("TI2");
                 TransferIssue form = Open<TransferIssue>(login, "Transfer Issue");
                 string refno = Issue(form, "TI2");
-                Ui.Find<RadioButton>(form, "rbtnMODIFY").Checked = true;
-                form.PassValue1(refno, "");
+                PickRef(form, refno);
                 Assert.Equal("Branch", Ui.Find<ComboBox>(form, "cmbTLocation").Text);
                 Line(form, "TI2-B", 2);
                 Press(form, "btnOk");
@@ -145,8 +164,7 @@ namespace POS.Tests
                 Login login = Start("TI3");
                 TransferIssue form = Open<TransferIssue>(login, "Transfer Issue");
                 string refno = Issue(form, "TI3");
-                Ui.Find<RadioButton>(form, "rbtnMODIFY").Checked = true;
-                form.PassValue1(refno, "");
+                PickRef(form, refno);
                 Ui.Answer(DialogResult.OK);
                 Press(form, "btnDelete");
                 Said("Transfer Issue Deleted Succesfully");
@@ -297,6 +315,96 @@ namespace POS.Tests
                 DataGridView grid = (DataGridView)Ui.Find<Control>(report, "crystalReportViewer1").Controls[0];
                 string[] refs = grid.Rows.Cast<DataGridViewRow>().Select(g => g.Cells["Reference_No"].Value.ToString()).Where(v => v.StartsWith("RD-")).ToArray();
                 Assert.Equal(new[] { "RD-TR9", "RD-TR10" }, refs);
+            });
+        }
+
+        /// <summary>Saves a receipt at Main from Branch of 3 of X-A and 2 of X-B and returns its number.</summary>
+        static string Receipt(Transfer_Receipt form, string x)
+        {
+            string refno = form.txtRefNo.Text;
+            Ui.Find<ComboBox>(form, "cmbTLocation").Text = "Branch";
+            Line(form, x + "-A", 3);
+            Line(form, x + "-B", 2);
+            Set(form, "tn", "100");
+            Press(form, "btnOK");
+            return refno;
+        }
+
+        [Fact]
+        public void TransferReceiptSavesLinesAndPutsThemIntoStock()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start("TR1");
+                Transfer_Receipt form = Open<Transfer_Receipt>(login, "Transfer Receipt");
+                string refno = Receipt(form, "TR1");
+                Said("Record Saved Successfully");
+                DataTable rows = Db.Query(Con, "select Item_Code,Quantity,Amount,Turn_UOM,TRSTATUS from APOS_Transfer_Receipt where Reference_No=@R order by Item_Code", "@R", refno);
+                Assert.Equal(2, rows.Rows.Count);
+                Assert.Equal(100m, rows.Rows[1]["Amount"]);
+                Assert.Equal("Branch", rows.Rows[0]["Turn_UOM"]);
+                Assert.Equal(13, Qoh("TR1-A", "Main"));
+                Assert.Equal(10, Qoh("TR1-B", "Main"));
+                Assert.Equal(4, Qoh("TR1-A", "Branch"));
+                Assert.NotEqual(refno, form.txtRefNo.Text);
+            });
+        }
+
+        [Fact]
+        public void TransferReceiptModifiedTakesOldLinesOutAndPutsNewOnesIn()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start("TR2");
+                Transfer_Receipt form = Open<Transfer_Receipt>(login, "Transfer Receipt");
+                string refno = Receipt(form, "TR2");
+                PickRef(form, refno);
+                Assert.Equal(2, Ui.Find<DataGridView>(form, "dgvTR").Rows.Count);
+                Line(form, "TR2-B", 1);
+                Press(form, "btnOK");
+                Said("Record Saved Successfully");
+                Assert.Equal(3, Db.Query(Con, "select Item_Code from APOS_Transfer_Receipt where Reference_No=@R", "@R", refno).Rows.Count);
+                Assert.Equal(13, Qoh("TR2-A", "Main"));
+                Assert.Equal(11, Qoh("TR2-B", "Main"));
+            });
+        }
+
+        [Fact]
+        public void TransferReceiptDeletedIsCancelledAndStockGoesBack()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start("TR3");
+                Transfer_Receipt form = Open<Transfer_Receipt>(login, "Transfer Receipt");
+                string refno = Receipt(form, "TR3");
+                PickRef(form, refno);
+                Ui.Answer(DialogResult.OK);
+                Press(form, "btnDelete");
+                Said("Transfer Receipt Deleted Succesfully");
+                Assert.Equal("Cancelled", Db.Query(Con, "select distinct TRSTATUS from APOS_Transfer_Receipt where Reference_No=@R", "@R", refno).Rows[0][0]);
+                Assert.Equal(10, Qoh("TR3-A", "Main"));
+                Assert.Equal(8, Qoh("TR3-B", "Main"));
+            });
+        }
+
+        [Fact]
+        public void TransferReceiptRefusesWrongInputAndPlanLimit()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start("TR4");
+                Transfer_Receipt form = Open<Transfer_Receipt>(login, "Transfer Receipt");
+                Ui.Find<ComboBox>(form, "cmbTLocation").Text = "Main";
+                Line(form, "TR4-A", 1);
+                Said("BOTH LOCATION SHOULD NOT BE SAME");
+                Ui.Find<ComboBox>(form, "cmbTLocation").Text = "Branch";
+                Press(form, "btnOK");
+                Said("MUST BE ONE ITEM IN A TRANSFER RECEIPT");
+                Line(form, "TR4-A", 1);
+                Press(form, "btnOK");
+                Said("You can't create more than  Transfer Receipt");
+                Assert.Equal(10, Qoh("TR4-A", "Main"));
+                Assert.Equal(0, Db.Query(Con, "select Item_Code from APOS_Transfer_Receipt where Item_Code='TR4-A'").Rows.Count);
             });
         }
     }
