@@ -56,16 +56,16 @@ namespace POS
             this.cmbTSCode = Place(this, new ComboBox(), "cmbTSCode", 687, 130, 90, "Tax Structure");
             this.txtIRemark = Place(this, new TextBox(), "txtIRemark", 782, 130, 120, "Item Remark");
             this.btnAdd = Place(this, new Button(), "btnAdd", 907, 128, 60, "&Add");
-            this.lblUNITTYPE = Place(this, new Label { Text = "MU" }, "lblUNITTYPE", 12, 158, 40);
-            this.label49 = Place(this, new Label(), "label49", 117, 158, 60);
-            this.label66 = Place(this, new Label(), "label66", 240, 158, 60, "QOH");
-            this.label82 = Place(this, new Label(), "label82", 360, 158, 60, "MRP QOH");
+            this.lblUNITTYPE = Place(this, new Label { Text = "MU" }, "lblUNITTYPE", 12, 174, 40);
+            this.label49 = Place(this, new Label(), "label49", 117, 174, 60);
+            this.label66 = Place(this, new Label(), "label66", 240, 174, 60, "QOH");
+            this.label82 = Place(this, new Label(), "label82", 360, 174, 60, "MRP QOH");
 
-            this.dgvTI = Grid(this, new DataGridView(), "dgvTI", 12, 185, 760, 300, "Item_Code", "Item_Description", "UOM", "Rate", "Quantity", "Amount", "Tax_Code",
+            this.dgvTI = Grid(this, new DataGridView(), "dgvTI", 12, 198, 760, 290, "Item_Code", "Item_Description", "UOM", "Rate", "Quantity", "Amount", "Tax_Code",
                 "Item_Remark", "Cal_Vat", "Cal_Amt", "Pur_Cost", "Tax_Amt", "NonTax_Amt", "DiscPer", "DiscAmt", "VT", "VT_Value", "ST", "ST_Value", "MRP", "CessPer",
                 "CessAmt", "BARCODE", "TICODE", "TIDESC", "SUOM", "MUOM", "UC", "UnitType");
-            this.dgvTAXDETAIL = Grid(this, new DataGridView(), "dgvTAXDETAIL", 782, 185, 180, 190, "Tax_Code", "Tax_Amount");
-            this.dgvQOH = Grid(this, new DataGridView(), "dgvQOH", 782, 385, 180, 100);
+            this.dgvTAXDETAIL = Grid(this, new DataGridView(), "dgvTAXDETAIL", 782, 198, 180, 180, "Tax_Code", "Tax_Amount");
+            this.dgvQOH = Grid(this, new DataGridView(), "dgvQOH", 782, 388, 180, 100);
 
             this.txtSUBTOTAL = Place(this, new TextBox { ReadOnly = true }, "txtSUBTOTAL", 12, 510, 90, "Sub Total");
             this.txtDiscount = Place(this, new TextBox { ReadOnly = true }, "txtDiscount", 107, 510, 80, "Discount");
@@ -75,8 +75,8 @@ namespace POS
             this.txtCESS = Place(this, new TextBox { ReadOnly = true }, "txtCESS", 447, 510, 80, "Cess");
             this.txtRNDVALUE = Place(this, new TextBox { ReadOnly = true }, "txtRNDVALUE", 532, 510, 70, "Round Off");
             this.txtTranAmt = Place(this, new TextBox(), "txtTranAmt", 607, 510, 90, "Transfer Amount");
-            this.txtTOTITEM = Place(this, new TextBox { ReadOnly = true }, "txtTOTITEM", 702, 510, 60, "Items");
-            this.txtTIQTY = Place(this, new TextBox { ReadOnly = true }, "txtTIQTY", 767, 510, 60, "Quantity");
+            this.txtTOTITEM = Place(this, new TextBox { ReadOnly = true }, "txtTOTITEM", 712, 510, 60, "Items");
+            this.txtTIQTY = Place(this, new TextBox { ReadOnly = true }, "txtTIQTY", 777, 510, 60, "Quantity");
 
             this.btnOk = Place(this, new Button(), "btnOk", 12, 550, 80, "&Save");
             this.btnReset = Place(this, new Button(), "btnReset", 97, 550, 80, "&Reset");

@@ -66,15 +66,15 @@ namespace POS
             this.txtIRemark = Place(this, new TextBox(), "txtIRemark", 782, 130, 120, "Item Remark");
             this.pictureBox4 = Place(this, new PictureBox { BorderStyle = BorderStyle.FixedSingle, Height = 20 }, "pictureBox4", 92, 110, 18);
             this.btnAdd = Place(this, new Button(), "btnAdd", 907, 128, 60, "&Add");
-            this.lblUNITTYPE = Place(this, new Label { Text = "MU" }, "lblUNITTYPE", 12, 158, 40);
-            this.label49 = Place(this, new Label(), "label49", 117, 158, 60);
-            this.label66 = Place(this, new Label(), "label66", 240, 158, 60, "QOH");
-            this.label82 = Place(this, new Label(), "label82", 360, 158, 60, "MRP QOH");
+            this.lblUNITTYPE = Place(this, new Label { Text = "MU" }, "lblUNITTYPE", 12, 174, 40);
+            this.label49 = Place(this, new Label(), "label49", 117, 174, 60);
+            this.label66 = Place(this, new Label(), "label66", 240, 174, 60, "QOH");
+            this.label82 = Place(this, new Label(), "label82", 360, 174, 60, "MRP QOH");
 
-            this.dgvTR = Grid(this, new DataGridView(), "dgvTR", 12, 185, 760, 300, "Item_Code", "Item_Description", "UOM", "Rate", "Quantity", "Amount", "Tax_Structure",
+            this.dgvTR = Grid(this, new DataGridView(), "dgvTR", 12, 198, 760, 290, "Item_Code", "Item_Description", "UOM", "Rate", "Quantity", "Amount", "Tax_Structure",
                 "Item_Remark", "Cal_Vat", "Cal_Amt", "Pur_Cost", "Tax_Amt", "DiscPer", "DiscAmt", "NonTax_Amt", "VT", "VT_Value", "ST", "ST_Value", "MRP", "CessPer",
                 "CessAmt", "BARCODE", "TICODE", "TIDESC", "Column25", "Column26", "SUOM", "MUOM", "UC", "UnitType");
-            this.dgvQOH = Grid(this, new DataGridView(), "dgvQOH", 782, 185, 180, 300);
+            this.dgvQOH = Grid(this, new DataGridView(), "dgvQOH", 782, 198, 180, 290);
 
             this.txtSUBTOTAL = Place(this, new TextBox { ReadOnly = true }, "txtSUBTOTAL", 12, 510, 90, "Sub Total");
             this.txtDiscount = Place(this, new TextBox { ReadOnly = true }, "txtDiscount", 107, 510, 80, "Discount");
@@ -84,8 +84,8 @@ namespace POS
             this.txtCESS = Place(this, new TextBox { ReadOnly = true }, "txtCESS", 447, 510, 80, "Cess");
             this.txtRNDVALUE = Place(this, new TextBox { ReadOnly = true }, "txtRNDVALUE", 532, 510, 70, "Round Off");
             this.txtTranAmt = Place(this, new TextBox(), "txtTranAmt", 607, 510, 90, "Transfer Amount");
-            this.txtTOTITEM = Place(this, new TextBox { ReadOnly = true }, "txtTOTITEM", 702, 510, 60, "Items");
-            this.txtTIQTY = Place(this, new TextBox { ReadOnly = true }, "txtTIQTY", 767, 510, 60, "Quantity");
+            this.txtTOTITEM = Place(this, new TextBox { ReadOnly = true }, "txtTOTITEM", 712, 510, 60, "Items");
+            this.txtTIQTY = Place(this, new TextBox { ReadOnly = true }, "txtTIQTY", 777, 510, 60, "Quantity");
 
             this.btnOK = Place(this, new Button(), "btnOK", 12, 550, 80, "&Save");
             this.btnReset = Place(this, new Button(), "btnReset", 97, 550, 80, "&Reset");

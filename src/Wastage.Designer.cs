@@ -38,11 +38,11 @@ namespace POS
             this.numericUpDown1 = Place(this, new NumericUpDown { Maximum = 1000000, DecimalPlaces = 2, Value = 1 }, "numericUpDown1", 572, 80, 70, "Quantity");
             this.cmbTax = Place(this, new ComboBox(), "cmbTax", 647, 80, 90, "Tax Structure");
             this.btnAdd = Place(this, new Button(), "btnAdd", 742, 78, 60, "&Add");
-            this.label49 = Place(this, new Label(), "label49", 57, 108, 60);
-            this.label66 = Place(this, new Label(), "label66", 180, 108, 60, "QOH");
-            this.label82 = Place(this, new Label(), "label82", 300, 108, 60, "MRP QOH");
+            this.label49 = Place(this, new Label(), "label49", 57, 124, 60);
+            this.label66 = Place(this, new Label(), "label66", 180, 124, 60, "QOH");
+            this.label82 = Place(this, new Label(), "label82", 300, 124, 60, "MRP QOH");
 
-            this.dgvWASTAGE = Grid(this, new DataGridView(), "dgvWASTAGE", 12, 135, 790, 300, "SNo", "Item_Code", "Item_Description", "UOM", "Rate", "Quantity",
+            this.dgvWASTAGE = Grid(this, new DataGridView(), "dgvWASTAGE", 12, 148, 790, 290, "SNo", "Item_Code", "Item_Description", "UOM", "Rate", "Quantity",
                 "Amount", "Tax_Code", "Item_Remark", "Cal_Vat", "Cal_Amt", "Pur_Cost", "Tax_Amt", "NonTax_Amt", "DiscPer", "DiscAmt", "VT", "VT_Value", "ST",
                 "ST_Value", "MRP", "CessPer", "CessAmt", "BARCODE", "Remark", "SUOM", "MUOM", "UC", "UnitType");
 
