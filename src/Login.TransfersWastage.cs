@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 using POS.Report;
 
@@ -36,37 +35,9 @@ namespace POS
             AddMenu("Transfers", "Transfer Receipt Detail", (s, e) =>
             {
                 string today = DateTime.Today.ToString("dd/MM/yyyy");
-                AskTransferRange(new[] { "Location", "From Date", "To Date" }, new[] { "", today, today }, v =>
-                {
-                    TRANSFERRECEIPTDETAIL form = new TRANSFERRECEIPTDETAIL();
-                    form.DATA(v[0], v[1], v[2], session, firm);
-                    ShowChild(form);
-                });
+                TRANSFERRECEIPTDETAIL form = new TRANSFERRECEIPTDETAIL();
+                Ask(form, new[] { "Location", "From Date", "To Date" }, new[] { "", today, today }, v => form.DATA(v[0], v[1], v[2], session, firm));
             });
-        }
-
-        /// <summary>
-        /// A prompt with one box per value (named "txt" and the label's letters, e.g. txtFromDate); OK
-        /// passes the trimmed values on. The report has no screen of the program that asks for them.
-        /// </summary>
-        private void AskTransferRange(string[] labels, string[] values, Action<string[]> pass)
-        {
-            Form ask = new Form { Name = "TransferRangePrompt", Text = "Transfer Receipt Detail", FormBorderStyle = FormBorderStyle.FixedDialog, ClientSize = new Size(380, 50 + 30 * labels.Length) };
-            TextBox[] boxes = new TextBox[labels.Length];
-            for (int i = 0; i < labels.Length; i++)
-            {
-                ask.Controls.Add(new Label { Text = labels[i], Location = new Point(12, 15 + 30 * i), AutoSize = true });
-                boxes[i] = new TextBox { Name = "txt" + labels[i].Replace(" ", ""), Text = values[i], Location = new Point(160, 12 + 30 * i), Width = 200 };
-                ask.Controls.Add(boxes[i]);
-            }
-            Button ok = new Button { Name = "btnOK", Text = "&OK", Location = new Point(285, 15 + 30 * labels.Length) };
-            ok.Click += (s, e) =>
-            {
-                ask.Close();
-                pass(Array.ConvertAll(boxes, b => b.Text.Trim()));
-            };
-            ask.Controls.Add(ok);
-            ShowOwned(ask);
         }
     }
 }

@@ -308,7 +308,7 @@ namespace POS.Tests
                         + "values('Main','Branch',@R,@D,@C,@C,2,50,100,@S,@N,@F)", "@R", r[0], "@D", DateTime.Today, "@C", r[1], "@S", r[2], "@N", Company.Session, "@F", Company.Firm);
                 }
                 Company.Open(login, "Transfers", "Transfer Receipt Detail");
-                Form ask = login.OwnedForms.Last(f => f.Name == "TransferRangePrompt");
+                Form ask = login.OwnedForms.Last(f => f.Name == "ReportPrompt");
                 Company.Fill(ask, "txtLocation", "Main");
                 Press(ask, "btnOK");
                 Form report = login.MdiChildren.Last(f => f is POS.Report.TRANSFERRECEIPTDETAIL);
