@@ -49,8 +49,8 @@ namespace POS
                             // The header values come from the first distinct row only. If a
                             // customer's rows disagree on dates or flags, the other combinations
                             // are not shown.
-                            dateTimePicker6.Text = dsCUSTACT.Tables["APOS_Customer_Disc"].Rows[0]["Discount_Valid"].ToString();
-                            dateTimePicker7.Text = dsCUSTACT.Tables["APOS_Customer_Disc"].Rows[0]["Valid_To"].ToString();
+                            dateTimePicker6.Value = PickerDate(dsCUSTACT.Tables["APOS_Customer_Disc"].Rows[0]["Discount_Valid"]);
+                            dateTimePicker7.Value = PickerDate(dsCUSTACT.Tables["APOS_Customer_Disc"].Rows[0]["Valid_To"]);
                             // Only the exact string "Y" checks the box. Null, "y" or any other
                             // value leaves it unchecked.
                             if (dsCUSTACT.Tables["APOS_Customer_Disc"].Rows[0]["Active"].ToString().Equals("Y"))

@@ -45,11 +45,11 @@ namespace POS
 					this.txtROUTE.Text = this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_Route"].ToString();
 					this.txtEmailId.Text = this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_EmailId"].ToString();
 					this.txtIdentifier.Text = this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_Identifier"].ToString();
-					this.dateDOB.Text = this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_DOB"].ToString();
-					this.dateSDOB.Text = this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_SpouseDOB"].ToString();
-					this.dateMARRIAGE.Text = this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_MarriageDate"].ToString();
-					this.dateTimePicker4.Text = this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_InfoDate"].ToString();
-					this.dateTimePicker5.Text = this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_LoyalityEffDate"].ToString();
+					this.dateDOB.Value = PickerDate(this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_DOB"]);
+					this.dateSDOB.Value = PickerDate(this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_SpouseDOB"]);
+					this.dateMARRIAGE.Value = PickerDate(this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_MarriageDate"]);
+					this.dateTimePicker4.Value = PickerDate(this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_InfoDate"]);
+					this.dateTimePicker5.Value = PickerDate(this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_LoyalityEffDate"]);
 					// The old picture is cleared first so that a customer with no stored image
 					// does not show the previous customer's photo.
 					this.picCUSTIMAGE.Image = null;
@@ -248,8 +248,8 @@ namespace POS
 						this.da.Fill(this.dsCUSTACT, "APOS_Customer_Disc");
 						if (this.dsCUSTACT.Tables["APOS_Customer_Disc"].Rows.Count > 0)
 						{
-							this.dateTimePicker6.Text = this.dsCUSTACT.Tables["APOS_Customer_Disc"].Rows[0]["Discount_Valid"].ToString();
-							this.dateTimePicker7.Text = this.dsCUSTACT.Tables["APOS_Customer_Disc"].Rows[0]["Valid_To"].ToString();
+							this.dateTimePicker6.Value = PickerDate(this.dsCUSTACT.Tables["APOS_Customer_Disc"].Rows[0]["Discount_Valid"]);
+							this.dateTimePicker7.Value = PickerDate(this.dsCUSTACT.Tables["APOS_Customer_Disc"].Rows[0]["Valid_To"]);
 							// Any value other than "Y", including NULL, unchecks the box.
 							// TaxActive below follows the same rule.
 							if (this.dsCUSTACT.Tables["APOS_Customer_Disc"].Rows[0]["Active"].ToString().Equals("Y"))

@@ -25,7 +25,7 @@ namespace POS
             dmac.CreateConnection();
             SqlCon = dmac.SqlCon;
             DataTable dt = new DataTable();
-            SqlDataAdapter da = new SqlDataAdapter("select top 1 s.FileName, (select top 1 ReportPath from APOS_ReportPath) as ReportPath from AUTO_Session s where s.Firm=@Firm and s.Session=@Session", dmac.SqlCon);
+            SqlDataAdapter da = new SqlDataAdapter("select top 1 s.FileName, (select top 1 ReportPath from APOS_ReportPath) as ReportPath from AUTO_Session s where s.Firm=@Firm and s.Session=@Session", new SqlConnection(dmac.SqlCon.ConnectionString));
             da.SelectCommand.Parameters.AddWithValue("@Firm", firm ?? "");
             da.SelectCommand.Parameters.AddWithValue("@Session", session ?? "");
             da.Fill(dt);

@@ -732,7 +732,7 @@ CREATE TABLE dbo.APOS_Customer (
     Cust_Comment         nvarchar(max) NULL,
     Cust_Company         nvarchar(50) NULL,
     Cust_Country         nvarchar(50) NULL,
-    Cust_Credit          decimal(18,2) NULL,
+    Cust_Credit          nvarchar(50) NULL,
     Cust_CreditRating    nvarchar(50) NULL,
     Cust_CT              nvarchar(50) NULL,
     Cust_Designation     nvarchar(50) NULL,

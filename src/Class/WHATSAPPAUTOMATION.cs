@@ -1,0 +1,83 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Net;
+using System.Windows.Forms;
+
+namespace POS.Class
+{
+    /// <summary>
+    /// Sends the messages of the "Whats App Automation" message type. As with the text messages,
+    /// the template comes from AUTO_ConfigureSmsText (CALLSMSTEXT) and the gateway address from
+    /// AUTO_ConfigApi (CALLSMSAPI) with @MobileNo and @Message filled in; a bill goes with its PDF,
+    /// uploaded to that address. No template or no address: nothing is sent. Every call answers
+    /// "SMS SEND", whatever happened.
+    /// </summary>
+    public static class WHATSAPPAUTOMATION
+    {
+        /// <summary>The welcome message to a customer saved in the customer profile.</summary>
+        public static string SendCPSms(TextBox cnm, TextBox mobno, string passdefmsgtype, string firm, string session)
+        {
+            return Send(passdefmsgtype, "SMS Default", cnm.Text.Trim(), mobno.Text.Trim(), null, firm, session);
+        }
+
+        /// <summary>A customer's bill, as the PDF at that path, to the mobile number on the label.</summary>
+        public static string SendCustomerArrBillSms(string file, Label mobno, string passdefmsgtype, string firm, string session)
+        {
+            return Send(passdefmsgtype, "SMS Bill", "", mobno.Text.Trim(), file, firm, session);
+        }
+
+        internal static string Send(string msgtype, string smstype, string cnm, string mobno, string file, string firm, string session)
+        {
+            try
+            {
+                DataLAccess dlac = new DataLAccess();
+                dlac.CreateConnection(firm, session);
+                SqlConnection con = new SqlConnection(dlac.SqlCon.ConnectionString);
+                string text = Output(con, "CALLSMSTEXT", "@SMSText", 520, "@MessageType", msgtype, "@SMSType", smstype, "@SMSStatus", "Active", "@SMSFirm", firm);
+                if (string.IsNullOrEmpty(text))
+                {
+                    return "SMS SEND";
+                }
+                text = text.Replace("{CustomerName}", string.IsNullOrEmpty(cnm) ? "Customer" : cnm).Replace("{Firm}", firm);
+                string url = Output(con, "CALLSMSAPI", "@SMSAPI", 1050, "@MessageType", msgtype, "@APIType", smstype, "@IsEnabled", "1");
+                if (string.IsNullOrEmpty(url))
+                {
+                    return "SMS SEND";
+                }
+                url = url.Replace("@MobileNo", mobno).Replace("@Message", System.Web.HttpUtility.UrlEncode(text));
+                using (WebClient client = new WebClient())
+                {
+                    if (file == null)
+                    {
+                        client.DownloadString(url);
+                    }
+                    else
+                    {
+                        client.UploadFile(url, file);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ex.ToString();
+            }
+            return "SMS SEND";
+        }
+
+        private static string Output(SqlConnection con, string procedure, string output, int size, params string[] nameValues)
+        {
+            SqlCommand cmd = new SqlCommand(procedure, con);
+            cmd.CommandType = CommandType.StoredProcedure;
+            for (int i = 0; i < nameValues.Length; i += 2)
+            {
+                cmd.Parameters.AddWithValue(nameValues[i], nameValues[i + 1] ?? "");
+            }
+            cmd.Parameters.Add(output, SqlDbType.VarChar, size).Direction = ParameterDirection.Output;
+            con.Open();
+            try { cmd.ExecuteNonQuery(); }
+            finally { con.Close(); }
+            return cmd.Parameters[output].Value.ToString();
+        }
+    }
+}
