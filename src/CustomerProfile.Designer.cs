@@ -100,6 +100,7 @@ namespace POS
             txtOpnBal = Add(p, new TextBox(), "txtOpnBal", 945, 35, 70, "Opening Bal.");
             cmbOpnBalType = Add(p, new ComboBox(), "cmbOpnBalType", 1135, 35, 50, null);
             cmbOpnBalType.Items.AddRange(new object[] { "Dr", "Cr" });
+            cmbOpnBalType.SelectedIndex = 0;
             txtDueDays = Add(p, new TextBox(), "txtDueDays", 945, 63, 70, "Due Days");
             cmbDEFCUST = Add(p, new ComboBox(), "cmbDEFCUST", 945, 91, 70, "Default");
             cmbDEFCUST.Items.AddRange(new object[] { "N", "Y" });

@@ -6,12 +6,12 @@ namespace POS.Class
     public static class SMSCP
     {
         /// <summary>
-        /// Sends the "SMS Default" template of the message type, with {CustomerName} and {Firm}
-        /// filled in, to the mobile number through the gateway of that type. Always "SMS SEND".
+        /// The "SMS Default" message of the message type (SENDSMS) to the name and number of the
+        /// profile's boxes. Always "SMS SEND".
         /// </summary>
         public static string SendSms(TextBox cnm, TextBox mobno, string passdefmsgtype, string firm, string session)
         {
-            return WHATSAPPAUTOMATION.Send(passdefmsgtype, "SMS Default", cnm.Text.Trim(), mobno.Text.Trim(), null, firm, session);
+            return SENDSMS.SendSms(cnm.Text.Trim(), mobno.Text.Trim(), passdefmsgtype, firm, session);
         }
     }
 }

@@ -7,55 +7,46 @@ using System.Windows.Forms;
 namespace POS.Class
 {
     /// <summary>
-    /// Sends the messages of the "Whats App Automation" message type. As with the text messages,
-    /// the template comes from AUTO_ConfigureSmsText (CALLSMSTEXT) and the gateway address from
-    /// AUTO_ConfigApi (CALLSMSAPI) with @MobileNo and @Message filled in; a bill goes with its PDF,
-    /// uploaded to that address. No template or no address: nothing is sent. Every call answers
-    /// "SMS SEND", whatever happened.
+    /// Sends the messages of the "Whats App Automation" message type. As with the text messages
+    /// (SENDSMS), the template comes from AUTO_ConfigureSmsText (CALLSMSTEXT) and the gateway
+    /// address from AUTO_ConfigApi (CALLSMSAPI) with @MobileNo and @Message filled in; a bill goes
+    /// with its PDF, uploaded to that address. No template or no address: nothing is sent. Every
+    /// call answers "SMS SEND", whatever happened.
     /// </summary>
     public static class WHATSAPPAUTOMATION
     {
-        /// <summary>The welcome message to a customer saved in the customer profile.</summary>
+        /// <summary>The welcome message to a customer saved in the customer profile ("SMS Default").</summary>
         public static string SendCPSms(TextBox cnm, TextBox mobno, string passdefmsgtype, string firm, string session)
         {
-            return Send(passdefmsgtype, "SMS Default", cnm.Text.Trim(), mobno.Text.Trim(), null, firm, session);
+            return SENDSMS.SendSms(cnm.Text.Trim(), mobno.Text.Trim(), passdefmsgtype, firm, session);
         }
 
-        /// <summary>A customer's bill, as the PDF at that path, to the mobile number on the label.</summary>
+        /// <summary>
+        /// A customer's bill, the PDF at that path, to the mobile number on the label: the "SMS Bill"
+        /// template goes in the address and the file is uploaded to it.
+        /// </summary>
         public static string SendCustomerArrBillSms(string file, Label mobno, string passdefmsgtype, string firm, string session)
-        {
-            return Send(passdefmsgtype, "SMS Bill", "", mobno.Text.Trim(), file, firm, session);
-        }
-
-        internal static string Send(string msgtype, string smstype, string cnm, string mobno, string file, string firm, string session)
         {
             try
             {
                 DataLAccess dlac = new DataLAccess();
                 dlac.CreateConnection(firm, session);
                 SqlConnection con = new SqlConnection(dlac.SqlCon.ConnectionString);
-                string text = Output(con, "CALLSMSTEXT", "@SMSText", 520, "@MessageType", msgtype, "@SMSType", smstype, "@SMSStatus", "Active", "@SMSFirm", firm);
+                string text = Output(con, "CALLSMSTEXT", "@SMSText", 520, "@MessageType", passdefmsgtype, "@SMSType", "SMS Bill", "@SMSStatus", "Active", "@SMSFirm", firm);
                 if (string.IsNullOrEmpty(text))
                 {
                     return "SMS SEND";
                 }
-                text = text.Replace("{CustomerName}", string.IsNullOrEmpty(cnm) ? "Customer" : cnm).Replace("{Firm}", firm);
-                string url = Output(con, "CALLSMSAPI", "@SMSAPI", 1050, "@MessageType", msgtype, "@APIType", smstype, "@IsEnabled", "1");
+                text = text.Replace("{Firm}", firm);
+                string url = Output(con, "CALLSMSAPI", "@SMSAPI", 1050, "@MessageType", passdefmsgtype, "@APIType", "SMS Bill", "@IsEnabled", "1");
                 if (string.IsNullOrEmpty(url))
                 {
                     return "SMS SEND";
                 }
-                url = url.Replace("@MobileNo", mobno).Replace("@Message", System.Web.HttpUtility.UrlEncode(text));
+                url = url.Replace("@MobileNo", mobno.Text.Trim()).Replace("@Message", System.Web.HttpUtility.UrlEncode(text));
                 using (WebClient client = new WebClient())
                 {
-                    if (file == null)
-                    {
-                        client.DownloadString(url);
-                    }
-                    else
-                    {
-                        client.UploadFile(url, file);
-                    }
+                    client.UploadFile(url, file);
                 }
             }
             catch (Exception ex)
