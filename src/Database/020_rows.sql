@@ -11,8 +11,8 @@ INSERT INTO dbo.APOS_ReportPath (ReportPath) VALUES (N'./')
 GO
 
 -- The customer code series that the customer profile shows for a new customer (GETCUSTSERIES) and
--- takes when it saves one (GETCUSTCURRSERIES): C1, C2, … The code cannot be typed in, and no form
+-- takes when it saves one (GETCUSTCURRSERIES): CUST0001, CUST0002, … The code cannot be typed in, and no form
 -- of the program makes this row.
 INSERT INTO dbo.APOS_Transaction_Type (Transaction_Type, Transaction_Description, Ref_Auto, Prefix, Reference_No)
-    VALUES (N'Customer', N'Customer Code', 1, N'C', N'1')
+    VALUES (N'Customer', N'Customer Code', 1, N'CUST', N'0001')
 GO

@@ -47,11 +47,11 @@ namespace POS.Tests
         static List<string> Shown(Form report) => ((DataGridView)Ui.Find<Control>(report, "crystalReportViewer1").Controls[0]).Rows.Cast<DataGridViewRow>()
             .Select(r => string.Join(",", r.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value)))).ToList();
 
-        static void Bill(string pos, string no, string cust, decimal paid, decimal credit, string status = "Active", string session = null)
+        static void Bill(string pos, string no, string cust, decimal paid, decimal credit, string status = "Active", string session = null, string item = "CU1")
         {
-            object[] p = { "@P", pos, "@B", no, "@D", DateTime.Today, "@C", cust, "@A", paid + credit, "@Pd", paid, "@Cr", credit, "@St", status, "@S", session ?? Company.Session, "@F", Company.Firm };
+            object[] p = { "@P", pos, "@B", no, "@D", DateTime.Today, "@C", cust, "@A", paid + credit, "@Pd", paid, "@Cr", credit, "@St", status, "@S", session ?? Company.Session, "@F", Company.Firm, "@I", item };
             Db.Execute(Con, "insert into APOS_BillPrint(Bill_No,POS_Code,Date,Cust_Code,ConsCustCode,Amount,Cash,Credit_Card,Cust_Credit,Cheque,Transfer_Amt,Bill_Status,Session,Firm) values(@B,@P,@D,@C,@C,@A,@Pd,0,@Cr,0,0,@St,@S,@F)", p);
-            Db.Execute(Con, "insert into APOS_Billing(S_No,Bill_No,POS_Code,DPOS,Date,Item_Code,Item_Description,Quantity,Rate,NetAmount,Location,Cust_Code,Bill_Status,Session,Firm) values('A1',@B,@P,@P,@D,'I1','Tea',2,@A,@A,'L1',@C,@St,@S,@F)", p);
+            Db.Execute(Con, "insert into APOS_Billing(S_No,Bill_No,POS_Code,DPOS,Date,Item_Code,Item_Description,Quantity,Rate,NetAmount,Location,Cust_Code,Bill_Status,Session,Firm) values('A1',@B,@P,@P,@D,@I,'Tea',2,@A,@A,'CUL',@C,@St,@S,@F)", p);
             Db.Execute(Con, "insert into APOS_CustBill(Bill_No,POS_Code,Cust_Code,Session,Firm) values(@B,@P,@C,@S,@F)", p);
         }
 
@@ -74,20 +74,20 @@ namespace POS.Tests
                 CustomerProfile form = Profile(Company.SignIn());
                 Template("SMS Default", "Welcome {CustomerName} to {Firm}");
                 string code = Ui.Find<ComboBox>(form, "cmbCustCode").Text;
-                Assert.Matches("^C[0-9]+$", code);
+                Assert.Matches("^CUST[0-9]{4}$", code);
                 Ui.Find<ComboBox>(form, "cmbOpnBalType").Text = "Cr";
-                Company.Fill(form, "txtCName", "Ravi Kumar", "txtMobileNo", "9876500011", "txtAddress", "12 Mall Road", "txtEmailId", "ravi.k@mail.com", "txtTIN", "09ABCDE1234F1Z5", "txtOpnBal", "150.50");
+                Company.Fill(form, "txtCName", "Ravindra Welcome", "txtMobileNo", "9876500011", "txtAddress", "12 Mall Road", "txtEmailId", "ravi.k@mail.com", "txtTIN", "09ABCDE1234F1Z5", "txtOpnBal", "150.50");
                 form.tn = "100";
                 Ui.Answer(DialogResult.OK);
                 Ui.Find<Button>(form, "btnSave").PerformClick();
                 Ui.Pump(300);
                 Said("Customer Record Saved Successfully");
-                DataRow c = Customer("Ravi Kumar");
+                DataRow c = Customer("Ravindra Welcome");
                 Assert.Equal(new object[] { code, "9876500011", "12 Mall Road", "Active" }, new[] { c["Cust_Code"], c["Cust_MobileNo"], c["Cust_Address"], c["Cust_Status"] });
                 DataRow opn = Db.Query(Con, "select OpnBalType,OpnBal from AUTO_OpeningBalance where OpnSCCode=@C", "@C", code).Rows[0];
                 Assert.Equal("Cr", opn["OpnBalType"]);
                 Assert.Equal(150.50m, opn["OpnBal"]);
-                Assert.Equal("Welcome Ravi Kumar to " + Company.Firm, gateway.Messages.Single(m => m.Query["to"] == "9876500011").Query["text"]);
+                Assert.Equal("Welcome Ravindra Welcome to " + Company.Firm, gateway.Messages.Single(m => m.Query["to"] == "9876500011").Query["text"]);
                 Assert.NotEqual(code, Ui.Find<ComboBox>(form, "cmbCustCode").Text);
             });
         }
@@ -285,11 +285,9 @@ namespace POS.Tests
                 Add(form, "txtCName", "Gym Member", "cmbGCategory", "Gym", "txtGDay", "3", "cmbGTime", "Month", "cmbMEMSTATUS", "Active", "dateMEMJOIN", joined);
                 Add(form, "txtCName", "Yoga Member", "cmbGCategory", "Yoga", "txtGDay", "1", "cmbGTime", "Year", "cmbMEMSTATUS", "InActive");
                 Company.Open(login, "Customers", "Membership Report");
-                Form choice = login.OwnedForms.OfType<CustomerMembershipReport>().Single();
-                Ui.Find<RadioButton>(choice, "rbtnWD").Checked = true;
-                Ui.Find<DateTimePicker>(choice, "dateFROM").Value = DateTime.Today.AddDays(-5);
-                Ui.Find<ComboBox>(choice, "cmbSTYPE").Text = "Active";
-                Ui.Find<Button>(choice, "btnOK").PerformClick();
+                Form prompt = login.OwnedForms.Single(f => f.Name == "ReportPrompt");
+                Company.Fill(prompt, "txtDates", "WD", "txtFromDate", DateTime.Today.AddDays(-5).ToString("dd/MM/yyyy"), "txtStatus", "Active");
+                Ui.Find<Button>(prompt, "btnOK").PerformClick();
                 Ui.Pump();
                 List<string> shown = Shown(Application.OpenForms.OfType<Report.CUSTOMERMEMBERSHIPFORM>().Single());
                 Assert.Contains(shown, r => r.StartsWith(Code("Gym Member") + ",Gym Member,,Gym,3 Month," + joined));
@@ -310,12 +308,21 @@ namespace POS.Tests
                 Bill("MI", "MI1", Code("Card Buyer"), 80, 0);
                 Bill("MI", "MI2", Code("Plain Buyer"), 90, 0);
                 Bill("MI", "MI3", Code("Card Buyer"), 70, 0, "Cancelled");
+                Bill("MI", "MI4", Code("Card Buyer"), 60, 0, item: "CU2");
+                Db.Execute(Con, "insert into APOS_Item_Master(Item_Code,Description,POS_Code,Active,Firm) values('CU1','Tea','MI','Y',@F),('CU2','Coffee','MI','Y',@F)", "@F", Company.Firm);
                 Company.Open(login, "Customers", "Membership Item Sale Report");
                 Form choice = login.OwnedForms.OfType<CustomerMembershipItemSaleReport>().Single();
                 Ui.Find<ComboBox>(choice, "cmbPOS").SelectedIndex = Ui.Find<ComboBox>(choice, "cmbPOS").FindStringExact("MI");
+                Ui.Call(choice, "pbFICODE_Click", null, EventArgs.Empty);
+                ListofUser list = Application.OpenForms.OfType<ListofUser>().Single();
+                Ui.Find<TextBox>(list, "txtSearch").Text = "CU1";
+                DataGridView items = Ui.Find<DataGridView>(list, "dgvHELP");
+                items.CurrentCell = items.Rows.Cast<DataGridViewRow>().Single(r => r.Cells[0].Value.ToString() == "CU1").Cells[0];
+                Ui.Call(list, "dataGridView1_KeyDown", list, new KeyEventArgs(Keys.Return));
+                Assert.Equal("CU1", Ui.Find<TextBox>(choice, "txtTOCODE").Text);
                 Ui.Find<Button>(choice, "btnOK").PerformClick();
                 Ui.Pump();
-                Assert.Equal(new[] { "I1,Tea,2.000,80.00" }, Shown(Application.OpenForms.OfType<Report.CustomerMembershipItemSaleForm>().Single()));
+                Assert.Equal(new[] { "CU1,Tea,2.000,80.00" }, Shown(Application.OpenForms.OfType<Report.CustomerMembershipItemSaleForm>().Single()));
             });
         }
 
@@ -323,8 +330,8 @@ namespace POS.Tests
         static CustomerARR BillHistory(Login login, string pos, string name)
         {
             Db.Execute(Con, "insert into APOS_SaleInfo(POS_Code,Firm,Bill_Type,Company_Name) values(@P,@F,'GT3-X',@F)", "@P", pos, "@F", Company.Firm);
-            Db.Execute(Con, "insert into APOS_PurchaseMaster(Item_Code,Location,Firm,Item_PrintName) select 'I1','L1',@F,'Tea' where not exists(select 1 from APOS_PurchaseMaster where Item_Code='I1')", "@F", Company.Firm);
-            Db.Execute(Con, "insert into APOS_Item_Master(Item_Code,POS_Code,Firm,Rate) values('I1',@P,@F,10)", "@P", pos, "@F", Company.Firm);
+            Db.Execute(Con, "insert into APOS_PurchaseMaster(Item_Code,Location,Firm,Item_PrintName) select 'CU1','CUL',@F,'Tea' where not exists(select 1 from APOS_PurchaseMaster where Item_Code='CU1')", "@F", Company.Firm);
+            Db.Execute(Con, "insert into APOS_Item_Master(Item_Code,POS_Code,Firm,Rate) values('CU1',@P,@F,10)", "@P", pos, "@F", Company.Firm);
             CustomerARR arr = new CustomerARR();
             arr.CustBill(pos, new TextBox { Text = Code(name) }, Company.Session, Company.Firm);
             arr.Owner = login;
