@@ -171,7 +171,7 @@ namespace POS.Tests
                 Company.SignIn().Close();
                 Db.Execute(Db.Login(), "insert into AUTO_Session(Session,Running_Date,StartDate,EndDate,SsnType,FileName,Status,Firm)values(@S,'01/04/2000',@Start,@End,'AS','','False',@F)",
                     "@S", Year(y), "@Start", new DateTime(y, 4, 1), "@End", new DateTime(y + 1, 3, 31), "@F", Company.Firm);
-                string drive = Path.GetTempPath();
+                string drive = "/tmp/"; // AUTO_Drive.Drive holds 12 characters
                 Db.Execute(Db.Login(), "update AUTO_Drive set Drive=@D", "@D", drive);
                 Login login = Company.SignIn(Year(y));
                 Form form = SessionForm(login, Company.StartYear);
