@@ -1,0 +1,40 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace POS
+{
+    /// <summary>
+    /// Places the controls of the return and refund forms, whose designer files were not in the first
+    /// commit: each control at an absolute position with its field name as Name and a caption label
+    /// above it, and the grids' text columns by name.
+    /// </summary>
+    internal static class ReturnsLayout
+    {
+        public static T Put<T>(Control parent, T control, string name, int x, int y, int width, string caption = null) where T : Control
+        {
+            control.Name = name;
+            control.Location = new Point(x, y);
+            control.Width = width;
+            if (control is ButtonBase)
+            {
+                control.Text = caption;
+            }
+            else if (caption != null)
+            {
+                parent.Controls.Add(new Label { Text = caption, AutoSize = true, Location = new Point(x, y - 16) });
+            }
+            parent.Controls.Add(control);
+            return control;
+        }
+
+        public static DataGridView Grid(Control parent, string name, int x, int y, int width, int height, params string[] columns)
+        {
+            DataGridView grid = Put(parent, new DataGridView { Height = height, AllowUserToAddRows = false, AutoGenerateColumns = false }, name, x, y, width);
+            foreach (string column in columns)
+            {
+                grid.Columns.Add(new DataGridViewTextBoxColumn { Name = column, HeaderText = column, DataPropertyName = column });
+            }
+            return grid;
+        }
+    }
+}
