@@ -69,6 +69,7 @@ namespace POS
             this.dgvHELP.KeyDown += new KeyEventHandler(this.dataGridView1_KeyDown);
             this.dgvHELP.CellContentClick += new DataGridViewCellEventHandler(this.dataGridView1_CellContentClick);
             this.dgvHELP.RowHeaderMouseDoubleClick += new DataGridViewCellMouseEventHandler(this.dataGridView1_RowHeaderMouseDoubleClick);
+            this.dgvHELP.CellDoubleClick += new DataGridViewCellEventHandler(this.dataGridView1_CellDoubleClick);
             this.btnSelect.Location = new Point(400, 440);
             this.btnSelect.Name = "btnSelect";
             this.btnSelect.Size = new Size(80, 28);

@@ -235,8 +235,8 @@ namespace POS
                     this.da.Fill(this.ds, "APOS_SaleInfo");
                     if (this.ds.Tables["APOS_SaleInfo"].Rows.Count > 0)
                     {
-                        this.cmbPOS.DataSource = this.ds.Tables["APOS_SaleInfo"];
                         this.cmbPOS.DisplayMember = "POS_Code";
+                        this.cmbPOS.DataSource = this.ds.Tables["APOS_SaleInfo"];
                         this.cmbPOS.SelectedIndex = 0;
                     }
                 }

@@ -12,7 +12,7 @@
 --   takes out: SP_MANAGEQOH (bill), SP_MANAGEBMQOH (bill modify, lines written again),
 --              SP_MANAGEOBQOH / SP_MANAGEOBMQOH (order booked with stock), SP_MANAGETIFLQOH (transfer
 --              issue, from location), SP_MANAGEAUBCQOH (cancelled bill made pending again),
---              SP_MANAGEBSRMQOH (sale return cancelled), SP_MANAGETRMQOH (transfer receipt modified or
+--              SP_MANAGEBSRMQOH 1, 2 (sale return cancelled or modified), SP_MANAGETRMQOH (transfer receipt modified or
 --              cancelled), SP_MANAGETITLMQOH (transfer issue modified or cancelled, to location)
 --   puts back: SP_MANAGETRQOH (transfer receipt), SP_MANAGETITLQOH (transfer issue, to location),
 --              SP_MANAGEBBMQOH (bill cancelled or modified), SP_MANAGEOBBMQOH (order modified or
@@ -436,15 +436,20 @@ CREATE PROCEDURE SP_MANAGEBSRMQOH
     @Firm nvarchar(100)
 AS
 BEGIN
-    -- A sale return being cancelled takes back out the quantities its lines had returned.
+    -- A sale return being cancelled (or modified) takes back out the quantities its lines had returned;
+    -- actions 3 and 4 (a sale return saved) put them back, in the same two places as 1 and 2.
+    DECLARE @Sign int
+    SET @Sign = -1
+    IF @Action IN ('3', '4')
+        SET @Sign = 1
     CREATE TABLE #L (Item_Code nvarchar(50), MRP decimal(18,2), B decimal(18,3), F decimal(18,3))
     INSERT INTO #L (Item_Code, MRP, B, F)
         SELECT Item_Code, MRP,
-            0 - (ISNULL(Quantity, 0)),
+            @Sign * ISNULL(Quantity, 0),
             0
         FROM APOS_Credit
         WHERE Bill_No = @Bill_No AND POS_Code = @POS_Code AND Location = @Location AND Session = @Session AND Firm = @Firm
-    IF @Action = '1'
+    IF @Action IN ('1', '3')
     BEGIN
         CREATE TABLE #I (Item_Code nvarchar(50), B decimal(18,3), F decimal(18,3))
         INSERT INTO #I (Item_Code, B, F) SELECT Item_Code, SUM(B), SUM(F) FROM #L GROUP BY Item_Code
@@ -454,7 +459,7 @@ BEGIN
             FROM APOS_PurchaseMaster INNER JOIN #I ON APOS_PurchaseMaster.Item_Code = #I.Item_Code
             WHERE APOS_PurchaseMaster.Location = @Location AND APOS_PurchaseMaster.Firm = @Firm
     END
-    ELSE IF @Action = '2'
+    ELSE IF @Action IN ('2', '4')
     BEGIN
         CREATE TABLE #M (Item_Code nvarchar(50), MRP decimal(18,2), B decimal(18,3), F decimal(18,3))
         IF @SameMRP = 'True'

@@ -17,6 +17,8 @@ namespace Microsoft.Office.Interop.Excel
 
     public enum XlBorderWeight { xlThin = 2, xlMedium = -4138, xlThick = 4 }
 
+    public enum XlColorIndex { xlColorIndexAutomatic = -4105, xlColorIndexNone = -4142 }
+
     // The interop's Application exposes itself as .Application, which C# allows only through a base type.
     public abstract class _Application
     {
@@ -33,6 +35,8 @@ namespace Microsoft.Office.Interop.Excel
         public Workbooks Workbooks => new Workbooks();
         public Range Cells => new Range(this, 1, 1, 1048576, 16384);
         public Range Columns => Cells;
+        /// <summary>The interop's indexed Range property: Range["A2", "J2"] or Range[Cells[r, c], Cells[r, c]].</summary>
+        public RangeIndex Range => new RangeIndex(this);
 
         /// <summary>The file written when the sheet was shown (null before).</summary>
         public string FileName { get; private set; }
@@ -101,6 +105,15 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
+    public class RangeIndex
+    {
+        private readonly Application app;
+
+        internal RangeIndex(Application app) { this.app = app; }
+
+        public Range this[object cell1, object cell2 = null] => app.get_Range(cell1, cell2);
+    }
+
     public class Workbooks
     {
         public Workbook Add(object template) { return new Workbook(); }
@@ -142,6 +155,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public object HorizontalAlignment { get { return Get(c => c.Align); } set { Set(c => c.Align = value); } }
         public object NumberFormat { get { return Get(c => c.NumberFormat); } set { Set(c => c.NumberFormat = value); } }
+        public object Value { get { return Get(c => c.Value); } set { set_Value(Type.Missing, value); } }
 
         public void set_Value(object rangeValueDataType, object value)
         {
@@ -157,7 +171,7 @@ namespace Microsoft.Office.Interop.Excel
             return null;
         }
 
-        public object BorderAround(object lineStyle, XlBorderWeight weight)
+        public object BorderAround(object lineStyle, XlBorderWeight weight, XlColorIndex colorIndex = XlColorIndex.xlColorIndexAutomatic, object color = null)
         {
             app.Borders.Add(this);
             return null;
