@@ -29,7 +29,7 @@ namespace POS
         {
             this.components = new System.ComponentModel.Container();
             this.tooltip = new ToolTip(this.components);
-            this.toolStrip1 = new ToolStrip();
+            this.toolStrip1 = new ToolStrip { Name = "toolStrip1" };
             this.toolStripNew = new ToolStripButton("New") { Name = "toolStripNew" };
             this.toolStripButton1 = new ToolStripButton("Close") { Name = "toolStripButton1" };
             this.helpToolStrip = new ToolStripDropDownButton("Help") { Name = "helpToolStrip" };

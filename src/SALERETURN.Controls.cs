@@ -67,7 +67,7 @@ namespace POS
             this.tooltip = new ToolTip(this.components);
             this.timer2 = new Timer(this.components);
             this.timer3 = new Timer(this.components);
-            this.toolStrip1 = new ToolStrip();
+            this.toolStrip1 = new ToolStrip { Name = "toolStrip1" };
             this.toolStripNew = new ToolStripButton("New") { Name = "toolStripNew" };
             this.toolStripPrint = new ToolStripButton("Print") { Name = "toolStripPrint" };
             this.toolStripButton1 = new ToolStripButton("Close") { Name = "toolStripButton1" };

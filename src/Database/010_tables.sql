@@ -252,7 +252,7 @@ CREATE TABLE dbo.APOS_Billing (
     Pur_GST             nvarchar(50) NULL,
     Quantity            decimal(18,3) NULL,
     Rate                decimal(18,2) NULL,
-    RoundOff            decimal(18,2) NULL,
+    RoundOff            nvarchar(50) NULL,
     S_No                nvarchar(50) NULL,
     SalePerson          nvarchar(50) NULL,
     Sales_Tax           decimal(18,2) NULL,

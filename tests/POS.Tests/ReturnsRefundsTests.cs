@@ -1,6 +1,8 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
+using ClosedXML.Excel;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -34,9 +36,12 @@ namespace POS.Tests
             }
             Db.Insert(Con, "APOS_SaleInfo", "POS_Code", Pos, "Firm", Company.Firm, "SBS", "N", "Default_SettlementMode", "Cash", "Company_Name", Company.Firm);
             Db.Insert(Con, "APOS_LocationAssign", "POS_Code", Pos, "Location", Loc, "Firm", Company.Firm);
-            Db.Insert(Con, "APOS_Customer", "Cust_Code", "RC1", "Cust_Name", "Ravi", "Cust_MobileNo", "9000000001");
-            Db.Insert(Con, "APOS_Tax_Structure", "Tax_Structure_Code", "RGST5", "TaxOn", "On Value", "Factor", 5m, "STax", "Inclusive", "Cummulative_Type", "Percentage",
-                "Tax_Type", "T-Taxable", "Status", "A-Active", "Tax_Serial_No", "0");
+            Db.Insert(Con, "APOS_Customer", "Cust_Code", "RC1", "Cust_Name", "Ravi", "Cust_MobileNo", "9000000001", "Cust_Credit", 0m);
+            foreach (string tax in new[] { "On Value", "On Discounted Value" })
+            {
+                Db.Insert(Con, "APOS_Tax_Structure", "Tax_Structure_Code", tax == "On Value" ? "RGST5" : "RGST5D", "TaxOn", tax, "Factor", 5m, "STax", "Inclusive",
+                    "Cummulative_Type", "Percentage", "Tax_Type", "T-Taxable", "Status", "A-Active", "Tax_Serial_No", "0");
+            }
             foreach (string kind in new[] { "C-Credit", "R-Refund" })
             {
                 Db.Insert(Con, "APOS_Series_Master", "OrderBill", kind, "Series_No", kind.Substring(0, 1) + "N", "Current_No", kind.Substring(0, 1) + "N1", "POS_Code", Pos,
@@ -52,8 +57,8 @@ namespace POS.Tests
             }
         }
 
-        /// <summary>A bill of 2 × RI1 and 3 × RI2 (273.00) to customer RC1, dated today.</summary>
-        static void Bill(string no)
+        /// <summary>A bill of 2 × RI1 and 3 × RI2 (273.00) to customer RC1, dated today; with a discount its lines are taxed on the discounted value.</summary>
+        static void Bill(string no, decimal discount = 0)
         {
             Till();
             object[] keys = { "Bill_No", no, "Date", DateTime.Today, "Sett_Type", "Bill", "POS_Code", Pos, "DPOS", Pos, "Location", Loc, "Session", Company.Session, "Firm", Company.Firm };
@@ -63,9 +68,9 @@ namespace POS.Tests
             {
                 decimal net = (decimal)line[1] * (decimal)line[2];
                 Db.Insert(Con, "APOS_Billing", keys.Concat(new object[] { "S_No", (sno++).ToString(), "Item_Code", line[0], "Item_Description", "Item " + line[0],
-                    "Item_Rate", line[1], "Rate", line[1], "MRP", line[1], "Quantity", line[2], "SubTotal", net, "NetAmount", net, "Discount_Percentage", 0m, "Discount", 0m,
-                    "Tax_Code", "RGST5", "VAT_Percentage", 5m, "Taxable_Amt", Math.Round(net / 1.05m, 2), "VAT", net - Math.Round(net / 1.05m, 2), "NonTax_Amt", 0m,
-                    "Type", "Billed", "Bill_Status", "Paid", "SUOM", "PCS", "MUOM", "PCS", "UC", 1m, "UnitType", "MU", "Cust_Code", "RC1", "ITYPE", "I", "CessPer", 0m, "CessAmt", 0m }).ToArray());
+                    "Item_Rate", line[1], "Rate", line[1], "MRP", line[1], "Quantity", line[2], "SubTotal", net, "NetAmount", net, "Discount_Percentage", discount, "Discount", 0m,
+                    "Tax_Code", discount > 0 ? "RGST5D" : "RGST5", "VAT_Percentage", 5m, "Taxable_Amt", Math.Round(net / 1.05m, 2), "VAT", net - Math.Round(net / 1.05m, 2), "NonTax_Amt", 0m,
+                    "Type", "Billed", "Bill_Status", "Paid", "SUOM", "PCS", "MUOM", "PCS", "UC", 1m, "UnitType", "MU", "Cust_Code", "RC1", "ITYPE", "I", "CessPer", 0m, "CessAmt", 0m, "VT", "NT", "VT_Value", 0m, "ST", "NT", "ST_Value", 0m }).ToArray());
             }
         }
 
@@ -125,6 +130,263 @@ namespace POS.Tests
                 DataTable lines = Rows("select Item_Code,Quantity,NetAmount,Taxable_Amt,VAT from APOS_Credit where Bill_No='CN1' order by S_No");
                 Assert.Equal(new object[] { "RI1", 1m, 105m, 100m, 5m, "RI2", 2m, 42m, 40m, 2m }, Flat(lines));
                 Assert.Equal(new[] { 11m, 12m }, new[] { Qoh("RI1"), Qoh("RI2") });
+
+                // The credit note's print preview, in the CNTYPE format.
+                Ui.Find<TextBox>(form, "txtBillNo").Text = "CN1";
+                ((ToolStrip)Ui.Find<Control>(form, "toolStrip1")).Items["toolStripPrint"].PerformClick();
+                Ui.Pump();
+                var doc = (CrystalDecisions.CrystalReports.Engine.ReportDocument)Ui.Find<CrystalDecisions.Windows.Forms.CrystalReportViewer>(
+                    Application.OpenForms.OfType<Report.SALERETURNFORM>().Single(), "crystalReportViewer1").ReportSource;
+                string file = Path.GetTempFileName();
+                doc.ExportToDisk(CrystalDecisions.Shared.ExportFormatType.PortableDocFormat, file);
+                string[] lines2 = File.ReadAllLines(file);
+                Assert.StartsWith("REPORT\tGA4-C1.rpt", lines2[0]);
+                Assert.Equal(2, lines2.Count(l => l.StartsWith("CN1\t")));
+            });
+        }
+
+        /// <summary>A credit note for 1 × RI1 and 2 × RI2 of that bill, saved through the screen; its number.</summary>
+        static string Note(Login login, string bill)
+        {
+            Bill(bill);
+            Form form = SaleReturn(login);
+            Invoice(form, bill);
+            Item(form, "RI1", 1);
+            Item(form, "RI2", 2);
+            Ui.Find<Button>(form, "btnSave").PerformClick();
+            Plan(form);
+            Ui.Find<Button>(form, "btnSaveBill").PerformClick();
+            form.Close();
+            return Rows("select Bill_No from APOS_CreditPrint where OInvoice=@B", "@B", bill).Rows[0][0].ToString();
+        }
+
+        /// <summary>The sale return screen on a saved credit note for that operation (Modify or Cancel).</summary>
+        static Form Saved(Login login, string operation, string note)
+        {
+            Form form = SaleReturn(login);
+            Ui.Find<ComboBox>(form, "cmbOperation").Text = operation;
+            Ui.Find<TextBox>(form, "txtBillNo").Text = note;
+            Ui.Call(form, "txtBillNo_Leave", form, EventArgs.Empty);
+            Ui.Messages.Clear();
+            return form;
+        }
+
+        [Fact]
+        public void SaleReturnIsModifiedAndCancelled()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Company.SignIn();
+                decimal ri2 = Qoh("RI2") + 2;
+                string no = Note(login, "RB2");
+                Assert.Equal(ri2, Qoh("RI2"));
+
+                // Modify: the RI2 line's header, Yes (modify), 3 instead of 2.
+                Form form = Saved(login, "Modify", no);
+                DataGridView grid = Ui.Find<DataGridView>(form, "dgvCREDIT");
+                Assert.Equal(2, grid.Rows.Count);
+                grid.CurrentCell = grid[1, 1];
+                Ui.Answer(DialogResult.Yes);
+                Ui.Call(form, "dataGridView2_RowHeaderMouseClick", grid, new DataGridViewCellMouseEventArgs(-1, 1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+                Ui.Call(form, "txtCode_Leave", form, EventArgs.Empty);
+                Ui.Find<NumericUpDown>(form, "numericUpDown1").Value = 3;
+                Ui.Find<Button>(form, "btnADD").PerformClick();
+                Ui.Find<Button>(form, "btnSave").PerformClick();
+                Ui.Find<Button>(form, "btnSaveBill").PerformClick();
+                Assert.Equal(": SALE RETURN MODIFIED SUCCESSFULLY", string.Join("|", Ui.Messages.Skip(1)));
+                Assert.Equal(new object[] { "RI1", 1m, "RI2", 3m }, Flat(Rows("select Item_Code,Quantity from APOS_Credit where Bill_No=@N order by S_No", "@N", no)));
+                Assert.Equal(168m, Rows("select Amount from APOS_CreditPrint where Bill_No=@N", "@N", no).Rows[0][0]);
+                Assert.Equal(ri2 + 1, Qoh("RI2"));
+                form.Close();
+
+                // Cancel: the note and its lines are marked cancelled and the returned stock goes out again.
+                form = Saved(login, "Cancel", no);
+                Ui.Find<Button>(form, "btnSave").PerformClick();
+                Ui.Find<Button>(form, "btnSaveBill").PerformClick();
+                Said("SALE RETURN CANCELLED SUCCESSFFULLY");
+                Assert.Equal(new object[] { "Cancelled", "Cancelled", "Cancelled" }, Flat(Rows("select Bill_Status from APOS_CreditPrint where Bill_No=@N union all select Bill_Status from APOS_Credit where Bill_No=@N", "@N", no)));
+                Assert.Equal(ri2 - 2, Qoh("RI2"));
+                Assert.Equal("CANCEL", Db.Query(Db.Login(), "select Operation from APOS_OperationalLog where Reference_No=@N order by Log_Date desc", "@N", no).Rows[0][0]);
+            });
+        }
+
+        [Fact]
+        public void ReturnFormAddsLinesAndTotalsThem()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Company.SignIn();
+                Till();
+                Company.Open(login, "Returns", "Return");
+                Form form = login.OwnedForms.Single(f => f is ReturnForm);
+                Ui.Messages.Clear();
+                Button add = Ui.Find<Button>(form, "btnAdd");
+                add.PerformClick();
+                Assert.Equal("Empty", Ui.Field<ToolTip>(form, "tooltip").ToolTipTitle);
+                Company.Fill(form, "txtCode", "RI1", "txtIDesc", "Item RI1", "txtRate", "105", "txtMRP", "105", "cmbTax", "RGST5");
+                Ui.Find<NumericUpDown>(form, "numericUpDown1").Value = 0;
+                add.PerformClick();
+                Said("Quantity Should be greater than 0");
+                Ui.Find<NumericUpDown>(form, "numericUpDown1").Value = 2;
+                add.PerformClick();
+                Company.Fill(form, "txtCode", "RI2", "txtIDesc", "Item RI2", "txtRate", "21", "txtMRP", "21", "cmbTax", "RGST5");
+                Ui.Find<NumericUpDown>(form, "numericUpDown1").Value = 3;
+                add.PerformClick();
+                Assert.Equal(2, Ui.Find<DataGridView>(form, "dgvRETURN").Rows.Count);
+                Assert.Equal(new[] { "5.00", "260.00", "13.00", "273.00", "3" },
+                    new[] { "txtTQty", "txtTAXAMT", "txtTTax", "txtBTotal", "txtSNo" }.Select(n => Ui.Find<TextBox>(form, n).Text).ToArray());
+            });
+        }
+
+        [Fact]
+        public void BillRefundGivesBackOneItemOfABill()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Company.SignIn();
+                Bill("RB3");
+                decimal ri1 = Qoh("RI1");
+                Ui.Messages.Clear();
+                Company.Open(login, "Returns", "Bill Refund");
+                Form form = login.MdiChildren.Single(f => f is BillRefund);
+                ComboBox pos = Ui.Find<ComboBox>(form, "cmbPOS"), bills = Ui.Find<ComboBox>(form, "cmbBillNo");
+                pos.SelectedIndex = pos.FindStringExact(Pos);
+                Ui.Pump(50);
+                bills.SelectedIndex = bills.FindStringExact("RB3");
+                Ui.Pump(50);
+                Assert.Equal(2, Ui.Find<DataGridView>(form, "dgvBILL").Rows.Count);
+                Ui.Find<Button>(form, "btnRefund").PerformClick();
+                Ui.Call(form, "Bill_Refund_KeyDown", form, new KeyEventArgs(Keys.F1));
+                ListofUser list = form.OwnedForms.OfType<ListofUser>().Single();
+                Ui.Find<TextBox>(list, "txtSearch").Text = "RI1";
+                Ui.Find<Button>(list, "btnSelect").PerformClick();
+                Assert.Equal(new[] { "RI1", "Item RI1", "105.00" }, new[] { "txtCode", "txtDescription", "txtRate" }.Select(n => Ui.Find<TextBox>(form, n).Text).ToArray());
+                Ui.Find<NumericUpDown>(form, "numericUpDown3").Value = 1;
+                Ui.Find<Button>(form, "btnAdd").PerformClick();
+                Ui.Find<Button>(form, "btnSave").PerformClick();
+                Ui.Find<Button>(form, "btnDBill").PerformClick();
+                Ui.Answer(DialogResult.Cancel);
+                Ui.Find<Button>(form, "btnSaveBill").PerformClick();
+                Assert.Equal("PRINT INFORMATION: DO YOU WANT TO PRINT REFUND BILL ?", string.Join("|", Ui.Messages));
+                Assert.Equal(new object[] { "RI1", 1m, "RI2", 3m }, Flat(Rows("select Item_Code,Quantity from APOS_Billing where Bill_No='RB3' and Sett_Type='Bill' order by S_No")));
+                DataRow refund = Rows("select Bill_No,Amount,Bill_Status,RBillNo from APOS_BillPrint where RBillNo='RB3' and Sett_Type='Refund'").Rows[0];
+                Assert.Equal(new object[] { "RN1", -105m, "Paid", "RB3" }, refund.ItemArray);
+                Assert.Equal(new object[] { "RI1", 1m }, Flat(Rows("select Item_Code,Quantity from APOS_Billing where Bill_No='RN1' and Sett_Type='Refund'")));
+                Assert.Equal(ri1 + 1, Qoh("RI1"));
+            });
+        }
+
+        /// <summary>Closes the modal windows of Windows Forms itself (print preview, print dialog) once shown; true when one was.</summary>
+        static Func<bool> CloseWhenShown()
+        {
+            bool shown = false;
+            Timer timer = new Timer { Interval = 1500 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.GetType().Namespace == "System.Windows.Forms" && !f.GetType().Name.Contains("MessageBox")).ToList())
+                {
+                    shown = true;
+                    f.Close();
+                }
+            };
+            timer.Start();
+            return () => { timer.Stop(); return shown; };
+        }
+
+        [Fact]
+        public void MonthlyCreditNoteListsTheYearPrintsAndExports()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Company.SignIn();
+                if (Rows("select POS_Code from APOS_SaleInfo where POS_Code='RRM'").Rows.Count == 0)
+                {
+                    Db.Insert(Con, "APOS_SaleInfo", "POS_Code", "RRM", "Firm", Company.Firm);
+                    foreach (var n in new[] { new object[] { "M1", 105m, "Pending" }, new object[] { "M2", 42m, "Pending" }, new object[] { "M3", 99m, "Cancelled" } })
+                    {
+                        Db.Insert(Con, "APOS_CreditPrint", "Bill_No", n[0], "Amount", n[1], "Taxable_Amt", (decimal)n[1] / 1.05m, "Bill_Status", n[2], "Date", DateTime.Today,
+                            "POS_Code", "RRM", "DPOS", "RRM", "Session", Company.Session, "Firm", Company.Firm);
+                    }
+                }
+                Ui.Messages.Clear();
+                Company.Open(login, "Returns", "Monthly Credit Note");
+                Form form = login.OwnedForms.OfType<MonthlyCreditNote>().Single();
+                ComboBox pos = Ui.Find<ComboBox>(form, "cmbPOS");
+                pos.SelectedIndex = pos.FindStringExact("RRM");
+                Ui.Find<Button>(form, "btnGET").PerformClick();
+                DataGridView grid = Ui.Find<DataGridView>(form, "dgvMONTHLYCN");
+                Assert.Equal(14, grid.Rows.Count);
+                int month = (DateTime.Today.Month + 8) % 12;
+                Assert.Equal(new[] { DateTime.Today.ToString("MMMM"), "2", "140.00", "147.00" }, new[] { 0, 1, 2, 9 }.Select(c => grid.Rows[month].Cells[c].Value.ToString()));
+                Assert.Equal(new[] { "Total", "2", "147.00" }, new[] { 0, 1, 9 }.Select(c => grid.Rows[13].Cells[c].Value.ToString()));
+
+                // The preview window opens (without a printer Mono leaves it blank); the page the
+                // preview and the print draw is drawn here onto a bitmap.
+                Func<bool> preview = CloseWhenShown();
+                Ui.Find<Button>(form, "btnPRINTPREVIEW").PerformClick();
+                Assert.True(preview());
+                using (System.Drawing.Bitmap page = new System.Drawing.Bitmap(850, 1100))
+                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(page))
+                {
+                    var e = new System.Drawing.Printing.PrintPageEventArgs(g, new System.Drawing.Rectangle(50, 50, 750, 1000), new System.Drawing.Rectangle(0, 0, 850, 1100), null);
+                    Ui.Call(form, "printMCN_PrintPage", form, e);
+                    Assert.False(e.HasMorePages);
+                    Assert.Equal(0, Ui.Field<int>(form, "numberOfItemsPrintedSoFar"));
+                }
+                // The print dialog, or (on a machine without printers, as here) Mono's refusal.
+                Func<bool> print = CloseWhenShown();
+                Ui.Find<Button>(form, "btnPRINT").PerformClick();
+                Assert.True(print() || Ui.Messages.SequenceEqual(new[] { "Error: No printers are installed." }), string.Join("|", Ui.Messages));
+
+                DateTime start = DateTime.Now;
+                Ui.Find<Button>(form, "btnEXPORTTOEXCEL").PerformClick();
+                string book = Directory.GetFiles(Path.GetTempPath(), "Book_*.xlsx").Single(f => File.GetLastWriteTime(f) >= start.AddSeconds(-1));
+                using (XLWorkbook wb = new XLWorkbook(book))
+                {
+                    Assert.Equal("CREDIT NOTE", wb.Worksheet(1).Cell("A3").GetString());
+                    Assert.Equal("Total", wb.Worksheet(1).Cell("A22").GetString());
+                    Assert.Equal(147d, wb.Worksheet(1).Cell("J22").GetDouble());
+                }
+            });
+        }
+
+        [Fact]
+        public void ReturnQuantityIsWhatTheInvoiceHasLeft()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Company.SignIn();
+                Note(login, "RB4");
+                Form form = SaleReturn(login);
+                Invoice(form, "RB4");
+                Item(form, "RI1", 2);
+                Said("CREDIT NOTE ITEM QUANTITY SHOULDN'T NOT BE GREATER THAN BILLED QUANTITY");
+                Ui.Messages.Clear();
+                Item(form, "RI1", 1);
+                Assert.Empty(Ui.Messages);
+                Item(form, "RI1", 1);
+                Said("CREDIT NOTE ITEM QUANTITY SHOULDN'T NOT BE GREATER THAN BILLED QUANTITY");
+                Ui.Messages.Clear();
+                Item(form, "RI2", 1);
+                DataGridView grid = Ui.Find<DataGridView>(form, "dgvCREDIT");
+                Assert.Equal(new[] { "RI1", "1", "RI2", "1" }, grid.Rows.Cast<DataGridViewRow>().SelectMany(r => new[] { r.Cells[1].Value.ToString(), r.Cells[4].Value.ToString() }));
+            });
+        }
+
+        [Fact]
+        public void CreditNoteAmountsFollowTheInvoiceLine()
+        {
+            Ui.Run(() =>
+            {
+                // 20 % off RI1's 105 leaves 84.00, of which 5 % tax on the discounted value is 4.00.
+                Login login = Company.SignIn();
+                Bill("RB5", 20m);
+                Form form = SaleReturn(login);
+                Invoice(form, "RB5");
+                Item(form, "RI1", 1);
+                DataGridViewRow line = Ui.Find<DataGridView>(form, "dgvCREDIT").Rows[0];
+                Assert.Equal(new[] { "20.00", "21.00", "80.00", "4.00", "84.00" }, new[] { 12, 14, 16, 15, 9 }.Select(c => Convert.ToDecimal(line.Cells[c].Value).ToString("0.00")));
+                Assert.Equal(new[] { "84.00", "80.00", "4.00" }, new[] { "txtNAmount", "txtTaxAmt", "txtVAT" }.Select(n => Ui.Find<TextBox>(form, n).Text));
             });
         }
     }
