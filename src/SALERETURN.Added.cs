@@ -35,6 +35,9 @@ namespace POS
         double calTaxAmt, calVAT, calVAT1, calVAT2, subtotal, subtotal1, subtotal2, values, getroundValue, roundtax, roundvalue, tbillamt, totalquan, totalTax;
         double totalNonTax, totalcess, sgst, cgst, igst, sframt, schrgper, schrgamt, mstender = -1;
 
+        /// <summary>The grid columns that APOS_Credit keeps (all but the unnamed C7 …).</summary>
+        private static readonly string[] StoredColumns = CreditColumns.Where(c => !System.Text.RegularExpressions.Regex.IsMatch(c, @"^C\d+$")).ToArray();
+
         public SALERETURN()
         {
             InitializeComponent();
@@ -165,7 +168,7 @@ namespace POS
                 txtIGST.Text = h["IGST"].ToString();
                 txtCess.Text = h["Cess"].ToString();
                 txtNAmount.Text = h["Amount"].ToString();
-                DataTable saved = Note("select " + string.Join(",", CreditColumns.Where(c => !c.StartsWith("C") || c.StartsWith("Cess"))) + " from APOS_Credit "
+                DataTable saved = Note("select " + string.Join(",", StoredColumns) + " from APOS_Credit "
                     + "where Bill_No=@Bill_No and POS_Code=@POS_Code and Session=@Session and Firm=@Firm order by len(S_No),S_No");
                 DataTable lines = new DataTable();
                 foreach (string c in CreditColumns)
@@ -282,7 +285,7 @@ namespace POS
             string where = " where Bill_No=@Bill_No and POS_Code=@POS_Code and Location=@Location and Session=@Session and Firm=@Firm";
             Execute("delete from APOS_Credit" + where);
             Execute("delete from APOS_CreditPrint" + where);
-            string[] columns = CreditColumns.Where(c => !c.StartsWith("C") || c.StartsWith("Cess")).ToArray();
+            string[] columns = StoredColumns;
             string[] extra = { "Prefix", "ORGInvoice", "Cust_Code", "Date", "Bill_Status" };
             string insert = "insert into APOS_Credit(" + string.Join(",", columns.Concat(extra)) + ",Bill_No,POS_Code,Location,Session,Firm)values(@"
                 + string.Join(",@", columns.Concat(extra)) + ",@Bill_No,@POS_Code,@Location,@Session,@Firm)";
