@@ -36,7 +36,7 @@ namespace POS
         double totalNonTax, totalcess, sgst, cgst, igst, sframt, schrgper, schrgamt, mstender = -1;
 
         /// <summary>The grid columns that APOS_Credit keeps (all but the unnamed C7 …).</summary>
-        private static readonly string[] StoredColumns = CreditColumns.Where(c => !System.Text.RegularExpressions.Regex.IsMatch(c, @"^C\d+$")).ToArray();
+        private static string[] StoredColumns => CreditColumns.Where(c => !System.Text.RegularExpressions.Regex.IsMatch(c, @"^C\d+$")).ToArray();
 
         public SALERETURN()
         {

@@ -129,7 +129,7 @@ namespace POS.Tests
                 Said("Session Saved Successfully");
                 var con = Db.Login();
                 Assert.Equal("AS", Db.Query(con, "select SsnType from AUTO_Session where Firm=@F and Session=@S", "@F", Company.Firm, "@S", Year(y + 1)).Rows[0][0]);
-                DataRow series = Db.Query(Db.Session(Company.Firm, Year(y + 1)), "select Series_No,Current_No from APOS_Series_Master where Session=@S", "@S", Year(y + 1)).Rows[0];
+                DataRow series = Db.Query(Db.Session(Company.Firm, Year(y + 1)), "select Series_No,Current_No from APOS_Series_Master where Session=@S and OrderBill='Bill'", "@S", Year(y + 1)).Rows[0];
                 string now = "INV/" + ((y + 1) % 100) + "-" + ((y + 2) % 100) + "/";
                 Assert.Equal(now, series["Series_No"]);
                 Assert.Equal(now + "1", series["Current_No"]);

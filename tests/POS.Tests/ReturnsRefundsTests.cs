@@ -10,13 +10,13 @@ using Xunit;
 namespace POS.Tests
 {
     /// <summary>
-    /// The Returns menu on a till of its own (RR1 at location RRLOC) with a customer (RC1), two items
-    /// taxed at 5 % inclusive (RI1 at 105, RI2 at 21) and bills of both items made here as the billing
+    /// The Returns menu on a till of its own (SRP1 at location SRLOC) with a customer (SRC1), two items
+    /// taxed at 5 % inclusive (SRI1 at 105, SRI2 at 21) and bills of both items made here as the billing
     /// screen saves them.
     /// </summary>
     public class ReturnsRefundsTests
     {
-        const string Pos = "RR1", Loc = "RRLOC";
+        const string Pos = "SRP1", Loc = "SRLOC";
 
         static SqlConnection Con => Db.Session(Company.Firm, Company.Session);
 
@@ -36,10 +36,10 @@ namespace POS.Tests
             }
             Db.Insert(Con, "APOS_SaleInfo", "POS_Code", Pos, "Firm", Company.Firm, "SBS", "N", "Default_SettlementMode", "Cash", "Company_Name", Company.Firm);
             Db.Insert(Con, "APOS_LocationAssign", "POS_Code", Pos, "Location", Loc, "Firm", Company.Firm);
-            Db.Insert(Con, "APOS_Customer", "Cust_Code", "RC1", "Cust_Name", "Ravi", "Cust_MobileNo", "9000000001", "Cust_Credit", 0m);
+            Db.Insert(Con, "APOS_Customer", "Cust_Code", "SRC1", "Cust_Name", "Ravi", "Cust_MobileNo", "9000000001", "Cust_Credit", 0m);
             foreach (string tax in new[] { "On Value", "On Discounted Value" })
             {
-                Db.Insert(Con, "APOS_Tax_Structure", "Tax_Structure_Code", tax == "On Value" ? "RGST5" : "RGST5D", "TaxOn", tax, "Factor", 5m, "STax", "Inclusive",
+                Db.Insert(Con, "APOS_Tax_Structure", "Tax_Structure_Code", tax == "On Value" ? "SRGST5" : "SRGST5D", "TaxOn", tax, "Factor", 5m, "STax", "Inclusive",
                     "Cummulative_Type", "Percentage", "Tax_Type", "T-Taxable", "Status", "A-Active", "Tax_Serial_No", "0");
             }
             foreach (string kind in new[] { "C-Credit", "R-Refund" })
@@ -47,30 +47,30 @@ namespace POS.Tests
                 Db.Insert(Con, "APOS_Series_Master", "OrderBill", kind, "Series_No", kind.Substring(0, 1) + "N", "Current_No", kind.Substring(0, 1) + "N1", "POS_Code", Pos,
                     "SBS", "N", "Type", "0", "Manual", "N", "Session", Company.Session, "Firm", Company.Firm);
             }
-            foreach (var item in new[] { new object[] { "RI1", 105m }, new object[] { "RI2", 21m } })
+            foreach (var item in new[] { new object[] { "SRI1", 105m }, new object[] { "SRI2", 21m } })
             {
                 Db.Insert(Con, "APOS_Item_Master", "Item_Code", item[0], "Description", "Item " + item[0], "Rate", item[1], "MRP", item[1], "UOM", "PCS", "IMActAltUOM", false,
-                    "IMUnitConversion", 1m, "Tax", "RGST5", "Active", "Y", "Expire", "N", "POS_Code", Pos, "Firm", Company.Firm);
+                    "IMUnitConversion", 1m, "Tax", "SRGST5", "Active", "Y", "Expire", "N", "POS_Code", Pos, "Firm", Company.Firm);
                 Db.Insert(Con, "APOS_PurchaseMaster", "Item_Code", item[0], "Item_Description", "Item " + item[0], "QOH", 10m, "FQOH", 10m, "Free_Qty", 0m, "MRP", item[1],
                     "UOM", "PCS", "IType", "I", "CessPer", 0m, "Disc_Type", "P - Percentage", "Expire", "N", "Purchase_Cost", 10m, "ReOrder_Level", 0m, "Location", Loc, "Firm", Company.Firm);
                 Db.Insert(Con, "APOS_TempRate", "Item_Code", item[0], "MRP", item[1], "Rate_F", item[1], "QOH", 10m, "Pur_Cost", 10m, "POS_Code", Pos, "Location", Loc, "Firm", Company.Firm);
             }
         }
 
-        /// <summary>A bill of 2 × RI1 and 3 × RI2 (273.00) to customer RC1, dated today; with a discount its lines are taxed on the discounted value.</summary>
+        /// <summary>A bill of 2 × SRI1 and 3 × SRI2 (273.00) to customer SRC1, dated today; with a discount its lines are taxed on the discounted value.</summary>
         static void Bill(string no, decimal discount = 0)
         {
             Till();
             object[] keys = { "Bill_No", no, "Date", DateTime.Today, "Sett_Type", "Bill", "POS_Code", Pos, "DPOS", Pos, "Location", Loc, "Session", Company.Session, "Firm", Company.Firm };
-            Db.Insert(Con, "APOS_BillPrint", keys.Concat(new object[] { "Bill_Status", "Paid", "Amount", 273m, "Cust_Code", "RC1" }).ToArray());
+            Db.Insert(Con, "APOS_BillPrint", keys.Concat(new object[] { "Bill_Status", "Paid", "Amount", 273m, "Cust_Code", "SRC1" }).ToArray());
             int sno = 1;
-            foreach (var line in new[] { new object[] { "RI1", 105m, 2m }, new object[] { "RI2", 21m, 3m } })
+            foreach (var line in new[] { new object[] { "SRI1", 105m, 2m }, new object[] { "SRI2", 21m, 3m } })
             {
                 decimal net = (decimal)line[1] * (decimal)line[2];
                 Db.Insert(Con, "APOS_Billing", keys.Concat(new object[] { "S_No", (sno++).ToString(), "Item_Code", line[0], "Item_Description", "Item " + line[0],
                     "Item_Rate", line[1], "Rate", line[1], "MRP", line[1], "Quantity", line[2], "SubTotal", net, "NetAmount", net, "Discount_Percentage", discount, "Discount", 0m,
-                    "Tax_Code", discount > 0 ? "RGST5D" : "RGST5", "VAT_Percentage", 5m, "Taxable_Amt", Math.Round(net / 1.05m, 2), "VAT", net - Math.Round(net / 1.05m, 2), "NonTax_Amt", 0m,
-                    "Type", "Billed", "Bill_Status", "Paid", "SUOM", "PCS", "MUOM", "PCS", "UC", 1m, "UnitType", "MU", "Cust_Code", "RC1", "ITYPE", "I", "CessPer", 0m, "CessAmt", 0m, "VT", "NT", "VT_Value", 0m, "ST", "NT", "ST_Value", 0m }).ToArray());
+                    "Tax_Code", discount > 0 ? "SRGST5D" : "SRGST5", "VAT_Percentage", 5m, "Taxable_Amt", Math.Round(net / 1.05m, 2), "VAT", net - Math.Round(net / 1.05m, 2), "NonTax_Amt", 0m,
+                    "Type", "Billed", "Bill_Status", "Paid", "SUOM", "PCS", "MUOM", "PCS", "UC", 1m, "UnitType", "MU", "Cust_Code", "SRC1", "ITYPE", "I", "CessPer", 0m, "CessAmt", 0m, "VT", "NT", "VT_Value", 0m, "ST", "NT", "ST_Value", 0m }).ToArray());
             }
         }
 
@@ -109,12 +109,12 @@ namespace POS.Tests
             Ui.Run(() =>
             {
                 Login login = Company.SignIn();
-                Bill("RB1");
+                Bill("SRB1");
                 Form form = SaleReturn(login);
-                Invoice(form, "RB1");
-                Assert.Equal("RC1", Ui.Find<TextBox>(form, "txtCustomer").Text);
-                Item(form, "RI1", 1);
-                Item(form, "RI2", 2);
+                Invoice(form, "SRB1");
+                Assert.Equal("SRC1", Ui.Find<TextBox>(form, "txtCustomer").Text);
+                Item(form, "SRI1", 1);
+                Item(form, "SRI2", 2);
                 Assert.Equal("", string.Join("|", Ui.Messages));
                 Assert.Equal(2, Ui.Find<DataGridView>(form, "dgvCREDIT").Rows.Count);
                 Assert.Equal("147.00", Ui.Find<TextBox>(form, "txtNAmount").Text);
@@ -125,11 +125,11 @@ namespace POS.Tests
                 Plan(form);
                 Ui.Find<Button>(form, "btnSaveBill").PerformClick();
                 Assert.Equal(": SALE RETURN SAVED SUCCESSFULLY", string.Join("|", Ui.Messages));
-                DataRow note = Rows("select Bill_No,Amount,Taxable_Amt,VAT,Round_Value,OInvoice,Cust_Code,DPOS,Bill_Status,AdjOut from APOS_CreditPrint where OInvoice='RB1'").Rows[0];
-                Assert.Equal(new object[] { "CN1", 147m, 140m, 7m, 0m, "RB1", "RC1", Pos, "Pending", 0m }, note.ItemArray);
+                DataRow note = Rows("select Bill_No,Amount,Taxable_Amt,VAT,Round_Value,OInvoice,Cust_Code,DPOS,Bill_Status,AdjOut from APOS_CreditPrint where OInvoice='SRB1'").Rows[0];
+                Assert.Equal(new object[] { "CN1", 147m, 140m, 7m, 0m, "SRB1", "SRC1", Pos, "Pending", 0m }, note.ItemArray);
                 DataTable lines = Rows("select Item_Code,Quantity,NetAmount,Taxable_Amt,VAT from APOS_Credit where Bill_No='CN1' order by S_No");
-                Assert.Equal(new object[] { "RI1", 1m, 105m, 100m, 5m, "RI2", 2m, 42m, 40m, 2m }, Flat(lines));
-                Assert.Equal(new[] { 11m, 12m }, new[] { Qoh("RI1"), Qoh("RI2") });
+                Assert.Equal(new object[] { "SRI1", 1m, 105m, 100m, 5m, "SRI2", 2m, 42m, 40m, 2m }, Flat(lines));
+                Assert.Equal(new[] { 11m, 12m }, new[] { Qoh("SRI1"), Qoh("SRI2") });
 
                 // The credit note's print preview, in the CNTYPE format.
                 Ui.Find<TextBox>(form, "txtBillNo").Text = "CN1";
@@ -145,14 +145,14 @@ namespace POS.Tests
             });
         }
 
-        /// <summary>A credit note for 1 × RI1 and 2 × RI2 of that bill, saved through the screen; its number.</summary>
+        /// <summary>A credit note for 1 × SRI1 and 2 × SRI2 of that bill, saved through the screen; its number.</summary>
         static string Note(Login login, string bill)
         {
             Bill(bill);
             Form form = SaleReturn(login);
             Invoice(form, bill);
-            Item(form, "RI1", 1);
-            Item(form, "RI2", 2);
+            Item(form, "SRI1", 1);
+            Item(form, "SRI2", 2);
             Ui.Find<Button>(form, "btnSave").PerformClick();
             Plan(form);
             Ui.Find<Button>(form, "btnSaveBill").PerformClick();
@@ -177,11 +177,11 @@ namespace POS.Tests
             Ui.Run(() =>
             {
                 Login login = Company.SignIn();
-                decimal ri2 = Qoh("RI2") + 2;
-                string no = Note(login, "RB2");
-                Assert.Equal(ri2, Qoh("RI2"));
+                decimal ri2 = Qoh("SRI2") + 2;
+                string no = Note(login, "SRB2");
+                Assert.Equal(ri2, Qoh("SRI2"));
 
-                // Modify: the RI2 line's header, Yes (modify), 3 instead of 2.
+                // Modify: the SRI2 line's header, Yes (modify), 3 instead of 2.
                 Form form = Saved(login, "Modify", no);
                 DataGridView grid = Ui.Find<DataGridView>(form, "dgvCREDIT");
                 Assert.Equal(2, grid.Rows.Count);
@@ -194,9 +194,9 @@ namespace POS.Tests
                 Ui.Find<Button>(form, "btnSave").PerformClick();
                 Ui.Find<Button>(form, "btnSaveBill").PerformClick();
                 Assert.Equal(": SALE RETURN MODIFIED SUCCESSFULLY", string.Join("|", Ui.Messages.Skip(1)));
-                Assert.Equal(new object[] { "RI1", 1m, "RI2", 3m }, Flat(Rows("select Item_Code,Quantity from APOS_Credit where Bill_No=@N order by S_No", "@N", no)));
+                Assert.Equal(new object[] { "SRI1", 1m, "SRI2", 3m }, Flat(Rows("select Item_Code,Quantity from APOS_Credit where Bill_No=@N order by S_No", "@N", no)));
                 Assert.Equal(168m, Rows("select Amount from APOS_CreditPrint where Bill_No=@N", "@N", no).Rows[0][0]);
-                Assert.Equal(ri2 + 1, Qoh("RI2"));
+                Assert.Equal(ri2 + 1, Qoh("SRI2"));
                 form.Close();
 
                 // Cancel: the note and its lines are marked cancelled and the returned stock goes out again.
@@ -205,7 +205,7 @@ namespace POS.Tests
                 Ui.Find<Button>(form, "btnSaveBill").PerformClick();
                 Said("SALE RETURN CANCELLED SUCCESSFFULLY");
                 Assert.Equal(new object[] { "Cancelled", "Cancelled", "Cancelled" }, Flat(Rows("select Bill_Status from APOS_CreditPrint where Bill_No=@N union all select Bill_Status from APOS_Credit where Bill_No=@N", "@N", no)));
-                Assert.Equal(ri2 - 2, Qoh("RI2"));
+                Assert.Equal(ri2 - 2, Qoh("SRI2"));
                 Assert.Equal("CANCEL", Db.Query(Db.Login(), "select Operation from APOS_OperationalLog where Reference_No=@N order by Log_Date desc", "@N", no).Rows[0][0]);
             });
         }
@@ -223,13 +223,13 @@ namespace POS.Tests
                 Button add = Ui.Find<Button>(form, "btnAdd");
                 add.PerformClick();
                 Assert.Equal("Empty", Ui.Field<ToolTip>(form, "tooltip").ToolTipTitle);
-                Company.Fill(form, "txtCode", "RI1", "txtIDesc", "Item RI1", "txtRate", "105", "txtMRP", "105", "cmbTax", "RGST5");
+                Company.Fill(form, "txtCode", "SRI1", "txtIDesc", "Item SRI1", "txtRate", "105", "txtMRP", "105", "cmbTax", "SRGST5");
                 Ui.Find<NumericUpDown>(form, "numericUpDown1").Value = 0;
                 add.PerformClick();
                 Said("Quantity Should be greater than 0");
                 Ui.Find<NumericUpDown>(form, "numericUpDown1").Value = 2;
                 add.PerformClick();
-                Company.Fill(form, "txtCode", "RI2", "txtIDesc", "Item RI2", "txtRate", "21", "txtMRP", "21", "cmbTax", "RGST5");
+                Company.Fill(form, "txtCode", "SRI2", "txtIDesc", "Item SRI2", "txtRate", "21", "txtMRP", "21", "cmbTax", "SRGST5");
                 Ui.Find<NumericUpDown>(form, "numericUpDown1").Value = 3;
                 add.PerformClick();
                 Assert.Equal(2, Ui.Find<DataGridView>(form, "dgvRETURN").Rows.Count);
@@ -244,23 +244,23 @@ namespace POS.Tests
             Ui.Run(() =>
             {
                 Login login = Company.SignIn();
-                Bill("RB3");
-                decimal ri1 = Qoh("RI1");
+                Bill("SRB3");
+                decimal ri1 = Qoh("SRI1");
                 Ui.Messages.Clear();
                 Company.Open(login, "Returns", "Bill Refund");
                 Form form = login.MdiChildren.Single(f => f is BillRefund);
                 ComboBox pos = Ui.Find<ComboBox>(form, "cmbPOS"), bills = Ui.Find<ComboBox>(form, "cmbBillNo");
                 pos.SelectedIndex = pos.FindStringExact(Pos);
                 Ui.Pump(50);
-                bills.SelectedIndex = bills.FindStringExact("RB3");
+                bills.SelectedIndex = bills.FindStringExact("SRB3");
                 Ui.Pump(50);
                 Assert.Equal(2, Ui.Find<DataGridView>(form, "dgvBILL").Rows.Count);
                 Ui.Find<Button>(form, "btnRefund").PerformClick();
                 Ui.Call(form, "Bill_Refund_KeyDown", form, new KeyEventArgs(Keys.F1));
                 ListofUser list = form.OwnedForms.OfType<ListofUser>().Single();
-                Ui.Find<TextBox>(list, "txtSearch").Text = "RI1";
+                Ui.Find<TextBox>(list, "txtSearch").Text = "SRI1";
                 Ui.Find<Button>(list, "btnSelect").PerformClick();
-                Assert.Equal(new[] { "RI1", "Item RI1", "105.00" }, new[] { "txtCode", "txtDescription", "txtRate" }.Select(n => Ui.Find<TextBox>(form, n).Text).ToArray());
+                Assert.Equal(new[] { "SRI1", "Item SRI1", "105.00" }, new[] { "txtCode", "txtDescription", "txtRate" }.Select(n => Ui.Find<TextBox>(form, n).Text).ToArray());
                 Ui.Find<NumericUpDown>(form, "numericUpDown3").Value = 1;
                 Ui.Find<Button>(form, "btnAdd").PerformClick();
                 Ui.Find<Button>(form, "btnSave").PerformClick();
@@ -268,11 +268,11 @@ namespace POS.Tests
                 Ui.Answer(DialogResult.Cancel);
                 Ui.Find<Button>(form, "btnSaveBill").PerformClick();
                 Assert.Equal("PRINT INFORMATION: DO YOU WANT TO PRINT REFUND BILL ?", string.Join("|", Ui.Messages));
-                Assert.Equal(new object[] { "RI1", 1m, "RI2", 3m }, Flat(Rows("select Item_Code,Quantity from APOS_Billing where Bill_No='RB3' and Sett_Type='Bill' order by S_No")));
-                DataRow refund = Rows("select Bill_No,Amount,Bill_Status,RBillNo from APOS_BillPrint where RBillNo='RB3' and Sett_Type='Refund'").Rows[0];
-                Assert.Equal(new object[] { "RN1", -105m, "Paid", "RB3" }, refund.ItemArray);
-                Assert.Equal(new object[] { "RI1", 1m }, Flat(Rows("select Item_Code,Quantity from APOS_Billing where Bill_No='RN1' and Sett_Type='Refund'")));
-                Assert.Equal(ri1 + 1, Qoh("RI1"));
+                Assert.Equal(new object[] { "SRI1", 1m, "SRI2", 3m }, Flat(Rows("select Item_Code,Quantity from APOS_Billing where Bill_No='SRB3' and Sett_Type='Bill' order by S_No")));
+                DataRow refund = Rows("select Bill_No,Amount,Bill_Status,RBillNo from APOS_BillPrint where RBillNo='SRB3' and Sett_Type='Refund'").Rows[0];
+                Assert.Equal(new object[] { "RN1", -105m, "Paid", "SRB3" }, refund.ItemArray);
+                Assert.Equal(new object[] { "SRI1", 1m }, Flat(Rows("select Item_Code,Quantity from APOS_Billing where Bill_No='RN1' and Sett_Type='Refund'")));
+                Assert.Equal(ri1 + 1, Qoh("SRI1"));
             });
         }
 
@@ -299,20 +299,20 @@ namespace POS.Tests
             Ui.Run(() =>
             {
                 Login login = Company.SignIn();
-                if (Rows("select POS_Code from APOS_SaleInfo where POS_Code='RRM'").Rows.Count == 0)
+                if (Rows("select POS_Code from APOS_SaleInfo where POS_Code='SRM'").Rows.Count == 0)
                 {
-                    Db.Insert(Con, "APOS_SaleInfo", "POS_Code", "RRM", "Firm", Company.Firm);
-                    foreach (var n in new[] { new object[] { "M1", 105m, "Pending" }, new object[] { "M2", 42m, "Pending" }, new object[] { "M3", 99m, "Cancelled" } })
+                    Db.Insert(Con, "APOS_SaleInfo", "POS_Code", "SRM", "Firm", Company.Firm);
+                    foreach (var n in new[] { new object[] { "SRM1", 105m, "Pending" }, new object[] { "SRM2", 42m, "Pending" }, new object[] { "SRM3", 99m, "Cancelled" } })
                     {
                         Db.Insert(Con, "APOS_CreditPrint", "Bill_No", n[0], "Amount", n[1], "Taxable_Amt", (decimal)n[1] / 1.05m, "Bill_Status", n[2], "Date", DateTime.Today,
-                            "POS_Code", "RRM", "DPOS", "RRM", "Session", Company.Session, "Firm", Company.Firm);
+                            "POS_Code", "SRM", "DPOS", "SRM", "Session", Company.Session, "Firm", Company.Firm);
                     }
                 }
                 Ui.Messages.Clear();
                 Company.Open(login, "Returns", "Monthly Credit Note");
                 Form form = login.OwnedForms.OfType<MonthlyCreditNote>().Single();
                 ComboBox pos = Ui.Find<ComboBox>(form, "cmbPOS");
-                pos.SelectedIndex = pos.FindStringExact("RRM");
+                pos.SelectedIndex = pos.FindStringExact("SRM");
                 Ui.Find<Button>(form, "btnGET").PerformClick();
                 DataGridView grid = Ui.Find<DataGridView>(form, "dgvMONTHLYCN");
                 Assert.Equal(14, grid.Rows.Count);
@@ -356,20 +356,20 @@ namespace POS.Tests
             Ui.Run(() =>
             {
                 Login login = Company.SignIn();
-                Note(login, "RB4");
+                Note(login, "SRB4");
                 Form form = SaleReturn(login);
-                Invoice(form, "RB4");
-                Item(form, "RI1", 2);
+                Invoice(form, "SRB4");
+                Item(form, "SRI1", 2);
                 Said("CREDIT NOTE ITEM QUANTITY SHOULDN'T NOT BE GREATER THAN BILLED QUANTITY");
                 Ui.Messages.Clear();
-                Item(form, "RI1", 1);
+                Item(form, "SRI1", 1);
                 Assert.Empty(Ui.Messages);
-                Item(form, "RI1", 1);
+                Item(form, "SRI1", 1);
                 Said("CREDIT NOTE ITEM QUANTITY SHOULDN'T NOT BE GREATER THAN BILLED QUANTITY");
                 Ui.Messages.Clear();
-                Item(form, "RI2", 1);
+                Item(form, "SRI2", 1);
                 DataGridView grid = Ui.Find<DataGridView>(form, "dgvCREDIT");
-                Assert.Equal(new[] { "RI1", "1", "RI2", "1" }, grid.Rows.Cast<DataGridViewRow>().SelectMany(r => new[] { r.Cells[1].Value.ToString(), r.Cells[4].Value.ToString() }));
+                Assert.Equal(new[] { "SRI1", "1", "SRI2", "1" }, grid.Rows.Cast<DataGridViewRow>().SelectMany(r => new[] { r.Cells[1].Value.ToString(), r.Cells[4].Value.ToString() }));
             });
         }
 
@@ -378,12 +378,12 @@ namespace POS.Tests
         {
             Ui.Run(() =>
             {
-                // 20 % off RI1's 105 leaves 84.00, of which 5 % tax on the discounted value is 4.00.
+                // 20 % off SRI1's 105 leaves 84.00, of which 5 % tax on the discounted value is 4.00.
                 Login login = Company.SignIn();
-                Bill("RB5", 20m);
+                Bill("SRB5", 20m);
                 Form form = SaleReturn(login);
-                Invoice(form, "RB5");
-                Item(form, "RI1", 1);
+                Invoice(form, "SRB5");
+                Item(form, "SRI1", 1);
                 DataGridViewRow line = Ui.Find<DataGridView>(form, "dgvCREDIT").Rows[0];
                 Assert.Equal(new[] { "20.00", "21.00", "80.00", "4.00", "84.00" }, new[] { 12, 14, 16, 15, 9 }.Select(c => Convert.ToDecimal(line.Cells[c].Value).ToString("0.00")));
                 Assert.Equal(new[] { "84.00", "80.00", "4.00" }, new[] { "txtNAmount", "txtTaxAmt", "txtVAT" }.Select(n => Ui.Find<TextBox>(form, n).Text));
