@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using static POS.ReturnsLayout;
+using static POS.FormLayout;
 
 namespace POS
 {
@@ -38,47 +38,47 @@ namespace POS
             this.toolStrip1.Items.AddRange(new ToolStripItem[] { this.toolStripNew, this.toolStripButton1, this.helpToolStrip });
             this.Controls.Add(this.toolStrip1);
 
-            this.cmbPOS = Put(this, new ComboBox(), "cmbPOS", 12, 50, 120, "POS");
-            this.dateTimePicker2 = Put(this, new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = "dd/MM/yyyy" }, "dateTimePicker2", 142, 50, 110, "Bill Date");
-            this.cmbBillNo = Put(this, new ComboBox(), "cmbBillNo", 262, 50, 120, "Bill No.");
-            this.txtBillNo = Put(this, new TextBox(), "txtBillNo", 392, 50, 110, "Refund No.");
-            this.txtCustomer = Put(this, new TextBox(), "txtCustomer", 512, 50, 90, "Customer");
-            this.txtCustName = Put(this, new TextBox(), "txtCustName", 607, 50, 160, "Name");
-            this.cmbSalePerson = Put(this, new ComboBox(), "cmbSalePerson", 777, 50, 120, "Sale Person");
-            this.rbtnItemRefund = Put(this, new RadioButton(), "rbtnItemRefund", 12, 80, 110, "Item Refund");
-            this.rbtnBillRefund = Put(this, new RadioButton(), "rbtnBillRefund", 127, 80, 110, "Bill Refund");
-            this.btnRefund = Put(this, new Button(), "btnRefund", 247, 78, 80, "&Refund");
-            this.btnCancel = Put(this, new Button(), "btnCancel", 332, 78, 80, "Ca&ncel");
+            this.cmbPOS = Place(this, new ComboBox(), "cmbPOS", 12, 50, 120, "POS");
+            this.dateTimePicker2 = Place(this, new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = "dd/MM/yyyy" }, "dateTimePicker2", 142, 50, 110, "Bill Date");
+            this.cmbBillNo = Place(this, new ComboBox(), "cmbBillNo", 262, 50, 120, "Bill No.");
+            this.txtBillNo = Place(this, new TextBox(), "txtBillNo", 392, 50, 110, "Refund No.");
+            this.txtCustomer = Place(this, new TextBox(), "txtCustomer", 512, 50, 90, "Customer");
+            this.txtCustName = Place(this, new TextBox(), "txtCustName", 607, 50, 160, "Name");
+            this.cmbSalePerson = Place(this, new ComboBox(), "cmbSalePerson", 777, 50, 120, "Sale Person");
+            this.rbtnItemRefund = Place(this, new RadioButton(), "rbtnItemRefund", 12, 80, 110, "Item Refund");
+            this.rbtnBillRefund = Place(this, new RadioButton(), "rbtnBillRefund", 127, 80, 110, "Bill Refund");
+            this.btnRefund = Place(this, new Button(), "btnRefund", 247, 78, 80, "&Refund");
+            this.btnCancel = Place(this, new Button(), "btnCancel", 332, 78, 80, "Ca&ncel");
 
-            this.dgvBILL = Grid(this, "dgvBILL", 12, 110, 960, 170, BillColumns);
+            this.dgvBILL = Grid(this, new DataGridView(), "dgvBILL", 12, 110, 960, 170, BillColumns);
             this.dgvBILL.ReadOnly = true;
 
-            this.panel3 = Put(this, new Panel { Height = 50 }, "panel3", 12, 285, 960);
-            this.txtSNo = Put(this.panel3, new TextBox(), "txtSNo", 0, 22, 40, "S.No.");
-            this.txtCode = Put(this.panel3, new TextBox(), "txtCode", 45, 22, 90, "Item Code");
-            this.pictureBox3 = Put(this.panel3, new PictureBox { BorderStyle = BorderStyle.FixedSingle, Height = 20 }, "pictureBox3", 140, 22, 20);
-            this.txtDescription = Put(this.panel3, new TextBox(), "txtDescription", 165, 22, 200, "Description");
-            this.txtRate = Put(this.panel3, new TextBox(), "txtRate", 370, 22, 70, "Rate");
-            this.numericUpDown3 = Put(this.panel3, new NumericUpDown { Maximum = 1000000, DecimalPlaces = 2, Value = 1 }, "numericUpDown3", 445, 22, 70, "Quantity");
-            this.btnAdd = Put(this.panel3, new Button(), "btnAdd", 520, 20, 60, "&Add");
-            this.btnModify = Put(this.panel3, new Button(), "btnModify", 585, 20, 60, "&Modify");
-            this.btnDelete = Put(this.panel3, new Button(), "btnDelete", 650, 20, 60, "&Delete");
-            this.btnBack = Put(this.panel3, new Button(), "btnBack", 715, 20, 60, "Bac&k");
-            this.btnSave = Put(this.panel3, new Button(), "btnSave", 780, 20, 60, "&Done");
+            this.panel3 = Place(this, new Panel { Height = 50 }, "panel3", 12, 285, 960);
+            this.txtSNo = Place(this.panel3, new TextBox(), "txtSNo", 0, 22, 40, "S.No.");
+            this.txtCode = Place(this.panel3, new TextBox(), "txtCode", 45, 22, 90, "Item Code");
+            this.pictureBox3 = Place(this.panel3, new PictureBox { BorderStyle = BorderStyle.FixedSingle, Height = 20 }, "pictureBox3", 140, 22, 20);
+            this.txtDescription = Place(this.panel3, new TextBox(), "txtDescription", 165, 22, 200, "Description");
+            this.txtRate = Place(this.panel3, new TextBox(), "txtRate", 370, 22, 70, "Rate");
+            this.numericUpDown3 = Place(this.panel3, new NumericUpDown { Maximum = 1000000, DecimalPlaces = 2, Value = 1 }, "numericUpDown3", 445, 22, 70, "Quantity");
+            this.btnAdd = Place(this.panel3, new Button(), "btnAdd", 520, 20, 60, "&Add");
+            this.btnModify = Place(this.panel3, new Button(), "btnModify", 585, 20, 60, "&Modify");
+            this.btnDelete = Place(this.panel3, new Button(), "btnDelete", 650, 20, 60, "&Delete");
+            this.btnBack = Place(this.panel3, new Button(), "btnBack", 715, 20, 60, "Bac&k");
+            this.btnSave = Place(this.panel3, new Button(), "btnSave", 780, 20, 60, "&Done");
 
-            this.dgvREFUND = Grid(this, "dgvREFUND", 12, 340, 960, 150, BillColumns);
+            this.dgvREFUND = Grid(this, new DataGridView(), "dgvREFUND", 12, 340, 960, 150, BillColumns);
 
-            this.txtSTotal = Put(this, new TextBox(), "txtSTotal", 12, 515, 90, "Sub Total");
-            this.txtDiscount = Put(this, new TextBox(), "txtDiscount", 107, 515, 80, "Discount");
-            this.txttaxamt = Put(this, new TextBox(), "txttaxamt", 192, 515, 90, "Taxable");
-            this.txtVAT = Put(this, new TextBox(), "txtVAT", 287, 515, 80, "Tax");
-            this.txtCess = Put(this, new TextBox(), "txtCess", 372, 515, 70, "Cess");
-            this.txtOtherTax = Put(this, new TextBox(), "txtOtherTax", 447, 515, 70, "Other Tax");
-            this.txtNAmount = Put(this, new TextBox(), "txtNAmount", 522, 515, 100, "Net Amount");
-            this.cmbSMode = Put(this, new ComboBox(), "cmbSMode", 627, 515, 130, "Settlement Mode");
-            this.btnDBill = Put(this, new Button(), "btnDBill", 762, 513, 70, "&OK");
-            this.btnSaveBill = Put(this, new Button(), "btnSaveBill", 837, 513, 70, "&Save");
-            this.btnClose = Put(this, new Button(), "btnClose", 912, 513, 60, "&Close");
+            this.txtSTotal = Place(this, new TextBox(), "txtSTotal", 12, 515, 90, "Sub Total");
+            this.txtDiscount = Place(this, new TextBox(), "txtDiscount", 107, 515, 80, "Discount");
+            this.txttaxamt = Place(this, new TextBox(), "txttaxamt", 192, 515, 90, "Taxable");
+            this.txtVAT = Place(this, new TextBox(), "txtVAT", 287, 515, 80, "Tax");
+            this.txtCess = Place(this, new TextBox(), "txtCess", 372, 515, 70, "Cess");
+            this.txtOtherTax = Place(this, new TextBox(), "txtOtherTax", 447, 515, 70, "Other Tax");
+            this.txtNAmount = Place(this, new TextBox(), "txtNAmount", 522, 515, 100, "Net Amount");
+            this.cmbSMode = Place(this, new ComboBox(), "cmbSMode", 627, 515, 130, "Settlement Mode");
+            this.btnDBill = Place(this, new Button(), "btnDBill", 762, 513, 70, "&OK");
+            this.btnSaveBill = Place(this, new Button(), "btnSaveBill", 837, 513, 70, "&Save");
+            this.btnClose = Place(this, new Button(), "btnClose", 912, 513, 60, "&Close");
 
             this.toolStripNew.Click += new System.EventHandler(this.toolStripNew_Click);
             this.toolStripButton1.Click += new System.EventHandler(this.toolStripButton1_Click);
