@@ -110,6 +110,7 @@ namespace POS.Tests
             {
                 Login login = Company.SignIn();
                 Bill("SRB1");
+                decimal[] stock = { Qoh("SRI1") + 1, Qoh("SRI2") + 2 };
                 Form form = SaleReturn(login);
                 Invoice(form, "SRB1");
                 Assert.Equal("SRC1", Ui.Find<TextBox>(form, "txtCustomer").Text);
@@ -126,13 +127,15 @@ namespace POS.Tests
                 Ui.Find<Button>(form, "btnSaveBill").PerformClick();
                 Assert.Equal(": SALE RETURN SAVED SUCCESSFULLY", string.Join("|", Ui.Messages));
                 DataRow note = Rows("select Bill_No,Amount,Taxable_Amt,VAT,Round_Value,OInvoice,Cust_Code,DPOS,Bill_Status,AdjOut from APOS_CreditPrint where OInvoice='SRB1'").Rows[0];
-                Assert.Equal(new object[] { "CN1", 147m, 140m, 7m, 0m, "SRB1", "SRC1", Pos, "Pending", 0m }, note.ItemArray);
-                DataTable lines = Rows("select Item_Code,Quantity,NetAmount,Taxable_Amt,VAT from APOS_Credit where Bill_No='CN1' order by S_No");
+                string no = note[0].ToString();
+                Assert.Equal(new object[] { 147m, 140m, 7m, 0m, "SRB1", "SRC1", Pos, "Pending", 0m }, note.ItemArray.Skip(1));
+                Assert.StartsWith("CN", no);
+                DataTable lines = Rows("select Item_Code,Quantity,NetAmount,Taxable_Amt,VAT from APOS_Credit where Bill_No=@N order by S_No", "@N", no);
                 Assert.Equal(new object[] { "SRI1", 1m, 105m, 100m, 5m, "SRI2", 2m, 42m, 40m, 2m }, Flat(lines));
-                Assert.Equal(new[] { 11m, 12m }, new[] { Qoh("SRI1"), Qoh("SRI2") });
+                Assert.Equal(stock, new[] { Qoh("SRI1"), Qoh("SRI2") });
 
                 // The credit note's print preview, in the CNTYPE format.
-                Ui.Find<TextBox>(form, "txtBillNo").Text = "CN1";
+                Ui.Find<TextBox>(form, "txtBillNo").Text = no;
                 ((ToolStrip)Ui.Find<Control>(form, "toolStrip1")).Items["toolStripPrint"].PerformClick();
                 Ui.Pump();
                 var doc = (CrystalDecisions.CrystalReports.Engine.ReportDocument)Ui.Find<CrystalDecisions.Windows.Forms.CrystalReportViewer>(
@@ -141,7 +144,7 @@ namespace POS.Tests
                 doc.ExportToDisk(CrystalDecisions.Shared.ExportFormatType.PortableDocFormat, file);
                 string[] lines2 = File.ReadAllLines(file);
                 Assert.StartsWith("REPORT\tGA4-C1.rpt", lines2[0]);
-                Assert.Equal(2, lines2.Count(l => l.StartsWith("CN1\t")));
+                Assert.Equal(2, lines2.Count(l => l.StartsWith(no + "\t")));
             });
         }
 
@@ -217,16 +220,16 @@ namespace POS.Tests
             {
                 Login login = Company.SignIn();
                 Till();
+                Ui.Messages.Clear();
                 Company.Open(login, "Returns", "Return");
                 Form form = login.OwnedForms.Single(f => f is ReturnForm);
-                Ui.Messages.Clear();
                 Button add = Ui.Find<Button>(form, "btnAdd");
                 add.PerformClick();
                 Assert.Equal("Empty", Ui.Field<ToolTip>(form, "tooltip").ToolTipTitle);
                 Company.Fill(form, "txtCode", "SRI1", "txtIDesc", "Item SRI1", "txtRate", "105", "txtMRP", "105", "cmbTax", "SRGST5");
                 Ui.Find<NumericUpDown>(form, "numericUpDown1").Value = 0;
                 add.PerformClick();
-                Said("Quantity Should be greater than 0");
+                Assert.Equal(": Quantity Should be greater than 0", string.Join("|", Ui.Messages));
                 Ui.Find<NumericUpDown>(form, "numericUpDown1").Value = 2;
                 add.PerformClick();
                 Company.Fill(form, "txtCode", "SRI2", "txtIDesc", "Item SRI2", "txtRate", "21", "txtMRP", "21", "cmbTax", "SRGST5");
