@@ -56,6 +56,24 @@ namespace POS.Class
             return "SMS SEND";
         }
 
+        /// <summary>A modified bill, the PDF at that path, to the mobile number in the box ("SMS Bill").</summary>
+        public static string SendSaleMBillSms(string file, TextBox mobno, string passdefmsgtype, string firm, string session)
+        {
+            return SendCustomerArrBillSms(file, new Label { Text = mobno.Text }, passdefmsgtype, firm, session);
+        }
+
+        /// <summary>The owner's note of a modified bill's old and new amounts.</summary>
+        public static string SendBMAmtAdminSms(TextBox cnm, string admmobno, string admbillno, string oldbillamt, string gamt, string passdefmsgtype, string firm, string session)
+        {
+            return SENDSMSBMAMTADMIN.SendSms(cnm, admmobno, admbillno, oldbillamt, gamt, passdefmsgtype, firm, session);
+        }
+
+        /// <summary>The owner's note of a cancelled bill's amount.</summary>
+        public static string SendBCAmtAdminSms(TextBox cnm, string admmobno, string admbillno, string oldbillamt, string gamt, string passdefmsgtype, string firm, string session)
+        {
+            return SENDSMSBCAMTADMIN.SendSms(cnm, admmobno, admbillno, oldbillamt, gamt, passdefmsgtype, firm, session);
+        }
+
         private static string Output(SqlConnection con, string procedure, string output, int size, params string[] nameValues)
         {
             SqlCommand cmd = new SqlCommand(procedure, con);
