@@ -94,8 +94,8 @@ namespace POS
                 // Both pickers start on the first d/d/d date in the caption.
                 Regex regexObj1 = new Regex(@"(\d+)[/](\d+)[/](\d+)");
                 Match matchResult1 = regexObj1.Match(caption);
-                dateFROM.Text = matchResult1.Value;
-                dateTO.Text = matchResult1.Value;
+                dateFROM.Value = Convert.ToDateTime(matchResult1.Value);
+                dateTO.Value = Convert.ToDateTime(matchResult1.Value);
 
                 mname = Environment.MachineName;
 
@@ -472,7 +472,7 @@ namespace POS
                     da = new SqlDataAdapter(mSQLexp, con);
                     da.SelectCommand.Parameters.AddWithValue("@Location", poscode);
                     // These dates are parsed on the client with the current culture and sent as
-                    // DateTime. Text like "dd/MM/yyyy" gives midnight, so the upper bound is the
+                    // DateTime. Text like "dd MMMM yyyy" gives midnight, so the upper bound is the
                     // start of the to-date.
                     da.SelectCommand.Parameters.AddWithValue("@FRMDT", Convert.ToDateTime(frmdt)); da.SelectCommand.Parameters.AddWithValue("@TODT", Convert.ToDateTime(todt));
                     da.SelectCommand.Parameters.AddWithValue("@RISTATUS", "Canceled"); da.SelectCommand.Parameters.AddWithValue("@Session", session); da.SelectCommand.Parameters.AddWithValue("@Firm", firm);

@@ -103,7 +103,7 @@ namespace POS
             // 
             // dateTO
             // 
-            this.dateTO.CustomFormat = "dd/MM/yyyy";
+            this.dateTO.CustomFormat = "dd MMMM yyyy";
             this.dateTO.Font = new System.Drawing.Font("Cambria", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.dateTO.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.dateTO.Location = new System.Drawing.Point(179, 133);
@@ -113,7 +113,7 @@ namespace POS
             // 
             // dateFROM
             // 
-            this.dateFROM.CustomFormat = "dd/MM/yyyy";
+            this.dateFROM.CustomFormat = "dd MMMM yyyy";
             this.dateFROM.Font = new System.Drawing.Font("Cambria", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.dateFROM.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.dateFROM.Location = new System.Drawing.Point(179, 105);

@@ -75,9 +75,9 @@ namespace POS
                 // firm's TIN.
                 dlac.CreateConnection(firm, session); con = new SqlConnection(dlac.SqlCon.ConnectionString);
                 // Both pickers start on the first digits/digits/digits date found in the owner's
-                // title. After that, their Text follows the designer's "dd/MM/yyyy" custom
+                // title. After that, their Text follows the designer's "dd MMMM yyyy" custom
                 // format, and that text is what the queries receive.
-                Regex r = new Regex(@"(\d+)[/](\d+)[/](\d+)"); Match M = r.Match(frm); dateFROM.Text = M.Value; dateTO.Text = M.Value; mname = System.Environment.MachineName;
+                Regex r = new Regex(@"(\d+)[/](\d+)[/](\d+)"); Match M = r.Match(frm); dateFROM.Value = Convert.ToDateTime(M.Value); dateTO.Value = Convert.ToDateTime(M.Value); mname = System.Environment.MachineName;
 
                 string adm = @"select Location from APOS_DefaultLocation where Default_Set='True' and Firm=@Firm"; da = new SqlDataAdapter(adm, con); da.SelectCommand.Parameters.AddWithValue("@Firm", firm); ds = new DataSet(); da.Fill(ds, "APOS_DefaultLocation");
                 // If no location is flagged as default, the combo is never bound. The non-default

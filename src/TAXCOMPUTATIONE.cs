@@ -63,8 +63,8 @@ namespace POS
                 System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(@"(\d+)[/](\d+)[/](\d+)");
                 System.Text.RegularExpressions.Match m = r.Match(whole);
                 date = m.Value;
-                dateFROM.Text = date;
-                dateTO.Text = date;
+                dateFROM.Value = Convert.ToDateTime(date);
+                dateTO.Value = Convert.ToDateTime(date);
 
                 string strdef = "select Location from APOS_DefaultLocation where Default_Set='True' and Firm=@Firm";
                 da = new SqlDataAdapter(strdef, con);
@@ -124,7 +124,7 @@ namespace POS
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            // These are display texts, so the dates go to the report in "dd/MM/yyyy" form.
+            // These are display texts, so the dates go to the report in "dd MMMM yyyy" form.
             location = cmbLOCATION.Text;
             frmdt = dateFROM.Text;
             todt = dateTO.Text;
@@ -250,7 +250,7 @@ namespace POS
             // 
             // dateTO
             // 
-            this.dateTO.CustomFormat = "dd/MM/yyyy";
+            this.dateTO.CustomFormat = "dd MMMM yyyy";
             this.dateTO.Font = new Font("Tahoma", 11.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             this.dateTO.Format = DateTimePickerFormat.Custom;
             this.dateTO.Location = new Point(126, 96);
@@ -260,7 +260,7 @@ namespace POS
             // 
             // dateFROM
             // 
-            this.dateFROM.CustomFormat = "dd/MM/yyyy";
+            this.dateFROM.CustomFormat = "dd MMMM yyyy";
             this.dateFROM.Font = new Font("Tahoma", 11.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             this.dateFROM.Format = DateTimePickerFormat.Custom;
             this.dateFROM.Location = new Point(126, 68);

@@ -202,7 +202,7 @@ namespace POS.Report
                         dt = new DataTable();
                         da.Fill(dt);
                         CrystalDecisions.CrystalReports.Engine.ReportDocument cry = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-                        cry.Load(reportpath + "DEPTSALEREPORT.rpt");
+                        cry.Load(reportpath + "DEPTSALEREPRT.rpt");
                         cry.SetDataSource(dt);
                         cry.SetParameterValue("RPHEAD", rphead);
                         cry.SetParameterValue("FIRM", firm);
