@@ -31,18 +31,7 @@ namespace POS
         /// <summary>Records who modified or cancelled which bill, in the login database.</summary>
         private void CAPTUREOPERATIONALLOG(string operation)
         {
-            cmd = new SqlCommand("insert into APOS_OperationalLog(Form_Name,Operation,Reference_No,User_Id,Machine_Name,Log_Date,Firm,Session)values(@Form_Name,@Operation,@Reference_No,@User_Id,@Machine_Name,@Log_Date,@Firm,@Session)", mcon);
-            cmd.Parameters.AddWithValue("@Form_Name", "BM-Bill Modify");
-            cmd.Parameters.AddWithValue("@Operation", operation);
-            cmd.Parameters.AddWithValue("@Reference_No", txtBillNo.Text.Trim());
-            cmd.Parameters.AddWithValue("@User_Id", operationaluid);
-            cmd.Parameters.AddWithValue("@Machine_Name", mname);
-            cmd.Parameters.AddWithValue("@Log_Date", DateTime.Now);
-            cmd.Parameters.AddWithValue("@Firm", firm);
-            cmd.Parameters.AddWithValue("@Session", session);
-            mcon.Open();
-            cmd.ExecuteNonQuery();
-            mcon.Close();
+            ItemLine.Log(mcon, "BM-Bill Modify", operation, txtBillNo.Text.Trim(), operationaluid, mname, firm, session);
         }
 
         /// <summary>Lists the invoice types with the default one first and selected.</summary>
@@ -70,20 +59,6 @@ namespace POS
             }
         }
 
-        /// <summary>The "Active" value of an attribute for this machine and firm, "False" without a row.</summary>
-        private string ATTRIBUTE(string attribute)
-        {
-            cmd = new SqlCommand("ATTRIBUTESRECORD", con);
-            cmd.CommandType = CommandType.StoredProcedure;
-            da = new SqlDataAdapter(cmd);
-            da.SelectCommand.Parameters.AddWithValue("@Attributes", attribute);
-            da.SelectCommand.Parameters.AddWithValue("@Machine_Name", mname);
-            da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
-            ds = new DataSet();
-            da.Fill(ds, "APOS_Attributes");
-            return ds.Tables["APOS_Attributes"].Rows.Count > 0 ? ds.Tables["APOS_Attributes"].Rows[0]["Active"].ToString() : "False";
-        }
-
         /// <summary>
         /// Shows the service charges (insurance, packing and freight) with "Show POS Service
         /// Charge" and the purchase costs with "Show Purchase Cost".
@@ -92,9 +67,9 @@ namespace POS
         {
             try
             {
-                bool charges = ATTRIBUTE("Show POS Service Charge") == "True";
+                bool charges = ItemLine.Attribute(con, mname, firm, "Show POS Service Charge") == "True";
                 label56.Visible = txtInsurance.Visible = label57.Visible = txtPF.Visible = label34.Visible = txtFreight.Visible = charges;
-                showpcost = ATTRIBUTE("Show Purchase Cost");
+                showpcost = ItemLine.Attribute(con, mname, firm, "Show Purchase Cost");
                 lblPurCost.Visible = lblLPurCost.Visible = lblPurGST.Visible = showpcost == "True";
             }
             catch (Exception ex)
@@ -139,7 +114,7 @@ namespace POS
         {
             try
             {
-                lid = ATTRIBUTE("Item Line Discount");
+                lid = ItemLine.Attribute(con, mname, firm, "Item Line Discount");
             }
             catch (Exception ex)
             {

@@ -48,10 +48,10 @@ namespace POS
                 mname = Environment.MachineName;
                 // Refunds keep their own number series.
                 type = "R-Refund";
-                spd = Attribute("SD POS");
-                dlcpos = Attribute("Def Loc POS");
-                samemrp = Attribute("Same MRP");
-                taxenbl = Attribute("Enable Tax Free Sale");
+                spd = ItemLine.Attribute(con, mname, firm, "SD POS");
+                dlcpos = ItemLine.Attribute(con, mname, firm, "Def Loc POS");
+                samemrp = ItemLine.Attribute(con, mname, firm, "Same MRP");
+                taxenbl = ItemLine.Attribute(con, mname, firm, "Enable Tax Free Sale");
                 da = new SqlDataAdapter("select RoundOffValue,Value_Type from APOS_RoundOff", con);
                 ds = new DataSet();
                 da.Fill(ds);
@@ -79,20 +79,6 @@ namespace POS
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-        }
-
-        /// <summary>The switch's Active text for this machine and firm, "False" when it has no row.</summary>
-        private string Attribute(string name)
-        {
-            cmd = new SqlCommand("ATTRIBUTESRECORD", con);
-            cmd.CommandType = CommandType.StoredProcedure;
-            da = new SqlDataAdapter(cmd);
-            da.SelectCommand.Parameters.AddWithValue("@Attributes", name);
-            da.SelectCommand.Parameters.AddWithValue("@Machine_Name", mname);
-            da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
-            ds = new DataSet();
-            da.Fill(ds, "APOS_Attributes");
-            return ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0]["Active"].ToString() : "False";
         }
 
         /// <summary>The bills of the till and of the day in the date box, listed again.</summary>

@@ -63,18 +63,7 @@ namespace POS
         /// <summary>Records who added, modified or deleted which session, from which machine.</summary>
         private void CAPTUREOPERATIONALLOG(string operation)
         {
-            cmd = new SqlCommand("insert into APOS_OperationalLog(Form_Name,Operation,Reference_No,User_Id,Machine_Name,Log_Date,Firm,Session)values(@Form_Name,@Operation,@Reference_No,@User_Id,@Machine_Name,@Log_Date,@Firm,@Session)", mcon);
-            cmd.Parameters.AddWithValue("@Form_Name", "SSN-Session");
-            cmd.Parameters.AddWithValue("@Operation", operation);
-            cmd.Parameters.AddWithValue("@Reference_No", cmbSession.Text.Trim());
-            cmd.Parameters.AddWithValue("@User_Id", operationaluid);
-            cmd.Parameters.AddWithValue("@Machine_Name", mname);
-            cmd.Parameters.AddWithValue("@Log_Date", DateTime.Now);
-            cmd.Parameters.AddWithValue("@Firm", firm);
-            cmd.Parameters.AddWithValue("@Session", previoussession);
-            mcon.Open();
-            cmd.ExecuteNonQuery();
-            mcon.Close();
+            ItemLine.Log(mcon, "SSN-Session", operation, cmbSession.Text.Trim(), operationaluid, mname, firm, previoussession);
         }
 
         /// <summary>Checks or clears every data-transfer choice at once.</summary>

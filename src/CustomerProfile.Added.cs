@@ -46,8 +46,8 @@ namespace POS
                 txtMobileNo.MaxLength = mobnolength;
                 gmem = ini.IniReadValue("SP", "GBMEM");
                 smscp = ini.IniReadValue("SP", "SMSCP");
-                ochar = ATTRIBUTE("Other Character");
-                phnoman = ATTRIBUTE("PH Mandatory");
+                ochar = ItemLine.Attribute(con, mname, firm, "Other Character");
+                phnoman = ItemLine.Attribute(con, mname, firm, "PH Mandatory");
 
                 cmd = new SqlCommand("CALLDEFAULTMSGTYPE", con);
                 cmd.CommandType = CommandType.StoredProcedure;
@@ -104,20 +104,6 @@ namespace POS
             {
                 con.Close();
             }
-        }
-
-        /// <summary>The Active value of a switch of APOS_Attributes for this machine, "False" without one.</summary>
-        private string ATTRIBUTE(string name)
-        {
-            cmd = new SqlCommand("ATTRIBUTESRECORD", con);
-            cmd.CommandType = CommandType.StoredProcedure;
-            da = new SqlDataAdapter(cmd);
-            da.SelectCommand.Parameters.AddWithValue("@Attributes", name);
-            da.SelectCommand.Parameters.AddWithValue("@Machine_Name", mname);
-            da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
-            dt = new DataTable();
-            da.Fill(dt);
-            return dt.Rows.Count > 0 ? dt.Rows[0]["Active"].ToString() : "False";
         }
 
         /// <summary>Fills a combo box's list with the first column of the query; the text stays free.</summary>
@@ -218,8 +204,8 @@ namespace POS
             string[] programme = r["Programme"].ToString().Split(new[] { ' ' }, 2);
             txtGDay.Text = programme[0];
             cmbGTime.Text = programme.Length > 1 ? programme[1] : "";
-            dateMEMJOIN.Value = r["MemJoinDate"] == DBNull.Value ? DateTime.Today : Convert.ToDateTime(r["MemJoinDate"]);
-            dateMEMVALID.Value = r["MemValidity"] == DBNull.Value ? DateTime.Today : Convert.ToDateTime(r["MemValidity"]);
+            dateMEMJOIN.Value = PickerDate(r["MemJoinDate"]);
+            dateMEMVALID.Value = PickerDate(r["MemValidity"]);
             cmbMEMSTATUS.Text = r["MemStatus"].ToString();
             txtGRemark.Text = r["Remark"].ToString();
             da = new SqlDataAdapter("select GCategory,GProgramme,GMemJoinDate,GMemValidity,GMemStatus,GTName,GRemark from APOS_CTActive where GCust_Code=@GCust_Code order by GMemJoinDate", con);

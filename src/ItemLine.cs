@@ -7,8 +7,9 @@ namespace POS
 {
     /// <summary>
     /// What the transfer and wastage forms share to fill their item line: the item's stock row at a
-    /// location (APOS_PurchaseMaster, with the sale tax of APOS_Item_Master), and the record of who
-    /// added, modified or deleted a document (APOS_OperationalLog of the login database).
+    /// location (APOS_PurchaseMaster, with the sale tax of APOS_Item_Master); and what more forms
+    /// share: a switch of APOS_Attributes, and the record of who added, modified or deleted a
+    /// document (APOS_OperationalLog of the login database).
     /// </summary>
     internal static class ItemLine
     {
@@ -68,6 +69,18 @@ namespace POS
         {
             DateTime when;
             return (DateTime.TryParse(id, out when) ? nm : id).Split(',')[0].Trim();
+        }
+
+        /// <summary>The Active value of a switch of APOS_Attributes (ATTRIBUTESRECORD) for the machine and firm, "False" without one.</summary>
+        public static string Attribute(SqlConnection con, string machine, string firm, string name)
+        {
+            SqlDataAdapter da = new SqlDataAdapter(new SqlCommand("ATTRIBUTESRECORD", con) { CommandType = CommandType.StoredProcedure });
+            da.SelectCommand.Parameters.AddWithValue("@Attributes", name);
+            da.SelectCommand.Parameters.AddWithValue("@Machine_Name", machine);
+            da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
+            DataTable dt = new DataTable();
+            da.Fill(dt);
+            return dt.Rows.Count > 0 ? dt.Rows[0]["Active"].ToString() : "False";
         }
 
         public static void Log(SqlConnection mcon, string form, string operation, string refno, string uid, string machine, string firm, string session)

@@ -1,7 +1,4 @@
 using System;
-using System.Data;
-using System.Data.SqlClient;
-using System.Linq;
 using POS.Report;
 
 namespace POS
@@ -10,59 +7,35 @@ namespace POS
     {
         /// <summary>
         /// GST > the GST returns and tax forms. GSTR-3B and the annexures have no opening form in
-        /// the program, so a GstPeriod asks for the period and type that their DATA methods take.
+        /// the program, so the reports' prompt (Ask) asks for the period and type that their DATA
+        /// methods take, and the POS (GSTR-3B) or tax code (Annexure B).
         /// </summary>
         partial void MenuGstTax()
         {
+            string today = DateTime.Today.ToString("dd/MM/yyyy");
             AddMenu("GST", "GST Output Report", (s, e) => ShowOwned(new GSTOUTPUTREPORT()));
             AddMenu("GST", "GST Input Report", (s, e) => ShowOwned(new GSTINPUTREPORT()));
             AddMenu("GST", "GST Input Report E", (s, e) => ShowOwned(new GSTINPUTREPORTE()));
-            AddMenu("GST", "GSTR-3B", (s, e) => AskGstr3b((f, t, tp, pos) =>
+            AddMenu("GST", "GSTR-3B", (s, e) =>
             {
-                GSTR3BFORM form = new GSTR3BFORM();
-                form.DATA(f, t, tp, session, firm, pos, "Y");
-                ShowOwned(form);
-            }));
-            AddMenu("GST", "GSTR-3B E", (s, e) => AskGstr3b((f, t, tp, pos) =>
+                GSTR3BFORM f = new GSTR3BFORM();
+                Ask(f, Gstr3b, new[] { today, today, "OS", "" }, v => f.DATA(v[0], v[1], v[2], session, firm, v[3], "Y"));
+            });
+            AddMenu("GST", "GSTR-3B E", (s, e) =>
             {
-                GSTR3BEFORM form = new GSTR3BEFORM();
-                form.DATA(f, t, tp, session, firm, pos, "Y");
-                ShowOwned(form);
-            }));
+                GSTR3BEFORM f = new GSTR3BEFORM();
+                Ask(f, Gstr3b, new[] { today, today, "OS", "" }, v => f.DATA(v[0], v[1], v[2], session, firm, v[3], "Y"));
+            });
             AddMenu("GST", "Annexure A / B", (s, e) =>
             {
-                GstPeriod ask = new GstPeriod("ANNEXURE", new[] { "B", "A" }, "TAX CODE (B)", new object[0], LoginDate());
-                ask.Chosen = (f, t, tp, tax) =>
-                {
-                    ANNEXUREB form = new ANNEXUREB();
-                    form.DATA(f, t, tp, session, firm, tax);
-                    ShowOwned(form);
-                };
-                ShowOwned(ask);
+                ANNEXUREB f = new ANNEXUREB();
+                Ask(f, new[] { "From Date", "To Date", "Type (B/A)", "Tax Code (B)" }, new[] { today, today, "B", "" }, v => f.DATA(v[0], v[1], v[2], session, firm, v[3]));
             });
             AddMenu("GST", "Tax Computation", (s, e) => ShowOwned(new TAXCOMPUTATIONE()));
             AddMenu("GST", "Sale Export", (s, e) => ShowOwned(new SaleExport()));
             AddMenu("GST", "E-Invoice Configuration", (s, e) => ShowOwned(new ConfigureEInvoice()));
         }
 
-        /// <summary>Asks for the GSTR-3B period, section (OS, IE, OSIS) and POS of the signed-in firm.</summary>
-        private void AskGstr3b(Action<string, string, string, string> open)
-        {
-            DataTable dt = new DataTable();
-            DataLAccess dlac = new DataLAccess();
-            dlac.CreateConnection(firm, session);
-            SqlDataAdapter da = new SqlDataAdapter("select POS_Code from APOS_SaleInfo where Firm=@Firm", dlac.SqlCon);
-            da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
-            da.Fill(dt);
-            GstPeriod ask = new GstPeriod("GSTR-3B", new[] { "OS", "IE", "OSIS" }, "POS", dt.AsEnumerable().Select(r => (object)r["POS_Code"].ToString()).ToArray(), LoginDate());
-            ask.Chosen = open;
-            ShowOwned(ask);
-        }
-
-        /// <summary>The working date that the title carries.</summary>
-        private DateTime LoginDate()
-        {
-            return DateTime.ParseExact(Text.Substring(Text.Length - 10), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
-        }
+        private static readonly string[] Gstr3b = { "From Date", "To Date", "Type (OS/IE/OSIS)", "POS" };
     }
 }

@@ -362,18 +362,7 @@ namespace POS
         /// <summary>Records the operation on the credit note, with the signed-in user, in the login database.</summary>
         private void CAPTUREOPERATIONALLOG(string operation)
         {
-            cmd = new SqlCommand("insert into APOS_OperationalLog(Form_Name,Operation,Reference_No,User_Id,Machine_Name,Log_Date,Firm,Session)values(@Form_Name,@Operation,@Reference_No,@User_Id,@Machine_Name,@Log_Date,@Firm,@Session)", mcon);
-            cmd.Parameters.AddWithValue("@Form_Name", "SR-Sale Return");
-            cmd.Parameters.AddWithValue("@Operation", operation);
-            cmd.Parameters.AddWithValue("@Reference_No", txtBillNo.Text.Trim());
-            cmd.Parameters.AddWithValue("@User_Id", MdiParent is Login ? ((Login)MdiParent).userid : "");
-            cmd.Parameters.AddWithValue("@Machine_Name", mname);
-            cmd.Parameters.AddWithValue("@Log_Date", DateTime.Now);
-            cmd.Parameters.AddWithValue("@Firm", firm);
-            cmd.Parameters.AddWithValue("@Session", session);
-            mcon.Open();
-            cmd.ExecuteNonQuery();
-            mcon.Close();
+            ItemLine.Log(mcon, "SR-Sale Return", operation, txtBillNo.Text.Trim(), MdiParent is Login ? ((Login)MdiParent).userid : "", mname, firm, session);
         }
     }
 }

@@ -80,13 +80,6 @@ namespace POS.Report
             }
         }
 
-        /// <summary>The Code 128 picture of a barcode text.</summary>
-        public static Bitmap Barcode(string text, int width, int height)
-        {
-            BarcodeWriter writer = new BarcodeWriter { Format = BarcodeFormat.CODE_128, Options = new EncodingOptions { Width = width, Height = height, PureBarcode = true, Margin = 2 } };
-            return writer.Write(text);
-        }
-
         private int Across
         {
             get { return type == "A46X3" ? 3 : 2; }
@@ -109,7 +102,9 @@ namespace POS.Report
                         g.DrawString(row["Description"].ToString(), font, Brushes.Black, left, top);
                         if (row["BarCode"].ToString().Length > 0)
                         {
-                            using (Bitmap bar = Barcode(row["BarCode"].ToString(), (int)width - 20, 50))
+                            // The Code 128 picture of the barcode text.
+                            BarcodeWriter writer = new BarcodeWriter { Format = BarcodeFormat.CODE_128, Options = new EncodingOptions { Width = (int)width - 20, Height = 50, PureBarcode = true, Margin = 2 } };
+                            using (Bitmap bar = writer.Write(row["BarCode"].ToString()))
                             {
                                 g.DrawImage(bar, left, top + 16);
                             }

@@ -217,11 +217,13 @@ namespace POS.Tests
         /// <summary>Answers the period prompt of a GSTR-3B or annexure item; the report form it opens.</summary>
         static Form Ask(Login login, string item, string type, string pick)
         {
-            GstPeriod ask = Opened<GstPeriod>(login, item);
-            Choose(ask, type, "cmbPICK", pick);
+            Company.Open(login, "GST", item);
+            Form ask = login.OwnedForms.Last(f => f.Name == "ReportPrompt");
+            string day = Day.ToString("dd/MM/yyyy");
+            Company.Fill(ask, "txtFromDate", day, "txtToDate", day, "txtType", type, item.StartsWith("Annexure") ? "txtTaxCode" : "txtPOS", pick);
             Ui.Find<Button>(ask, "btnOK").PerformClick();
             Ui.Pump();
-            return login.OwnedForms.Last();
+            return login.MdiChildren.Last();
         }
 
         [Fact]

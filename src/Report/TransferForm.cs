@@ -6,23 +6,38 @@ using CrystalDecisions.CrystalReports.Engine;
 
 namespace POS.Report
 {
+    /// <summary>The printed transfer issue: its lines on the report TRANSFERISSUE.rpt.</summary>
+    public class TransferIssueForm : TransferForm
+    {
+        public TransferIssueForm() : base("TransferIssueForm", "TRANSFER ISSUE", "APOS_Transfer_Issue", "TISTATUS", "TRANSFERISSUE.rpt") { }
+    }
+
+    /// <summary>The printed transfer receipt: its lines on the report TRANSFERRECEIPT.rpt.</summary>
+    public class TransferReceiptForm : TransferForm
+    {
+        public TransferReceiptForm() : base("TransferReceiptForm", "TRANSFER RECEIPT", "APOS_Transfer_Receipt", "TRSTATUS", "TRANSFERRECEIPT.rpt") { }
+    }
+
     /// <summary>
-    /// The printed transfer receipt: the lines saved under one reference number at the location of the
-    /// form that prints it, on the report TRANSFERRECEIPT.rpt of the report folder.
+    /// A printed transfer document: the lines saved under one reference number at the location of the
+    /// form that prints it (cancelled ones left out), on its report of the program's folder.
     /// </summary>
-    public class TransferReceiptForm : Form
+    public class TransferForm : Form
     {
         private readonly CrystalDecisions.Windows.Forms.CrystalReportViewer crystalReportViewer1 = new CrystalDecisions.Windows.Forms.CrystalReportViewer();
+        private readonly string query, report;
         private string refno, location, session, firm;
 
-        public TransferReceiptForm()
+        protected TransferForm(string name, string title, string table, string status, string rpt)
         {
             crystalReportViewer1.Name = "crystalReportViewer1";
             crystalReportViewer1.Dock = DockStyle.Fill;
             Controls.Add(crystalReportViewer1);
-            Name = "TransferReceiptForm";
-            Text = "TRANSFER RECEIPT";
-            Load += TransferReceiptForm_Load;
+            Name = name;
+            Text = title;
+            query = "select * from " + table + " where Reference_No=@Reference_No and Location=@Location and " + status + "<>'Cancelled' and Session=@Session and Firm=@Firm";
+            report = rpt;
+            Load += TransferForm_Load;
         }
 
         /// <summary>The reference number, the location box of the opener, session and firm; called before Show.</summary>
@@ -34,13 +49,13 @@ namespace POS.Report
             firm = fm;
         }
 
-        private void TransferReceiptForm_Load(object sender, EventArgs e)
+        private void TransferForm_Load(object sender, EventArgs e)
         {
             try
             {
                 DataLAccess dlac = new DataLAccess();
                 dlac.CreateConnection(firm, session);
-                SqlDataAdapter da = new SqlDataAdapter("select * from APOS_Transfer_Receipt where Reference_No=@Reference_No and Location=@Location and TRSTATUS<>'Cancelled' and Session=@Session and Firm=@Firm", dlac.SqlCon);
+                SqlDataAdapter da = new SqlDataAdapter(query, dlac.SqlCon);
                 da.SelectCommand.Parameters.AddWithValue("@Reference_No", refno);
                 da.SelectCommand.Parameters.AddWithValue("@Location", location);
                 da.SelectCommand.Parameters.AddWithValue("@Session", session);
@@ -48,7 +63,7 @@ namespace POS.Report
                 DataTable dt = new DataTable();
                 da.Fill(dt);
                 ReportDocument rd = new ReportDocument();
-                rd.Load(DataMAccess.ProgramFolder() + "TRANSFERRECEIPT.rpt");
+                rd.Load(DataMAccess.ProgramFolder() + report);
                 rd.SetDataSource(dt);
                 rd.SetParameterValue("FIRM", firm);
                 crystalReportViewer1.ReportSource = rd;
