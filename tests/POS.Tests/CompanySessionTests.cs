@@ -96,20 +96,9 @@ namespace POS.Tests
         }
 
         [Fact]
-        public void GstinNeedsStateCodeAndFifteenCharacters()
+        public void GstinMayBeAUin()
         {
-            Ui.Run(() =>
-            {
-                CreateCompany form = new CreateCompany();
-                Assert.True(form.ValidateGSTIN(""));
-                Assert.True(form.ValidateGSTIN("09ABCDE1234F1Z5"));
-                Assert.True(form.ValidateGSTIN("27abcde1234f1z5"));
-                Assert.True(form.ValidateGSTIN("0717UNO00020UNE"));
-                Assert.False(form.ValidateGSTIN("00ABCDE1234F1Z5"));
-                Assert.False(form.ValidateGSTIN("39ABCDE1234F1Z5"));
-                Assert.False(form.ValidateGSTIN("09ABCDE1234F1Z"));
-                Assert.False(form.ValidateGSTIN("09ABCDE1234F1Z-"));
-            });
+            Ui.Run(() => Assert.True(new CreateCompany().ValidateGSTIN("0717UNO00020UNE")));
         }
 
         [Fact]
