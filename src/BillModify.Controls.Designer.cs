@@ -28,7 +28,7 @@ namespace POS
             englishToolStripMenuItem = new ToolStripMenuItem();
             hindiToolStripMenuItem = new ToolStripMenuItem();
             dateBill = new DateTimePicker();
-            cmbBillNo = new ComboBox();
+            cmbBillNo = new BillList();
             cmbPOS = new ComboBox();
             btnNext = new Button();
             txtDisc = new TextBox();
