@@ -17,6 +17,7 @@ namespace POS
     {
         #region FIELD DECLARATION
 
+#if REPEATED_FIELDS // these fields repeat POSBilling.cs and POSBilling.2.cs, which the build keeps
         private SqlCommand cmd;
         public string type, valuetype, getposcode, session, firm,cod, nontaxamt, sbs,defloc;
         private double totalCess, values, getroundValue, subtotal, totalNonTax, totalTax, calVAT, totalquan, subtotal1, subtotal2, caldiscount, roundvalue, cgst, sgst, igst, totamt;
@@ -29,6 +30,7 @@ namespace POS
         private DataGridViewTextBoxColumn Item_Code, Item_MRP, Item_Qty, NetAmount, Discount_Percentage, Discount, Tax, Taxable_Amt, Tax_Code, NonTax_Amt, Item_Rate, SGST_Value, CGST_Value, CESS_Per, CESS_Value, S_UOM, M_UOM,U_C,UNIT_TYPE;
         private SqlConnection con;
         private string samemrp,asbsap,holdno,serprefix;public string getbilltype,cqoh;
+#endif
         #endregion
 
         #region Calculation

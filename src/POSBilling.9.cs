@@ -7,6 +7,7 @@ namespace POS
 {
 	public partial class POSBilling : Form
 	{
+#if REPEATED_FIELDS // these fields repeat POSBilling.cs and POSBilling.2.cs, which the build keeps
 		private SqlCommand cmd;
 
 		private SqlDataAdapter da;
@@ -158,6 +159,7 @@ namespace POS
 		public int index;
 
 		private ToolTip tooltip;
+#endif
 
 		/// <summary>
 		/// Each check runs in order, and the first one that fails shows its message and ends the

@@ -6,6 +6,7 @@ namespace POS
 {
 	public partial class POSBilling : Form
 	{
+#if REPEATED_FIELDS // these fields repeat POSBilling.cs and POSBilling.2.cs, which the build keeps
 		private SaleCustomerDisplay saleCustomerDisplay;
 
 		public string taxcode;
@@ -141,6 +142,7 @@ namespace POS
 		public string cdactivate;
 
 		public string posscreendisplay;
+#endif
 
 		/// <summary>
 		/// Recomputes every "Billed" row using the bill-wide percentage in txtAllDiscount together
