@@ -987,7 +987,7 @@ CREATE TABLE dbo.APOS_Item_Master (
     Item_Group       nvarchar(50) NULL,
     Location         nvarchar(50) NULL,
     MRP              decimal(18,2) NULL,
-    Open_Rate        decimal(18,2) NULL,
+    Open_Rate        nvarchar(10) NULL,
     POS_Code         nvarchar(50) NULL,
     Purchase_Cost    decimal(18,2) NULL DEFAULT 0,
     Purchase_Tax     nvarchar(50) NULL,

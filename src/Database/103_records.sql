@@ -84,100 +84,100 @@ GO
 -- Callers: POSBilling.7.cs, BillModify.Designer.cs
 CREATE PROCEDURE BILLPRINTRECORD
     @Action nvarchar(500),
-    @POS_Code nvarchar(500),
-    @DPOS nvarchar(500),
-    @SubTotal nvarchar(500),
-    @Amount nvarchar(500),
-    @Discount nvarchar(500),
-    @VAT nvarchar(500),
-    @Bill_No nvarchar(500),
+    @POS_Code nvarchar(500) = NULL,
+    @DPOS nvarchar(500) = NULL,
+    @SubTotal nvarchar(500) = NULL,
+    @Amount nvarchar(500) = NULL,
+    @Discount nvarchar(500) = NULL,
+    @VAT nvarchar(500) = NULL,
+    @Bill_No nvarchar(500) = NULL,
     @Prefix nvarchar(500) = NULL,
     @Date datetime = NULL,
-    @Taxable_Amt nvarchar(500),
-    @NonTax_Amt nvarchar(500),
-    @Bill_Status nvarchar(500),
-    @Sett_Mode nvarchar(500),
+    @Taxable_Amt nvarchar(500) = NULL,
+    @NonTax_Amt nvarchar(500) = NULL,
+    @Bill_Status nvarchar(500) = NULL,
+    @Sett_Mode nvarchar(500) = NULL,
     @Mul_SettMode nvarchar(500) = NULL,
-    @Cash nvarchar(500),
-    @Credit_Card nvarchar(500),
-    @Cust_Credit nvarchar(500),
-    @Cheque nvarchar(500),
-    @Cheque_No nvarchar(500),
-    @CBank_Name nvarchar(500),
-    @Transfer_Amt nvarchar(500),
-    @Transaction_No nvarchar(500),
-    @TBank_Name nvarchar(500),
+    @Cash nvarchar(500) = NULL,
+    @Credit_Card nvarchar(500) = NULL,
+    @Cust_Credit nvarchar(500) = NULL,
+    @Cheque nvarchar(500) = NULL,
+    @Cheque_No nvarchar(500) = NULL,
+    @CBank_Name nvarchar(500) = NULL,
+    @Transfer_Amt nvarchar(500) = NULL,
+    @Transaction_No nvarchar(500) = NULL,
+    @TBank_Name nvarchar(500) = NULL,
     @Voucher_No nvarchar(500) = NULL,
-    @Sett_Date datetime,
-    @Sett_Type nvarchar(500),
-    @Sett_BillAmt nvarchar(500),
-    @Sale_Person nvarchar(500),
+    @Sett_Date datetime = NULL,
+    @Sett_Type nvarchar(500) = NULL,
+    @Sett_BillAmt nvarchar(500) = NULL,
+    @Sale_Person nvarchar(500) = NULL,
     @Cashier nvarchar(500) = NULL,
     @Billing_Time nvarchar(20) = NULL,
-    @Cust_Code nvarchar(500),
-    @ConsCustCode nvarchar(500),
-    @ConsActive nvarchar(500),
-    @RefCust_Code nvarchar(500),
+    @Cust_Code nvarchar(500) = NULL,
+    @ConsCustCode nvarchar(500) = NULL,
+    @ConsActive nvarchar(500) = NULL,
+    @RefCust_Code nvarchar(500) = NULL,
     @Tender_Amt nvarchar(500) = NULL,
     @Bal_Amt nvarchar(500) = NULL,
-    @Location nvarchar(500),
-    @Session nvarchar(500),
-    @Firm nvarchar(500),
-    @Freight nvarchar(500),
-    @Insurance nvarchar(500),
-    @PF nvarchar(500),
-    @VT_Value nvarchar(500),
-    @ST_Value nvarchar(500),
-    @IGST nvarchar(500),
-    @Round_Value nvarchar(500),
-    @ACR nvarchar(500),
+    @Location nvarchar(500) = NULL,
+    @Session nvarchar(500) = NULL,
+    @Firm nvarchar(500) = NULL,
+    @Freight nvarchar(500) = NULL,
+    @Insurance nvarchar(500) = NULL,
+    @PF nvarchar(500) = NULL,
+    @VT_Value nvarchar(500) = NULL,
+    @ST_Value nvarchar(500) = NULL,
+    @IGST nvarchar(500) = NULL,
+    @Round_Value nvarchar(500) = NULL,
+    @ACR nvarchar(500) = NULL,
     @Member_Credit nvarchar(500) = NULL,
     @MemParty_Credit nvarchar(500) = NULL,
     @Staff_Credit nvarchar(500) = NULL,
-    @Paid_Coupon nvarchar(500),
+    @Paid_Coupon nvarchar(500) = NULL,
     @Coupon_Code nvarchar(500) = NULL,
-    @Loyality_Card nvarchar(500),
+    @Loyality_Card nvarchar(500) = NULL,
     @Wallet nvarchar(500) = NULL,
     @Offer nvarchar(500) = NULL,
-    @PAYTM nvarchar(500),
-    @GPAY nvarchar(500),
-    @PHONEPE nvarchar(500),
-    @UPI nvarchar(500),
-    @AmazonPay nvarchar(500),
-    @BharatPe nvarchar(500),
-    @PaymentDue nvarchar(500),
-    @PaymentDueDate datetime,
+    @PAYTM nvarchar(500) = NULL,
+    @GPAY nvarchar(500) = NULL,
+    @PHONEPE nvarchar(500) = NULL,
+    @UPI nvarchar(500) = NULL,
+    @AmazonPay nvarchar(500) = NULL,
+    @BharatPe nvarchar(500) = NULL,
+    @PaymentDue nvarchar(500) = NULL,
+    @PaymentDueDate datetime = NULL,
     @BDueDays nvarchar(500) = NULL,
     @BillDueDate datetime = NULL,
-    @Cess nvarchar(500),
-    @Card_No nvarchar(500),
+    @Cess nvarchar(500) = NULL,
+    @Card_No nvarchar(500) = NULL,
     @OLDPOINT nvarchar(500) = NULL,
-    @Point_Discount nvarchar(500),
-    @PointAmt_Discount nvarchar(500),
-    @Point nvarchar(500),
-    @RefOldPoint nvarchar(500),
-    @RefPoint nvarchar(500),
-    @Point_Type nvarchar(500),
-    @Point_Given nvarchar(500),
-    @CalPointAct nvarchar(500),
-    @RefPointAct nvarchar(500),
+    @Point_Discount nvarchar(500) = NULL,
+    @PointAmt_Discount nvarchar(500) = NULL,
+    @Point nvarchar(500) = NULL,
+    @RefOldPoint nvarchar(500) = NULL,
+    @RefPoint nvarchar(500) = NULL,
+    @Point_Type nvarchar(500) = NULL,
+    @Point_Given nvarchar(500) = NULL,
+    @CalPointAct nvarchar(500) = NULL,
+    @RefPointAct nvarchar(500) = NULL,
     @CommPer nvarchar(500) = NULL,
     @CommAmt nvarchar(500) = NULL,
-    @OADType nvarchar(500),
-    @Special_Discount nvarchar(500),
-    @Special_DiscAmt nvarchar(500),
+    @OADType nvarchar(500) = NULL,
+    @Special_Discount nvarchar(500) = NULL,
+    @Special_DiscAmt nvarchar(500) = NULL,
     @BarCodeBill nvarchar(500) = NULL,
-    @RCM nvarchar(500),
-    @CNBNo nvarchar(500),
-    @CNAmt nvarchar(500),
-    @CouCode nvarchar(500),
-    @CouAmt nvarchar(500),
-    @Remark nvarchar(500),
+    @RCM nvarchar(500) = NULL,
+    @CNBNo nvarchar(500) = NULL,
+    @CNAmt nvarchar(500) = NULL,
+    @CouCode nvarchar(500) = NULL,
+    @CouAmt nvarchar(500) = NULL,
+    @Remark nvarchar(500) = NULL,
     @PRESSKEY nvarchar(500) = NULL,
-    @BTCode nvarchar(500),
-    @BTName nvarchar(500),
-    @BCategory nvarchar(500),
-    @BProgramme nvarchar(500),
+    @BTCode nvarchar(500) = NULL,
+    @BTName nvarchar(500) = NULL,
+    @BCategory nvarchar(500) = NULL,
+    @BProgramme nvarchar(500) = NULL,
     @BillModify_Date datetime = NULL,
     @BillModify_Time nvarchar(20) = NULL,
     @BillModify_Person nvarchar(500) = NULL,
@@ -189,13 +189,19 @@ CREATE PROCEDURE BILLPRINTRECORD
     @Balance_Amt nvarchar(500) = NULL,
     @PrintQRBill nvarchar(500) = NULL,
     @BuyerOrderNo nvarchar(500) = NULL,
-    @BuyerOrderDate datetime = NULL
+    @BuyerOrderDate datetime = NULL,
+    @CBillType nvarchar(500) = NULL,
+    @Advance_Amt nvarchar(500) = NULL,
+    @OrderNo nvarchar(500) = NULL,
+    @OrderType nvarchar(500) = NULL,
+    @CDBalance nvarchar(500) = NULL,
+    @CDType nvarchar(500) = NULL
 AS
 BEGIN
-    -- BILLPRINTINSERT: the bill's header row. BILLPRINTUPDATE: the header of a modified bill.
+    -- BILLPRINTINSERT: the bill's header row (an empty amount is stored as NULL). BILLPRINTUPDATE: the header of a modified bill.
     IF @Action = 'BILLPRINTINSERT'
-        INSERT INTO APOS_BillPrint (POS_Code, DPOS, SubTotal, Amount, Discount, VAT, Bill_No, Prefix, Date, Taxable_Amt, NonTax_Amt, Bill_Status, Sett_Mode, Mul_SettMode, Cash, Credit_Card, Cust_Credit, Cheque, Cheque_No, CBank_Name, Transfer_Amt, Transaction_No, TBank_Name, Voucher_No, Sett_Date, Sett_Type, Sett_BillAmt, Sale_Person, Cashier, Billing_Time, Cust_Code, ConsCustCode, ConsActive, RefCust_Code, Tender_Amt, Bal_Amt, Location, Session, Firm, Freight, Insurance, PF, VT_Value, ST_Value, IGST, Round_Value, ACR, Paid_Coupon, Loyality_Card, Offer, PAYTM, GPAY, PHONEPE, UPI, PaymentDue, PaymentDueDate, Cess, Card_No, OLDPOINT, Point_Discount, PointAmt_Discount, Point, RefOldPoint, RefPoint, Point_Type, CalPointAct, RefPointAct, OADType, Special_Discount, Special_DiscAmt, RCM, CNBNo, CNAmt, CouCode, CouAmt, Remark, BTCode, BTName, BCategory, BProgramme)
-            VALUES (@POS_Code, @DPOS, @SubTotal, @Amount, @Discount, @VAT, @Bill_No, @Prefix, @Date, @Taxable_Amt, @NonTax_Amt, @Bill_Status, @Sett_Mode, @Mul_SettMode, @Cash, @Credit_Card, @Cust_Credit, @Cheque, @Cheque_No, @CBank_Name, @Transfer_Amt, @Transaction_No, @TBank_Name, @Voucher_No, @Sett_Date, @Sett_Type, @Sett_BillAmt, @Sale_Person, @Cashier, @Billing_Time, @Cust_Code, @ConsCustCode, @ConsActive, @RefCust_Code, @Tender_Amt, @Bal_Amt, @Location, @Session, @Firm, @Freight, @Insurance, @PF, @VT_Value, @ST_Value, @IGST, @Round_Value, @ACR, @Paid_Coupon, @Loyality_Card, @Offer, @PAYTM, @GPAY, @PHONEPE, @UPI, @PaymentDue, @PaymentDueDate, @Cess, @Card_No, @OLDPOINT, @Point_Discount, @PointAmt_Discount, @Point, @RefOldPoint, @RefPoint, @Point_Type, @CalPointAct, @RefPointAct, @OADType, @Special_Discount, @Special_DiscAmt, @RCM, @CNBNo, @CNAmt, @CouCode, @CouAmt, @Remark, @BTCode, @BTName, @BCategory, @BProgramme)
+        INSERT INTO APOS_BillPrint (POS_Code, DPOS, SubTotal, Amount, Discount, VAT, Bill_No, Prefix, Date, Taxable_Amt, NonTax_Amt, Bill_Status, Sett_Mode, Mul_SettMode, Cash, Credit_Card, Cust_Credit, Cheque, Cheque_No, CBank_Name, Transfer_Amt, Transaction_No, TBank_Name, Voucher_No, Sett_Date, Sett_Type, Sett_BillAmt, Sale_Person, Cashier, Billing_Time, Cust_Code, ConsCustCode, ConsActive, RefCust_Code, Tender_Amt, Bal_Amt, Location, Session, Firm, Freight, Insurance, PF, VT_Value, ST_Value, IGST, Round_Value, ACR, Paid_Coupon, Loyality_Card, Offer, PAYTM, GPAY, PHONEPE, UPI, PaymentDue, PaymentDueDate, Cess, Card_No, OLDPOINT, Point_Discount, PointAmt_Discount, Point, RefOldPoint, RefPoint, Point_Type, CalPointAct, RefPointAct, OADType, Special_Discount, Special_DiscAmt, RCM, CNBNo, CNAmt, CouCode, CouAmt, Remark, BTCode, BTName, BCategory, BProgramme, BMemJoinDate, BMemValidity, BRemark, CBillType, BInvoiceType, Advance_Amt, Balance_Amt, OrderNo, OrderType, CDBalance, CDType, PrintQRBill, BuyerOrderNo, BuyerOrderDate)
+            VALUES (@POS_Code, @DPOS, NULLIF(@SubTotal, ''), NULLIF(@Amount, ''), NULLIF(@Discount, ''), NULLIF(@VAT, ''), @Bill_No, @Prefix, @Date, NULLIF(@Taxable_Amt, ''), NULLIF(@NonTax_Amt, ''), @Bill_Status, @Sett_Mode, @Mul_SettMode, NULLIF(@Cash, ''), NULLIF(@Credit_Card, ''), NULLIF(@Cust_Credit, ''), NULLIF(@Cheque, ''), @Cheque_No, @CBank_Name, NULLIF(@Transfer_Amt, ''), @Transaction_No, @TBank_Name, @Voucher_No, @Sett_Date, @Sett_Type, NULLIF(@Sett_BillAmt, ''), @Sale_Person, @Cashier, @Billing_Time, @Cust_Code, @ConsCustCode, @ConsActive, @RefCust_Code, NULLIF(@Tender_Amt, ''), NULLIF(@Bal_Amt, ''), @Location, @Session, @Firm, NULLIF(@Freight, ''), NULLIF(@Insurance, ''), @PF, NULLIF(@VT_Value, ''), NULLIF(@ST_Value, ''), NULLIF(@IGST, ''), NULLIF(@Round_Value, ''), NULLIF(@ACR, ''), NULLIF(@Paid_Coupon, ''), NULLIF(@Loyality_Card, ''), NULLIF(@Offer, ''), NULLIF(@PAYTM, ''), NULLIF(@GPAY, ''), NULLIF(@PHONEPE, ''), NULLIF(@UPI, ''), @PaymentDue, @PaymentDueDate, NULLIF(@Cess, ''), @Card_No, NULLIF(@OLDPOINT, ''), @Point_Discount, NULLIF(@PointAmt_Discount, ''), NULLIF(@Point, ''), NULLIF(@RefOldPoint, ''), NULLIF(@RefPoint, ''), @Point_Type, @CalPointAct, @RefPointAct, @OADType, @Special_Discount, NULLIF(@Special_DiscAmt, ''), @RCM, @CNBNo, NULLIF(@CNAmt, ''), @CouCode, NULLIF(@CouAmt, ''), @Remark, @BTCode, @BTName, @BCategory, @BProgramme, @BMemJoinDate, @BMemValidity, @BRemark, @CBillType, @BInvoiceType, NULLIF(@Advance_Amt, ''), NULLIF(@Balance_Amt, ''), @OrderNo, @OrderType, NULLIF(@CDBalance, ''), @CDType, @PrintQRBill, @BuyerOrderNo, @BuyerOrderDate)
     ELSE IF @Action = 'BILLPRINTUPDATE'
         UPDATE APOS_BillPrint SET SubTotal = @SubTotal, Amount = @Amount, Discount = @Discount, VAT = @VAT, Taxable_Amt = @Taxable_Amt, VT_Value = @VT_Value, ST_Value = @ST_Value, IGST = @IGST, Round_Value = @Round_Value, NonTax_Amt = @NonTax_Amt, BillModify_Date = @BillModify_Date, BillModify_Time = @BillModify_Time, BillModify_Person = @BillModify_Person, Cust_Code = @Cust_Code, ConsCustCode = @ConsCustCode, ConsActive = @ConsActive, RefCust_Code = @RefCust_Code, OADType = @OADType, Special_Discount = @Special_Discount, Special_DiscAmt = @Special_DiscAmt, Freight = @Freight, Insurance = @Insurance, PF = @PF, Sett_Mode = @Sett_Mode, Sett_Type = @Sett_Type, Sett_BillAmt = @Sett_BillAmt, Cash = @Cash, Credit_Card = @Credit_Card, Cust_Credit = @Cust_Credit, Cheque = @Cheque, Cheque_No = @Cheque_No, CBank_Name = @CBank_Name, Transfer_Amt = @Transfer_Amt, Transaction_No = @Transaction_No, TBank_Name = @TBank_Name, Loyality_Card = @Loyality_Card, ACR = @ACR, Paid_Coupon = @Paid_Coupon, PAYTM = @PAYTM, GPAY = @GPAY, PHONEPE = @PHONEPE, UPI = @UPI, Cess = @Cess, PaymentDue = @PaymentDue, PaymentDueDate = @PaymentDueDate, Sett_Date = @Sett_Date, Bill_Status = @Bill_Status, RCM = @RCM, Card_No = @Card_No, Point_Discount = @Point_Discount, PointAmt_Discount = @PointAmt_Discount, Point = @Point, RefOldPoint = @RefOldPoint, RefPoint = @RefPoint, Point_Type = @Point_Type, CalPointAct = @CalPointAct, RefPointAct = @RefPointAct, DPOS = @DPOS, MPOS = @MPOS, CNBNo = @CNBNo, CNAmt = @CNAmt, CouCode = @CouCode, CouAmt = @CouAmt, Sale_Person = @Sale_Person, BInvoiceType = @BInvoiceType, Remark = @Remark, BTCode = @BTCode, BTName = @BTName, BCategory = @BCategory, BProgramme = @BProgramme, BMemJoinDate = @BMemJoinDate, BMemValidity = @BMemValidity, BRemark = @BRemark, Balance_Amt = @Balance_Amt, PrintQRBill = @PrintQRBill, BuyerOrderNo = @BuyerOrderNo, BuyerOrderDate = @BuyerOrderDate
             WHERE Bill_No = @Bill_No AND POS_Code = @POS_Code AND Location = @Location AND Session = @Session AND Firm = @Firm
@@ -288,7 +294,7 @@ BEGIN
     -- row, found by Narration, takes the modified figures.
     IF @Action = 'ORDERDAYBOOKINSERT' OR @Action = 'BILLDAYBOOKINSERT'
         INSERT INTO APOS_DayBook_Management (Date, POS_Code, DPOS, DayBook_Type, Reference_No, Settlement_Mode, DayBook_Head, Cash, CBCard, Cheque, Credit, Transfer_Amt, ACR, Loyalty_Card, Wallet, Paid_Coupon, PAYTM, NonTaxAmt, TaxableAmt, Tax, VT_Value, ST_Value, Cess, Amount, Pay_Amount, Tender_Amt, Balance_Amt, Status, Narration, Cashier, CNNo, CNAmt, Location, Session, Firm)
-            VALUES (@Date, @POS_Code, @DPOS, @DayBook_Type, @Reference_No, @Settlement_Mode, @DayBook_Head, @Cash, @CBCard, @Cheque, @Credit, @Transfer_Amt, @ACR, @Loyalty_Card, @Wallet, @Paid_Coupon, @PAYTM, @NonTaxAmt, @TaxableAmt, @Tax, @VT_Value, @ST_Value, @Cess, @Amount, @Pay_Amount, @Tender_Amt, @Balance_Amt, @Status, @Narration, @Cashier, @CNNo, @CNAmt, @Location, @Session, @Firm)
+            VALUES (@Date, @POS_Code, @DPOS, @DayBook_Type, @Reference_No, @Settlement_Mode, @DayBook_Head, NULLIF(@Cash, ''), NULLIF(@CBCard, ''), NULLIF(@Cheque, ''), NULLIF(@Credit, ''), NULLIF(@Transfer_Amt, ''), NULLIF(@ACR, ''), NULLIF(@Loyalty_Card, ''), NULLIF(@Wallet, ''), NULLIF(@Paid_Coupon, ''), NULLIF(@PAYTM, ''), NULLIF(@NonTaxAmt, ''), NULLIF(@TaxableAmt, ''), NULLIF(@Tax, ''), NULLIF(@VT_Value, ''), NULLIF(@ST_Value, ''), NULLIF(@Cess, ''), NULLIF(@Amount, ''), NULLIF(@Pay_Amount, ''), NULLIF(@Tender_Amt, ''), NULLIF(@Balance_Amt, ''), @Status, @Narration, @Cashier, @CNNo, NULLIF(@CNAmt, ''), @Location, @Session, @Firm)
     ELSE IF @Action = 'ORDERDAYBOOKUPDATE'
         UPDATE APOS_DayBook_Management SET Date = @Date, DayBook_Type = @DayBook_Type, Settlement_Mode = @Settlement_Mode, DayBook_Head = @DayBook_Head, Cash = @Cash, CBCard = @CBCard, Cheque = @Cheque, Credit = @Credit, Transfer_Amt = @Transfer_Amt, ACR = @ACR, Loyalty_Card = @Loyalty_Card, Wallet = @Wallet, Paid_Coupon = @Paid_Coupon, PAYTM = @PAYTM, NonTaxAmt = @NonTaxAmt, TaxableAmt = @TaxableAmt, Tax = @Tax, VT_Value = @VT_Value, ST_Value = @ST_Value, Cess = @Cess, Amount = @Amount, Pay_Amount = @Pay_Amount, Status = @Status, DPOS = @DPOS, CNNo = @CNNo, CNAmt = @CNAmt
             WHERE Narration = @Narration AND POS_Code = @POS_Code AND Location = @Location AND Session = @Session AND Firm = @Firm
@@ -353,7 +359,7 @@ BEGIN
     -- BILLARRECEIPTDELETE removes it when the modified bill has no credit left.
     IF @Action = 'BILLARRECEIPTINSERT'
         INSERT INTO APOS_AR_CustSettlement (AR_ReceiptNo, Cust_Code, Cust_Name, Settlement_Mode, Received_Date, Cash_Amt, CrCard_Amt, Cheque_Amt, Credit_Amt, Transfer_Amt, ACR, Member_Credit, MemParty_Credit, Staff_Credit, Paid_Coupon, Loyality_Card, Wallet, Offer, VAT, Round_Value, Status, POS_Code, Location, Session, Firm, Type, DR, CR)
-            VALUES (@AR_ReceiptNo, @Cust_Code, @Cust_Name, @Settlement_Mode, @Received_Date, @Cash_Amt, @CrCard_Amt, @Cheque_Amt, @Credit_Amt, @Transfer_Amt, @ACR, @Member_Credit, @MemParty_Credit, @Staff_Credit, @Paid_Coupon, @Loyality_Card, @Wallet, @Offer, @VAT, @Round_Value, @Status, @POS_Code, @Location, @Session, @Firm, @Type, @DR, @CR)
+            VALUES (@AR_ReceiptNo, @Cust_Code, @Cust_Name, @Settlement_Mode, @Received_Date, NULLIF(@Cash_Amt, ''), NULLIF(@CrCard_Amt, ''), NULLIF(@Cheque_Amt, ''), NULLIF(@Credit_Amt, ''), NULLIF(@Transfer_Amt, ''), NULLIF(@ACR, ''), NULLIF(@Member_Credit, ''), NULLIF(@MemParty_Credit, ''), NULLIF(@Staff_Credit, ''), NULLIF(@Paid_Coupon, ''), NULLIF(@Loyality_Card, ''), NULLIF(@Wallet, ''), NULLIF(@Offer, ''), NULLIF(@VAT, ''), NULLIF(@Round_Value, ''), @Status, @POS_Code, @Location, @Session, @Firm, @Type, NULLIF(@DR, ''), NULLIF(@CR, ''))
     ELSE IF @Action = 'BILLARRECEIPTUPDATE'
         UPDATE APOS_AR_CustSettlement SET Status = @Status, Cust_Code = @Cust_Code, Cust_Name = @Cust_Name, Cash_Amt = @Cash_Amt, CrCard_Amt = @CrCard_Amt, Cheque_Amt = @Cheque_Amt, Credit_Amt = @Credit_Amt, Transfer_Amt = @Transfer_Amt, Settlement_Mode = @Settlement_Mode, Loyality_Card = @Loyality_Card, ACR = @ACR, Paid_Coupon = @Paid_Coupon, VAT = @VAT, Round_Value = @Round_Value, DR = @DR, CR = @CR
             WHERE AR_ReceiptNo = @AR_ReceiptNo AND POS_Code = @POS_Code AND Session = @Session AND Firm = @Firm
@@ -391,7 +397,7 @@ BEGIN
     -- BILLBANKBALANCEINSERT adds it, BILLBANKBALANCEDELETE removes it before a modified bill adds it again.
     IF @Action = 'BILLBANKBALANCEINSERT'
         INSERT INTO AUTO_BANKBALANCE (RPNO, Date, Bank_Name, PartyCode, PartyName, SETTMODE, Receipt, Payment, ChequeNo, ChequeBank, TransferBank, Type, Status, Narration, ATYPE, POS_Code, Location, Firm, Session)
-            VALUES (@RPNO, @Date, @Bank_Name, @PartyCode, @PartyName, @SETTMODE, @Receipt, @Payment, @ChequeNo, @ChequeBank, @TransferBank, @Type, @Status, @Narration, @ATYPE, @POS_Code, @Location, @Firm, @Session)
+            VALUES (@RPNO, @Date, @Bank_Name, @PartyCode, @PartyName, @SETTMODE, NULLIF(@Receipt, ''), NULLIF(@Payment, ''), @ChequeNo, @ChequeBank, @TransferBank, @Type, @Status, @Narration, @ATYPE, @POS_Code, @Location, @Firm, @Session)
     ELSE IF @Action = 'BILLBANKBALANCEDELETE'
         DELETE FROM AUTO_BANKBALANCE WHERE RPNO = @RPNO AND POS_Code = @POS_Code AND Session = @Session AND Firm = @Firm
 END
@@ -428,7 +434,7 @@ BEGIN
     -- for a modified bill.
     IF @Action = 'CUSTBILLINSERT'
         INSERT INTO APOS_CustBill (POS_Code, DPOS, Bill_No, Cust_Code, Cust_Name, EmailId, Mobile_No, Credit_Limit, LO_Date, Comments, Location, Session, Firm)
-            VALUES (@POS_Code, @DPOS, @Bill_No, @Cust_Code, @Cust_Name, @EmailId, @Mobile_No, @Credit_Limit, @LO_Date, @Comments, @Location, @Session, @Firm)
+            VALUES (@POS_Code, @DPOS, @Bill_No, @Cust_Code, @Cust_Name, @EmailId, @Mobile_No, NULLIF(@Credit_Limit, ''), @LO_Date, @Comments, @Location, @Session, @Firm)
     ELSE IF @Action = 'CUSTBILLUPDATE'
         UPDATE APOS_CustBill SET Cust_Code = @Cust_Code, Cust_Name = @Cust_Name, Comments = @Comments, DPOS = @DPOS
             WHERE Bill_No = @Bill_No AND POS_Code = @POS_Code AND Location = @Location AND Session = @Session AND Firm = @Firm
@@ -472,13 +478,13 @@ BEGIN
     -- @Location and @Session are passed but the customer master has no such columns.
     IF @Action = 'CUSTINSERT'
         INSERT INTO APOS_Customer (Cust_Code, Cust_Source, Title, Cust_Name, Cust_Credit, Cust_City, Cust_EmailId, Cust_MobileNo, Cust_Identifier, Cust_TINNO, Cust_DOBTYPE, DefCust, DueDays, Cust_SMS, Cust_PMBNo, Cust_Status, POS_Code, DPOS, Member_Type, AD, Value, Point, Previous_Value)
-            VALUES (@Cust_Code, @Cust_Source, @Title, @Cust_Name, @Cust_Credit, @Cust_City, @Cust_EmailId, @Cust_MobileNo, @Cust_Identifier, @Cust_TINNO, @Cust_DOBTYPE, @DefCust, @DueDays, @Cust_SMS, @Cust_PMBNo, @Cust_Status, @POS_Code, @DPOS, @Member_Type, @AD, @Value, @Point, @Previous_Value)
+            VALUES (@Cust_Code, @Cust_Source, @Title, @Cust_Name, NULLIF(@Cust_Credit, ''), @Cust_City, @Cust_EmailId, @Cust_MobileNo, @Cust_Identifier, @Cust_TINNO, @Cust_DOBTYPE, @DefCust, NULLIF(@DueDays, ''), @Cust_SMS, @Cust_PMBNo, @Cust_Status, @POS_Code, @DPOS, @Member_Type, @AD, NULLIF(@Value, ''), NULLIF(@Point, ''), NULLIF(@Previous_Value, ''))
     ELSE IF @Action = 'CUSTORDERINSERT'
         INSERT INTO APOS_Customer (Cust_Code, Cust_Source, Title, Cust_Name, Cust_City, Cust_MobileNo, Cust_Identifier, Cust_TINNO, Cust_DOBTYPE, DefCust, DueDays, Cust_SMS, Cust_PMBNo, Cust_Status, POS_Code, DPOS, Member_Type, AD, Value, Point, Previous_Value)
-            VALUES (@Cust_Code, @Cust_Source, @Title, @Cust_Name, @Cust_City, @Cust_MobileNo, @Cust_Identifier, @Cust_TINNO, @Cust_DOBTYPE, @DefCust, @DueDays, @Cust_SMS, @Cust_PMBNo, @Cust_Status, @POS_Code, @DPOS, @Member_Type, @AD, @Value, @Point, @Previous_Value)
+            VALUES (@Cust_Code, @Cust_Source, @Title, @Cust_Name, @Cust_City, @Cust_MobileNo, @Cust_Identifier, @Cust_TINNO, @Cust_DOBTYPE, @DefCust, NULLIF(@DueDays, ''), @Cust_SMS, @Cust_PMBNo, @Cust_Status, @POS_Code, @DPOS, @Member_Type, @AD, NULLIF(@Value, ''), NULLIF(@Point, ''), NULLIF(@Previous_Value, ''))
     ELSE IF @Action = 'CONSCUSTINSERT'
         INSERT INTO APOS_Customer (Cust_Code, Cust_Source, Title, Cust_Name, Cust_EmailId, Cust_MobileNo, Cust_TINNO, Cust_DOBTYPE, DefCust, DueDays, Cust_SMS, Cust_PMBNo, Cust_Status, POS_Code, DPOS, Member_Type, AD, Value, Point, Previous_Value)
-            VALUES (@Cust_Code, @Cust_Source, @Title, @Cust_Name, @Cust_EmailId, @Cust_MobileNo, @Cust_TINNO, @Cust_DOBTYPE, @DefCust, @DueDays, @Cust_SMS, @Cust_PMBNo, @Cust_Status, @POS_Code, @DPOS, @Member_Type, @AD, @Value, @Point, @Previous_Value)
+            VALUES (@Cust_Code, @Cust_Source, @Title, @Cust_Name, @Cust_EmailId, @Cust_MobileNo, @Cust_TINNO, @Cust_DOBTYPE, @DefCust, NULLIF(@DueDays, ''), @Cust_SMS, @Cust_PMBNo, @Cust_Status, @POS_Code, @DPOS, @Member_Type, @AD, NULLIF(@Value, ''), NULLIF(@Point, ''), NULLIF(@Previous_Value, ''))
     ELSE IF @Action = 'CUSTUPDATE'
         UPDATE APOS_Customer SET Title = @Title, Cust_Name = @Cust_Name, Cust_Credit = @Cust_Credit, Cust_City = @Cust_City, Cust_EmailId = @Cust_EmailId, Cust_TINNO = @Cust_TINNO, Member_Type = @Member_Type, Value = @Value, Point = @Point, PreviousPoint = @PreviousPoint
             WHERE Cust_Code = @Cust_Code
