@@ -486,7 +486,7 @@ BEGIN
         INSERT INTO APOS_Customer (Cust_Code, Cust_Source, Title, Cust_Name, Cust_EmailId, Cust_MobileNo, Cust_TINNO, Cust_DOBTYPE, DefCust, DueDays, Cust_SMS, Cust_PMBNo, Cust_Status, POS_Code, DPOS, Member_Type, AD, Value, Point, Previous_Value)
             VALUES (@Cust_Code, @Cust_Source, @Title, @Cust_Name, @Cust_EmailId, @Cust_MobileNo, @Cust_TINNO, @Cust_DOBTYPE, @DefCust, NULLIF(@DueDays, ''), @Cust_SMS, @Cust_PMBNo, @Cust_Status, @POS_Code, @DPOS, @Member_Type, @AD, NULLIF(@Value, ''), NULLIF(@Point, ''), NULLIF(@Previous_Value, ''))
     ELSE IF @Action = 'CUSTUPDATE'
-        UPDATE APOS_Customer SET Title = @Title, Cust_Name = @Cust_Name, Cust_Credit = @Cust_Credit, Cust_City = @Cust_City, Cust_EmailId = @Cust_EmailId, Cust_TINNO = @Cust_TINNO, Member_Type = @Member_Type, Value = @Value, Point = @Point, PreviousPoint = @PreviousPoint
+        UPDATE APOS_Customer SET Title = @Title, Cust_Name = @Cust_Name, Cust_Credit = NULLIF(@Cust_Credit, ''), Cust_City = @Cust_City, Cust_EmailId = @Cust_EmailId, Cust_TINNO = @Cust_TINNO, Member_Type = @Member_Type, Value = NULLIF(@Value, ''), Point = NULLIF(@Point, ''), PreviousPoint = NULLIF(@PreviousPoint, '')
             WHERE Cust_Code = @Cust_Code
     ELSE IF @Action = 'CUSTORDERUPDATE'
         UPDATE APOS_Customer SET Title = @Title, Cust_Name = @Cust_Name, Cust_City = @Cust_City, Cust_TINNO = @Cust_TINNO
@@ -495,7 +495,7 @@ BEGIN
         UPDATE APOS_Customer SET Title = @Title, Cust_Name = @Cust_Name, Cust_EmailId = @Cust_EmailId, Cust_TINNO = @Cust_TINNO
             WHERE Cust_Code = @Cust_Code
     ELSE IF @Action = 'PBREFCUSTUPDATE'
-        UPDATE APOS_Customer SET Point = @Point, PreviousPoint = @PreviousPoint
+        UPDATE APOS_Customer SET Point = NULLIF(@Point, ''), PreviousPoint = NULLIF(@PreviousPoint, '')
             WHERE Cust_Code = @Cust_Code
 END
 GO

@@ -2,106 +2,373 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using POS.Class;
 using Xunit;
 
 namespace POS.Tests
 {
+    /// <summary>
+    /// Billing > POS Billing: the POS "POS1" at location Main with its bill series (INV), settlement
+    /// modes, tax structures (GST18: 9 % + 9 % on the price; GST5I: 5 % inside the price), round-off
+    /// "Both" at 50 paise, the item database of this machine (LOCAL_DB) and a card customer. Each test
+    /// has its own items, since saved bills take them out of stock.
+    /// </summary>
     public class SaleBillingTests
     {
         static SqlConnection Con => Db.Session(Company.Firm, Company.Session);
+        static bool laid;
 
         static void Said(string text) => Assert.True(Ui.Messages.Any(m => m.Contains(text)), text + " not in: " + string.Join(" | ", Ui.Messages));
 
-        static bool laid;
-
-        /// <summary>The POS, its location, series, settlement modes, tax structures and the item database of this machine.</summary>
-        static Login Start()
+        static Login Start(params string[] items)
         {
             Login login = Company.SignIn();
             if (!laid)
             {
+                laid = true;
                 SqlConnectionStringBuilder b = new SqlConnectionStringBuilder(Con.ConnectionString);
-                Db.Execute(Con, "delete from LOCAL_DB");
                 Db.Insert(Con, "LOCAL_DB", "mnameldb", Environment.MachineName, "ServerId", "1", "ServerNameldb", b.DataSource, "dbnameldb", b.InitialCatalog, "uidldb", b.UserID, "pwdldb", EDLConn.Encrypt(b.Password));
                 Db.Insert(Con, "APOS_SaleInfo", "POS_Code", "POS1", "Firm", Company.Firm, "SBS", "N", "Bill_Printing", "N", "Bill_Type", "GA4-B1", "Copies", 1, "Default_SettlementMode", "CASH", "ED", "False", "Coupon_Print", "False", "Coupon_Copies", 1);
-                Db.Insert(Con, "APOS_DefaultLocation", "Default_Set", "True", "Firm", Company.Firm, "Location", "Main");
                 Db.Insert(Con, "APOS_LocationAssign", "POS_Code", "POS1", "Firm", Company.Firm, "Location", "Main");
+                Db.Insert(Con, "APOS_DefaultReference", "SerCustMobCard", "Both");
                 Db.Insert(Con, "APOS_Series_Master", "OrderBill", "B-Bill", "POS_Code", "POS1", "SBS", "N", "Type", "0", "Series_No", "INV", "Current_No", "INV1", "Manual", "N", "Session", Company.Session, "Firm", Company.Firm);
                 foreach (string[] t in new[] { new[] { "Voucher", "VR" }, new[] { "Receipt", "RC" }, new[] { "HOLD", "H" }, new[] { "Customer Code", "C" } })
                 {
-                    Db.Insert(Con, "APOS_Transaction_Type", "Transaction_Description", t[0], "Transaction_Location", "POS1", "Prefix", t[1], "Reference_No", "000001", "Ref_Auto", 1, "Session", Company.Session, "Firm", Company.Firm);
+                    Db.Insert(Con, "APOS_Transaction_Type", "Transaction_Description", t[0], "Transaction_Location", "POS1", "Prefix", t[1], "Reference_No", "000001", "Session", Company.Session, "Firm", Company.Firm);
                 }
-                foreach (string[] s in new[] { new[] { "CASH", "C - CASH PAYMENT" }, new[] { "CARD", "R - CREDIT CARD" }, new[] { "UPI", "U - UPI" }, new[] { "CREDIT", "G - CUSTOMER CREDIT" } })
+                foreach (string[] s in new[] { new[] { "CASH", "C - CASH PAYMENT" }, new[] { "UPI", "U - UPI" }, new[] { "CREDIT", "G - CUSTOMER CREDIT" } })
                 {
                     Db.Insert(Con, "APOS_Settlement_Master", "Settlement_Code", s[0], "Settlement_Mode", s[1], "Commision", 0);
                 }
-                Db.Insert(Con, "APOS_Tax_Structure", "S_No", "1", "Tax_Structure_Code", "SGST9", "Tax_Code", "SGST", "Factor", 9, "TaxOn", "On Discounted Value", "STax", "Extra", "Cummulative_Type", "Percentage", "Tax_Type", "T-Taxable", "Tax_Serial_No", "0");
-                Db.Insert(Con, "APOS_Tax_Structure", "S_No", "2", "Tax_Structure_Code", "GST18", "Tax_Code", "CGST", "Factor", 9, "TaxOn", "On Tax", "STax", "Extra", "Cummulative_Type", "Percentage", "Tax_Type", "T-Taxable", "Tax_Serial_No", "1");
-                Db.Insert(Con, "APOS_Tax_Structure", "S_No", "3", "Tax_Structure_Code", "GST5I", "Tax_Code", "GST", "Factor", 5, "TaxOn", "On Discounted Value", "STax", "Inclusive", "Cummulative_Type", "Percentage", "Tax_Type", "T-Taxable", "Tax_Serial_No", "0");
-                Db.Insert(Con, "APOS_RoundOff", "RoundOffTax", 0, "RoundOffValue", 50, "Tax_Type", "Both", "Value_Type", "Both");
-                Item("PEN", "Blue Pen", 10, 12, "GST18", 100);
-                Item("INK", "Ink Bottle", 105, 110, "GST5I", 20);
-                laid = true;
+                Tax("1", "SGST9", "On Discounted Value", "Extra", 9, "0");
+                Tax("2", "GST18", "On Tax", "Extra", 9, "1");
+                Tax("3", "GST5I", "On Discounted Value", "Inclusive", 5, "0");
+                Db.Insert(Con, "APOS_RoundOff", "RoundOffValue", 50, "Value_Type", "Both");
+                Db.Insert(Con, "APOS_Customer", "Cust_Code", "PBC1", "Title", "Ms", "Cust_Name", "Asha", "Cust_MobileNo", "9876500001", "Cust_Identifier", "CARD1", "Point", 50, "AD", "1", "Cust_Status", "Active", "Member_Type", "GOLD", "DueDays", 0);
+            }
+            foreach (string code in items)
+            {
+                Item(code, code == "INK" ? "GST5I" : "GST18", code == "INK" ? 105 : 10, code == "INK" ? 110 : 12);
             }
             Ui.Messages.Clear();
             return login;
         }
 
-        static void Item(string code, string name, decimal rate, decimal mrp, string tax, int qoh)
+        static void Tax(string sno, string code, string on, string stax, decimal factor, string linked) =>
+            Db.Insert(Con, "APOS_Tax_Structure", "S_No", sno, "Tax_Structure_Code", code, "Factor", factor, "TaxOn", on, "STax", stax, "Cummulative_Type", "Percentage", "Tax_Type", "T-Taxable", "Tax_Serial_No", linked);
+
+        /// <summary>An item of the POS with 100 in stock at Main: "PB…" items at 10 (MRP 12, GST18), INK at 105 (MRP 110, GST5I).</summary>
+        static void Item(string code, string tax, decimal rate, decimal mrp)
         {
-            Db.Insert(Con, "APOS_Item_Master", "Item_Code", code, "Description", name, "Rate", rate, "MRP", mrp, "Tax", tax, "UOM", "PCS", "Active", "Y", "POS_Code", "POS1", "Firm", Company.Firm, "Item_Group", "GEN", "Item_Category", "GEN", "Expiry_Date", new DateTime(2099, 12, 31), "Open_Rate", "N");
-            Db.Insert(Con, "APOS_PurchaseMaster", "Item_Code", code, "Item_Description", name, "Category", "GEN", "Item_Group", "GEN", "UOM", "PCS", "Purchase_Cost", rate / 2, "MRP", mrp, "QOH", qoh, "Free_Qty", 0, "FQOH", qoh, "Expire", "No", "Location", "Main", "Firm", Company.Firm, "BarCode", "B" + code);
-            Db.Insert(Con, "APOS_TempRate", "Item_Code", code, "Item_Description", name, "MRP", mrp, "QOH", qoh, "Rate_F", rate, "Rate_S", 0, "Rate_T", 0, "POS_Code", "POS1", "Location", "Main", "Firm", Company.Firm, "Pur_Cost", rate / 2, "ModifyDate", DateTime.Today);
+            if (Db.Query(Con, "select Item_Code from APOS_Item_Master where Item_Code=@C", "@C", code).Rows.Count > 0) return;
+            Db.Insert(Con, "APOS_Item_Master", "Item_Code", code, "Description", code + " item", "Rate", rate, "MRP", mrp, "Tax", tax, "UOM", "PCS", "Active", "Y", "POS_Code", "POS1", "Firm", Company.Firm, "Item_Group", "PBG", "Expiry_Date", new DateTime(2099, 12, 31), "Open_Rate", "N");
+            Db.Insert(Con, "APOS_PurchaseMaster", "Item_Code", code, "Item_Description", code + " item", "Item_Group", "PBG", "UOM", "PCS", "Purchase_Cost", rate / 2, "MRP", mrp, "QOH", 100, "FQOH", 100, "Free_Qty", 0, "Expire", "No", "Location", "Main", "Firm", Company.Firm, "BarCode", "B" + code);
+            Db.Insert(Con, "APOS_TempRate", "Item_Code", code, "Item_Description", code + " item", "MRP", mrp, "QOH", 100, "Rate_F", rate, "Rate_S", 0, "Rate_T", 0, "POS_Code", "POS1", "Location", "Main", "Firm", Company.Firm, "ModifyDate", DateTime.Today);
         }
 
         static POSBilling Open(Login login)
         {
             Company.Open(login, "Billing", "POS Billing");
-            return login.MdiChildren.OfType<POSBilling>().Last();
+            POSBilling form = login.MdiChildren.OfType<POSBilling>().Last();
+            ComboBox pos = Ui.Find<ComboBox>(form, "cmbPOS");
+            pos.SelectedIndex = pos.FindStringExact("POS1");
+            return form;
         }
 
+        /// <summary>Types a code, name or barcode, leaves the box, gives the quantity (and discount) and presses Add.</summary>
+        static void Add(POSBilling form, string code, int qty, string disc = "0")
+        {
+            form.txtCode.Text = code;
+            Ui.Call(form, "txtCode_Leave", form, EventArgs.Empty);
+            form.numericUpDown1.Value = qty;
+            Ui.Find<TextBox>(form, "txtDisc").Text = disc;
+            form.btnADDITEM.PerformClick();
+        }
+
+        static string Cell(POSBilling form, int row, string column) => form.dgvBILL.Rows[row].Cells[column].FormattedValue.ToString();
+
+        static string Text(Form form, string name) => Ui.Find<Control>(form, name).Text;
+
+        /// <summary>F10 (quick save), with the plan's bill limit given as the session would hold it.</summary>
+        static string Save(POSBilling form)
+        {
+            string bill = Text(form, "txtBillNo");
+            form.GetType().GetField("tn", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(form, "100");
+            Ui.Call(form, "POS_Billing_KeyDown", form, new KeyEventArgs(Keys.F10));
+            Ui.Pump(100);
+            return bill;
+        }
+
+        static DataRow Header(string bill) => Db.Query(Con, "select * from APOS_BillPrint where Bill_No=@B and POS_Code='POS1'", "@B", bill).Rows[0];
+
         [Fact]
-        public void Explore()
+        public void BillingScreenOpensAtThePosWithItsSettlementModeAndANewCustomerCode()
         {
             Ui.Run(() =>
             {
-                Login login = Start();
-                POSBilling form = Open(login);
-                Ui.Pump(300);
-                Console.WriteLine("MSG: " + string.Join(" | ", Ui.Messages));
-                Console.WriteLine("getpos=" + form.getposcode + " defloc=" + form.defloc + " POS=" + Ui.Find<ComboBox>(form, "cmbPOS").Text + " cust=" + Ui.Find<TextBox>(form, "txtCustomer").Text + " smode=" + form.cmbSMode.Text);
-                form.txtCode.Text = "PEN";
-                Ui.Call(form, "txtCode_Leave", form, EventArgs.Empty);
-                Console.WriteLine("desc=" + Ui.Find<TextBox>(form, "txtDescription").Text + " rate=" + form.txtRate.Text + " mrp=" + form.txtMRP.Text);
-                form.numericUpDown1.Value = 2;
-                form.btnADDITEM.PerformClick();
-                Ui.Pump(100);
-                Console.WriteLine("MSG: " + string.Join(" | ", Ui.Messages));
-                Console.WriteLine("rows=" + form.dgvBILL.Rows.Count + " bill=" + Ui.Find<TextBox>(form, "txtBillNo").Text + " net=" + form.txtNAmount.Text + " vat=" + form.txtVAT.Text);
-                form.txtCode.Text = "BINK";
-                Ui.Call(form, "txtCode_Leave", form, EventArgs.Empty);
-                form.btnADDITEM.PerformClick();
-                Console.WriteLine("rows=" + form.dgvBILL.Rows.Count + " net=" + form.txtNAmount.Text + " vat=" + form.txtVAT.Text + " MSG: " + string.Join(" | ", Ui.Messages));
-                foreach (DataGridViewRow r in form.dgvBILL.Rows) Console.WriteLine("ROW " + string.Join(",", r.Cells.Cast<DataGridViewCell>().Select(c => form.dgvBILL.Columns[c.ColumnIndex].Name + "=" + c.FormattedValue)));
-                Ui.Messages.Clear();
-                Ui.Call(form, "POS_Billing_KeyDown", form, new KeyEventArgs(Keys.F10));
-                Console.WriteLine("refuse MSG: " + string.Join(" | ", Ui.Messages));
-                Ui.Messages.Clear();
-                form.GetType().GetField("tn", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, "100");
-                Console.WriteLine("scatbill=" + Ui.Field<string>(form, "scatbill") + " custN=" + Ui.Find<RadioButton>(form, "rbtnCUSTN").Checked + " cust=" + Ui.Find<TextBox>(form, "txtCustomer").Text);
-                Ui.Call(form, "POS_Billing_KeyDown", form, new KeyEventArgs(Keys.F10));
-                Ui.Pump(200);
-                Console.WriteLine("save MSG: " + string.Join(" | ", Ui.Messages));
-                foreach (string t in new[] { "APOS_Billing", "APOS_BillPrint", "APOS_DayBook_Management", "APOS_CustBill", "APOS_OperationalLog", "APOS_Customer" })
+                POSBilling form = Open(Start());
+                Assert.Equal("POS1", form.getposcode);
+                Assert.Equal("Main", form.defloc);
+                Assert.Equal("CASH", form.cmbSMode.Text);
+                Assert.StartsWith("C", Text(form, "txtCustomer"));
+                Assert.Empty(Ui.Messages);
+            });
+        }
+
+        [Fact]
+        public void ItemsAreFoundByCodeNameOrBarcodeAndAddedWithQuantityRateMrpAndUnit()
+        {
+            Ui.Run(() =>
+            {
+                POSBilling form = Open(Start("PBA1", "INK"));
+                Add(form, "BPBA1", 2);
+                Add(form, "INK item", 1);
+                Add(form, "PBA1", 1);
+                Assert.Equal(2, form.dgvBILL.Rows.Count);
+                Assert.Equal(new[] { "PBA1", "3", "10.00", "12.00", "PCS" }, new[] { "Item_Code", "Item_Qty", "Item_Rate", "Item_MRP", "S_UOM" }.Select(c => Cell(form, 0, c)));
+                Assert.Equal("INK", Cell(form, 1, "Item_Code"));
+                Assert.Equal("INV", Text(form, "txtBillNo").Substring(0, 3));
+                Add(form, "NOSUCH", 1);
+                Said("Item Code neither Found nor Active");
+                Assert.Equal(2, form.dgvBILL.Rows.Count);
+            });
+        }
+
+        [Fact]
+        public void TaxFollowsTheItemsStructureAddedOnTheRateOrInsideIt()
+        {
+            Ui.Run(() =>
+            {
+                POSBilling form = Open(Start("PBT1", "INK"));
+                Add(form, "PBT1", 2);
+                Add(form, "INK", 1);
+                Assert.Equal(new[] { "20", "3.6", "1.8", "1.8", "23.60" }, new[] { "Taxable_Amt", "Tax", "SGST_Value", "CGST_Value", "NetAmount" }.Select(c => Cell(form, 0, c)));
+                Assert.Equal(new[] { "100", "5", "105.00" }, new[] { "Taxable_Amt", "Tax", "NetAmount" }.Select(c => Cell(form, 1, c)));
+                Assert.Equal(new[] { "120.00", "8.60", "1.80", "1.80" }, new[] { "txtTaxAmt", "txtVAT", "txtSGST", "txtCGST" }.Select(n => Text(form, n)));
+            });
+        }
+
+        [Fact]
+        public void TotalsAreRoundedAsTheRoundOffModeSays()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start("PBR1");
+                Func<string, int, string> total = (mode, qty) =>
                 {
-                    DataTable d = Db.Query(Con, "select * from " + t);
-                    Console.WriteLine(t + ": " + d.Rows.Count + " " + string.Join(";", d.Rows.Cast<DataRow>().Take(2).Select(r => string.Join(",", d.Columns.Cast<DataColumn>().Where(c => r[c] != DBNull.Value).Select(c => c.ColumnName + "=" + r[c])))));
+                    Db.Execute(Con, "update APOS_RoundOff set Value_Type=@M", "@M", mode);
+                    POSBilling form = Open(login);
+                    Add(form, "PBR1", qty);
+                    string net = form.txtNAmount.Text;
+                    form.Close();
+                    return net;
+                };
+                Assert.Equal("12.00", total("Both", 1));
+                Assert.Equal("35.00", total("Both", 3));
+                Assert.Equal("11.80", total("Low", 1));
+                Assert.Equal("35.00", total("Low", 3));
+                Assert.Equal("12.00", total("High", 1));
+                Assert.Equal("35.40", total("High", 3));
+                Assert.Equal("35.40", total("None", 3));
+                Db.Execute(Con, "update APOS_RoundOff set Value_Type='Both'");
+            });
+        }
+
+        [Fact]
+        public void ItemAndBillDiscountsComeOffBeforeTax()
+        {
+            Ui.Run(() =>
+            {
+                POSBilling form = Open(Start("PBD1", "PBD2"));
+                Add(form, "PBD1", 2, "10");
+                Add(form, "PBD2", 1);
+                Assert.Equal(new[] { "2.00", "18", "21.24" }, new[] { "Discount", "Taxable_Amt", "NetAmount" }.Select(c => Cell(form, 0, c)));
+                Ui.Find<TextBox>(form, "txtAllDiscount").Text = "5";
+                Ui.Call(form, "txtAllDiscount_Leave", form, EventArgs.Empty);
+                Assert.Equal(new[] { "5", "0.90", "20.18" }, new[] { "TRDDISC_Per", "TRDDISC_Value", "NetAmount" }.Select(c => Cell(form, 0, c)));
+                Assert.Equal(new[] { "0.50", "11.22" }, new[] { "TRDDISC_Value", "NetAmount" }.Select(c => Cell(form, 1, c)));
+                Assert.Equal("31.00", form.txtNAmount.Text);
+            });
+        }
+
+        [Fact]
+        public void PriceAndQuantityOverridesPriceTheSelectedLineAgain()
+        {
+            Ui.Run(() =>
+            {
+                POSBilling form = Open(Start("PBO1", "PBO2"));
+                Add(form, "PBO1", 1);
+                Add(form, "PBO2", 1);
+                form.dgvBILL.CurrentCell = form.dgvBILL.Rows[0].Cells["S_No"];
+                Ui.Find<Button>(form, "btnPOVERRIDE").PerformClick();
+                Form price = form.OwnedForms.OfType<PRICEOVERRIDE>().Single();
+                Ui.Find<TextBox>(price, "txtVALUE").Text = "8";
+                Ui.Find<Button>(price, "btnOK").PerformClick();
+                Assert.Equal(new[] { "8", "9.44" }, new[] { "Item_Rate", "NetAmount" }.Select(c => Cell(form, 0, c)));
+                form.dgvBILL.CurrentCell = form.dgvBILL.Rows[1].Cells["S_No"];
+                Ui.Find<Button>(form, "btnQTYOVERRIDE").PerformClick();
+                Form qty = form.OwnedForms.OfType<QUANTITYOVERRIDE>().Single();
+                Ui.Find<TextBox>(qty, "txtVALUE").Text = "0";
+                Ui.Find<Button>(qty, "btnOK").PerformClick();
+                Said("Quantity should be greater than 0");
+                Ui.Find<TextBox>(qty, "txtVALUE").Text = "4";
+                Ui.Find<Button>(qty, "btnOK").PerformClick();
+                Assert.Equal(new[] { "4", "47.20" }, new[] { "Item_Qty", "NetAmount" }.Select(c => Cell(form, 1, c)));
+                Assert.Equal(2, form.dgvBILL.Rows.Count);
+                Assert.Equal("57.00", form.txtNAmount.Text);
+            });
+        }
+
+        [Fact]
+        public void F3DeletesTheSelectedLineAndTotalsAgain()
+        {
+            Ui.Run(() =>
+            {
+                POSBilling form = Open(Start("PBL1", "PBL2"));
+                Add(form, "PBL1", 1);
+                Add(form, "PBL2", 2);
+                form.dgvBILL.CurrentCell = form.dgvBILL.Rows[0].Cells["S_No"];
+                Ui.Answer(DialogResult.No);
+                Ui.Call(form, "POS_Billing_KeyDown", form, new KeyEventArgs(Keys.F3));
+                Assert.Equal(1, form.dgvBILL.Rows.Count);
+                Assert.Equal(new[] { "1", "PBL2" }, new[] { "S_No", "Item_Code" }.Select(c => Cell(form, 0, c)));
+                Assert.Equal("24.00", form.txtNAmount.Text);
+            });
+        }
+
+        [Fact]
+        public void SavingABillEndsAtThePlanLimitOnAFreshSessionAndSavesLinesHeaderAndStockWithinIt()
+        {
+            Ui.Run(() =>
+            {
+                POSBilling form = Open(Start("PBS1", "INK"));
+                Add(form, "PBS1", 2);
+                Add(form, "INK", 1);
+                string bill = Text(form, "txtBillNo");
+                Ui.Call(form, "POS_Billing_KeyDown", form, new KeyEventArgs(Keys.F10));
+                Said("You can't create more than");
+                Assert.Empty(Db.Query(Con, "select Bill_No from APOS_BillPrint where Bill_No=@B", "@B", bill).Rows);
+                Save(form);
+                DataRow head = Header(bill);
+                Assert.Equal(new object[] { 129m, 129m, "Paid", "CASH", 8.6m }, new[] { "Amount", "Cash", "Bill_Status", "Sett_Mode", "VAT" }.Select(c => head[c]));
+                DataTable lines = Db.Query(Con, "select Item_Code,Quantity,NetAmount from APOS_Billing where Bill_No=@B order by S_No", "@B", bill);
+                Assert.Equal(new object[] { "PBS1", 2m, 23.6m }, lines.Rows[0].ItemArray);
+                Assert.Equal(98m, Db.Query(Con, "select QOH from APOS_PurchaseMaster where Item_Code='PBS1'").Rows[0][0]);
+                Assert.Single(Db.Query(Con, "select Narration from APOS_DayBook_Management where Narration=@B", "@B", bill).Rows);
+                Assert.Equal(0, form.dgvBILL.Rows.Count);
+                Assert.NotEqual(bill, Text(form, "txtBillNo"));
+            });
+        }
+
+        [Fact]
+        public void UpiAndCreditSettlementsRecordTheirModeAndCreditNeedsTheCustomersName()
+        {
+            Ui.Run(() =>
+            {
+                POSBilling form = Open(Start("PBU1"));
+                Add(form, "PBU1", 1);
+                form.cmbSMode.Text = "UPI";
+                string upi = Save(form);
+                Assert.Equal(new object[] { 12m, 0m, "Paid" }, new[] { "UPI", "Cash", "Bill_Status" }.Select(c => Header(upi)[c]));
+                Assert.Single(Db.Query(Con, "select * from AUTO_BANKBALANCE where RPNO=@B", "@B", upi).Rows);
+                Add(form, "PBU1", 1);
+                form.cmbSMode.Text = "CREDIT";
+                string credit = Save(form);
+                Assert.Empty(Db.Query(Con, "select Bill_No from APOS_BillPrint where Bill_No=@B", "@B", credit).Rows);
+                form.txtCustName.Text = "Ravi";
+                Save(form);
+                Assert.Equal(new object[] { 12m, "Pending" }, new[] { "Cust_Credit", "Bill_Status" }.Select(c => Header(credit)[c]));
+                Assert.Single(Db.Query(Con, "select * from APOS_AR_CustSettlement where AR_ReceiptNo=@B", "@B", credit).Rows);
+            });
+        }
+
+        [Fact]
+        public void CustomerFoundByMobileEarnsPointsOnTheBill()
+        {
+            Ui.Run(() =>
+            {
+                POSBilling form = Open(Start("PBP1"));
+                form.txtContactNo.Text = "9876500001";
+                Ui.Call(form, "txtContactNo_Leave", form, EventArgs.Empty);
+                Assert.Equal(new[] { "PBC1", "Asha", "CARD1", "50" }, new[] { "txtCustomer", "txtCustName", "txtCard", "lblCardPoint" }.Select(n => Text(form, n).Replace(".00", "")));
+                Add(form, "PBP1", 10);
+                Ui.Find<TextBox>(form, "txtPoint").Text = "10";
+                string bill = Save(form);
+                Assert.Equal("PBC1", Header(bill)["Cust_Code"]);
+                Assert.Equal(61.8m, Db.Query(Con, "select Point from APOS_Customer where Cust_Code='PBC1'").Rows[0][0]);
+            });
+        }
+
+        [Fact]
+        public void HeldBillIsClearedFromTheScreenRecalledAndSavedOnce()
+        {
+            Ui.Run(() =>
+            {
+                POSBilling form = Open(Start("PBH1", "PBH2"));
+                Add(form, "PBH1", 1);
+                Add(form, "PBH2", 3);
+                Ui.Find<Button>(form, "btnHOLDBILL").PerformClick();
+                Assert.Equal(0, form.dgvBILL.Rows.Count);
+                string hold = Db.Query(Con, "select Bill_No from AUTO_SAVEITEM where Item_Code='PBH2'").Rows[0][0].ToString();
+                Ui.Find<Button>(form, "btnRECALLBILL").PerformClick();
+                Form list = form.OwnedForms.OfType<HOLDBILL>().Single();
+                Ui.Pump(50);
+                DataGridView held = Ui.Find<DataGridView>(list, "dgvHOLD");
+                held.CurrentCell = held.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["Bill_No"].Value.ToString() == hold).Cells[0];
+                Ui.Call(list, "SELECTROW");
+                Assert.Equal(new[] { "PBH1", "PBH2" }, form.dgvBILL.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Item_Code"].FormattedValue.ToString()));
+                Assert.Equal("47.00", form.txtNAmount.Text);
+                string bill = Save(form);
+                Assert.Equal(47m, Header(bill)["Amount"]);
+                Assert.Empty(Db.Query(Con, "select Bill_No from AUTO_SAVEITEM where Bill_No=@H", "@H", hold).Rows);
+            });
+        }
+
+        [Fact]
+        public void SavedBillIsFoundShownAndReprintedAndTheSaleReportListsIt()
+        {
+            Ui.Run(() =>
+            {
+                POSBilling form = Open(Start("PBR2"));
+                Add(form, "PBR2", 2);
+                string bill = Save(form);
+                Ui.Find<Button>(form, "btnSBILL").PerformClick();
+                Form search = form.OwnedForms.OfType<SEARCHBILL>().Single();
+                Ui.Find<TextBox>(search, "txtSearch").Text = bill;
+                Ui.Pump(50);
+                Assert.Equal(bill, Ui.Find<DataGridView>(search, "dgvBILLS").Rows.Cast<DataGridViewRow>().Single().Cells["Bill_No"].Value);
+                Assert.Equal("PBR2", Ui.Find<DataGridView>(search, "dgvITEMS").Rows[0].Cells["Item_Code"].Value);
+                Ui.Find<Button>(search, "btnREPRINT").PerformClick();
+                Form reprint = Application.OpenForms.Cast<Form>().Single(f => f.Name == "REPRINTBILL");
+                Assert.Equal("PBR2", ((DataTable)Ui.Find<Control>(reprint, "crystalReportViewer1").Controls.OfType<DataGridView>().Single().DataSource).Rows[0]["Item_Code"]);
+                Ui.Find<Button>(form, "btnSaleReport").PerformClick();
+                Form report = Application.OpenForms.OfType<POS.Report.SaleReportForm>().Single();
+                Ui.Pump(50);
+                DataTable sold = (DataTable)Ui.Find<Control>(report, "crystalReportViewer1").Controls.OfType<DataGridView>().Single().DataSource;
+                Assert.Contains(sold.Rows.Cast<DataRow>(), r => r["Bill_No"].ToString() == bill && r["Item_Code"].ToString() == "PBR2");
+            });
+        }
+
+        [Fact]
+        public void CustomerDisplayShowsTheLinesAndTotal()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start("PBC2");
+                Db.Insert(Db.Login(), "AUTO_ExternalDisplay", "EDType", "Pole Display", "MName", Environment.MachineName, "Firm", Company.Firm, "ActivatePD", false, "ActivateCD", true, "POSScreenDisplay", true, "ScreenNo", 0);
+                try
+                {
+                    POSBilling form = Open(login);
+                    Add(form, "PBC2", 2);
+                    SaleCustomerDisplay display = Application.OpenForms.OfType<SaleCustomerDisplay>().Single();
+                    Assert.Equal("PBC2 item", Ui.Find<DataGridView>(display, "dgvITEMS").Rows[0].Cells["Item_Description"].Value);
+                    Assert.Equal("NET AMOUNT : 24.00", Text(display, "lblNetAmount"));
                 }
-                Assert.True(false, "show log");
-                Console.WriteLine("after: bill=" + Ui.Find<TextBox>(form, "txtBillNo").Text + " rows=" + form.dgvBILL.Rows.Count);
+                finally
+                {
+                    Db.Execute(Db.Login(), "delete from AUTO_ExternalDisplay");
+                }
             });
         }
     }
