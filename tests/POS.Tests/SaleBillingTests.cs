@@ -17,23 +17,37 @@ namespace POS.Tests
     public class SaleBillingTests
     {
         static SqlConnection Con => Db.Session(Company.Firm, Company.Session);
-        static bool laid;
 
         static void Said(string text) => Assert.True(Ui.Messages.Any(m => m.Contains(text)), text + " not in: " + string.Join(" | ", Ui.Messages));
+
+        /// <summary>Runs the test with the POS laid, and takes the POS's settings away again (the session's other users copy them).</summary>
+        static void Run(Action body)
+        {
+            Ui.Run(() =>
+            {
+                try { body(); }
+                finally
+                {
+                    foreach (string t in new[] { "LOCAL_DB", "APOS_SaleInfo where POS_Code='POS1'", "APOS_LocationAssign where POS_Code='POS1'", "APOS_DefaultReference", "APOS_Series_Master where POS_Code='POS1'",
+                        "APOS_Settlement_Master", "APOS_Tax_Structure", "APOS_RoundOff", "APOS_Customer where Cust_Code='PBC1'" })
+                    {
+                        Db.Execute(Con, "delete from " + t);
+                    }
+                }
+            });
+        }
 
         static Login Start(params string[] items)
         {
             Login login = Company.SignIn();
-            if (!laid)
             {
-                laid = true;
                 SqlConnectionStringBuilder b = new SqlConnectionStringBuilder(Con.ConnectionString);
                 Db.Insert(Con, "LOCAL_DB", "mnameldb", Environment.MachineName, "ServerId", "1", "ServerNameldb", b.DataSource, "dbnameldb", b.InitialCatalog, "uidldb", b.UserID, "pwdldb", EDLConn.Encrypt(b.Password));
                 Db.Insert(Con, "APOS_SaleInfo", "POS_Code", "POS1", "Firm", Company.Firm, "SBS", "N", "Bill_Printing", "N", "Bill_Type", "GA4-B1", "Copies", 1, "Default_SettlementMode", "CASH", "ED", "False", "Coupon_Print", "False", "Coupon_Copies", 1);
                 Db.Insert(Con, "APOS_LocationAssign", "POS_Code", "POS1", "Firm", Company.Firm, "Location", "Main");
                 Db.Insert(Con, "APOS_DefaultReference", "SerCustMobCard", "Both");
-                Db.Insert(Con, "APOS_Series_Master", "OrderBill", "B-Bill", "POS_Code", "POS1", "SBS", "N", "Type", "0", "Series_No", "INV", "Current_No", "INV1", "Manual", "N", "Session", Company.Session, "Firm", Company.Firm);
-                foreach (string[] t in new[] { new[] { "Voucher", "VR" }, new[] { "Receipt", "RC" }, new[] { "HOLD", "H" }, new[] { "Customer Code", "C" } })
+                Db.Insert(Con, "APOS_Series_Master", "OrderBill", "B-Bill", "POS_Code", "POS1", "SBS", "N", "Type", "0", "Series_No", "INV", "Current_No", "INV" + (Db.Query(Con, "select Bill_No from APOS_BillPrint where POS_Code='POS1'").Rows.Count + 1), "Manual", "N", "Session", Company.Session, "Firm", Company.Firm);
+                foreach (string[] t in Db.Query(Con, "select * from APOS_Transaction_Type where Transaction_Location='POS1'").Rows.Count > 0 ? new string[0][] : new[] { new[] { "Voucher", "VR" }, new[] { "Receipt", "RC" }, new[] { "HOLD", "H" }, new[] { "Customer Code", "C" } })
                 {
                     Db.Insert(Con, "APOS_Transaction_Type", "Transaction_Description", t[0], "Transaction_Location", "POS1", "Prefix", t[1], "Reference_No", "000001", "Session", Company.Session, "Firm", Company.Firm);
                 }
@@ -45,7 +59,7 @@ namespace POS.Tests
                 Tax("2", "GST18", "On Tax", "Extra", 9, "1");
                 Tax("3", "GST5I", "On Discounted Value", "Inclusive", 5, "0");
                 Db.Insert(Con, "APOS_RoundOff", "RoundOffValue", 50, "Value_Type", "Both");
-                Db.Insert(Con, "APOS_Customer", "Cust_Code", "PBC1", "Title", "Ms", "Cust_Name", "Asha", "Cust_MobileNo", "9876500001", "Cust_Identifier", "CARD1", "Point", 50, "AD", "1", "Cust_Status", "Active", "Member_Type", "GOLD", "DueDays", 0);
+                Db.Insert(Con, "APOS_Customer", "Cust_Code", "PBC1", "Title", "Ms", "Cust_Name", "Asha", "Cust_MobileNo", "9876512345", "Cust_Identifier", "CARD1", "Point", 50, "AD", "1", "Cust_Status", "Active", "Member_Type", "GOLD", "DueDays", 0);
             }
             foreach (string code in items)
             {
@@ -105,7 +119,7 @@ namespace POS.Tests
         [Fact]
         public void BillingScreenOpensAtThePosWithItsSettlementModeAndANewCustomerCode()
         {
-            Ui.Run(() =>
+            Run(() =>
             {
                 POSBilling form = Open(Start());
                 Assert.Equal("POS1", form.getposcode);
@@ -119,7 +133,7 @@ namespace POS.Tests
         [Fact]
         public void ItemsAreFoundByCodeNameOrBarcodeAndAddedWithQuantityRateMrpAndUnit()
         {
-            Ui.Run(() =>
+            Run(() =>
             {
                 POSBilling form = Open(Start("PBA1", "INK"));
                 Add(form, "BPBA1", 2);
@@ -138,7 +152,7 @@ namespace POS.Tests
         [Fact]
         public void TaxFollowsTheItemsStructureAddedOnTheRateOrInsideIt()
         {
-            Ui.Run(() =>
+            Run(() =>
             {
                 POSBilling form = Open(Start("PBT1", "INK"));
                 Add(form, "PBT1", 2);
@@ -152,7 +166,7 @@ namespace POS.Tests
         [Fact]
         public void TotalsAreRoundedAsTheRoundOffModeSays()
         {
-            Ui.Run(() =>
+            Run(() =>
             {
                 Login login = Start("PBR1");
                 Func<string, int, string> total = (mode, qty) =>
@@ -178,7 +192,7 @@ namespace POS.Tests
         [Fact]
         public void ItemAndBillDiscountsComeOffBeforeTax()
         {
-            Ui.Run(() =>
+            Run(() =>
             {
                 POSBilling form = Open(Start("PBD1", "PBD2"));
                 Add(form, "PBD1", 2, "10");
@@ -195,7 +209,7 @@ namespace POS.Tests
         [Fact]
         public void PriceAndQuantityOverridesPriceTheSelectedLineAgain()
         {
-            Ui.Run(() =>
+            Run(() =>
             {
                 POSBilling form = Open(Start("PBO1", "PBO2"));
                 Add(form, "PBO1", 1);
@@ -223,7 +237,7 @@ namespace POS.Tests
         [Fact]
         public void F3DeletesTheSelectedLineAndTotalsAgain()
         {
-            Ui.Run(() =>
+            Run(() =>
             {
                 POSBilling form = Open(Start("PBL1", "PBL2"));
                 Add(form, "PBL1", 1);
@@ -240,7 +254,7 @@ namespace POS.Tests
         [Fact]
         public void SavingABillEndsAtThePlanLimitOnAFreshSessionAndSavesLinesHeaderAndStockWithinIt()
         {
-            Ui.Run(() =>
+            Run(() =>
             {
                 POSBilling form = Open(Start("PBS1", "INK"));
                 Add(form, "PBS1", 2);
@@ -264,7 +278,7 @@ namespace POS.Tests
         [Fact]
         public void UpiAndCreditSettlementsRecordTheirModeAndCreditNeedsTheCustomersName()
         {
-            Ui.Run(() =>
+            Run(() =>
             {
                 POSBilling form = Open(Start("PBU1"));
                 Add(form, "PBU1", 1);
@@ -286,10 +300,10 @@ namespace POS.Tests
         [Fact]
         public void CustomerFoundByMobileEarnsPointsOnTheBill()
         {
-            Ui.Run(() =>
+            Run(() =>
             {
                 POSBilling form = Open(Start("PBP1"));
-                form.txtContactNo.Text = "9876500001";
+                form.txtContactNo.Text = "9876512345";
                 Ui.Call(form, "txtContactNo_Leave", form, EventArgs.Empty);
                 Assert.Equal(new[] { "PBC1", "Asha", "CARD1", "50" }, new[] { "txtCustomer", "txtCustName", "txtCard", "lblCardPoint" }.Select(n => Text(form, n).Replace(".00", "")));
                 Add(form, "PBP1", 10);
@@ -303,7 +317,7 @@ namespace POS.Tests
         [Fact]
         public void HeldBillIsClearedFromTheScreenRecalledAndSavedOnce()
         {
-            Ui.Run(() =>
+            Run(() =>
             {
                 POSBilling form = Open(Start("PBH1", "PBH2"));
                 Add(form, "PBH1", 1);
@@ -328,7 +342,7 @@ namespace POS.Tests
         [Fact]
         public void SavedBillIsFoundShownAndReprintedAndTheSaleReportListsIt()
         {
-            Ui.Run(() =>
+            Run(() =>
             {
                 POSBilling form = Open(Start("PBR2"));
                 Add(form, "PBR2", 2);
@@ -353,7 +367,7 @@ namespace POS.Tests
         [Fact]
         public void CustomerDisplayShowsTheLinesAndTotal()
         {
-            Ui.Run(() =>
+            Run(() =>
             {
                 Login login = Start("PBC2");
                 Db.Insert(Db.Login(), "AUTO_ExternalDisplay", "EDType", "Pole Display", "MName", Environment.MachineName, "Firm", Company.Firm, "ActivatePD", false, "ActivateCD", true, "POSScreenDisplay", true, "ScreenNo", 0);
