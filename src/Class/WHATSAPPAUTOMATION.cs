@@ -56,6 +56,48 @@ namespace POS.Class
             return "SMS SEND";
         }
 
+        /// <summary>A sale bill's PDF to the bill's mobile number, as a customer's bill above.</summary>
+        public static string SendSaleBillSms(string file, TextBox mobno, string passdefmsgtype, string firm, string session)
+        {
+            return SendCustomerArrBillSms(file, new Label { Text = mobno.Text }, passdefmsgtype, firm, session);
+        }
+
+        /// <summary>The bill's amount to the owner's number, as SENDSMSAMTADMIN does by text.</summary>
+        public static string SendAmtAdminSms(string cnm, string admmobno, string billno, string gamt, string passdefmsgtype, string firm, string session)
+        {
+            return SENDSMSAMTADMIN.SendSms(cnm, admmobno, billno, gamt, passdefmsgtype, firm, session);
+        }
+
+        /// <summary>The bill's amount to the customer, as SENDSMSAMT does by text.</summary>
+        public static string SendAmtSms(string cnm, string mobno, string billno, string gamt, string passdefmsgtype, string firm, string session)
+        {
+            return SENDSMSAMT.SendSms(cnm, mobno, billno, gamt, passdefmsgtype, firm, session);
+        }
+
+        /// <summary>The thank-you message of a bill, as SENDSMS does by text.</summary>
+        public static string SendSms(string cnm, string mobno, string passdefmsgtype, string firm, string session)
+        {
+            return SENDSMS.SendSms(cnm, mobno, passdefmsgtype, firm, session);
+        }
+
+        /// <summary>The points a bill earned, as SENDSPOINT does by text.</summary>
+        public static string SendPointSms(string mobno, string gpoint, string cnm, string passdefmsgtype, string firm, string session)
+        {
+            return SENDSPOINT.SendSms(mobno, gpoint, cnm, passdefmsgtype, firm, session);
+        }
+
+        /// <summary>The points a bill redeemed, as SENDSMSRDMPOINT does by text.</summary>
+        public static string SendPointRdmSms(string mobno, string gpoint, string cnm, string passdefmsgtype, string firm, string session)
+        {
+            return SENDSMSRDMPOINT.SendSms(mobno, gpoint, cnm, passdefmsgtype, firm, session);
+        }
+
+        /// <summary>The card's point balance, as SENDCPOINTSMS does by text.</summary>
+        public static string SendCPointSms(string cnm, string custcard, string totalpoint, string mobno, string passdefmsgtype, string firm, string session)
+        {
+            return SENDCPOINTSMS.SendSms(cnm, custcard, totalpoint, mobno, passdefmsgtype, firm, session);
+        }
+
         private static string Output(SqlConnection con, string procedure, string output, int size, params string[] nameValues)
         {
             SqlCommand cmd = new SqlCommand(procedure, con);

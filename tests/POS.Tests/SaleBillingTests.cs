@@ -298,7 +298,7 @@ namespace POS.Tests
         }
 
         [Fact]
-        public void CustomerFoundByMobileEarnsPointsOnTheBill()
+        public void CustomerFoundByMobileEarnsPointsAndFindsTheBillInTheirHistory()
         {
             Run(() =>
             {
@@ -311,6 +311,12 @@ namespace POS.Tests
                 string bill = Save(form);
                 Assert.Equal("PBC1", Header(bill)["Cust_Code"]);
                 Assert.Equal(61.8m, Db.Query(Con, "select Point from APOS_Customer where Cust_Code='PBC1'").Rows[0][0]);
+                form.txtContactNo.Text = "9876512345";
+                Ui.Call(form, "txtContactNo_Leave", form, EventArgs.Empty);
+                Ui.Find<Button>(form, "btnBillHistory").PerformClick();
+                Ui.Pump(50);
+                DataGridView bills = Ui.Find<DataGridView>(form.OwnedForms.OfType<CustomerARR>().Single(), "dgvBILL");
+                Assert.Contains(bills.Rows.Cast<DataGridViewRow>(), r => bill.Equals(r.Cells["Bill_No"].Value));
             });
         }
 
