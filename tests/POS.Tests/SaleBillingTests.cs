@@ -290,7 +290,7 @@ namespace POS.Tests
                 form.cmbSMode.Text = "CREDIT";
                 string credit = Save(form);
                 Assert.Empty(Db.Query(Con, "select Bill_No from APOS_BillPrint where Bill_No=@B", "@B", credit).Rows);
-                form.txtCustName.Text = "Ravi";
+                form.txtCustName.Text = "Credit Buyer PB";
                 Save(form);
                 Assert.Equal(new object[] { 12m, "Pending" }, new[] { "Cust_Credit", "Bill_Status" }.Select(c => Header(credit)[c]));
                 Assert.Single(Db.Query(Con, "select * from APOS_AR_CustSettlement where AR_ReceiptNo=@B", "@B", credit).Rows);
