@@ -62,6 +62,12 @@ namespace POS.Class
             return SendCustomerArrBillSms(file, new Label { Text = mobno.Text }, passdefmsgtype, firm, session);
         }
 
+        /// <summary>A modified bill, the PDF at that path, to the mobile number in the box ("SMS Bill").</summary>
+        public static string SendSaleMBillSms(string file, TextBox mobno, string passdefmsgtype, string firm, string session)
+        {
+            return SendCustomerArrBillSms(file, new Label { Text = mobno.Text }, passdefmsgtype, firm, session);
+        }
+
         /// <summary>The bill's amount to the owner's number, as SENDSMSAMTADMIN does by text.</summary>
         public static string SendAmtAdminSms(string cnm, string admmobno, string billno, string gamt, string passdefmsgtype, string firm, string session)
         {
@@ -96,6 +102,18 @@ namespace POS.Class
         public static string SendCPointSms(string cnm, string custcard, string totalpoint, string mobno, string passdefmsgtype, string firm, string session)
         {
             return SENDCPOINTSMS.SendSms(cnm, custcard, totalpoint, mobno, passdefmsgtype, firm, session);
+        }
+
+        /// <summary>The owner's note of a modified bill's old and new amounts.</summary>
+        public static string SendBMAmtAdminSms(TextBox cnm, string admmobno, string admbillno, string oldbillamt, string gamt, string passdefmsgtype, string firm, string session)
+        {
+            return SENDSMSBMAMTADMIN.SendSms(cnm, admmobno, admbillno, oldbillamt, gamt, passdefmsgtype, firm, session);
+        }
+
+        /// <summary>The owner's note of a cancelled bill's amount.</summary>
+        public static string SendBCAmtAdminSms(TextBox cnm, string admmobno, string admbillno, string oldbillamt, string gamt, string passdefmsgtype, string firm, string session)
+        {
+            return SENDSMSBCAMTADMIN.SendSms(cnm, admmobno, admbillno, oldbillamt, gamt, passdefmsgtype, firm, session);
         }
 
         private static string Output(SqlConnection con, string procedure, string output, int size, params string[] nameValues)

@@ -129,7 +129,7 @@ namespace POS.Tests
                 Said("Session Saved Successfully");
                 var con = Db.Login();
                 Assert.Equal("AS", Db.Query(con, "select SsnType from AUTO_Session where Firm=@F and Session=@S", "@F", Company.Firm, "@S", Year(y + 1)).Rows[0][0]);
-                DataRow series = Db.Query(Db.Session(Company.Firm, Year(y + 1)), "select Series_No,Current_No from APOS_Series_Master where Session=@S", "@S", Year(y + 1)).Rows[0];
+                DataRow series = Db.Query(Db.Session(Company.Firm, Year(y + 1)), "select Series_No,Current_No from APOS_Series_Master where Session=@S and OrderBill='Bill'", "@S", Year(y + 1)).Rows[0];
                 string now = "INV/" + ((y + 1) % 100) + "-" + ((y + 2) % 100) + "/";
                 Assert.Equal(now, series["Series_No"]);
                 Assert.Equal(now + "1", series["Current_No"]);
@@ -171,7 +171,7 @@ namespace POS.Tests
                 Company.SignIn().Close();
                 Db.Execute(Db.Login(), "insert into AUTO_Session(Session,Running_Date,StartDate,EndDate,SsnType,FileName,Status,Firm)values(@S,'01/04/2000',@Start,@End,'AS','','False',@F)",
                     "@S", Year(y), "@Start", new DateTime(y, 4, 1), "@End", new DateTime(y + 1, 3, 31), "@F", Company.Firm);
-                string drive = Path.GetTempPath();
+                string drive = "/tmp/"; // AUTO_Drive.Drive holds 12 characters
                 Db.Execute(Db.Login(), "update AUTO_Drive set Drive=@D", "@D", drive);
                 Login login = Company.SignIn(Year(y));
                 Form form = SessionForm(login, Company.StartYear);
