@@ -475,8 +475,8 @@ namespace POS
                         // The booking and delivery dates and times replace today's defaults set
                         // when the mode was chosen. They stay at today only when no customer row
                         // exists for the order.
-                        dateOB.Text = ds.Tables["APOS_CustOrder"].Rows[0]["OB_Date"].ToString();
-                        dateOD.Text = ds.Tables["APOS_CustOrder"].Rows[0]["OD_Date"].ToString();
+                        dateOB.Value = Convert.ToDateTime(ds.Tables["APOS_CustOrder"].Rows[0]["OB_Date"]);
+                        dateOD.Value = Convert.ToDateTime(ds.Tables["APOS_CustOrder"].Rows[0]["OD_Date"]);
                         timeOB.Text = ds.Tables["APOS_CustOrder"].Rows[0]["OB_Time"].ToString();
                         timeOD.Text = ds.Tables["APOS_CustOrder"].Rows[0]["OD_Time"].ToString();
                     }

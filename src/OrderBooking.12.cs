@@ -10,6 +10,7 @@ namespace POS
 {
 	public partial class OrderBooking : Form
 	{
+#if REPEATED_FIELDS // these fields repeat OrderBooking.cs, which the build keeps
 		private System.Data.SqlClient.SqlDataAdapter da;
 
 		private System.Data.DataSet dsCUSTMOB;
@@ -181,6 +182,7 @@ namespace POS
 		public string lid;
 
 		public string dir;
+#endif
 
 		/// <summary>
 		/// Handles the Modify/Delete prompt for the selected grid row. Order type "N" lets only

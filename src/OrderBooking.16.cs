@@ -630,7 +630,7 @@ namespace POS
 
         /// <summary>
         /// Loads stock, rate and purchase cost for the item at the entered MRP, at the default
-        /// location. A missing row resets the figures to 0 and clears the rate. COUNTMRPQOH always
+        /// location. A missing row resets the figures to 0 and clears the rate. COUNTQOH always
         /// runs afterwards, even when a row is missing or an error occurs.
         /// </summary>
         private void txtMRP_TextChanged(object sender, EventArgs e)
@@ -822,9 +822,9 @@ namespace POS
             }
             finally
             {
-                // COUNTMRPQOH runs before the connection is closed, on every path, including after
+                // COUNTQOH runs before the connection is closed, on every path, including after
                 // a swallowed error.
-                COUNTMRPQOH();
+                COUNTQOH();
                 con.Close();
             }
         }

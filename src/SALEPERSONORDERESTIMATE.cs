@@ -93,8 +93,8 @@ public class SALEPERSONORDERESTIMATE : Form
                 // report opens on a single day.
                 System.Text.RegularExpressions.Regex Xgetta = new System.Text.RegularExpressions.Regex(@"(\d+)[/](\d+)[/](\d+)");
                 System.Text.RegularExpressions.Match getta = Xgetta.Match(m);
-                dateFROM.Text = getta.Value;
-                dateTO.Text = getta.Value;
+                dateFROM.Value = Convert.ToDateTime(getta.Value);
+                dateTO.Value = Convert.ToDateTime(getta.Value);
             }
             mname = Environment.MachineName;
             string qryATT = "select Active from APOS_Attributes where Attributes='SD POS' and Machine_Name=@Machine_Name";

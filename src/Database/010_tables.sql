@@ -1062,7 +1062,7 @@ CREATE TABLE dbo.APOS_OrderBooking (
     Prefix              nvarchar(50) NULL,
     Pur_Cost            decimal(18,2) NULL,
     Pur_GST             nvarchar(50) NULL,
-    Quantity            decimal(18,3) NULL,
+    Quantity            float NULL,
     Rate                decimal(18,2) NULL,
     S_No                nvarchar(50) NULL,
     SalePerson          nvarchar(50) NULL,
