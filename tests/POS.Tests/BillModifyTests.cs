@@ -29,6 +29,16 @@ namespace POS.Tests
         static Login Start()
         {
             Login login = Company.SignIn();
+            // The tax codes are named as the form rebuilds them ("GST" and the rate), so other parts'
+            // tests lay codes of the same names: this part's are laid again when another took them away.
+            if (Db.Query(Con(), "select S_No from APOS_Tax_Structure where S_No='92'").Rows.Count == 0)
+            {
+                SqlConnection con = Con();
+                Db.Execute(con, "delete from APOS_Tax_Structure where Tax_Structure_Code in ('NT','SGST9','GST18')");
+                Db.Insert(con, "APOS_Tax_Structure", "S_No", "90", "Tax_Structure_Code", "NT", "Factor", 0m, "TaxOn", "On Value", "STax", "Extra", "Cummulative_Type", "Percentage", "Tax_Type", "N-NonTaxable", "Tax_Serial_No", "0");
+                Db.Insert(con, "APOS_Tax_Structure", "S_No", "91", "Tax_Structure_Code", "SGST9", "Factor", 9m, "TaxOn", "On Value", "STax", "Extra", "Cummulative_Type", "Percentage", "Tax_Type", "T-Taxable", "Tax_Serial_No", "0");
+                Db.Insert(con, "APOS_Tax_Structure", "S_No", "92", "Tax_Structure_Code", "GST18", "Factor", 9m, "TaxOn", "On Tax", "STax", "Extra", "Cummulative_Type", "Percentage", "Tax_Type", "T-Taxable", "Tax_Serial_No", "91");
+            }
             if (!seeded)
             {
                 SqlConnection con = Con();
@@ -38,9 +48,6 @@ namespace POS.Tests
                 Db.Insert(con, "APOS_Settlement_Master", "Settlement_Code", "C", "Settlement_Mode", "C - CASH PAYMENT");
                 Db.Insert(con, "APOS_Customer", "Cust_Code", "BC1", "Title", "Mr", "Cust_Name", "Mohan", "Cust_StateType", "INTRA", "Cust_MobileNo", "9811111111", "DueDays", 0, "Value", 0m, "Point", 0m);
                 Db.Insert(con, "APOS_Customer", "Cust_Code", "BC2", "Title", "Ms", "Cust_Name", "Leela", "Cust_StateType", "INTRA", "Cust_Identifier", "CARD2", "AD", "1", "DueDays", 0, "Value", 0m, "Point", 50m);
-                Db.Insert(con, "APOS_Tax_Structure", "S_No", "90", "Tax_Structure_Code", "NT", "Factor", 0m, "TaxOn", "On Value", "STax", "Extra", "Cummulative_Type", "Percentage", "Tax_Type", "N-NonTaxable", "Tax_Serial_No", "0");
-                Db.Insert(con, "APOS_Tax_Structure", "S_No", "91", "Tax_Structure_Code", "SGST9", "Factor", 9m, "TaxOn", "On Value", "STax", "Extra", "Cummulative_Type", "Percentage", "Tax_Type", "T-Taxable", "Tax_Serial_No", "0");
-                Db.Insert(con, "APOS_Tax_Structure", "S_No", "92", "Tax_Structure_Code", "GST18", "Factor", 9m, "TaxOn", "On Tax", "STax", "Extra", "Cummulative_Type", "Percentage", "Tax_Type", "T-Taxable", "Tax_Serial_No", "91");
                 foreach (var item in new[] { new object[] { "BI1", "Steel Glass", 100m, "GST18" }, new object[] { "BI2", "Cotton Towel", 50m, "NT" } })
                 {
                     Ins(con, "APOS_Item_Master", "Item_Code", item[0], "Description", item[1], "Rate", item[2], "Tax", item[3], "Active", "Y", "POS_Code", Pos, "UOM", "PCS", "Purchase_Tax", "NT");

@@ -29,7 +29,7 @@ namespace POS.Tests
                 finally
                 {
                     foreach (string t in new[] { "LOCAL_DB", "APOS_SaleInfo where POS_Code='POS1'", "APOS_LocationAssign where POS_Code='POS1'", "APOS_DefaultReference", "APOS_Series_Master where POS_Code='POS1'",
-                        "APOS_Settlement_Master", "APOS_Tax_Structure", "APOS_RoundOff", "APOS_Customer where Cust_Code='PBC1'" })
+                        "APOS_Settlement_Master", "APOS_Tax_Structure where Tax_Structure_Code in ('SGST9','GST18','GST5I')", "APOS_RoundOff", "APOS_Customer where Cust_Code='PBC1'" })
                     {
                         Db.Execute(Con, "delete from " + t);
                     }
@@ -55,6 +55,7 @@ namespace POS.Tests
                 {
                     Db.Insert(Con, "APOS_Settlement_Master", "Settlement_Code", s[0], "Settlement_Mode", s[1], "Commision", 0);
                 }
+                Db.Execute(Con, "delete from APOS_Tax_Structure where Tax_Structure_Code in ('SGST9','GST18','GST5I')");
                 Tax("1", "SGST9", "On Discounted Value", "Extra", 9, "0");
                 Tax("2", "GST18", "On Tax", "Extra", 9, "1");
                 Tax("3", "GST5I", "On Discounted Value", "Inclusive", 5, "0");
