@@ -858,7 +858,7 @@ namespace POS
 										dataRow["S_No"] = this.txtSNo.Text.Trim();
 										dataRow["Item_Code"] = this.freeitem;
 										dataRow["Item_Description"] = this.fdescription;
-										dataRow["Item_MRP"] = "0.00";
+										dataRow["MRP"] = "0.00";
 										dataRow["Rate"] = this.frate;
 										dataRow["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
 										dataRow["SubTotal"] = "0";
@@ -1262,7 +1262,7 @@ namespace POS
 						dataRow["S_No"] = this.txtSNo.Text.Trim();
 						dataRow["Item_Code"] = this.txtCode.Text.Trim();
 						dataRow["Item_Description"] = this.txtDescription.Text.Trim();
-						dataRow["Item_MRP"] = this.txtMRP.Text.Trim();
+						dataRow["MRP"] = this.txtMRP.Text.Trim();
 						if (this.stax == "Inclusive")
 						{
 							dataRow["Rate"] = Math.Round((this.calTaxAmt + this.nontax) / this.quantity);
@@ -1505,7 +1505,7 @@ namespace POS
 									dataRow["S_No"] = this.txtSNo.Text.Trim();
 									dataRow["Item_Code"] = this.freeitem;
 									dataRow["Item_Description"] = this.fdescription;
-									dataRow["Item_MRP"] = "0.00";
+									dataRow["MRP"] = "0.00";
 									dataRow["Rate"] = this.frate;
 									dataRow["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
 									dataRow["SubTotal"] = "0";
@@ -2303,7 +2303,7 @@ namespace POS
 										dataRow["S_No"] = this.txtSNo.Text.Trim();
 										dataRow["Item_Code"] = this.freeitem;
 										dataRow["Item_Description"] = this.fdescription;
-										dataRow["Item_MRP"] = "0.00";
+										dataRow["MRP"] = "0.00";
 										dataRow["Rate"] = this.frate;
 										dataRow["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
 										dataRow["SubTotal"] = "0";

@@ -322,11 +322,11 @@ namespace POS.Tests
         }
 
         [Fact]
-        public void HeldBillIsClearedFromTheScreenRecalledAndSavedOnce()
+        public void HeldBillIsClearedFromTheScreenRecalledTakesAFurtherItemAndIsSavedOnce()
         {
             Run(() =>
             {
-                POSBilling form = Open(Start("PBH1", "PBH2"));
+                POSBilling form = Open(Start("PBH1", "PBH2", "PBH3"));
                 Add(form, "PBH1", 1);
                 Add(form, "PBH2", 3);
                 Ui.Find<Button>(form, "btnHOLDBILL").PerformClick();
@@ -340,8 +340,12 @@ namespace POS.Tests
                 Ui.Call(list, "SELECTROW");
                 Assert.Equal(new[] { "PBH1", "PBH2" }, form.dgvBILL.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Item_Code"].FormattedValue.ToString()));
                 Assert.Equal("47.00", form.txtNAmount.Text);
+                Add(form, "PBH3", 2);
+                Assert.Empty(Ui.Messages);
+                Assert.Equal(new[] { "PBH3", "2", "12.00", "23.60" }, new[] { "Item_Code", "Item_Qty", "Item_MRP", "NetAmount" }.Select(c => Cell(form, 2, c)));
+                Assert.Equal("71.00", form.txtNAmount.Text);
                 string bill = Save(form);
-                Assert.Equal(47m, Header(bill)["Amount"]);
+                Assert.Equal(71m, Header(bill)["Amount"]);
                 Assert.Empty(Db.Query(Con, "select Bill_No from AUTO_SAVEITEM where Bill_No=@H", "@H", hold).Rows);
             });
         }
