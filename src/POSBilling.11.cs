@@ -873,7 +873,7 @@ namespace POS
 										dataRow["Type"] = "Free";
 										dataRow["Free_With"] = this.txtCode.Text.Trim();
 										dataRow["NonTax_Amt"] = "0.00";
-										dataRow["RoundOff"] = "0.00";
+										dataRow["Round_Value"] = "0.00";
 										dataRow["Item_Rate"] = "0.00";
 										dataRow["ST"] = "NT";
 										dataRow["ST_Value"] = "0.00";
