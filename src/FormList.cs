@@ -8,7 +8,7 @@ namespace POS
     /// <summary>
     /// The help list that billing, order, modify, return and customer screens open with a help
     /// text: "CI &lt;screen&gt;" lists the customers and hands the chosen code to the opener's
-    /// PassValue; "SPOE FSP" / "SPOE TSP" list the active sales persons and hand the chosen name
+    /// PassValue; "SPOE FSP" / "SPOE TSP" list the active sales persons and hand the chosen id
     /// to PassFSPCode / PassTSPCode. The opener is disabled while the list is open.
     /// </summary>
     public partial class FormList : Form
@@ -50,7 +50,7 @@ namespace POS
                 string q;
                 if (helptext.StartsWith("SPOE"))
                 {
-                    q = "select Employee_Name,Employee_Id from AUTO_Employee where Designation_Name='Sales Person' and Status='Active' and (Employee_Name like '%'+@Search+'%' or Employee_Id like '%'+@Search+'%') order by Employee_Name";
+                    q = "select Employee_Id,Employee_Name from AUTO_Employee where Designation_Name='Sales Person' and Status='Active' and (Employee_Name like '%'+@Search+'%' or Employee_Id like '%'+@Search+'%') order by Employee_Name";
                 }
                 else
                 {

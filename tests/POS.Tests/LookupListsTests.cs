@@ -73,7 +73,7 @@ namespace POS.Tests
         }
 
         [Fact]
-        public void FormListSalesPersonModeHandsNameToFromBox()
+        public void FormListSalesPersonModeHandsIdToFromBox()
         {
             Ui.Run(() =>
             {
@@ -87,9 +87,9 @@ namespace POS.Tests
                 Ui.Pump();
                 Ui.Find<TextBox>(list, "txtSearch").Text = "M";
                 DataGridView grid = Ui.Find<DataGridView>(list, "dgvList");
-                Assert.Equal(new[] { "Meena Salesperson" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value.ToString()));
+                Assert.Equal(new[] { "FLE1" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value.ToString()));
                 Ui.Call(list, "dgvList_CellDoubleClick", grid, new DataGridViewCellEventArgs(0, 0));
-                Assert.Equal(new[] { "PassFSPCode Meena Salesperson" }, opener.Received);
+                Assert.Equal(new[] { "PassFSPCode FLE1" }, opener.Received);
                 Assert.True(opener.Enabled);
             });
         }

@@ -308,8 +308,16 @@ namespace POS.Tests
                 SALEPERSONORDERESTIMATE form = login.OwnedForms.OfType<SALEPERSONORDERESTIMATE>().Last();
                 Ui.Find<ComboBox>(form, "cmbPOS").Text = "OBP";
                 Company.Fill(form, "cmbTYPE", "E-Estimate");
-                form.cmbFSP.Text = "OBE1";
-                form.cmbTSP.Text = "OBE1";
+                // Typing in each box opens the sales-person list; the search finds Sunil and Return picks him.
+                foreach (string box in new[] { "cmbFSP", "cmbTSP" })
+                {
+                    Ui.Call(form, box + "_KeyPress", Ui.Find<ComboBox>(form, box), new KeyPressEventArgs('s'));
+                    Ui.Pump();
+                    FormList list = form.OwnedForms.OfType<FormList>().Single(l => l.Visible);
+                    Ui.Find<TextBox>(list, "txtSearch").Text = "Sunil";
+                    Ui.Call(list, "FormList_KeyDown", null, new KeyEventArgs(Keys.Return));
+                    Ui.Pump();
+                }
                 Press(form, "btnOK");
                 DataTable rows = Viewer(Application.OpenForms.OfType<SALEPERSONORDERESTIMATEFORM>().Last());
                 Assert.Equal(new[] { "OB-A", "OB-B" }, rows.Rows.Cast<DataRow>().Where(r => r["Order_No"].ToString() == no).Select(r => r["Item_Code"].ToString()));
