@@ -46,7 +46,7 @@ public class SALEPERSONORDERESTIMATE : Form
 
     public void PassFSPCode(string p)
     {
-        // A blank To box takes the same name, so picking only the From person gives a one-person
+        // A blank To box takes the same person, so picking only the From person gives a one-person
         // range.
         cmbFSP.Text = p;
         if (string.IsNullOrEmpty(cmbTSP.Text.Trim())) { cmbTSP.Text = p; }
