@@ -613,9 +613,11 @@ CREATE PROCEDURE SP_PROFITLOSS
 AS
 BEGIN
     -- The profit and loss account of the period, in four columns: expenses and their amounts, income and
-    -- their amounts. Income is the gross profit of the trading account; expenses are the day book
-    -- payments by head (cancelled ones left out); the net profit or loss balances the two sides.
-    DECLARE @Sales decimal(18,2), @Returns decimal(18,2), @Purchases decimal(18,2), @Gross decimal(18,2)
+    -- their amounts. The day book heads are placed by their DBType, as the Profit & Loss and Trading Account
+    -- reports place them (cancelled, finished and credit entries left out): direct expenses go into the
+    -- gross profit or loss of the trading account, indirect expenses and indirect income by head on their
+    -- sides; the net profit or loss balances the two sides.
+    DECLARE @Sales decimal(18,2), @Returns decimal(18,2), @Purchases decimal(18,2), @Direct decimal(18,2), @Gross decimal(18,2)
     DECLARE @Exp decimal(18,2), @Inc decimal(18,2), @NE int, @NI int, @N int
     SELECT @Sales = SUM(ISNULL(Amount, 0)) FROM APOS_BillPrint
         WHERE Date >= @FromDate AND Date < DATEADD(dd, 1, @ToDate) AND ISNULL(Bill_Status, '') <> 'Cancelled' AND Session = @Session AND Firm = @Firm
@@ -623,7 +625,14 @@ BEGIN
         WHERE Date >= @FromDate AND Date < DATEADD(dd, 1, @ToDate) AND ISNULL(Bill_Status, '') <> 'Cancelled' AND Session = @Session AND Firm = @Firm
     SELECT @Purchases = SUM(ISNULL(Amount, 0)) FROM APOS_PurchaseEntry
         WHERE Date >= @FromDate AND Date < DATEADD(dd, 1, @ToDate) AND ISNULL(PESTATUS, '') <> 'Cancelled' AND Session = @Session AND Firm = @Firm
-    SET @Gross = ISNULL(@Sales, 0) - ISNULL(@Returns, 0) - ISNULL(@Purchases, 0)
+    CREATE TABLE #D (Head nvarchar(100), DBType nvarchar(100), Amt decimal(18,2))
+    INSERT INTO #D (Head, DBType, Amt)
+        SELECT APOS_DayBook_Management.DayBook_Head, APOS_DayBook_Master.DBType, ISNULL(APOS_DayBook_Management.Amount, 0)
+        FROM APOS_DayBook_Management INNER JOIN APOS_DayBook_Master ON APOS_DayBook_Management.DayBook_Head = APOS_DayBook_Master.DBHead
+        WHERE ISNULL(Status, '') NOT IN ('Cancelled', 'Finished') AND ISNULL(Settlement_Mode, '') <> 'Credit'
+            AND Date >= @FromDate AND Date < DATEADD(dd, 1, @ToDate) AND Session = @Session AND Firm = @Firm
+    SELECT @Direct = SUM(Amt) FROM #D WHERE DBType IN ('Direct Expense', 'Direct Expenses')
+    SET @Gross = ISNULL(@Sales, 0) - ISNULL(@Returns, 0) - ISNULL(@Purchases, 0) - ISNULL(@Direct, 0)
 
     CREATE TABLE #E (N int IDENTITY(1,1), Head nvarchar(100), Amt decimal(18,2))
     CREATE TABLE #I (N int IDENTITY(1,1), Head nvarchar(100), Amt decimal(18,2))
@@ -632,10 +641,9 @@ BEGIN
     ELSE
         INSERT INTO #I (Head, Amt) VALUES ('Gross Profit', @Gross)
     INSERT INTO #E (Head, Amt)
-        SELECT DayBook_Head, SUM(ISNULL(Amount, 0)) FROM APOS_DayBook_Management
-        WHERE DayBook_Type = 'Payment' AND ISNULL(Status, '') <> 'Cancelled'
-            AND Date >= @FromDate AND Date < DATEADD(dd, 1, @ToDate) AND Session = @Session AND Firm = @Firm
-        GROUP BY DayBook_Head
+        SELECT Head, SUM(Amt) FROM #D WHERE DBType IN ('Indirect Expense', 'Indirect Expenses') GROUP BY Head
+    INSERT INTO #I (Head, Amt)
+        SELECT Head, SUM(Amt) FROM #D WHERE DBType IN ('Indirect Income', 'InDirect Income') GROUP BY Head
     SELECT @Exp = SUM(Amt) FROM #E
     SELECT @Inc = SUM(Amt) FROM #I
     SET @Exp = ISNULL(@Exp, 0)

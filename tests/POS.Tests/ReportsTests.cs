@@ -188,12 +188,24 @@ namespace POS.Tests
         {
             Run(login =>
             {
+                // Left out as the reports leave them out: a cancelled, a finished and a credit entry (of June, past the May reports).
+                foreach (var d in new[] { new[] { "Rent", "Cancelled", "Cash" }, new[] { "Commission", "Finished", "Cash" }, new[] { "Commission", "Saved", "Credit" } })
+                {
+                    Row("APOS_DayBook_Management", "DayBook_Head", d[0], "DayBook_Type", "Payment", "Amount", 1000m, "Date", June, "Status", d[1], "Settlement_Mode", d[2], "Session", Company.Session);
+                }
                 using (XLWorkbook wb = Sheet(login, "Profit & Loss Account", "dgvPLACCOUNT", out DataGridView grid))
                 {
-                    string[] sides = grid.Rows.Cast<DataGridViewRow>().SelectMany(r => new[] { 0, 2 }.Select(c => r.Cells[c].Value + "=" + string.Format("{0:0.00}", r.Cells[c + 1].Value))).ToArray();
-                    // The year's sums are the procedure's (other tests' bills of the year count too).
-                    Assert.Subset(new HashSet<string>(sides), new HashSet<string> { "Rent=700.00", "Cartage=80.00" });
-                    Assert.Contains(sides, x => x.StartsWith("Gross Profit=") || x.StartsWith("Gross Loss="));
+                    DataGridViewRow[] rows = grid.Rows.Cast<DataGridViewRow>().ToArray();
+                    Func<int, Dictionary<string, decimal>> side = c => rows.Where(r => r.Cells[c].Value is string).ToDictionary(r => (string)r.Cells[c].Value, r => Convert.ToDecimal(r.Cells[c + 1].Value));
+                    Dictionary<string, decimal> expenses = side(0), income = side(2);
+                    // Indirect heads on their sides; the direct expense (Cartage) is in the gross profit, as in the trading account.
+                    Assert.Equal(700m, expenses["Rent"]);
+                    Assert.Equal(250m, income["Commission"]);
+                    Assert.False(expenses.ContainsKey("Cartage") || expenses.ContainsKey("Commission") || income.ContainsKey("Rent"));
+                    // The year's gross is the procedure's (other tests' bills of the year count too); the net adds 250 and takes 700.
+                    decimal net = (income.ContainsKey("Gross Profit") ? income["Gross Profit"] : -expenses["Gross Loss"]) + 250m - 700m;
+                    Assert.Equal(Math.Abs(net), net >= 0 ? expenses["Net Profit"] : income["Net Loss"]);
+                    Assert.Equal(expenses.Values.Sum(), income.Values.Sum());
                     Assert.Equal("PROFIT AND LOSS SHEET", wb.Worksheet(1).Cell("A2").GetString());
                     Assert.Contains(wb.Worksheet(1).CellsUsed(), c => c.GetString() == "Rent");
                 }
