@@ -77,6 +77,27 @@ namespace POS
             }
         }
 
+        /// <summary>
+        /// Writes the chosen type's CSV as GENERATE EXCEL does, then runs that type's converter, which
+        /// writes the cleaned CSV and the JSON beside it. Types without a converter do nothing.
+        /// </summary>
+        private void btnGENERATEJSON_Click(object sender, EventArgs e)
+        {
+            string t = cmbRPTTYPE.Text.Trim();
+            if (t != "B2B" && t != "HSN" && !t.StartsWith("HSN-")) return;
+            try
+            {
+                btnGNEXCEL_Click(sender, e);
+                if (t == "B2B") GENERATEB2BTOCLEANEDB2B();
+                else if (t == "HSN") GENERATEHSNTOCLEANEDHSN();
+                else GENERATEHSNTYPETOCLEANEDHSN(t == "HSN-(B2B & B2C)" ? "ALLTYPE" : t.Substring(4));
+            }
+            catch (Exception k)
+            {
+                MessageBox.Show(k.Message.ToString());
+            }
+        }
+
         private void toolStripClose_Click(object sender, EventArgs e)
         {
             if (MessageBox.Show("Do You want to Close ?", "Warning", MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) == System.Windows.Forms.DialogResult.OK)

@@ -174,6 +174,7 @@ namespace POS
             this.btnGENERATEJSON.Size = new System.Drawing.Size(100, 40);
             this.btnGENERATEJSON.TabIndex = 7;
             this.btnGENERATEJSON.Text = "GENERATE JSON";
+            this.btnGENERATEJSON.Click += new System.EventHandler(this.btnGENERATEJSON_Click);
             // 
             // btnCLOSE
             // 
