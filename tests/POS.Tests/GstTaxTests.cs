@@ -175,6 +175,23 @@ namespace POS.Tests
             });
         }
 
+        // The JSON is converted from the GSTB2BCSV.rpt columns, which the Crystal stand-in does not lay out
+        // (README); the button's own step, the chosen type's CSV, is what runs here.
+        [Fact]
+        public void OutputJsonButtonWritesTheChosenTypesCsv()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start();
+                GSTOUTPUTREPORT form = Opened<GSTOUTPUTREPORT>(login, "GST Output Report");
+                Choose(form, "B2B", "cmbPOS", Pos);
+                Ui.Messages.Clear();
+                string dir = InTempFolder(() => Ui.Find<Button>(form, "btnGENERATEJSON").PerformClick());
+                Assert.Contains(Ui.Messages, m => m.Contains("B2B REPORT FOR GSTR1 EXPORT SUCCESSFULLY"));
+                Assert.Equal(2, File.ReadAllLines(Path.Combine(dir, "GSTR1", "B2B.csv")).Count(l => l.StartsWith("G1\t")));
+            });
+        }
+
         [Fact]
         public void InputReportShowsPurchasesFromRegisteredSuppliersAndExportsEachSection()
         {
