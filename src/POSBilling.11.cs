@@ -659,80 +659,80 @@ namespace POS
 												DataTable dataTable = this.dgvBILL.DataSource as DataTable;
 												dataTable.Rows[rowIndex]["Item_Code"] = this.freeitem;
 												dataTable.Rows[rowIndex]["Item_Description"] = this.fdescription;
-												dataTable.Rows[rowIndex]["Item_MRP"] = "0.00";
-												dataTable.Rows[rowIndex]["Sub_Rate"] = this.frate;
+												dataTable.Rows[rowIndex]["MRP"] = "0.00";
+												dataTable.Rows[rowIndex]["Rate"] = this.frate;
 												// The free quantity is stored as text. Example: fqty
 												// 1 with 2 sets gives "2".
-												dataTable.Rows[rowIndex]["Item_Qty"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
-												dataTable.Rows[rowIndex]["Sub_Total"] = "0";
-												dataTable.Rows[rowIndex]["Serial_No"] = "";
+												dataTable.Rows[rowIndex]["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
+												dataTable.Rows[rowIndex]["SubTotal"] = "0";
+												dataTable.Rows[rowIndex]["SerialNo"] = "";
 												dataTable.Rows[rowIndex]["NetAmount"] = "0";
 												dataTable.Rows[rowIndex]["Discount_Percentage"] = "0";
 												dataTable.Rows[rowIndex]["Discount"] = "0";
-												dataTable.Rows[rowIndex]["Tax_Percentage"] = "0";
-												dataTable.Rows[rowIndex]["Tax"] = "0";
+												dataTable.Rows[rowIndex]["VAT_Percentage"] = "0";
+												dataTable.Rows[rowIndex]["VAT"] = "0";
 												dataTable.Rows[rowIndex]["Taxable_Amt"] = "0";
 												dataTable.Rows[rowIndex]["Tax_Code"] = "NT";
-												dataTable.Rows[rowIndex]["Item_Type"] = "Free";
-												dataTable.Rows[rowIndex]["Free_With"] = this.txtCode.Text.Trim();
+												dataTable.Rows[rowIndex]["Type"] = "Free";
+												dataTable.Rows[rowIndex]["FreeWith"] = this.txtCode.Text.Trim();
 												dataTable.Rows[rowIndex]["Item_Rate"] = "0";
-												dataTable.Rows[rowIndex]["SGST_Per"] = "NT";
-												dataTable.Rows[rowIndex]["SGST_Value"] = "0.00";
-												dataTable.Rows[rowIndex]["CGST_Per"] = "NT";
-												dataTable.Rows[rowIndex]["CGST_Value"] = "0.00";
+												dataTable.Rows[rowIndex]["ST"] = "NT";
+												dataTable.Rows[rowIndex]["ST_Value"] = "0.00";
+												dataTable.Rows[rowIndex]["VT"] = "NT";
+												dataTable.Rows[rowIndex]["VT_Value"] = "0.00";
 												dataTable.Rows[rowIndex]["ITYPE"] = "I";
-												dataTable.Rows[rowIndex]["CESS_Per"] = "0";
-												dataTable.Rows[rowIndex]["CESS_Value"] = "0";
-												dataTable.Rows[rowIndex]["Sale_Person"] = "";
-												dataTable.Rows[rowIndex]["COMM_Per"] = "";
-												dataTable.Rows[rowIndex]["COMM_Value"] = "";
-												dataTable.Rows[rowIndex]["PurCost_L"] = "0.00";
-												dataTable.Rows[rowIndex]["PurCost_A"] = "0.00";
-												dataTable.Rows[rowIndex]["Supplier_Code"] = "";
-												dataTable.Rows[rowIndex]["Pur_Tax"] = "NT";
-												dataTable.Rows[rowIndex]["S_UOM"] = this.fuom;
-												dataTable.Rows[rowIndex]["M_UOM"] = this.fuom;
-												dataTable.Rows[rowIndex]["U_C"] = "0";
-												dataTable.Rows[rowIndex]["UNIT_TYPE"] = "MU";
+												dataTable.Rows[rowIndex]["CessPer"] = "0";
+												dataTable.Rows[rowIndex]["CessAmt"] = "0";
+												dataTable.Rows[rowIndex]["SalePerson"] = "";
+												dataTable.Rows[rowIndex]["SPCommPer"] = "";
+												dataTable.Rows[rowIndex]["SPCommAmt"] = "";
+												dataTable.Rows[rowIndex]["Pur_Cost"] = "0.00";
+												dataTable.Rows[rowIndex]["APur_Cost"] = "0.00";
+												dataTable.Rows[rowIndex]["IBSuppCode"] = "";
+												dataTable.Rows[rowIndex]["Pur_GST"] = "NT";
+												dataTable.Rows[rowIndex]["SUOM"] = this.fuom;
+												dataTable.Rows[rowIndex]["MUOM"] = this.fuom;
+												dataTable.Rows[rowIndex]["UC"] = "0";
+												dataTable.Rows[rowIndex]["UnitType"] = "MU";
 											}
 											else if (this.getbilltype.Equals("Hold"))
 											{
 												DataTable dataTable = this.dgvBILL.DataSource as DataTable;
 												dataTable.Rows[rowIndex]["Item_Code"] = this.freeitem;
 												dataTable.Rows[rowIndex]["Item_Description"] = this.fdescription;
-												dataTable.Rows[rowIndex]["Item_MRP"] = "0.00";
-												dataTable.Rows[rowIndex]["Sub_Rate"] = this.frate;
-												dataTable.Rows[rowIndex]["Item_Qty"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
-												dataTable.Rows[rowIndex]["Sub_Total"] = "0";
-												dataTable.Rows[rowIndex]["Serial_No"] = "";
+												dataTable.Rows[rowIndex]["MRP"] = "0.00";
+												dataTable.Rows[rowIndex]["Rate"] = this.frate;
+												dataTable.Rows[rowIndex]["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
+												dataTable.Rows[rowIndex]["SubTotal"] = "0";
+												dataTable.Rows[rowIndex]["SerialNo"] = "";
 												dataTable.Rows[rowIndex]["NetAmount"] = "0";
 												dataTable.Rows[rowIndex]["Discount_Percentage"] = "0";
 												dataTable.Rows[rowIndex]["Discount"] = "0";
-												dataTable.Rows[rowIndex]["Tax_Percentage"] = "0";
-												dataTable.Rows[rowIndex]["Tax"] = "0";
+												dataTable.Rows[rowIndex]["VAT_Percentage"] = "0";
+												dataTable.Rows[rowIndex]["VAT"] = "0";
 												dataTable.Rows[rowIndex]["Taxable_Amt"] = "0";
 												dataTable.Rows[rowIndex]["Tax_Code"] = "NT";
-												dataTable.Rows[rowIndex]["Item_Type"] = "Free";
+												dataTable.Rows[rowIndex]["Type"] = "Free";
 												dataTable.Rows[rowIndex]["Free_With"] = this.txtCode.Text.Trim();
 												dataTable.Rows[rowIndex]["Item_Rate"] = "0";
-												dataTable.Rows[rowIndex]["SGST_Per"] = "NT";
-												dataTable.Rows[rowIndex]["SGST_Value"] = "0.00";
-												dataTable.Rows[rowIndex]["CGST_Per"] = "NT";
-												dataTable.Rows[rowIndex]["CGST_Value"] = "0.00";
+												dataTable.Rows[rowIndex]["ST"] = "NT";
+												dataTable.Rows[rowIndex]["ST_Value"] = "0.00";
+												dataTable.Rows[rowIndex]["VT"] = "NT";
+												dataTable.Rows[rowIndex]["VT_Value"] = "0.00";
 												dataTable.Rows[rowIndex]["ITYPE"] = "I";
-												dataTable.Rows[rowIndex]["CESS_Per"] = "0";
-												dataTable.Rows[rowIndex]["CESS_Value"] = "0";
-												dataTable.Rows[rowIndex]["Sale_Person"] = "";
-												dataTable.Rows[rowIndex]["COMM_Per"] = "";
-												dataTable.Rows[rowIndex]["COMM_Value"] = "";
-												dataTable.Rows[rowIndex]["PurCost_L"] = "0.00";
-												dataTable.Rows[rowIndex]["PurCost_A"] = "0.00";
-												dataTable.Rows[rowIndex]["Supplier_Code"] = "";
-												dataTable.Rows[rowIndex]["Pur_Tax"] = "NT";
-												dataTable.Rows[rowIndex]["S_UOM"] = this.fuom;
-												dataTable.Rows[rowIndex]["M_UOM"] = this.fuom;
-												dataTable.Rows[rowIndex]["U_C"] = "0";
-												dataTable.Rows[rowIndex]["UNIT_TYPE"] = "MU";
+												dataTable.Rows[rowIndex]["CessPer"] = "0";
+												dataTable.Rows[rowIndex]["CessAmt"] = "0";
+												dataTable.Rows[rowIndex]["SalePerson"] = "";
+												dataTable.Rows[rowIndex]["SPCommPer"] = "";
+												dataTable.Rows[rowIndex]["SPCommAmt"] = "";
+												dataTable.Rows[rowIndex]["Pur_Cost"] = "0.00";
+												dataTable.Rows[rowIndex]["APur_Cost"] = "0.00";
+												dataTable.Rows[rowIndex]["IBSuppCode"] = "";
+												dataTable.Rows[rowIndex]["Pur_GST"] = "NT";
+												dataTable.Rows[rowIndex]["SUOM"] = this.fuom;
+												dataTable.Rows[rowIndex]["MUOM"] = this.fuom;
+												dataTable.Rows[rowIndex]["UC"] = "0";
+												dataTable.Rows[rowIndex]["UnitType"] = "MU";
 											}
 											else
 											{
@@ -814,7 +814,7 @@ namespace POS
 										dataRow["S_No"] = this.txtSNo.Text.Trim();
 										dataRow["Item_Code"] = this.freeitem;
 										dataRow["Item_Description"] = this.fdescription;
-										dataRow["Item_MRP"] = "0.00";
+										dataRow["MRP"] = "0.00";
 										dataRow["Rate"] = this.frate;
 										dataRow["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
 										dataRow["SubTotal"] = "0";
@@ -827,9 +827,8 @@ namespace POS
 										dataRow["Taxable_Amt"] = "0";
 										dataRow["Tax_Code"] = "NT";
 										dataRow["Type"] = "Free";
-										dataRow["Free_With"] = this.txtCode.Text.Trim();
+										dataRow["FreeWith"] = this.txtCode.Text.Trim();
 										dataRow["NonTax_Amt"] = "0.00";
-										dataRow["RoundOff"] = "0.00";
 										dataRow["Item_Rate"] = "0.00";
 										dataRow["ST"] = "NT";
 										dataRow["ST_Value"] = "0.00";
@@ -1462,7 +1461,7 @@ namespace POS
 									dataRow["S_No"] = this.txtSNo.Text.Trim();
 									dataRow["Item_Code"] = this.freeitem;
 									dataRow["Item_Description"] = this.fdescription;
-									dataRow["Item_MRP"] = "0.00";
+									dataRow["MRP"] = "0.00";
 									dataRow["Rate"] = this.frate;
 									dataRow["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
 									dataRow["SubTotal"] = "0";
@@ -1475,7 +1474,7 @@ namespace POS
 									dataRow["Taxable_Amt"] = "0";
 									dataRow["Tax_Code"] = "NT";
 									dataRow["Type"] = "Free";
-									dataRow["Free_With"] = this.txtCode.Text.Trim();
+									dataRow["FreeWith"] = this.txtCode.Text.Trim();
 									dataRow["NonTax_Amt"] = "0.00";
 									dataRow["Item_Rate"] = "0.00";
 									dataRow["ST"] = "NT";
@@ -1815,25 +1814,25 @@ namespace POS
 						dataTable.AcceptChanges();
 						// The item code and description are not rewritten, because the row already
 						// holds this item.
-						dataTable.Rows[rowIndex]["Item_MRP"] = this.txtMRP.Text.Trim();
+						dataTable.Rows[rowIndex]["MRP"] = this.txtMRP.Text.Trim();
 						if (this.stax == "Inclusive")
 						{
-							dataTable.Rows[rowIndex]["Sub_Rate"] = Math.Round((this.calTaxAmt + this.nontax) / this.newquan);
+							dataTable.Rows[rowIndex]["Rate"] = Math.Round((this.calTaxAmt + this.nontax) / this.newquan);
 						}
 						else
 						{
-							dataTable.Rows[rowIndex]["Sub_Rate"] = this.rate.ToString("N" + this.dirbrate);
+							dataTable.Rows[rowIndex]["Rate"] = this.rate.ToString("N" + this.dirbrate);
 						}
-						dataTable.Rows[rowIndex]["Item_Qty"] = this.newquan;
+						dataTable.Rows[rowIndex]["Quantity"] = this.newquan;
 						if (this.stax == "Inclusive")
 						{
-							dataTable.Rows[rowIndex]["Sub_Total"] = Math.Round(this.calTaxAmt + this.nontax, 2, MidpointRounding.ToEven);
+							dataTable.Rows[rowIndex]["SubTotal"] = Math.Round(this.calTaxAmt + this.nontax, 2, MidpointRounding.ToEven);
 						}
 						else
 						{
-							dataTable.Rows[rowIndex]["Sub_Total"] = Math.Round(this.total, 2);
+							dataTable.Rows[rowIndex]["SubTotal"] = Math.Round(this.total, 2);
 						}
-						dataTable.Rows[rowIndex]["Serial_No"] = this.getserialno;
+						dataTable.Rows[rowIndex]["SerialNo"] = this.getserialno;
 						dataTable.Rows[rowIndex]["NetAmount"] = this.subvalue.ToString("0.00");
 						if (this.idisctype == "A - Amount")
 						{
@@ -1851,64 +1850,64 @@ namespace POS
 							dataTable.Rows[rowIndex]["Discount_Percentage"] = this.txtDisc.Text.Trim();
 						}
 						dataTable.Rows[rowIndex]["Discount"] = this.caldiscount.ToString("0.00");
-						dataTable.Rows[rowIndex]["Tax_Percentage"] = this.vat.ToString();
-						dataTable.Rows[rowIndex]["Tax"] = Math.Round(this.calVAT, 2, MidpointRounding.ToEven);
+						dataTable.Rows[rowIndex]["VAT_Percentage"] = this.vat.ToString();
+						dataTable.Rows[rowIndex]["VAT"] = Math.Round(this.calVAT, 2, MidpointRounding.ToEven);
 						dataTable.Rows[rowIndex]["Taxable_Amt"] = Math.Round(this.calTaxAmt, 2, MidpointRounding.ToEven);
 						dataTable.Rows[rowIndex]["Tax_Code"] = this.taxcode;
 						dataTable.Rows[rowIndex]["NonTax_Amt"] = Math.Round(this.nontax, 2, MidpointRounding.ToEven);
 						dataTable.Rows[rowIndex]["Item_Rate"] = this.itemrateget;
 						if (this.taxon == "On Tax")
 						{
-							dataTable.Rows[rowIndex]["SGST_Per"] = this.vat1;
-							dataTable.Rows[rowIndex]["SGST_Value"] = Math.Round(this.calVAT1, 2, MidpointRounding.ToEven);
-							dataTable.Rows[rowIndex]["CGST_Per"] = this.vat2;
-							dataTable.Rows[rowIndex]["CGST_Value"] = Math.Round(this.calVAT2, 2, MidpointRounding.ToEven);
+							dataTable.Rows[rowIndex]["ST"] = this.vat1;
+							dataTable.Rows[rowIndex]["ST_Value"] = Math.Round(this.calVAT1, 2, MidpointRounding.ToEven);
+							dataTable.Rows[rowIndex]["VT"] = this.vat2;
+							dataTable.Rows[rowIndex]["VT_Value"] = Math.Round(this.calVAT2, 2, MidpointRounding.ToEven);
 						}
 						else
 						{
-							dataTable.Rows[rowIndex]["SGST_Per"] = "NT";
-							dataTable.Rows[rowIndex]["SGST_Value"] = "0.00";
-							dataTable.Rows[rowIndex]["CGST_Per"] = "NT";
-							dataTable.Rows[rowIndex]["CGST_Value"] = "0.00";
+							dataTable.Rows[rowIndex]["ST"] = "NT";
+							dataTable.Rows[rowIndex]["ST_Value"] = "0.00";
+							dataTable.Rows[rowIndex]["VT"] = "NT";
+							dataTable.Rows[rowIndex]["VT_Value"] = "0.00";
 						}
 						dataTable.Rows[rowIndex]["ITYPE"] = this.intype;
-						dataTable.Rows[rowIndex]["CESS_Per"] = this.cessper;
-						dataTable.Rows[rowIndex]["CESS_Value"] = Math.Round(this.cessamt, 2, MidpointRounding.ToEven);
-						dataTable.Rows[rowIndex]["Sale_Person"] = this.txtSP.Text.Trim();
-						dataTable.Rows[rowIndex]["COMM_Per"] = this.spcomm;
-						dataTable.Rows[rowIndex]["COMM_Value"] = this.spcommamt.ToString("0.00");
-						dataTable.Rows[rowIndex]["PurCost_L"] = this.lblLPurCost.Text;
-						dataTable.Rows[rowIndex]["PurCost_A"] = this.lblPurCost.Text;
-						dataTable.Rows[rowIndex]["Supplier_Code"] = this.lblsuppcode.Text;
-						dataTable.Rows[rowIndex]["Pur_Tax"] = this.lblPurGST.Text;
-						dataTable.Rows[rowIndex]["S_UOM"] = this.cmbUOM.Text;
-						dataTable.Rows[rowIndex]["M_UOM"] = this.uom;
-						dataTable.Rows[rowIndex]["U_C"] = this.conversionunit;
-						dataTable.Rows[rowIndex]["UNIT_TYPE"] = this.lblUNITTYPE.Text;
+						dataTable.Rows[rowIndex]["CessPer"] = this.cessper;
+						dataTable.Rows[rowIndex]["CessAmt"] = Math.Round(this.cessamt, 2, MidpointRounding.ToEven);
+						dataTable.Rows[rowIndex]["SalePerson"] = this.txtSP.Text.Trim();
+						dataTable.Rows[rowIndex]["SPCommPer"] = this.spcomm;
+						dataTable.Rows[rowIndex]["SPCommAmt"] = this.spcommamt.ToString("0.00");
+						dataTable.Rows[rowIndex]["Pur_Cost"] = this.lblLPurCost.Text;
+						dataTable.Rows[rowIndex]["APur_Cost"] = this.lblPurCost.Text;
+						dataTable.Rows[rowIndex]["IBSuppCode"] = this.lblsuppcode.Text;
+						dataTable.Rows[rowIndex]["Pur_GST"] = this.lblPurGST.Text;
+						dataTable.Rows[rowIndex]["SUOM"] = this.cmbUOM.Text;
+						dataTable.Rows[rowIndex]["MUOM"] = this.uom;
+						dataTable.Rows[rowIndex]["UC"] = this.conversionunit;
+						dataTable.Rows[rowIndex]["UnitType"] = this.lblUNITTYPE.Text;
 					}
 					else if (this.getbilltype.Equals("Hold"))
 					{
 						DataTable dataTable = this.dgvBILL.DataSource as DataTable;
 						dataTable.AcceptChanges();
-						dataTable.Rows[rowIndex]["Item_MRP"] = this.txtMRP.Text.Trim();
+						dataTable.Rows[rowIndex]["MRP"] = this.txtMRP.Text.Trim();
 						if (this.stax == "Inclusive")
 						{
-							dataTable.Rows[rowIndex]["Sub_Rate"] = Math.Round((this.calTaxAmt + this.nontax) / this.newquan);
+							dataTable.Rows[rowIndex]["Rate"] = Math.Round((this.calTaxAmt + this.nontax) / this.newquan);
 						}
 						else
 						{
-							dataTable.Rows[rowIndex]["Sub_Rate"] = this.rate.ToString("N" + this.dirbrate);
+							dataTable.Rows[rowIndex]["Rate"] = this.rate.ToString("N" + this.dirbrate);
 						}
-						dataTable.Rows[rowIndex]["Item_Qty"] = this.newquan;
+						dataTable.Rows[rowIndex]["Quantity"] = this.newquan;
 						if (this.stax == "Inclusive")
 						{
-							dataTable.Rows[rowIndex]["Sub_Total"] = Math.Round(this.calTaxAmt + this.nontax, 2, MidpointRounding.ToEven);
+							dataTable.Rows[rowIndex]["SubTotal"] = Math.Round(this.calTaxAmt + this.nontax, 2, MidpointRounding.ToEven);
 						}
 						else
 						{
-							dataTable.Rows[rowIndex]["Sub_Total"] = Math.Round(this.total, 2);
+							dataTable.Rows[rowIndex]["SubTotal"] = Math.Round(this.total, 2);
 						}
-						dataTable.Rows[rowIndex]["Serial_No"] = this.getserialno;
+						dataTable.Rows[rowIndex]["SerialNo"] = this.getserialno;
 						dataTable.Rows[rowIndex]["NetAmount"] = this.subvalue.ToString("0.00");
 						if (this.idisctype == "A - Amount")
 						{
@@ -1926,40 +1925,40 @@ namespace POS
 							dataTable.Rows[rowIndex]["Discount_Percentage"] = this.txtDisc.Text.Trim();
 						}
 						dataTable.Rows[rowIndex]["Discount"] = this.caldiscount.ToString("0.00");
-						dataTable.Rows[rowIndex]["Tax_Percentage"] = this.vat.ToString();
-						dataTable.Rows[rowIndex]["Tax"] = Math.Round(this.calVAT, 2, MidpointRounding.ToEven);
+						dataTable.Rows[rowIndex]["VAT_Percentage"] = this.vat.ToString();
+						dataTable.Rows[rowIndex]["VAT"] = Math.Round(this.calVAT, 2, MidpointRounding.ToEven);
 						dataTable.Rows[rowIndex]["Taxable_Amt"] = Math.Round(this.calTaxAmt, 2, MidpointRounding.ToEven);
 						dataTable.Rows[rowIndex]["Tax_Code"] = this.taxcode;
 						dataTable.Rows[rowIndex]["NonTax_Amt"] = Math.Round(this.nontax, 2, MidpointRounding.ToEven);
 						dataTable.Rows[rowIndex]["Item_Rate"] = this.itemrateget;
 						if (this.taxon == "On Tax")
 						{
-							dataTable.Rows[rowIndex]["SGST_Per"] = this.vat1;
-							dataTable.Rows[rowIndex]["SGST_Value"] = Math.Round(this.calVAT1, 2, MidpointRounding.ToEven);
-							dataTable.Rows[rowIndex]["CGST_Per"] = this.vat2;
-							dataTable.Rows[rowIndex]["CGST_Value"] = Math.Round(this.calVAT2, 2, MidpointRounding.ToEven);
+							dataTable.Rows[rowIndex]["ST"] = this.vat1;
+							dataTable.Rows[rowIndex]["ST_Value"] = Math.Round(this.calVAT1, 2, MidpointRounding.ToEven);
+							dataTable.Rows[rowIndex]["VT"] = this.vat2;
+							dataTable.Rows[rowIndex]["VT_Value"] = Math.Round(this.calVAT2, 2, MidpointRounding.ToEven);
 						}
 						else
 						{
-							dataTable.Rows[rowIndex]["SGST_Per"] = "NT";
-							dataTable.Rows[rowIndex]["SGST_Value"] = "0.00";
-							dataTable.Rows[rowIndex]["CGST_Per"] = "NT";
-							dataTable.Rows[rowIndex]["CGST_Value"] = "0.00";
+							dataTable.Rows[rowIndex]["ST"] = "NT";
+							dataTable.Rows[rowIndex]["ST_Value"] = "0.00";
+							dataTable.Rows[rowIndex]["VT"] = "NT";
+							dataTable.Rows[rowIndex]["VT_Value"] = "0.00";
 						}
 						dataTable.Rows[rowIndex]["ITYPE"] = this.intype;
-						dataTable.Rows[rowIndex]["CESS_Per"] = this.cessper;
-						dataTable.Rows[rowIndex]["CESS_Value"] = Math.Round(this.cessamt, 2, MidpointRounding.ToEven);
-						dataTable.Rows[rowIndex]["Sale_Person"] = this.txtSP.Text.Trim();
-						dataTable.Rows[rowIndex]["COMM_Per"] = this.spcomm;
-						dataTable.Rows[rowIndex]["COMM_Value"] = this.spcommamt.ToString("0.00");
-						dataTable.Rows[rowIndex]["PurCost_L"] = this.lblLPurCost.Text;
-						dataTable.Rows[rowIndex]["PurCost_A"] = this.lblPurCost.Text;
-						dataTable.Rows[rowIndex]["Supplier_Code"] = this.lblsuppcode.Text;
-						dataTable.Rows[rowIndex]["Pur_Tax"] = this.lblPurGST.Text;
-						dataTable.Rows[rowIndex]["S_UOM"] = this.cmbUOM.Text;
-						dataTable.Rows[rowIndex]["M_UOM"] = this.uom;
-						dataTable.Rows[rowIndex]["U_C"] = this.conversionunit;
-						dataTable.Rows[rowIndex]["UNIT_TYPE"] = this.lblUNITTYPE.Text;
+						dataTable.Rows[rowIndex]["CessPer"] = this.cessper;
+						dataTable.Rows[rowIndex]["CessAmt"] = Math.Round(this.cessamt, 2, MidpointRounding.ToEven);
+						dataTable.Rows[rowIndex]["SalePerson"] = this.txtSP.Text.Trim();
+						dataTable.Rows[rowIndex]["SPCommPer"] = this.spcomm;
+						dataTable.Rows[rowIndex]["SPCommAmt"] = this.spcommamt.ToString("0.00");
+						dataTable.Rows[rowIndex]["Pur_Cost"] = this.lblLPurCost.Text;
+						dataTable.Rows[rowIndex]["APur_Cost"] = this.lblPurCost.Text;
+						dataTable.Rows[rowIndex]["IBSuppCode"] = this.lblsuppcode.Text;
+						dataTable.Rows[rowIndex]["Pur_GST"] = this.lblPurGST.Text;
+						dataTable.Rows[rowIndex]["SUOM"] = this.cmbUOM.Text;
+						dataTable.Rows[rowIndex]["MUOM"] = this.uom;
+						dataTable.Rows[rowIndex]["UC"] = this.conversionunit;
+						dataTable.Rows[rowIndex]["UnitType"] = this.lblUNITTYPE.Text;
 					}
 					else
 					{
@@ -2108,78 +2107,78 @@ namespace POS
 												DataTable dataTable = this.dgvBILL.DataSource as DataTable;
 												dataTable.Rows[rowIndex]["Item_Code"] = this.freeitem;
 												dataTable.Rows[rowIndex]["Item_Description"] = this.fdescription;
-												dataTable.Rows[rowIndex]["Item_MRP"] = "0.00";
-												dataTable.Rows[rowIndex]["Sub_Rate"] = this.frate;
-												dataTable.Rows[rowIndex]["Item_Qty"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
-												dataTable.Rows[rowIndex]["Sub_Total"] = "0";
-												dataTable.Rows[rowIndex]["Serial_No"] = "";
+												dataTable.Rows[rowIndex]["MRP"] = "0.00";
+												dataTable.Rows[rowIndex]["Rate"] = this.frate;
+												dataTable.Rows[rowIndex]["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
+												dataTable.Rows[rowIndex]["SubTotal"] = "0";
+												dataTable.Rows[rowIndex]["SerialNo"] = "";
 												dataTable.Rows[rowIndex]["NetAmount"] = "0";
 												dataTable.Rows[rowIndex]["Discount_Percentage"] = "0";
 												dataTable.Rows[rowIndex]["Discount"] = "0";
-												dataTable.Rows[rowIndex]["Tax_Percentage"] = "0";
-												dataTable.Rows[rowIndex]["Tax"] = "0";
+												dataTable.Rows[rowIndex]["VAT_Percentage"] = "0";
+												dataTable.Rows[rowIndex]["VAT"] = "0";
 												dataTable.Rows[rowIndex]["Taxable_Amt"] = "0";
 												dataTable.Rows[rowIndex]["Tax_Code"] = "NT";
-												dataTable.Rows[rowIndex]["Item_Type"] = "Free";
-												dataTable.Rows[rowIndex]["Free_With"] = this.txtCode.Text.Trim();
+												dataTable.Rows[rowIndex]["Type"] = "Free";
+												dataTable.Rows[rowIndex]["FreeWith"] = this.txtCode.Text.Trim();
 												dataTable.Rows[rowIndex]["Item_Rate"] = "0.00";
-												dataTable.Rows[rowIndex]["SGST_Per"] = "NT";
-												dataTable.Rows[rowIndex]["SGST_Value"] = "0.00";
-												dataTable.Rows[rowIndex]["CGST_Per"] = "NT";
-												dataTable.Rows[rowIndex]["CGST_Value"] = "0.00";
+												dataTable.Rows[rowIndex]["ST"] = "NT";
+												dataTable.Rows[rowIndex]["ST_Value"] = "0.00";
+												dataTable.Rows[rowIndex]["VT"] = "NT";
+												dataTable.Rows[rowIndex]["VT_Value"] = "0.00";
 												dataTable.Rows[rowIndex]["ITYPE"] = "I";
-												dataTable.Rows[rowIndex]["CESS_Per"] = "0";
-												dataTable.Rows[rowIndex]["CESS_Value"] = "0";
-												dataTable.Rows[rowIndex]["Sale_Person"] = "";
-												dataTable.Rows[rowIndex]["COMM_Per"] = "";
-												dataTable.Rows[rowIndex]["COMM_Value"] = "";
-												dataTable.Rows[rowIndex]["PurCost_L"] = "0.00";
-												dataTable.Rows[rowIndex]["PurCost_A"] = "0.00";
-												dataTable.Rows[rowIndex]["Supplier_Code"] = "";
-												dataTable.Rows[rowIndex]["Pur_Tax"] = "NT";
-												dataTable.Rows[rowIndex]["S_UOM"] = this.fuom;
-												dataTable.Rows[rowIndex]["M_UOM"] = this.fuom;
-												dataTable.Rows[rowIndex]["U_C"] = "0";
-												dataTable.Rows[rowIndex]["UNIT_TYPE"] = "MU";
+												dataTable.Rows[rowIndex]["CessPer"] = "0";
+												dataTable.Rows[rowIndex]["CessAmt"] = "0";
+												dataTable.Rows[rowIndex]["SalePerson"] = "";
+												dataTable.Rows[rowIndex]["SPCommPer"] = "";
+												dataTable.Rows[rowIndex]["SPCommAmt"] = "";
+												dataTable.Rows[rowIndex]["Pur_Cost"] = "0.00";
+												dataTable.Rows[rowIndex]["APur_Cost"] = "0.00";
+												dataTable.Rows[rowIndex]["IBSuppCode"] = "";
+												dataTable.Rows[rowIndex]["Pur_GST"] = "NT";
+												dataTable.Rows[rowIndex]["SUOM"] = this.fuom;
+												dataTable.Rows[rowIndex]["MUOM"] = this.fuom;
+												dataTable.Rows[rowIndex]["UC"] = "0";
+												dataTable.Rows[rowIndex]["UnitType"] = "MU";
 											}
 											else if (this.getbilltype == "Hold")
 											{
 												DataTable dataTable = this.dgvBILL.DataSource as DataTable;
 												dataTable.Rows[rowIndex]["Item_Code"] = this.freeitem;
 												dataTable.Rows[rowIndex]["Item_Description"] = this.fdescription;
-												dataTable.Rows[rowIndex]["Item_MRP"] = "0.00";
-												dataTable.Rows[rowIndex]["Sub_Rate"] = this.frate;
-												dataTable.Rows[rowIndex]["Item_Qty"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
-												dataTable.Rows[rowIndex]["Sub_Total"] = "0";
-												dataTable.Rows[rowIndex]["Serial_No"] = "";
+												dataTable.Rows[rowIndex]["MRP"] = "0.00";
+												dataTable.Rows[rowIndex]["Rate"] = this.frate;
+												dataTable.Rows[rowIndex]["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
+												dataTable.Rows[rowIndex]["SubTotal"] = "0";
+												dataTable.Rows[rowIndex]["SerialNo"] = "";
 												dataTable.Rows[rowIndex]["NetAmount"] = "0";
 												dataTable.Rows[rowIndex]["Discount_Percentage"] = "0";
 												dataTable.Rows[rowIndex]["Discount"] = "0";
-												dataTable.Rows[rowIndex]["Tax_Percentage"] = "0";
-												dataTable.Rows[rowIndex]["Tax"] = "0";
+												dataTable.Rows[rowIndex]["VAT_Percentage"] = "0";
+												dataTable.Rows[rowIndex]["VAT"] = "0";
 												dataTable.Rows[rowIndex]["Taxable_Amt"] = "0";
 												dataTable.Rows[rowIndex]["Tax_Code"] = "NT";
-												dataTable.Rows[rowIndex]["Item_Type"] = "Free";
+												dataTable.Rows[rowIndex]["Type"] = "Free";
 												dataTable.Rows[rowIndex]["Free_With"] = this.txtCode.Text.Trim();
 												dataTable.Rows[rowIndex]["Item_Rate"] = "0.00";
-												dataTable.Rows[rowIndex]["SGST_Per"] = "NT";
-												dataTable.Rows[rowIndex]["SGST_Value"] = "0.00";
-												dataTable.Rows[rowIndex]["CGST_Per"] = "NT";
-												dataTable.Rows[rowIndex]["CGST_Value"] = "0.00";
+												dataTable.Rows[rowIndex]["ST"] = "NT";
+												dataTable.Rows[rowIndex]["ST_Value"] = "0.00";
+												dataTable.Rows[rowIndex]["VT"] = "NT";
+												dataTable.Rows[rowIndex]["VT_Value"] = "0.00";
 												dataTable.Rows[rowIndex]["ITYPE"] = "I";
-												dataTable.Rows[rowIndex]["CESS_Per"] = "0";
-												dataTable.Rows[rowIndex]["CESS_Value"] = "0";
-												dataTable.Rows[rowIndex]["Sale_Person"] = "";
-												dataTable.Rows[rowIndex]["COMM_Per"] = "";
-												dataTable.Rows[rowIndex]["COMM_Value"] = "";
-												dataTable.Rows[rowIndex]["PurCost_L"] = "0.00";
-												dataTable.Rows[rowIndex]["PurCost_A"] = "0.00";
-												dataTable.Rows[rowIndex]["Supplier_Code"] = "";
-												dataTable.Rows[rowIndex]["Pur_Tax"] = "NT";
-												dataTable.Rows[rowIndex]["S_UOM"] = this.fuom;
-												dataTable.Rows[rowIndex]["M_UOM"] = this.fuom;
-												dataTable.Rows[rowIndex]["U_C"] = "0";
-												dataTable.Rows[rowIndex]["UNIT_TYPE"] = "MU";
+												dataTable.Rows[rowIndex]["CessPer"] = "0";
+												dataTable.Rows[rowIndex]["CessAmt"] = "0";
+												dataTable.Rows[rowIndex]["SalePerson"] = "";
+												dataTable.Rows[rowIndex]["SPCommPer"] = "";
+												dataTable.Rows[rowIndex]["SPCommAmt"] = "";
+												dataTable.Rows[rowIndex]["Pur_Cost"] = "0.00";
+												dataTable.Rows[rowIndex]["APur_Cost"] = "0.00";
+												dataTable.Rows[rowIndex]["IBSuppCode"] = "";
+												dataTable.Rows[rowIndex]["Pur_GST"] = "NT";
+												dataTable.Rows[rowIndex]["SUOM"] = this.fuom;
+												dataTable.Rows[rowIndex]["MUOM"] = this.fuom;
+												dataTable.Rows[rowIndex]["UC"] = "0";
+												dataTable.Rows[rowIndex]["UnitType"] = "MU";
 											}
 											else
 											{
@@ -2260,7 +2259,7 @@ namespace POS
 										dataRow["S_No"] = this.txtSNo.Text.Trim();
 										dataRow["Item_Code"] = this.freeitem;
 										dataRow["Item_Description"] = this.fdescription;
-										dataRow["Item_MRP"] = "0.00";
+										dataRow["MRP"] = "0.00";
 										dataRow["Rate"] = this.frate;
 										dataRow["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
 										dataRow["SubTotal"] = "0";
@@ -2273,7 +2272,7 @@ namespace POS
 										dataRow["Taxable_Amt"] = "0";
 										dataRow["Tax_Code"] = "NT";
 										dataRow["Type"] = "Free";
-										dataRow["Free_With"] = this.txtCode.Text.Trim();
+										dataRow["FreeWith"] = this.txtCode.Text.Trim();
 										dataRow["NonTax_Amt"] = "0.00";
 										dataRow["Item_Rate"] = "0.00";
 										dataRow["ST"] = "NT";

@@ -54,7 +54,7 @@ namespace POS
                 dgvBILL.Columns["Taxable_Amt"].DataPropertyName = "Taxable_Amt";
                 dgvBILL.Columns["Tax_Code"].DataPropertyName = "Tax_Code";
                 dgvBILL.Columns["Item_Type"].DataPropertyName = "Type";
-                dgvBILL.Columns["Free_With"].DataPropertyName = "FreeWith";
+                dgvBILL.Columns["Free_With"].DataPropertyName = "Free_With";
                 dgvBILL.Columns["NonTax_Amt"].DataPropertyName = "NonTax_Amt";
                 dgvBILL.Columns["Round_Value"].DataPropertyName = "Round_Value";
                 dgvBILL.Columns["Item_Rate"].DataPropertyName = "Item_Rate";

@@ -71,7 +71,7 @@ namespace POS.Tests
 
         static readonly string[][] Items = { new[] { "OB-A", "100", "NT" }, new[] { "OB-B", "50", "NT" }, new[] { "OB-T", "100", "T12" } };
 
-        /// <summary>10 of each item at the location that the window books from (the firm's first till's).</summary>
+        /// <summary>10 of each item at the location that the window books from (the firm's first till's), with the till's rate row of today (POS Billing takes its rate and MRP from it).</summary>
         static void Stock(string loc)
         {
             foreach (string[] i in Items.Where(i => Db.Query(Con, "select QOH from APOS_PurchaseMaster where Item_Code=@C and Location=@L", "@C", i[0], "@L", loc).Rows.Count == 0))
@@ -80,7 +80,7 @@ namespace POS.Tests
                     "QOH", 10, "Free_Qty", 0, "FQOH", 10, "Expire", "No", "CessPer", 0, "ReOrder_Level", 0, "Disc_Type", "P - Percentage", "IType", "I", "Short_Code", i[0],
                     "Location", loc, "Firm", Company.Firm);
                 Db.Insert(Con, "APOS_TempRate", "Item_Code", i[0], "Item_Description", i[0] + " item", "MRP", i[1] + "0", "QOH", 10, "Pur_Cost", 40,
-                    "POS_Code", "OBP", "Location", loc, "Firm", Company.Firm);
+                    "Rate_F", i[1], "ModifyDate", DateTime.Today, "POS_Code", "OBP", "Location", loc, "Firm", Company.Firm);
             }
         }
 
@@ -293,6 +293,54 @@ namespace POS.Tests
                 Assert.Equal(401.6m, head["Amount"]);
                 Assert.Equal(21.6m, head["VAT"]);
                 Assert.Equal(new[] { 4.0, 2.0 }, Lines(no).Rows.Cast<DataRow>().Select(r => (double)r["Quantity"]).OrderByDescending(q => q));
+            });
+        }
+
+        [Fact]
+        public void PosBillingLoadsAPendingOrderAndAnItemAlreadyOnItAddsToItsLine()
+        {
+            Run("OB9", login =>
+            {
+                string no = Book(Open(login), "9000000010");
+                // Order Booking books from the location of the firm's first till (see Stock); POS Billing lists the orders at the till's own (OBL).
+                foreach (string t in new[] { "APOS_OrderPrint", "APOS_OrderBooking" })
+                {
+                    Db.Execute(Con, "update " + t + " set Location='OBL' where Order_No=@N", "@N", no);
+                }
+                Stock("OBL");
+                SqlConnectionStringBuilder b = new SqlConnectionStringBuilder(Con.ConnectionString);
+                Db.Insert(Con, "LOCAL_DB", "mnameldb", Environment.MachineName, "ServerId", "1", "ServerNameldb", b.DataSource, "dbnameldb", b.InitialCatalog, "uidldb", b.UserID, "pwdldb", POS.Class.EDLConn.Encrypt(b.Password));
+                Db.Insert(Con, "APOS_Series_Master", "OrderBill", "B-Bill", "Series_No", "OB9B/", "Current_No", "OB9B/1", "POS_Code", "OBP", "SBS", "N", "Type", "0",
+                    "Manual", "N", "Session", Company.Session, "Firm", Company.Firm);
+                try
+                {
+                    Company.Open(login, "Billing", "POS Billing");
+                    POSBilling bill = login.MdiChildren.OfType<POSBilling>().Last();
+                    ComboBox pos = Ui.Find<ComboBox>(bill, "cmbPOS");
+                    pos.SelectedIndex = pos.FindStringExact("OBP");
+                    Ui.Find<ComboBox>(bill, "cmbOType").Text = "O-Order";
+                    Form pending = bill.OwnedForms.OfType<OrderBookingNo>().Single();
+                    Ui.Pump(50);
+                    DataGridView orders = Ui.Find<DataGridView>(pending, "dgvORDER");
+                    orders.CurrentCell = orders.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["Order_No"].Value.ToString() == no).Cells[0];
+                    Ui.Call(pending, "SELECTROW");
+                    Assert.Equal(new[] { "OB-A", "OB-B" }, bill.dgvBILL.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Item_Code"].FormattedValue.ToString()));
+                    Assert.Equal("350.00", bill.txtNAmount.Text);
+                    Ui.Messages.Clear();
+                    bill.txtCode.Text = "OB-A";
+                    Ui.Call(bill, "txtCode_Leave", bill, EventArgs.Empty);
+                    bill.numericUpDown1.Value = 1;
+                    Ui.Find<TextBox>(bill, "txtDisc").Text = "0";
+                    bill.btnADDITEM.PerformClick();
+                    Assert.Empty(Ui.Messages);
+                    Assert.Equal(2, bill.dgvBILL.Rows.Count);
+                    Assert.Equal(new[] { "OB-A", "3", "300.00" }, new[] { "Item_Code", "Item_Qty", "NetAmount" }.Select(c => bill.dgvBILL.Rows[0].Cells[c].FormattedValue.ToString()));
+                    Assert.Equal("450.00", bill.txtNAmount.Text);
+                }
+                finally
+                {
+                    Db.Execute(Con, "delete from LOCAL_DB");
+                }
             });
         }
 

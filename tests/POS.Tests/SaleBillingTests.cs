@@ -344,8 +344,14 @@ namespace POS.Tests
                 Assert.Empty(Ui.Messages);
                 Assert.Equal(new[] { "PBH3", "2", "12.00", "23.60" }, new[] { "Item_Code", "Item_Qty", "Item_MRP", "NetAmount" }.Select(c => Cell(form, 2, c)));
                 Assert.Equal("71.00", form.txtNAmount.Text);
+                Add(form, "PBH1", 2);
+                Assert.Empty(Ui.Messages);
+                Assert.Equal(3, form.dgvBILL.Rows.Count);
+                Assert.Equal(new[] { "PBH1", "3", "35.40" }, new[] { "Item_Code", "Item_Qty", "NetAmount" }.Select(c => Cell(form, 0, c)));
+                Assert.Equal("94.00", form.txtNAmount.Text);
                 string bill = Save(form);
-                Assert.Equal(71m, Header(bill)["Amount"]);
+                Assert.Equal(94m, Header(bill)["Amount"]);
+                Assert.Equal(3m, Db.Query(Con, "select Quantity from APOS_Billing where Bill_No=@B and Item_Code='PBH1'", "@B", bill).Rows[0][0]);
                 Assert.Empty(Db.Query(Con, "select Bill_No from AUTO_SAVEITEM where Bill_No=@H", "@H", hold).Rows);
             });
         }
