@@ -935,7 +935,7 @@ GO
 
 CREATE TABLE dbo.APOS_Discount_Master (
     Applicable_On   nvarchar(50) NULL,
-    Billed          decimal(18,3) NULL,
+    Billed          int NULL,
     Code            nvarchar(50) NULL,
     Days            nvarchar(100) NULL,
     DiscAmt         decimal(18,2) NULL,
@@ -1068,8 +1068,8 @@ CREATE TABLE dbo.APOS_OrderBooking (
     SalePerson          nvarchar(50) NULL,
     SerialNo            nvarchar(50) NULL,
     Session             nvarchar(20) NULL,
-    SPCommAmt           decimal(18,2) NULL,
-    SPCommPer           decimal(18,2) NULL,
+    SPCommAmt           nvarchar(50) NULL,  -- the grid's text, as the order is written: a free line has ''
+    SPCommPer           nvarchar(50) NULL,
     ST                  nvarchar(50) NULL,
     ST_Value            decimal(18,2) NULL,
     SubTotal            decimal(18,2) NULL,
@@ -2247,8 +2247,8 @@ CREATE TABLE dbo.AUTO_SAVEITEM (
     SalePerson          nvarchar(50) NULL,
     SerialNo            nvarchar(50) NULL,
     Session             nvarchar(20) NULL,
-    SPCommAmt           decimal(18,2) NULL,
-    SPCommPer           decimal(18,2) NULL,
+    SPCommAmt           nvarchar(50) NULL,  -- the grid's text, as the bill is held: a free line has ''
+    SPCommPer           nvarchar(50) NULL,
     ST                  nvarchar(50) NULL,
     ST_Value            decimal(18,2) NULL,
     SubTotal            decimal(18,2) NULL,

@@ -62,6 +62,7 @@ CREATE PROCEDURE BILLRECORD
     @Reason nvarchar(500) = NULL
 AS
 BEGIN
+    SELECT @SPCommPer = NULLIF(@SPCommPer, ''), @SPCommAmt = NULLIF(@SPCommAmt, '')  -- a free line's '': no commission, NULL
     -- BILLINSERT: one bill line. TBILLDELETE: the lines of a bill being modified are deleted before
     -- they are written again with BILLUPDATE, which updates the line (S_No) or adds it when it is gone.
     IF @Action = 'BILLINSERT'

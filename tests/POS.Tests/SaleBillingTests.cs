@@ -351,6 +351,47 @@ namespace POS.Tests
         }
 
         [Fact]
+        public void SchemeItemAddsItsFreeLineWhichIsHeldRecalledAndSaved()
+        {
+            Run(() =>
+            {
+                Login login = Start("PBF1", "PBF2");
+                Db.Execute(Con, "update APOS_PurchaseMaster set Free_Qty=20 where Item_Code='PBF2'");
+                Db.Insert(Con, "AUTO_CHECKDISC", "DiscCode", "PBSCH", "DiscType", "ItemFixed", "POS_Code", "POS1", "Firm", Company.Firm, "Active", "Active", "FrmDate", DateTime.Today.AddDays(-1), "ToDate", DateTime.Today.AddDays(2),
+                    "FrmTime", "00:00:00", "ToTime", "23:59:59", "Discday", "sunday,monday,tuesday,wednesday,thursday,friday,saturday");
+                Db.Insert(Con, "APOS_Discount_Master", "Code", "PBF1", "Discount_Code", "PBSCH", "POS_Code", "POS1", "Firm", Company.Firm, "Discount", 0, "Billed", 2, "Free_Qty", 1, "Free_Item", "PBF2");
+                try
+                {
+                    POSBilling form = Open(login);
+                    Ui.Call(form, "DISCCHECK"); // the day's scheme is read for the POS that the window opens with, which may be another test's
+                    Add(form, "PBF1", 2);
+                    Assert.Equal(new[] { "PBF2", "1", "0.00", "Free", "PBF1" }, new[] { "Item_Code", "Item_Qty", "Item_Rate", "Item_Type", "Free_With" }.Select(c => Cell(form, 1, c)));
+                    Add(form, "PBF1", 2);
+                    Assert.Equal(new[] { "4", "2" }, new[] { 0, 1 }.Select(r => Cell(form, r, "Item_Qty")));
+                    Ui.Find<Button>(form, "btnHOLDBILL").PerformClick();
+                    Assert.Empty(Ui.Messages);
+                    DataRow held = Db.Query(Con, "select Bill_No,Quantity,Item_Rate,Type,Free_With from AUTO_SAVEITEM where Item_Code='PBF2'").Rows[0];
+                    Assert.Equal(new object[] { 2m, 0m, "Free", "PBF1" }, held.ItemArray.Skip(1));
+                    Ui.Find<Button>(form, "btnRECALLBILL").PerformClick();
+                    Form list = form.OwnedForms.OfType<HOLDBILL>().Single();
+                    Ui.Pump(50);
+                    DataGridView holds = Ui.Find<DataGridView>(list, "dgvHOLD");
+                    holds.CurrentCell = holds.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["Bill_No"].Value.ToString() == held["Bill_No"].ToString()).Cells[0];
+                    Ui.Call(list, "SELECTROW");
+                    Assert.Equal(new[] { "PBF1 4.000", "PBF2 2.000" }, form.dgvBILL.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Item_Code"].FormattedValue + " " + r.Cells["Item_Qty"].FormattedValue));
+                    string bill = Save(form);
+                    DataTable free = Db.Query(Con, "select Quantity,Item_Rate,NetAmount,Type,SPCommAmt from APOS_Billing where Bill_No=@B and Item_Code='PBF2'", "@B", bill);
+                    Assert.Equal(new object[] { 2m, 0m, 0m, "Free", DBNull.Value }, free.Rows[0].ItemArray);
+                }
+                finally
+                {
+                    Db.Execute(Con, "delete from AUTO_CHECKDISC where DiscCode='PBSCH'");
+                    Db.Execute(Con, "delete from APOS_Discount_Master where Discount_Code='PBSCH'");
+                }
+            });
+        }
+
+        [Fact]
         public void SavedBillIsFoundShownAndReprintedAndTheSaleReportListsIt()
         {
             Run(() =>
