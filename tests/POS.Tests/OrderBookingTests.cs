@@ -297,7 +297,7 @@ namespace POS.Tests
         }
 
         [Fact]
-        public void PosBillingLoadsAPendingOrderAndAnItemAlreadyOnItAddsToItsLine()
+        public void PosBillingLoadsAPendingOrderWhereAnItemOnItAddsToItsLineAndASchemeItemGivesItsFreeLine()
         {
             Run("OB9", login =>
             {
@@ -312,12 +312,18 @@ namespace POS.Tests
                 Db.Insert(Con, "LOCAL_DB", "mnameldb", Environment.MachineName, "ServerId", "1", "ServerNameldb", b.DataSource, "dbnameldb", b.InitialCatalog, "uidldb", b.UserID, "pwdldb", POS.Class.EDLConn.Encrypt(b.Password));
                 Db.Insert(Con, "APOS_Series_Master", "OrderBill", "B-Bill", "Series_No", "OB9B/", "Current_No", "OB9B/1", "POS_Code", "OBP", "SBS", "N", "Type", "0",
                     "Manual", "N", "Session", Company.Session, "Firm", Company.Firm);
+                // The scheme: buy 2 OB-B, get 1 OB-T free (from OB-T's free stock at OBL).
+                Db.Execute(Con, "update APOS_PurchaseMaster set Free_Qty=20 where Item_Code='OB-T' and Location='OBL'");
+                Db.Insert(Con, "AUTO_CHECKDISC", "DiscCode", "OBSCH", "DiscType", "ItemFixed", "POS_Code", "OBP", "Firm", Company.Firm, "Active", "Active", "FrmDate", DateTime.Today.AddDays(-1), "ToDate", DateTime.Today.AddDays(2),
+                    "FrmTime", "00:00:00", "ToTime", "23:59:59", "Discday", "sunday,monday,tuesday,wednesday,thursday,friday,saturday");
+                Db.Insert(Con, "APOS_Discount_Master", "Code", "OB-B", "Discount_Code", "OBSCH", "POS_Code", "OBP", "Firm", Company.Firm, "Discount", 0, "Billed", 2, "Free_Qty", 1, "Free_Item", "OB-T");
                 try
                 {
                     Company.Open(login, "Billing", "POS Billing");
                     POSBilling bill = login.MdiChildren.OfType<POSBilling>().Last();
                     ComboBox pos = Ui.Find<ComboBox>(bill, "cmbPOS");
                     pos.SelectedIndex = pos.FindStringExact("OBP");
+                    Ui.Call(bill, "DISCCHECK"); // the day's scheme is read for the till that the window opens with
                     Ui.Find<ComboBox>(bill, "cmbOType").Text = "O-Order";
                     Form pending = bill.OwnedForms.OfType<OrderBookingNo>().Single();
                     Ui.Pump(50);
@@ -327,19 +333,33 @@ namespace POS.Tests
                     Assert.Equal(new[] { "OB-A", "OB-B" }, bill.dgvBILL.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Item_Code"].FormattedValue.ToString()));
                     Assert.Equal("350.00", bill.txtNAmount.Text);
                     Ui.Messages.Clear();
-                    bill.txtCode.Text = "OB-A";
-                    Ui.Call(bill, "txtCode_Leave", bill, EventArgs.Empty);
-                    bill.numericUpDown1.Value = 1;
-                    Ui.Find<TextBox>(bill, "txtDisc").Text = "0";
-                    bill.btnADDITEM.PerformClick();
+                    Action<string, int> add = (code, qty) =>
+                    {
+                        bill.txtCode.Text = code;
+                        Ui.Call(bill, "txtCode_Leave", bill, EventArgs.Empty);
+                        bill.numericUpDown1.Value = qty;
+                        Ui.Find<TextBox>(bill, "txtDisc").Text = "0";
+                        bill.btnADDITEM.PerformClick();
+                    };
+                    Func<int, string[], string[]> cells = (row, columns) => columns.Select(c => bill.dgvBILL.Rows[row].Cells[c].FormattedValue.ToString()).ToArray();
+                    add("OB-A", 1);
                     Assert.Empty(Ui.Messages);
                     Assert.Equal(2, bill.dgvBILL.Rows.Count);
-                    Assert.Equal(new[] { "OB-A", "3", "300.00" }, new[] { "Item_Code", "Item_Qty", "NetAmount" }.Select(c => bill.dgvBILL.Rows[0].Cells[c].FormattedValue.ToString()));
+                    Assert.Equal(new[] { "OB-A", "3", "300.00" }, cells(0, new[] { "Item_Code", "Item_Qty", "NetAmount" }));
                     Assert.Equal("450.00", bill.txtNAmount.Text);
+                    add("OB-B", 1);
+                    Assert.Equal(new[] { "OB-T", "2", "Free", "OB-B" }, cells(2, new[] { "Item_Code", "Item_Qty", "Item_Type", "Free_With" }));
+                    add("OB-B", 2);
+                    Assert.Empty(Ui.Messages);
+                    Assert.Equal(new[] { "3", "6", "3" }, Enumerable.Range(0, 3).Select(r => cells(r, new[] { "Item_Qty" })[0]));
+                    Assert.Equal("600.00", bill.txtNAmount.Text);
                 }
                 finally
                 {
                     Db.Execute(Con, "delete from LOCAL_DB");
+                    Db.Execute(Con, "delete from AUTO_CHECKDISC where DiscCode='OBSCH'");
+                    Db.Execute(Con, "delete from APOS_Discount_Master where Discount_Code='OBSCH'");
+                    Db.Execute(Con, "update APOS_PurchaseMaster set Free_Qty=0 where Item_Code='OB-T' and Location='OBL'");
                 }
             });
         }

@@ -385,9 +385,12 @@ namespace POS.Tests
                     holds.CurrentCell = holds.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["Bill_No"].Value.ToString() == held["Bill_No"].ToString()).Cells[0];
                     Ui.Call(list, "SELECTROW");
                     Assert.Equal(new[] { "PBF1 4.000", "PBF2 2.000" }, form.dgvBILL.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Item_Code"].FormattedValue + " " + r.Cells["Item_Qty"].FormattedValue));
+                    Assert.Equal("PBF1", Cell(form, 1, "Free_With"));
+                    Add(form, "PBF1", 2);
+                    Assert.Equal(new[] { "6", "3" }, new[] { 0, 1 }.Select(r => Cell(form, r, "Item_Qty")));
                     string bill = Save(form);
                     DataTable free = Db.Query(Con, "select Quantity,Item_Rate,NetAmount,Type,SPCommAmt from APOS_Billing where Bill_No=@B and Item_Code='PBF2'", "@B", bill);
-                    Assert.Equal(new object[] { 2m, 0m, 0m, "Free", DBNull.Value }, free.Rows[0].ItemArray);
+                    Assert.Equal(new object[] { 3m, 0m, 0m, "Free", DBNull.Value }, free.Rows[0].ItemArray);
                 }
                 finally
                 {
