@@ -579,9 +579,10 @@ CREATE PROCEDURE SP_TRADINGACCOUNT
     @Session nvarchar(50)
 AS
 BEGIN
-    -- The trading account of the period: purchases and sale returns on the debit side, sales on the
-    -- credit side (cancelled documents left out), and the gross profit or loss that balances them.
-    DECLARE @Sales decimal(18,2), @Returns decimal(18,2), @Purchases decimal(18,2), @Gross decimal(18,2)
+    -- The trading account of the period: purchases, sale returns and the direct expenses by day book head
+    -- on the debit side, sales on the credit side (cancelled documents left out; the day book heads chosen
+    -- as SP_PROFITLOSS chooses them), and the gross profit or loss that balances them.
+    DECLARE @Sales decimal(18,2), @Returns decimal(18,2), @Purchases decimal(18,2), @Direct decimal(18,2), @Gross decimal(18,2)
     SELECT @Sales = SUM(ISNULL(Amount, 0)) FROM APOS_BillPrint
         WHERE Date >= @FromDate AND Date < DATEADD(dd, 1, @ToDate) AND ISNULL(Bill_Status, '') <> 'Cancelled' AND Session = @Session AND Firm = @Firm
     SELECT @Returns = SUM(ISNULL(Amount, 0)) FROM APOS_CreditPrint
@@ -591,16 +592,24 @@ BEGIN
     SET @Sales = ISNULL(@Sales, 0)
     SET @Returns = ISNULL(@Returns, 0)
     SET @Purchases = ISNULL(@Purchases, 0)
-    SET @Gross = @Sales - @Returns - @Purchases
     CREATE TABLE #T (N int, Particulars nvarchar(100), Debit decimal(18,2), Credit decimal(18,2))
+    INSERT INTO #T (N, Particulars, Debit, Credit)
+        SELECT 3, APOS_DayBook_Management.DayBook_Head, SUM(ISNULL(APOS_DayBook_Management.Amount, 0)), NULL
+        FROM APOS_DayBook_Management INNER JOIN APOS_DayBook_Master ON APOS_DayBook_Management.DayBook_Head = APOS_DayBook_Master.DBHead
+        WHERE ISNULL(Status, '') NOT IN ('Cancelled', 'Finished') AND ISNULL(Settlement_Mode, '') <> 'Credit'
+            AND Date >= @FromDate AND Date < DATEADD(dd, 1, @ToDate) AND Session = @Session AND Firm = @Firm
+            AND APOS_DayBook_Master.DBType IN ('Direct Expense', 'Direct Expenses')
+        GROUP BY APOS_DayBook_Management.DayBook_Head
+    SELECT @Direct = SUM(Debit) FROM #T
+    SET @Gross = @Sales - @Returns - @Purchases - ISNULL(@Direct, 0)
     INSERT INTO #T (N, Particulars, Debit, Credit) VALUES (1, 'Purchases', @Purchases, NULL)
     INSERT INTO #T (N, Particulars, Debit, Credit) VALUES (2, 'Sales Return', @Returns, NULL)
-    INSERT INTO #T (N, Particulars, Debit, Credit) VALUES (3, 'Sales', NULL, @Sales)
+    INSERT INTO #T (N, Particulars, Debit, Credit) VALUES (4, 'Sales', NULL, @Sales)
     IF @Gross >= 0
-        INSERT INTO #T (N, Particulars, Debit, Credit) VALUES (4, 'Gross Profit', @Gross, NULL)
+        INSERT INTO #T (N, Particulars, Debit, Credit) VALUES (5, 'Gross Profit', @Gross, NULL)
     ELSE
-        INSERT INTO #T (N, Particulars, Debit, Credit) VALUES (4, 'Gross Loss', NULL, 0 - @Gross)
-    SELECT Particulars, Debit, Credit FROM #T ORDER BY N
+        INSERT INTO #T (N, Particulars, Debit, Credit) VALUES (5, 'Gross Loss', NULL, 0 - @Gross)
+    SELECT Particulars, Debit, Credit FROM #T ORDER BY N, Particulars
 END
 GO
 

@@ -217,10 +217,25 @@ namespace POS.Tests
         {
             Run(login =>
             {
+                // Direct expenses of both types (Cartage 80 of May, Freight 30 of June); the cancelled Freight entry is left out.
+                Row("APOS_DayBook_Master", "DBHead", "Freight", "DBType", "Direct Expenses");
+                foreach (var d in new[] { new object[] { "Saved", 30m }, new object[] { "Cancelled", 1000m } })
+                {
+                    Row("APOS_DayBook_Management", "DayBook_Head", "Freight", "DayBook_Type", "Payment", "Amount", d[1], "Date", June, "Status", d[0], "Settlement_Mode", "Cash", "Session", Company.Session);
+                }
+                // The gross that the Profit & Loss Account window carries for the same year.
+                Company.Open(login, "Reports", "Profit & Loss Account");
+                Ui.Find<Button>(login.OwnedForms.Last(), "btnSHOW").PerformClick();
+                DataGridViewRow g = Ui.Find<DataGridView>(login.OwnedForms.Last(), "dgvPLACCOUNT").Rows.Cast<DataGridViewRow>().First(r => r.Cells[0].Value is "Gross Loss" || r.Cells[2].Value is "Gross Profit");
+                decimal plGross = g.Cells[2].Value is "Gross Profit" ? Convert.ToDecimal(g.Cells[3].Value) : -Convert.ToDecimal(g.Cells[1].Value);
                 using (XLWorkbook wb = Sheet(login, "Trading Account", "dgvTRADINGACCOUNT", out DataGridView grid))
                 {
-                    DataGridViewRow sales = grid.Rows.Cast<DataGridViewRow>().Single(r => "Sales".Equals(r.Cells["Particulars"].Value));
-                    Assert.True(Convert.ToDecimal(sales.Cells["Credit"].Value) >= 310m);
+                    Dictionary<string, DataGridViewRow> rows = grid.Rows.Cast<DataGridViewRow>().Where(r => r.Cells["Particulars"].Value is string).ToDictionary(r => (string)r.Cells["Particulars"].Value);
+                    Func<string, string, decimal> amt = (p, c) => Convert.ToDecimal(rows[p].Cells[c].Value);
+                    Assert.True(amt("Sales", "Credit") >= 310m);
+                    Assert.True(amt("Cartage", "Debit") == 80m && amt("Freight", "Debit") == 30m && !rows.ContainsKey("Rent"));
+                    Assert.Equal(plGross, rows.ContainsKey("Gross Profit") ? amt("Gross Profit", "Debit") : -amt("Gross Loss", "Credit"));
+                    Assert.Equal(amt("Sales", "Credit") - amt("Sales Return", "Debit") - amt("Purchases", "Debit") - 110m, plGross);
                     Assert.Contains(wb.Worksheet(1).CellsUsed(), c => c.GetString() == "Sales");
                 }
             });
