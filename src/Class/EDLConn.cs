@@ -1,60 +1,24 @@
-using System;
-using System.IO;
-using System.Security.Cryptography;
 using System.Text;
 
 namespace POS.Class
 {
     /// <summary>
-    /// Keeps the item database password of LOCAL_DB (pwdldb) as AES text (Base64), with a key built
-    /// into the class. An empty password stays empty.
+    /// Keeps the item database password of LOCAL_DB (pwdldb) as AES text (Base64), as EDPassword
+    /// does, with a key of its own. An empty password stays empty.
     /// </summary>
     public static class EDLConn
     {
         static readonly byte[] salt = Encoding.UTF8.GetBytes("POS.LocalDb.Password");
         const string phrase = "POS-EDLConn-Key";
 
-        static Aes Create()
-        {
-            Aes aes = Aes.Create();
-            using (Rfc2898DeriveBytes kdf = new Rfc2898DeriveBytes(phrase, salt, 1000))
-            {
-                aes.Key = kdf.GetBytes(32);
-                aes.IV = kdf.GetBytes(16);
-            }
-            return aes;
-        }
-
         public static string Encrypt(string text)
         {
-            if (string.IsNullOrEmpty(text))
-                return "";
-            using (Aes aes = Create())
-            using (MemoryStream ms = new MemoryStream())
-            {
-                using (CryptoStream cs = new CryptoStream(ms, aes.CreateEncryptor(), CryptoStreamMode.Write))
-                {
-                    byte[] plain = Encoding.UTF8.GetBytes(text);
-                    cs.Write(plain, 0, plain.Length);
-                }
-                return Convert.ToBase64String(ms.ToArray());
-            }
+            return EDPassword.Encrypt(text, phrase, salt);
         }
 
         public static string Decrypt(string text)
         {
-            if (string.IsNullOrEmpty(text))
-                return "";
-            using (Aes aes = Create())
-            using (MemoryStream ms = new MemoryStream())
-            {
-                using (CryptoStream cs = new CryptoStream(ms, aes.CreateDecryptor(), CryptoStreamMode.Write))
-                {
-                    byte[] cipher = Convert.FromBase64String(text);
-                    cs.Write(cipher, 0, cipher.Length);
-                }
-                return Encoding.UTF8.GetString(ms.ToArray());
-            }
+            return EDPassword.Decrypt(text, phrase, salt);
         }
     }
 }

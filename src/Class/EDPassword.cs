@@ -7,14 +7,25 @@ namespace POS.Class
 {
     /// <summary>
     /// Keeps the e-invoice password in AUTO_ConfigEInvoice as AES text (Base64), with a key built
-    /// into the class. An empty password stays empty.
+    /// into the class. An empty password stays empty. EDLConn and EDMPassword keep their passwords the
+    /// same way, each with its own key.
     /// </summary>
     public static class EDPassword
     {
         static readonly byte[] salt = Encoding.UTF8.GetBytes("POS.EInvoice.Password");
         const string phrase = "POS-EDPassword-Key";
 
-        static Aes Create()
+        public static string Encrypt(string text)
+        {
+            return Encrypt(text, phrase, salt);
+        }
+
+        public static string Decrypt(string text)
+        {
+            return Decrypt(text, phrase, salt);
+        }
+
+        static Aes Create(string phrase, byte[] salt)
         {
             Aes aes = Aes.Create();
             using (Rfc2898DeriveBytes kdf = new Rfc2898DeriveBytes(phrase, salt, 1000))
@@ -25,11 +36,11 @@ namespace POS.Class
             return aes;
         }
 
-        public static string Encrypt(string text)
+        internal static string Encrypt(string text, string phrase, byte[] salt)
         {
             if (string.IsNullOrEmpty(text))
                 return "";
-            using (Aes aes = Create())
+            using (Aes aes = Create(phrase, salt))
             using (MemoryStream ms = new MemoryStream())
             {
                 using (CryptoStream cs = new CryptoStream(ms, aes.CreateEncryptor(), CryptoStreamMode.Write))
@@ -41,11 +52,11 @@ namespace POS.Class
             }
         }
 
-        public static string Decrypt(string text)
+        internal static string Decrypt(string text, string phrase, byte[] salt)
         {
             if (string.IsNullOrEmpty(text))
                 return "";
-            using (Aes aes = Create())
+            using (Aes aes = Create(phrase, salt))
             using (MemoryStream ms = new MemoryStream())
             {
                 using (CryptoStream cs = new CryptoStream(ms, aes.CreateDecryptor(), CryptoStreamMode.Write))
