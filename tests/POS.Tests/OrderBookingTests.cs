@@ -333,23 +333,15 @@ namespace POS.Tests
                     Assert.Equal(new[] { "OB-A", "OB-B" }, bill.dgvBILL.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Item_Code"].FormattedValue.ToString()));
                     Assert.Equal("350.00", bill.txtNAmount.Text);
                     Ui.Messages.Clear();
-                    Action<string, int> add = (code, qty) =>
-                    {
-                        bill.txtCode.Text = code;
-                        Ui.Call(bill, "txtCode_Leave", bill, EventArgs.Empty);
-                        bill.numericUpDown1.Value = qty;
-                        Ui.Find<TextBox>(bill, "txtDisc").Text = "0";
-                        bill.btnADDITEM.PerformClick();
-                    };
-                    Func<int, string[], string[]> cells = (row, columns) => columns.Select(c => bill.dgvBILL.Rows[row].Cells[c].FormattedValue.ToString()).ToArray();
-                    add("OB-A", 1);
+                    Func<int, string[], string[]> cells = (row, columns) => columns.Select(c => SaleBillingTests.Cell(bill, row, c)).ToArray();
+                    SaleBillingTests.Add(bill, "OB-A", 1);
                     Assert.Empty(Ui.Messages);
                     Assert.Equal(2, bill.dgvBILL.Rows.Count);
                     Assert.Equal(new[] { "OB-A", "3", "300.00" }, cells(0, new[] { "Item_Code", "Item_Qty", "NetAmount" }));
                     Assert.Equal("450.00", bill.txtNAmount.Text);
-                    add("OB-B", 1);
+                    SaleBillingTests.Add(bill, "OB-B", 1);
                     Assert.Equal(new[] { "OB-T", "2", "Free", "OB-B" }, cells(2, new[] { "Item_Code", "Item_Qty", "Item_Type", "Free_With" }));
-                    add("OB-B", 2);
+                    SaleBillingTests.Add(bill, "OB-B", 2);
                     Assert.Empty(Ui.Messages);
                     Assert.Equal(new[] { "3", "6", "3" }, Enumerable.Range(0, 3).Select(r => cells(r, new[] { "Item_Qty" })[0]));
                     Assert.Equal("600.00", bill.txtNAmount.Text);

@@ -92,7 +92,7 @@ namespace POS.Tests
         }
 
         /// <summary>Types a code, name or barcode, leaves the box, gives the quantity (and discount) and presses Add.</summary>
-        static void Add(POSBilling form, string code, int qty, string disc = "0")
+        internal static void Add(POSBilling form, string code, int qty, string disc = "0")
         {
             form.txtCode.Text = code;
             Ui.Call(form, "txtCode_Leave", form, EventArgs.Empty);
@@ -101,7 +101,7 @@ namespace POS.Tests
             form.btnADDITEM.PerformClick();
         }
 
-        static string Cell(POSBilling form, int row, string column) => form.dgvBILL.Rows[row].Cells[column].FormattedValue.ToString();
+        internal static string Cell(POSBilling form, int row, string column) => form.dgvBILL.Rows[row].Cells[column].FormattedValue.ToString();
 
         static string Text(Form form, string name) => Ui.Find<Control>(form, name).Text;
 
