@@ -1303,6 +1303,7 @@ namespace POS
 						dataRow["Tax_Code"] = this.taxcode;
 						dataRow["Type"] = "Billed";
 						dataRow["NonTax_Amt"] = Math.Round(this.nontax, 2, MidpointRounding.ToEven);
+						dataRow["Round_Value"] = this.getroundValue;
 						dataRow["Item_Rate"] = this.itemrateget;
 						if (this.taxon == "On Tax")
 						{
@@ -1519,6 +1520,7 @@ namespace POS
 									dataRow["Type"] = "Free";
 									dataRow["Free_With"] = this.txtCode.Text.Trim();
 									dataRow["NonTax_Amt"] = "0.00";
+									dataRow["Round_Value"] = "0.00";
 									dataRow["Item_Rate"] = "0.00";
 									dataRow["ST"] = "NT";
 									dataRow["ST_Value"] = "0.00";
@@ -2317,6 +2319,7 @@ namespace POS
 										dataRow["Type"] = "Free";
 										dataRow["Free_With"] = this.txtCode.Text.Trim();
 										dataRow["NonTax_Amt"] = "0.00";
+										dataRow["Round_Value"] = "0.00";
 										dataRow["Item_Rate"] = "0.00";
 										dataRow["ST"] = "NT";
 										dataRow["ST_Value"] = "0.00";

@@ -115,6 +115,22 @@ namespace POS.Tests
             return bill;
         }
 
+        /// <summary>Recall: picks the held bill in the list of held bills.</summary>
+        static void Recall(POSBilling form, string hold)
+        {
+            Ui.Find<Button>(form, "btnRECALLBILL").PerformClick();
+            Form list = form.OwnedForms.OfType<HOLDBILL>().Last();
+            Ui.Pump(50);
+            DataGridView held = Ui.Find<DataGridView>(list, "dgvHOLD");
+            held.CurrentCell = held.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["Bill_No"].Value.ToString() == hold).Cells[0];
+            Ui.Call(list, "SELECTROW");
+        }
+
+        /// <summary>The held bill's lines as stored: code, quantity, type and the item a free line comes with.</summary>
+        static string[] Held(string hold) => Db.Query(Con, "select Item_Code,Quantity,Type,Free_With from AUTO_SAVEITEM where Bill_No=@H order by cast(S_No as int)", "@H", hold).Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)).ToArray();
+
+        static string[] Lines(POSBilling form) => form.dgvBILL.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Item_Code"].FormattedValue + " " + r.Cells["Item_Qty"].FormattedValue).ToArray();
+
         static DataRow Header(string bill) => Db.Query(Con, "select * from APOS_BillPrint where Bill_No=@B and POS_Code='POS1'", "@B", bill).Rows[0];
 
         [Fact]
@@ -332,12 +348,7 @@ namespace POS.Tests
                 Ui.Find<Button>(form, "btnHOLDBILL").PerformClick();
                 Assert.Equal(0, form.dgvBILL.Rows.Count);
                 string hold = Db.Query(Con, "select Bill_No from AUTO_SAVEITEM where Item_Code='PBH2'").Rows[0][0].ToString();
-                Ui.Find<Button>(form, "btnRECALLBILL").PerformClick();
-                Form list = form.OwnedForms.OfType<HOLDBILL>().Single();
-                Ui.Pump(50);
-                DataGridView held = Ui.Find<DataGridView>(list, "dgvHOLD");
-                held.CurrentCell = held.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["Bill_No"].Value.ToString() == hold).Cells[0];
-                Ui.Call(list, "SELECTROW");
+                Recall(form, hold);
                 Assert.Equal(new[] { "PBH1", "PBH2" }, form.dgvBILL.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Item_Code"].FormattedValue.ToString()));
                 Assert.Equal("47.00", form.txtNAmount.Text);
                 Add(form, "PBH3", 2);
@@ -348,6 +359,12 @@ namespace POS.Tests
                 Assert.Empty(Ui.Messages);
                 Assert.Equal(3, form.dgvBILL.Rows.Count);
                 Assert.Equal(new[] { "PBH1", "3", "35.40" }, new[] { "Item_Code", "Item_Qty", "NetAmount" }.Select(c => Cell(form, 0, c)));
+                Assert.Equal("94.00", form.txtNAmount.Text);
+                Ui.Find<Button>(form, "btnHOLDBILL").PerformClick(); // held again, with the added line
+                Assert.Empty(Ui.Messages);
+                Assert.Equal(new[] { "PBH1 3.000 Billed ", "PBH2 3.000 Billed ", "PBH3 2.000 Billed " }, Held(hold));
+                Recall(form, hold);
+                Assert.Equal(new[] { "PBH1 3.000", "PBH2 3.000", "PBH3 2.000" }, Lines(form));
                 Assert.Equal("94.00", form.txtNAmount.Text);
                 string bill = Save(form);
                 Assert.Equal(94m, Header(bill)["Amount"]);
@@ -361,11 +378,14 @@ namespace POS.Tests
         {
             Run(() =>
             {
-                Login login = Start("PBF1", "PBF2");
-                Db.Execute(Con, "update APOS_PurchaseMaster set Free_Qty=20 where Item_Code='PBF2'");
+                Login login = Start("PBF1", "PBF2", "PBF3", "PBF4", "PBF5", "PBF6");
+                Db.Execute(Con, "update APOS_PurchaseMaster set Free_Qty=20 where Item_Code in ('PBF2','PBF4','PBF6')");
                 Db.Insert(Con, "AUTO_CHECKDISC", "DiscCode", "PBSCH", "DiscType", "ItemFixed", "POS_Code", "POS1", "Firm", Company.Firm, "Active", "Active", "FrmDate", DateTime.Today.AddDays(-1), "ToDate", DateTime.Today.AddDays(2),
                     "FrmTime", "00:00:00", "ToTime", "23:59:59", "Discday", "sunday,monday,tuesday,wednesday,thursday,friday,saturday");
-                Db.Insert(Con, "APOS_Discount_Master", "Code", "PBF1", "Discount_Code", "PBSCH", "POS_Code", "POS1", "Firm", Company.Firm, "Discount", 0, "Billed", 2, "Free_Qty", 1, "Free_Item", "PBF2");
+                for (int i = 1; i <= 5; i += 2) // PBF1, PBF3 and PBF5: two bring one of the next item free
+                {
+                    Db.Insert(Con, "APOS_Discount_Master", "Code", "PBF" + i, "Discount_Code", "PBSCH", "POS_Code", "POS1", "Firm", Company.Firm, "Discount", 0, "Billed", 2, "Free_Qty", 1, "Free_Item", "PBF" + (i + 1));
+                }
                 try
                 {
                     POSBilling form = Open(login);
@@ -378,18 +398,25 @@ namespace POS.Tests
                     Assert.Empty(Ui.Messages);
                     DataRow held = Db.Query(Con, "select Bill_No,Quantity,Item_Rate,Type,Free_With from AUTO_SAVEITEM where Item_Code='PBF2'").Rows[0];
                     Assert.Equal(new object[] { 2m, 0m, "Free", "PBF1" }, held.ItemArray.Skip(1));
-                    Ui.Find<Button>(form, "btnRECALLBILL").PerformClick();
-                    Form list = form.OwnedForms.OfType<HOLDBILL>().Single();
-                    Ui.Pump(50);
-                    DataGridView holds = Ui.Find<DataGridView>(list, "dgvHOLD");
-                    holds.CurrentCell = holds.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["Bill_No"].Value.ToString() == held["Bill_No"].ToString()).Cells[0];
-                    Ui.Call(list, "SELECTROW");
-                    Assert.Equal(new[] { "PBF1 4.000", "PBF2 2.000" }, form.dgvBILL.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Item_Code"].FormattedValue + " " + r.Cells["Item_Qty"].FormattedValue));
+                    string hold = held["Bill_No"].ToString();
+                    Recall(form, hold);
+                    Assert.Equal(new[] { "PBF1 4.000", "PBF2 2.000" }, Lines(form));
                     Assert.Equal("PBF1", Cell(form, 1, "Free_With"));
                     Add(form, "PBF1", 2);
                     Assert.Equal(new[] { "6", "3" }, new[] { 0, 1 }.Select(r => Cell(form, r, "Item_Qty")));
+                    Add(form, "PBF3", 1); // a new line, whose free line comes when more of it is added
+                    Add(form, "PBF3", 1);
+                    Add(form, "PBF5", 2); // a new line with its free line
+                    Assert.Equal("118.00", form.txtNAmount.Text);
+                    Ui.Find<Button>(form, "btnHOLDBILL").PerformClick();
+                    Assert.Empty(Ui.Messages);
+                    string[] lines = { "PBF1 6.000 Billed ", "PBF2 3.000 Free PBF1", "PBF3 2.000 Billed ", "PBF4 1.000 Free PBF3", "PBF5 2.000 Billed ", "PBF6 1.000 Free PBF5" };
+                    Assert.Equal(lines, Held(hold));
+                    Recall(form, hold);
+                    Assert.Equal(lines.Select(l => string.Join(" ", l.Split(' ').Take(2))), Lines(form));
+                    Assert.Equal("118.00", form.txtNAmount.Text);
                     string bill = Save(form);
-                    DataTable free = Db.Query(Con, "select Quantity,Item_Rate,NetAmount,Type,SPCommAmt from APOS_Billing where Bill_No=@B and Item_Code='PBF2'", "@B", bill);
+                    DataTable free = Db.Query(Con, "select Quantity,Item_Rate,NetAmount,Type,SPCommAmt from APOS_Billing where Bill_No=@B and Item_Code='PBF2' and FreeWith='PBF1'", "@B", bill);
                     Assert.Equal(new object[] { 3m, 0m, 0m, "Free", DBNull.Value }, free.Rows[0].ItemArray);
                 }
                 finally
