@@ -845,6 +845,7 @@ namespace POS
 									dr["MUOM"] = fuom;
 									dr["UC"] = "0";
 									dr["UnitType"] = "MU";
+									dt.Rows.Add(dr);
 								}
 								else
 								{
@@ -1324,13 +1325,14 @@ namespace POS
 											dr["SPCommPer"] = "";
 											dr["SPCommAmt"] = "";
 											dr["Pur_Cost"] = "0.00";
-											dr["APur_Cost"] = "";
+											dr["APur_Cost"] = "0.00";
 											dr["IBSuppCode"] = "";
 											dr["Pur_GST"] = "NT";
 											dr["SUOM"] = fuom;
 											dr["MUOM"] = fuom;
 											dr["UC"] = "0";
 											dr["UnitType"] = "MU";
+											(dgvBILL.DataSource as DataTable).Rows.Add(dr);
 										}
 										else
 										{

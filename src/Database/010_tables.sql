@@ -259,8 +259,8 @@ CREATE TABLE dbo.APOS_Billing (
     SerialNo            nvarchar(50) NULL,
     Session             nvarchar(20) NULL,
     Sett_Type           nvarchar(50) NULL,
-    SPCommAmt           decimal(18,2) NULL,
-    SPCommPer           decimal(18,2) NULL,
+    SPCommAmt           nvarchar(50) NULL,  -- the grid's text, as Bill Modify's table takes it: a free line has ''
+    SPCommPer           nvarchar(50) NULL,
     ST                  nvarchar(50) NULL,
     ST_Value            decimal(18,2) NULL,
     SubTotal            decimal(18,2) NULL,

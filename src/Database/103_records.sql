@@ -62,7 +62,7 @@ CREATE PROCEDURE BILLRECORD
     @Reason nvarchar(500) = NULL
 AS
 BEGIN
-    SELECT @SPCommPer = NULLIF(@SPCommPer, ''), @SPCommAmt = NULLIF(@SPCommAmt, '')  -- a free line's '': no commission, NULL
+    SELECT @SPCommPer = NULLIF(@SPCommPer, ''), @SPCommAmt = NULLIF(@SPCommAmt, ''), @TRDDISCPER = NULLIF(@TRDDISCPER, ''), @TRDDISCAMT = NULLIF(@TRDDISCAMT, ''), @PDISCPER = NULLIF(@PDISCPER, ''), @PDISCAMT = NULLIF(@PDISCAMT, ''), @COUDISCPER = NULLIF(@COUDISCPER, ''), @COUDISCAMT = NULLIF(@COUDISCAMT, '')  -- a free line's '' commission, a new line's '' discounts: NULL
     -- BILLINSERT: one bill line. TBILLDELETE: the lines of a bill being modified are deleted before
     -- they are written again with BILLUPDATE, which updates the line (S_No) or adds it when it is gone.
     IF @Action = 'BILLINSERT'

@@ -48,7 +48,7 @@ namespace POS.Tests
                 Db.Insert(con, "APOS_Settlement_Master", "Settlement_Code", "C", "Settlement_Mode", "C - CASH PAYMENT");
                 Db.Insert(con, "APOS_Customer", "Cust_Code", "BC1", "Title", "Mr", "Cust_Name", "Mohan", "Cust_StateType", "INTRA", "Cust_MobileNo", "9811111111", "DueDays", 0, "Value", 0m, "Point", 0m);
                 Db.Insert(con, "APOS_Customer", "Cust_Code", "BC2", "Title", "Ms", "Cust_Name", "Leela", "Cust_StateType", "INTRA", "Cust_Identifier", "CARD2", "AD", "1", "DueDays", 0, "Value", 0m, "Point", 50m);
-                foreach (var item in new[] { new object[] { "BI1", "Steel Glass", 100m, "GST18" }, new object[] { "BI2", "Cotton Towel", 50m, "NT" } })
+                foreach (var item in new[] { new object[] { "BI1", "Steel Glass", 100m, "GST18" }, new object[] { "BI2", "Cotton Towel", 50m, "NT" }, new object[] { "BI3", "Clay Pot", 30m, "NT" } })
                 {
                     Ins(con, "APOS_Item_Master", "Item_Code", item[0], "Description", item[1], "Rate", item[2], "Tax", item[3], "Active", "Y", "POS_Code", Pos, "UOM", "PCS", "Purchase_Tax", "NT");
                     Ins(con, "APOS_PurchaseMaster", "Item_Code", item[0], "Item_Description", item[1], "Location", Loc, "QOH", 100m, "FQOH", 0m, "Free_Qty", 0m, "MRP", 120m,
@@ -184,20 +184,60 @@ namespace POS.Tests
                 Login login = Start();
                 BillModify form = Open(login, "BM3");
                 Item(form, "BI2", 3);
+                Item(form, "BI3", 1);   // an item the bill had not: a new line
                 Ui.Find<Button>(form, "btnnextbill").PerformClick();   // the totals are taken and Save is enabled
                 Assert.True(Ui.Find<Button>(form, "btnSave").Enabled);
                 Ui.Find<Button>(form, "btnSave").PerformClick();
                 Assert.Equal(286m, Saved("BM3", "APOS_BillPrint", "Amount").Rows[0][0]);   // no reason: nothing saved
                 Ui.Messages.Clear();
-                Ui.Find<Control>(form, "cmbReason").Text = "Customer took three more towels";
+                Ui.Find<Control>(form, "cmbReason").Text = "Customer took three more towels and a pot";
                 Ui.Find<Button>(form, "btnSave").PerformClick();
                 Ui.Pump(50);
                 Assert.Contains(": BILL MODIFIED SUCCESSFULLY", Ui.Messages);
                 DataRow bill = Saved("BM3", "APOS_BillPrint", "Amount,SubTotal,NonTax_Amt,BillModify_Person").Rows[0];
-                Assert.Equal(new object[] { 436m, 400m, 200m, Company.User }, bill.ItemArray);
-                Assert.Equal(new[] { "BI1 2.000 236.00", "BI2 4.000 200.00" }, Saved("BM3", "APOS_Billing", "Item_Code,Quantity,NetAmount").Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)));
+                Assert.Equal(new object[] { 466m, 430m, 230m, Company.User }, bill.ItemArray);
+                Assert.Equal(new[] { "BI1 2.000 236.00", "BI2 4.000 200.00", "BI3 1.000 30.00" }, Saved("BM3", "APOS_Billing", "Item_Code,Quantity,NetAmount").Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)));
                 Assert.Equal(2, Saved("BM3", "APOS_BillModify", "Item_Code").Rows.Count);   // the lines as they were
                 Assert.Equal("MODIFY", Db.Query(Db.Login(), "select Operation from APOS_OperationalLog where Reference_No='BM3'").Rows[0][0]);
+            });
+        }
+
+        [Fact]
+        public void SchemeItemAddsItsFreeLineWhichIsSaved()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start();
+                SqlConnection con = Con();
+                Db.Execute(con, "update APOS_PurchaseMaster set Free_Qty=20 where Item_Code='BI2'");
+                Ins(con, "AUTO_CHECKDISC", "DiscCode", "BMSCH", "DiscType", "ItemFixed", "POS_Code", Pos, "Active", "Active", "FrmDate", DateTime.Today.AddDays(-1), "ToDate", DateTime.Today.AddDays(2),
+                    "FrmTime", "00:00:00", "ToTime", "23:59:59", "Discday", "sunday,monday,tuesday,wednesday,thursday,friday,saturday");
+                foreach (string code in new[] { "BI1", "BI3" })   // buy 2, get 1 towel free
+                {
+                    Ins(con, "APOS_Discount_Master", "Code", code, "Discount_Code", "BMSCH", "POS_Code", Pos, "Discount", 0m, "Billed", 2, "Free_Qty", 1m, "Free_Item", "BI2");
+                }
+                try
+                {
+                    BillModify form = Open(login, "BM8");
+                    Ui.Call(form, "DISCCHECK");   // the day's scheme is read for the POS that the window opens with
+                    Item(form, "BI1", 3);   // the bill's line grows to 5: two whole sets
+                    Item(form, "BI3", 2);   // a new line: one set
+                    Assert.Equal(new[] { "BI1 5 Billed ", "BI2 1.000 Billed ", "BI2 2 Free BI1", "BI3 2 Billed ", "BI2 1 Free BI3" }, Ui.Find<DataGridView>(form, "dgvBILL").Rows.Cast<DataGridViewRow>()
+                        .Select(r => string.Join(" ", new[] { "Item_Code", "Item_Qty", "Item_Type", "Free_With" }.Select(c => r.Cells[c].FormattedValue))));
+                    Assert.Equal("700.00", Text(form, "txtNAmount"));
+                    Ui.Find<Control>(form, "cmbReason").Text = "Two more glasses and two pots";
+                    Ui.Find<Button>(form, "btnnextbill").PerformClick();
+                    Ui.Find<Button>(form, "btnSave").PerformClick();
+                    Ui.Pump(50);
+                    Assert.Equal(700m, Saved("BM8", "APOS_BillPrint", "Amount").Rows[0][0]);
+                    Assert.Equal(new[] { "BI1 5.000 Billed 590.00", "BI2 1.000 Billed 50.00", "BI2 2.000 Free 0.00", "BI2 1.000 Free 0.00", "BI3 2.000 Billed 60.00" },
+                        Saved("BM8", "APOS_Billing", "Item_Code,Quantity,Type,NetAmount").Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)));
+                }
+                finally
+                {
+                    Db.Execute(con, "delete from AUTO_CHECKDISC where DiscCode='BMSCH'");
+                    Db.Execute(con, "delete from APOS_Discount_Master where Discount_Code='BMSCH'");
+                }
             });
         }
 
