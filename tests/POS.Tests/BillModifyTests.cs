@@ -210,12 +210,7 @@ namespace POS.Tests
                 Login login = Start();
                 SqlConnection con = Con();
                 Db.Execute(con, "update APOS_PurchaseMaster set Free_Qty=20 where Item_Code='BI2'");
-                Ins(con, "AUTO_CHECKDISC", "DiscCode", "BMSCH", "DiscType", "ItemFixed", "POS_Code", Pos, "Active", "Active", "FrmDate", DateTime.Today.AddDays(-1), "ToDate", DateTime.Today.AddDays(2),
-                    "FrmTime", "00:00:00", "ToTime", "23:59:59", "Discday", "sunday,monday,tuesday,wednesday,thursday,friday,saturday");
-                foreach (string code in new[] { "BI1", "BI3" })   // buy 2, get 1 towel free
-                {
-                    Ins(con, "APOS_Discount_Master", "Code", code, "Discount_Code", "BMSCH", "POS_Code", Pos, "Discount", 0m, "Billed", 2, "Free_Qty", 1m, "Free_Item", "BI2");
-                }
+                SaleBillingTests.Scheme(con, "BMSCH", Pos, "BI1", "BI2", "BI3", "BI2");   // buy 2, get 1 towel free
                 try
                 {
                     BillModify form = Open(login, "BM8");
@@ -235,8 +230,7 @@ namespace POS.Tests
                 }
                 finally
                 {
-                    Db.Execute(con, "delete from AUTO_CHECKDISC where DiscCode='BMSCH'");
-                    Db.Execute(con, "delete from APOS_Discount_Master where Discount_Code='BMSCH'");
+                    SaleBillingTests.DropScheme(con, "BMSCH");
                 }
             });
         }

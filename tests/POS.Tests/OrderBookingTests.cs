@@ -314,9 +314,7 @@ namespace POS.Tests
                     "Manual", "N", "Session", Company.Session, "Firm", Company.Firm);
                 // The scheme: buy 2 OB-B, get 1 OB-T free (from OB-T's free stock at OBL).
                 Db.Execute(Con, "update APOS_PurchaseMaster set Free_Qty=20 where Item_Code='OB-T' and Location='OBL'");
-                Db.Insert(Con, "AUTO_CHECKDISC", "DiscCode", "OBSCH", "DiscType", "ItemFixed", "POS_Code", "OBP", "Firm", Company.Firm, "Active", "Active", "FrmDate", DateTime.Today.AddDays(-1), "ToDate", DateTime.Today.AddDays(2),
-                    "FrmTime", "00:00:00", "ToTime", "23:59:59", "Discday", "sunday,monday,tuesday,wednesday,thursday,friday,saturday");
-                Db.Insert(Con, "APOS_Discount_Master", "Code", "OB-B", "Discount_Code", "OBSCH", "POS_Code", "OBP", "Firm", Company.Firm, "Discount", 0, "Billed", 2, "Free_Qty", 1, "Free_Item", "OB-T");
+                SaleBillingTests.Scheme(Con, "OBSCH", "OBP", "OB-B", "OB-T");
                 try
                 {
                     Company.Open(login, "Billing", "POS Billing");
@@ -349,8 +347,7 @@ namespace POS.Tests
                 finally
                 {
                     Db.Execute(Con, "delete from LOCAL_DB");
-                    Db.Execute(Con, "delete from AUTO_CHECKDISC where DiscCode='OBSCH'");
-                    Db.Execute(Con, "delete from APOS_Discount_Master where Discount_Code='OBSCH'");
+                    SaleBillingTests.DropScheme(Con, "OBSCH");
                     Db.Execute(Con, "update APOS_PurchaseMaster set Free_Qty=0 where Item_Code='OB-T' and Location='OBL'");
                 }
             });

@@ -103,6 +103,23 @@ namespace POS.Tests
 
         internal static string Cell(POSBilling form, int row, string column) => form.dgvBILL.Rows[row].Cells[column].FormattedValue.ToString();
 
+        /// <summary>A free-item scheme active all day, every day, at the POS: for each pair of items, two of the first bring one of the second free.</summary>
+        internal static void Scheme(SqlConnection con, string code, string pos, params string[] billedAndFree)
+        {
+            Db.Insert(con, "AUTO_CHECKDISC", "DiscCode", code, "DiscType", "ItemFixed", "POS_Code", pos, "Firm", Company.Firm, "Active", "Active", "FrmDate", DateTime.Today.AddDays(-1), "ToDate", DateTime.Today.AddDays(2),
+                "FrmTime", "00:00:00", "ToTime", "23:59:59", "Discday", "sunday,monday,tuesday,wednesday,thursday,friday,saturday");
+            for (int i = 0; i < billedAndFree.Length; i += 2)
+            {
+                Db.Insert(con, "APOS_Discount_Master", "Code", billedAndFree[i], "Discount_Code", code, "POS_Code", pos, "Firm", Company.Firm, "Discount", 0, "Billed", 2, "Free_Qty", 1, "Free_Item", billedAndFree[i + 1]);
+            }
+        }
+
+        internal static void DropScheme(SqlConnection con, string code)
+        {
+            Db.Execute(con, "delete from AUTO_CHECKDISC where DiscCode=@C", "@C", code);
+            Db.Execute(con, "delete from APOS_Discount_Master where Discount_Code=@C", "@C", code);
+        }
+
         static string Text(Form form, string name) => Ui.Find<Control>(form, name).Text;
 
         /// <summary>F10 (quick save), with the plan's bill limit given as the session would hold it.</summary>
@@ -380,12 +397,7 @@ namespace POS.Tests
             {
                 Login login = Start("PBF1", "PBF2", "PBF3", "PBF4", "PBF5", "PBF6");
                 Db.Execute(Con, "update APOS_PurchaseMaster set Free_Qty=20 where Item_Code in ('PBF2','PBF4','PBF6')");
-                Db.Insert(Con, "AUTO_CHECKDISC", "DiscCode", "PBSCH", "DiscType", "ItemFixed", "POS_Code", "POS1", "Firm", Company.Firm, "Active", "Active", "FrmDate", DateTime.Today.AddDays(-1), "ToDate", DateTime.Today.AddDays(2),
-                    "FrmTime", "00:00:00", "ToTime", "23:59:59", "Discday", "sunday,monday,tuesday,wednesday,thursday,friday,saturday");
-                for (int i = 1; i <= 5; i += 2) // PBF1, PBF3 and PBF5: two bring one of the next item free
-                {
-                    Db.Insert(Con, "APOS_Discount_Master", "Code", "PBF" + i, "Discount_Code", "PBSCH", "POS_Code", "POS1", "Firm", Company.Firm, "Discount", 0, "Billed", 2, "Free_Qty", 1, "Free_Item", "PBF" + (i + 1));
-                }
+                Scheme(Con, "PBSCH", "POS1", "PBF1", "PBF2", "PBF3", "PBF4", "PBF5", "PBF6"); // two of PBF1, PBF3 or PBF5 bring one of the next item free
                 try
                 {
                     POSBilling form = Open(login);
@@ -421,8 +433,7 @@ namespace POS.Tests
                 }
                 finally
                 {
-                    Db.Execute(Con, "delete from AUTO_CHECKDISC where DiscCode='PBSCH'");
-                    Db.Execute(Con, "delete from APOS_Discount_Master where Discount_Code='PBSCH'");
+                    DropScheme(Con, "PBSCH");
                 }
             });
         }
