@@ -244,6 +244,12 @@ namespace POS
 		{
 			try
 			{
+				string selectCommandText0 = "select Location from APOS_LocationAssign where POS_Code=@POS_Code";
+				this.da = new SqlDataAdapter(selectCommandText0, this.con);
+				this.da.SelectCommand.Parameters.AddWithValue("@POS_Code", this.cmbPOS.Text.Trim());
+				this.ds = new DataSet();
+				this.da.Fill(this.ds);
+				this.defloc = (this.ds.Tables[0].Rows.Count > 0) ? this.ds.Tables[0].Rows[0]["Location"].ToString() : this.assignloc;
 				if (this.cmbBILLSTATUS.Text.Trim().Equals("ALL"))
 				{
 					string selectCommandText = "select count(Distinct Bill_No) as TOTBILL from APOS_Billing where Date between @FRMDATE and @TODATE and POS_Code=@POS_Code and Location=@Location and Session=@Session and Firm=@Firm";
