@@ -51,10 +51,9 @@ namespace POS
                     // An empty state type is treated as INTRA, the same default used when no
                     // customer is found.
                     statetype = String.IsNullOrEmpty(dsCUSTINFO.Tables["APOS_Customer"].Rows[0]["Cust_StateType"].ToString()) ? "INTRA" : dsCUSTINFO.Tables["APOS_Customer"].Rows[0]["Cust_StateType"].ToString();
-                    // A NULL or empty DueDays makes Convert.ToInt32 throw. The catch block then
-                    // shows the message, and the fields after this line keep their previous
-                    // values.
-                    bduedays = Convert.ToInt32(dsCUSTINFO.Tables["APOS_Customer"].Rows[0]["DueDays"].ToString());
+                    // A NULL or empty DueDays is treated as 0, the same default used when no
+                    // customer is found.
+                    bduedays = String.IsNullOrEmpty(dsCUSTINFO.Tables["APOS_Customer"].Rows[0]["DueDays"].ToString()) ? 0 : Convert.ToInt32(dsCUSTINFO.Tables["APOS_Customer"].Rows[0]["DueDays"].ToString());
                     lblCardValue.Text = dsCUSTINFO.Tables["APOS_Customer"].Rows[0]["Value"].ToString();
                     lblCardPoint.Text = dsCUSTINFO.Tables["APOS_Customer"].Rows[0]["Point"].ToString();
                     // When gbmem is "Y" the membership grid is shown. Otherwise the customer's
