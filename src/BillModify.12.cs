@@ -223,7 +223,7 @@ namespace POS
                             // rounds to the nearest integer (halves go to the even one) before
                             // dividing, and any remainder is dropped.
                             if (mcalteruom % conversionunit == 0 || mcalteruom % conversionunit == 0)
-                                mcuom = Math.Floor((muom * conversionunit - totQty * conversionunit) / conversionunit);
+                                mcuom = Math.Floor((muom * conversionunit - totQty * conversionunit - totQty1alt) / conversionunit);
                             else
                                 mcuom = Convert.ToDouble(Convert.ToInt32(mcalteruom) / Convert.ToInt32(conversionunit));
                             lblCurrQOH.Text = mcuom + " " + uom + " / " + mcalteruom + " " + alteruom;
@@ -234,7 +234,7 @@ namespace POS
                             mrpcuom = Math.Floor((mrpuom * conversionunit - totqtymrp * conversionunit - totQty1altmrp) / conversionunit);
                             mrpcalteruom = mrpalteruom - totQty1altmrp - totQty1mrp;
                             if (mrpcalteruom % conversionunit == 0 || mrpcalteruom % conversionunit == 0)
-                                mrpcuom = Math.Floor((mrpuom * conversionunit - totqtymrp * conversionunit) / conversionunit);
+                                mrpcuom = Math.Floor((mrpuom * conversionunit - totqtymrp * conversionunit - totQty1altmrp) / conversionunit);
                             else
                                 mrpcuom = Convert.ToDouble(Convert.ToInt32(mrpcalteruom) / Convert.ToInt32(conversionunit));
                             lblCurrQOHMRP.Text = mrpcuom + " " + uom + " / " + mrpcalteruom + " " + alteruom;
@@ -299,6 +299,7 @@ namespace POS
                         // In split-unit mode the unit box offers both units, and lbluc shows how
                         // many alternate units make one main unit.
                         cmbUOM.Enabled = true;
+                        cmbUOM.Items.Clear();
                         cmbUOM.Items.Add(dsITEMDET.Tables["APOS_Item_Master"].Rows[0]["UOM"].ToString());
                         cmbUOM.Items.Add(dsITEMDET.Tables["APOS_Item_Master"].Rows[0]["IMAlterUOM"].ToString());
                         cmbUOM.Text = uom;
