@@ -117,7 +117,7 @@ namespace POS
                             // alternate units, because each main-unit row's quantity was
                             // multiplied by its U_C.
                             mrpcalteruom = mrpalteruom - alteruombalq - uombalq ;
-                            if (mrpcalteruom % conversionunit == 0 || mrpcalteruom %conversionunit==0) mrpcuom = Math.Floor( (mrpuom*conversionunit - balqty * conversionunit) / conversionunit);
+                            if (mrpcalteruom % conversionunit == 0 || mrpcalteruom %conversionunit==0) mrpcuom = Math.Floor( (mrpuom*conversionunit - balqty * conversionunit - alteruombalq) / conversionunit);
                             else
                                 mrpcuom = Convert.ToDouble(Convert.ToInt32(mrpcalteruom)/Convert.ToInt32(conversionunit));
                             lblCurrQOHMRP.Text = mrpcuom+" "+uom+" / "+mrpcalteruom+" "+alteruom;
@@ -356,8 +356,9 @@ namespace POS
                         // Gives the discount percent. For example, a bill of 1000 with an amount
                         // of 150 gives amttotal 850 and amtdisc 85, so the percent is 15.
                         totdisc = 100 - amtdisc;
-                        if (totdisc > 100)
+                        if (totamt > tbillamt)
                         {
+                            totamt = 0;
                             txtDiscAmt.Text = "0";
                             txtDiscPer.Text = "0";
                         }
@@ -365,8 +366,8 @@ namespace POS
                             txtDiscPer.Text = "0";
                         else
                             txtDiscPer.Text = totdisc.ToString("N" + dird);
-                        // This is the net amount after the discount. If the amount is larger than
-                        // the bill, it becomes negative.
+                        // This is the net amount after the discount. An amount larger than the
+                        // bill was reset to zero above.
                         tnetamt = tbillamt - totamt;
                         if (cod == "True")
                         {
