@@ -116,6 +116,7 @@ namespace POS
                                 calVAT = 0;
                                 calVAT1 = 0;
                                 calVAT2 = 0;
+                                cessamt = 0;
                                 if (cumtype == "Percentage")
                                 {
                                     if (taxon == "On Value")
