@@ -261,16 +261,15 @@ namespace POS
                                 else
                                 {
                                     refcalpoint = Convert.ToDouble(txtPoint.Text.Trim());
-                                    // This branch tests lblCardPoint rather than orefppoint, so
-                                    // the fixed-amount path does not subtract the old credit. It
-                                    // only adds refcalpoint to the current balance.
-                                    if (string.IsNullOrEmpty(this.lblCardPoint.Text.Trim()) == true)
+                                    // Like the percentage path, the old credit is taken back out
+                                    // and the new fixed credit is added in a single write.
+                                    if (string.IsNullOrEmpty(this.orefppoint) == true)
                                     {
                                         reftotalpoint = (refcalpoint - Convert.ToDouble(reflesspoint)).ToString("0.00");
                                     }
                                     else
                                     {
-                                        reftotalpoint = (refcurrpoint + refcalpoint - Convert.ToDouble(reflesspoint)).ToString("0.00");
+                                        reftotalpoint = (refcurrpoint - Convert.ToDouble(this.orefppoint) + refcalpoint - Convert.ToDouble(reflesspoint)).ToString("0.00");
                                     }
                                 }
                             }
