@@ -701,11 +701,12 @@ namespace POS
         private void txtDescription_KeyPress(object sender, KeyPressEventArgs e)
         {
             tooltip.Hide(this.txtDescription);
+            int codeNo;
             if (String.IsNullOrEmpty(txtCode.Text.Trim()))
             {
                 e.Handled = true;
             }
-            else if (Convert.ToInt32((txtCode.Text.Trim())) <= 100)
+            else if (int.TryParse(txtCode.Text.Trim(), out codeNo) && codeNo <= 100)
             {
                 e.Handled = false;
             }
