@@ -120,7 +120,7 @@ namespace POS
                     }
                     else if (getsettmode.Equals("L - LOYALITY CARD", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        if ((Convert.ToDouble(txtNAmount.Text.Trim()) - getcnamt - Convert.ToDouble(txtAdvAmt.Text.Trim())) > (Convert.ToDouble(lblCardValue.Text.Trim()) + Convert.ToDouble(lblLoyaltyPayment.Text.Trim())))
+                        if ((Convert.ToDouble(txtNAmount.Text.Trim()) + sframt + schrgper - getcnamt - Convert.ToDouble(txtAdvAmt.Text.Trim())) > (Convert.ToDouble(lblCardValue.Text.Trim()) + Convert.ToDouble(lblLoyaltyPayment.Text.Trim())))
                         {
                             MessageBox.Show("You can't pay using Loyality Card, because haven't enough balance");
                             cmbSMode.Focus();
@@ -886,7 +886,7 @@ namespace POS
                 con.Close();
 
                 if (getsettmode.Equals("R - CREDIT CARD") || getsettmode.Equals("B - BANKER CHEQUE") || getsettmode.Equals("B - BANK TRANSFER") || getsettmode.Equals("G - GPAY") || getsettmode.Equals("P - PHONEPE") || getsettmode.Equals("U - UPI") ||
-                    Convert.ToDouble(ccredit) > 0 || Convert.ToDouble(cheque) > 0 || Convert.ToDouble(tranamt) > 0 || Convert.ToDouble(gpay) > 0 || Convert.ToDouble(phonepe) > 0 || Convert.ToDouble(upi) > 0)
+                    Convert.ToDouble(ccredit) > 0 || Convert.ToDouble(cheque) > 0 || Convert.ToDouble(tranamt) > 0 || Convert.ToDouble(gpay) > 0 || Convert.ToDouble(phonepe) > 0 || Convert.ToDouble(upi) > 0 || Convert.ToDouble(amazonpay) > 0 || Convert.ToDouble(bharatpe) > 0)
                 {
                     cmd = new SqlCommand("BANKBALANCERECORD", con);
                     cmd.CommandType = CommandType.StoredProcedure;
