@@ -716,9 +716,9 @@ namespace POS
                     // The low four bits of a WM_SYSCOMMAND WParam are used by Windows internally,
                     // so the command must be masked with 0xFFF0 before comparing. A move started
                     // from the title bar arrives as SC_MOVE plus a small value in those bits, so
-                    // an unmasked compare would miss it. 0x0ff0 keeps the same bits that matter
-                    // here, because SC_MOVE (0xF010) has no bits above 0xFFF0's range.
-                    int command = m.WParam.ToInt32() & 0x0ff0;
+                    // an unmasked compare would miss it. 0xFFF0 keeps every bit of SC_MOVE
+                    // (0xF010), including its high bits.
+                    int command = m.WParam.ToInt32() & 0xFFF0;
                     if (command == SC_MOVE)
                     {
                         // Returning without calling base.WndProc is what cancels the move; if this
