@@ -266,7 +266,7 @@ namespace POS
                     {
                         string query22 = "select Location from APOS_LocationAssign where POS_Code=@POS_Code and Firm=@Firm";
                         da = new SqlDataAdapter(query22, con);
-                        da.SelectCommand.Parameters.AddWithValue("@POS_Code", cmbPOS.Text.Trim());
+                        da.SelectCommand.Parameters.AddWithValue("@POS_Code", cmbUPOS.Text.Trim());
                         da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
                         ds = new DataSet();
                         da.Fill(ds, "APOS_LocationAssign");
@@ -363,7 +363,7 @@ namespace POS
                     {
                         string query22 = "select Location from APOS_LocationAssign where POS_Code=@POS_Code and Firm=@Firm";
                         da = new SqlDataAdapter(query22, con);
-                        da.SelectCommand.Parameters.AddWithValue("@POS_Code", cmbPOS.Text.Trim());
+                        da.SelectCommand.Parameters.AddWithValue("@POS_Code", cmbBPOS.Text.Trim());
                         da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
                         ds = new DataSet();
                         da.Fill(ds, "APOS_LocationAssign");
@@ -464,7 +464,7 @@ namespace POS
                     {
                         string query22 = "select Location from APOS_LocationAssign where POS_Code=@POS_Code and Firm=@Firm";
                         da = new SqlDataAdapter(query22, con);
-                        da.SelectCommand.Parameters.AddWithValue("@POS_Code", cmbPOS.Text.Trim());
+                        da.SelectCommand.Parameters.AddWithValue("@POS_Code", cmbUBPOS.Text.Trim());
                         da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
                         ds = new DataSet();
                         da.Fill(ds, "APOS_LocationAssign");
