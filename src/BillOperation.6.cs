@@ -72,12 +72,16 @@ namespace POS
                 this.da.SelectCommand.Parameters.AddWithValue("@Firm", this.firm);
                 this.ds = new DataSet();
                 this.da.Fill(this.ds, "APOS_BillPrint");
-                // When no print record exists, the net amount and settlement mode keep their
-                // previous values.
+                // When no print record exists, the net amount and settlement mode are cleared.
                 if (this.ds.Tables["APOS_BillPrint"].Rows.Count > 0)
                 {
                     this.txtUBNAmt.Text = this.ds.Tables["APOS_BillPrint"].Rows[0]["Amount"].ToString();
                     this.custsett = this.ds.Tables["APOS_BillPrint"].Rows[0]["Sett_Mode"].ToString();
+                }
+                else
+                {
+                    this.txtUBNAmt.Text = "";
+                    this.custsett = "";
                 }
                 string cmdText3 = "select Cust_Code,Cust_Name,Comments from APOS_CustBill where Bill_No=@Bill_No and Location=@Location and POS_Code=@POS_Code and Session=@Session and Firm=@Firm";
                 this.da = new SqlDataAdapter(cmdText3, this.con);
