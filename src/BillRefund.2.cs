@@ -54,9 +54,15 @@ namespace POS
 
             // This check runs before any database write and leaves the handler at once. The
             // finally block is not reached from here, so the form is not reset.
+            double netAmt;
             if (String.IsNullOrEmpty(txtBillNo.Text.Trim()))
             {
                 MessageBox.Show("Refund Bill No. Should not empty");
+                return;
+            }
+            else if (!double.TryParse(txtNAmount.Text.Trim(), out netAmt))
+            {
+                MessageBox.Show("Net Amount Should be numeric");
                 return;
             }
             else if (cmbSMode.Text.Trim().Equals("Cash", StringComparison.InvariantCultureIgnoreCase))
@@ -218,8 +224,7 @@ namespace POS
                             con.Close();
 
                             // stvalue and vtvalue total only the lines left on the original bill.
-                            // They feed the APOS_BillPrint update of that bill and the day-book
-                            // entry.
+                            // They feed the APOS_BillPrint update of that bill.
                             stvalue = stvalue + Convert.ToDouble(dgvBILL.Rows[j].Cells[35].Value);
                             vtvalue = vtvalue + Convert.ToDouble(dgvBILL.Rows[j].Cells[33].Value);
                         }
@@ -326,6 +331,7 @@ namespace POS
                                 }
                                 else
                                 {
+                                    iqoh1 = iqoh;
                                     if (String.IsNullOrEmpty(ifqty))
                                     {
                                         ifqty2 = 0;
@@ -368,8 +374,8 @@ namespace POS
                                             if (String.IsNullOrEmpty(iqoh))
                                             {
                                                 iqoh2 = 0;
-                                                trqoh = iqoh2;
-                                                trfqty = Convert.ToDouble(ifqty);
+                                                trqoh = iqoh2 + Convert.ToDouble(dgvREFUND.Rows[j].Cells[4].Value.ToString());
+                                                trfqty = String.IsNullOrEmpty(ifqty) ? 0 : Convert.ToDouble(ifqty);
                                             }
                                             else
                                             {
@@ -380,10 +386,11 @@ namespace POS
                                         }
                                         else
                                         {
+                                            trqoh = String.IsNullOrEmpty(iqoh) ? 0 : Convert.ToDouble(iqoh);
                                             if (String.IsNullOrEmpty(ifqty))
                                             {
                                                 ifqty2 = 0;
-                                                trfqty = ifqty2;
+                                                trfqty = ifqty2 + Convert.ToDouble(dgvREFUND.Rows[j].Cells[4].Value.ToString());
                                             }
                                             else
                                             {
@@ -430,8 +437,8 @@ namespace POS
                                             if (String.IsNullOrEmpty(iqoh))
                                             {
                                                 iqoh2 = 0;
-                                                trqoh = iqoh2;
-                                                trfqty = Convert.ToDouble(ifqty);
+                                                trqoh = iqoh2 + Convert.ToDouble(dgvREFUND.Rows[j].Cells[4].Value.ToString());
+                                                trfqty = String.IsNullOrEmpty(ifqty) ? 0 : Convert.ToDouble(ifqty);
                                             }
                                             else
                                             {
@@ -442,10 +449,11 @@ namespace POS
                                         }
                                         else
                                         {
+                                            trqoh = String.IsNullOrEmpty(iqoh) ? 0 : Convert.ToDouble(iqoh);
                                             if (String.IsNullOrEmpty(ifqty))
                                             {
                                                 ifqty2 = 0;
-                                                trfqty = ifqty2;
+                                                trfqty = ifqty2 + Convert.ToDouble(dgvREFUND.Rows[j].Cells[4].Value.ToString());
                                             }
                                             else
                                             {
@@ -608,10 +616,10 @@ namespace POS
                         cmd.Parameters.AddWithValue("@NonTaxAmt", nonTaxAmt);
                         cmd.Parameters.AddWithValue("@TaxableAmt", txttaxamt.Text.Trim());
                         cmd.Parameters.AddWithValue("@Tax", txtVAT.Text.Trim());
-                        // On a partial refund the day-book tax values are the remaining-line
-                        // totals (stvalue, vtvalue), not the refunded-line totals.
-                        cmd.Parameters.AddWithValue("@VT_Value", vtvalue);
-                        cmd.Parameters.AddWithValue("@ST_Value", stvalue);
+                        // On a partial refund the day-book tax values are the refunded-line
+                        // totals (stvalue1, vtvalue1).
+                        cmd.Parameters.AddWithValue("@VT_Value", vtvalue1);
+                        cmd.Parameters.AddWithValue("@ST_Value", stvalue1);
                         cmd.Parameters.AddWithValue("@Cess", txtCess.Text.Trim());
                         cmd.Parameters.AddWithValue("@Amount", settamount);
                         cmd.Parameters.AddWithValue("@Pay_Amount", "0.00");
@@ -706,6 +714,7 @@ namespace POS
                                 }
                                 else
                                 {
+                                    iqoh1 = iqoh;
                                     if (String.IsNullOrEmpty(ifqty))
                                     {
                                         ifqty2 = 0;
@@ -743,8 +752,8 @@ namespace POS
                                             if (String.IsNullOrEmpty(iqoh))
                                             {
                                                 iqoh2 = 0;
-                                                trqoh = iqoh2;
-                                                trfqty = Convert.ToDouble(ifqty);
+                                                trqoh = iqoh2 + Convert.ToDouble(dgvBILL.Rows[j].Cells[4].Value.ToString());
+                                                trfqty = String.IsNullOrEmpty(ifqty) ? 0 : Convert.ToDouble(ifqty);
                                             }
                                             else
                                             {
@@ -755,10 +764,11 @@ namespace POS
                                         }
                                         else
                                         {
+                                            trqoh = String.IsNullOrEmpty(iqoh) ? 0 : Convert.ToDouble(iqoh);
                                             if (String.IsNullOrEmpty(ifqty))
                                             {
                                                 ifqty2 = 0;
-                                                trfqty = ifqty2;
+                                                trfqty = ifqty2 + Convert.ToDouble(dgvBILL.Rows[j].Cells[4].Value.ToString());
                                             }
                                             else
                                             {
@@ -800,8 +810,8 @@ namespace POS
                                             if (String.IsNullOrEmpty(iqoh))
                                             {
                                                 iqoh2 = 0;
-                                                trqoh = iqoh2;
-                                                trfqty = Convert.ToDouble(ifqty);
+                                                trqoh = iqoh2 + Convert.ToDouble(dgvBILL.Rows[j].Cells[4].Value.ToString());
+                                                trfqty = String.IsNullOrEmpty(ifqty) ? 0 : Convert.ToDouble(ifqty);
                                             }
                                             else
                                             {
@@ -812,10 +822,11 @@ namespace POS
                                         }
                                         else
                                         {
+                                            trqoh = String.IsNullOrEmpty(iqoh) ? 0 : Convert.ToDouble(iqoh);
                                             if (String.IsNullOrEmpty(ifqty))
                                             {
                                                 ifqty2 = 0;
-                                                trfqty = ifqty2;
+                                                trfqty = ifqty2 + Convert.ToDouble(dgvBILL.Rows[j].Cells[4].Value.ToString());
                                             }
                                             else
                                             {
@@ -949,7 +960,7 @@ namespace POS
                         //Insert Data in APOS_CustBill
                         query = "insert into APOS_CustBill(POS_Code,Bill_No,Cust_Code,Cust_Name,Address,EmailId,Mobile_No,Credit_Limit,LO_Date,Comments,Location,Session,Firm) values(@POS_Code,@Bill_No,@Cust_Code,@Cust_Name,@Address,@EmailId,@Mobile_No,@Credit_Limit,@LO_Date,@Comments,@Location,@Session,@Firm)";
                         cmd = new SqlCommand(query, con);
-                        cmd.Parameters.AddWithValue("@POS_Code", cmbPOS.Text.Trim());
+                        cmd.Parameters.AddWithValue("@POS_Code", getposcode);
                         cmd.Parameters.AddWithValue("@Bill_No", txtBillNo.Text.Trim());
                         cmd.Parameters.AddWithValue("@Cust_Code", custcode);
                         cmd.Parameters.AddWithValue("@Cust_Name", custname);
