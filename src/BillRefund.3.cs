@@ -267,6 +267,10 @@ namespace POS
                         MessageBox.Show(ex.Message.ToString(), "Error 2354", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return;
                     }
+                    finally
+                    {
+                        con.Close();
+                    }
                 }
             }
         }
