@@ -119,8 +119,8 @@ namespace POS
                     {
                         string itemcode = txtCode.Text.Trim();
 
-                        // rowIndex stays -1 when no billed row matches, and the dgvBILL reads
-                        // further down would then throw.
+                        // rowIndex stays -1 when no billed row matches, and the item is then
+                        // reported as not found.
                         rowIndex = -1;
                         foreach (DataGridViewRow row in dgvBILL.Rows)
                         {
@@ -142,6 +142,12 @@ namespace POS
                                 // the same column is copied into the refund row later.
                                 cessper = Convert.ToDouble((dgvBILL[38, rowIndex].Value.ToString()));
                             }
+                        }
+                        if (rowIndex == -1)
+                        {
+                            MessageBox.Show("Item Code not found in Selected Bill No.");
+                            txtCode.Focus();
+                            return;
                         }
                         // GetVAT is called after the tax code has been read and before any tax
                         // rate is used.
@@ -186,7 +192,7 @@ namespace POS
                             // The update path is taken only when a refund row was found and its
                             // code and description both equal the entry fields. Otherwise a new
                             // row is added.
-                            if (code == txtCode.Text.Trim() && itemdesc == txtDescription.Text.Trim())
+                            if (rowIndex1 != -1 && code == txtCode.Text.Trim() && itemdesc == txtDescription.Text.Trim())
                             {
                                 // addqty is the full new quantity for the row and replaces the old
                                 // one rather than adding to it.
@@ -230,12 +236,12 @@ namespace POS
                                 // These amounts are reset so that nothing from an earlier line
                                 // carries into this one when no tax branch matches.
                                 calTaxAmt = 0;
+                                cessamt = 0;
                                 calVAT = 0;
                                 nontax = 0;
                                 gettt = 0;
                                 // Tax is calculated only when cumtype is "Percentage". In any
-                                // other case calTaxAmt, calVAT and nontax stay 0, and cessamt
-                                // keeps its earlier value.
+                                // other case calTaxAmt, calVAT, nontax and cessamt stay 0.
                                 if (cumtype == "Percentage")
                                 {
                                     if (taxon == "On Value")
@@ -256,10 +262,9 @@ namespace POS
                                             // gives 1180 / 118 × 100 = 1000.
                                             calTaxAmt = (subvalue) / ((100 + vat + cessper)) * 100;
                                             calVAT = (calTaxAmt * (vat)) / 100;
-                                            // Inclusive cess here is worked on the gross subvalue,
-                                            // while the other inclusive branches work it on
-                                            // calTaxAmt.
-                                            cessamt = (subvalue * (cessper)) / 100;
+                                            // Inclusive cess here is worked on calTaxAmt, as in
+                                            // the other inclusive branches.
+                                            cessamt = (calTaxAmt * (cessper)) / 100;
 
                                         }
                                     }
@@ -604,6 +609,7 @@ namespace POS
                                 caldiscount2 = Convert.ToDouble(subvalue - caldiscount1);
                                 caldiscount3 = Convert.ToDouble((caldiscount2 * discount3) / 100) + caldiscount1;
                                 calTaxAmt = 0;
+                                cessamt = 0;
                                 calVAT = 0;
                                 nontax = 0;
                                 gettt = 0;
@@ -621,7 +627,7 @@ namespace POS
                                         {
                                             calTaxAmt = (subvalue) / ((100 + vat + cessper)) * 100;
                                             calVAT = (calTaxAmt * (vat)) / 100;
-                                            cessamt = (subvalue * (cessper)) / 100;
+                                            cessamt = (calTaxAmt * (cessper)) / 100;
 
                                         }
                                     }
