@@ -74,6 +74,7 @@ namespace POS
                 calVAT = 0;
                 gettt = 0;
                 nontax = 0;
+                cessamt = 0;
                 // Only a percentage structure is computed here. Any other cumulative type leaves
                 // the tax at zero, and the line value falls back to the net amount alone.
                 if (cumtype == "Percentage")
@@ -94,7 +95,7 @@ namespace POS
                             // with no cess gives 118 / 118 * 100 = 100 taxable and 18 tax.
                             calTaxAmt = (rowamount / (100 + vat+cessper)) * 100;
                             calVAT = (calTaxAmt * vat) / 100;
-                            cessamt = (rowamount * cessper) / 100;
+                            cessamt = (calTaxAmt * cessper) / 100;
                         }
                     }
 
@@ -282,7 +283,7 @@ namespace POS
                 Odiscount = 0;
                 for (int i = 0; i <= dgvBILL.Rows.Count - 1; i++)
                 {
-                    Odiscount = Odiscount + Convert.ToDouble(dgvBILL.Rows[i].Cells[13].Value.ToString());
+                    Odiscount = Odiscount + Convert.ToDouble(dgvBILL.Rows[i].Cells[15].Value.ToString());
                 }
                 Ototaxamt = 0;
                 for (int i = 0; i <= dgvBILL.Rows.Count - 1; i++)
