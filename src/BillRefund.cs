@@ -364,11 +364,11 @@ namespace POS
             if (cell != null)
             {
                 DataGridViewRow row = cell.OwningRow;
-                // Value is null on a new or unbound row, and ToString then throws. The handler has
-                // no catch, so the exception escapes.
-                cell2 = row.Cells["Item Code"].Value.ToString();
-                cell3 = row.Cells["Item Description"].Value.ToString();
-                cell4 = row.Cells["Rate"].Value.ToString();
+                // Value is null on a new or unbound row; Convert.ToString then gives an empty
+                // string.
+                cell2 = Convert.ToString(row.Cells["Item Code"].Value);
+                cell3 = Convert.ToString(row.Cells["Item Description"].Value);
+                cell4 = Convert.ToString(row.Cells["Rate"].Value);
             }
         }
 
