@@ -188,8 +188,8 @@ namespace POS
 				// CONVERT raises an error.
 				string selectCommandText4 = "select Bill_No from APOS_BillPrint where POS_Code=@POS_Code and Session=@Session and Firm=@Firm order by LEFT(APOS_BillPrint.Bill_No,PATINDEX('%[0-9]%',REPLACE(APOS_BillPrint.Bill_No,APOS_BillPrint.Prefix,SPACE(Len(APOS_BillPrint.Prefix))))-1), CONVERT(INT,SUBSTRING(APOS_BillPrint.Bill_No,PATINDEX('%[0-9]%',REPLACE(APOS_BillPrint.Bill_No,APOS_BillPrint.Prefix,SPACE(Len(APOS_BillPrint.Prefix)))),LEN(APOS_BillPrint.Bill_No)))";
 				this.da = new SqlDataAdapter(selectCommandText4, this.con);
-				// Bills are loaded only here, for the terminal shown at load; changing the
-				// terminal later does not refill them.
+				// Bills for the terminal shown at load; cmbPOS_TextChanged refills them when the
+				// terminal changes.
 				this.da.SelectCommand.Parameters.AddWithValue("@POS_Code", this.cmbPOS.Text.Trim());
 				this.da.SelectCommand.Parameters.AddWithValue("@Session", this.session);
 				this.da.SelectCommand.Parameters.AddWithValue("@Firm", this.firm);
@@ -290,6 +290,8 @@ namespace POS
 					// here.
 					this.def = "N";
 				}
+				this.FillBills(this.cmbFrmBill);
+				this.FillBills(this.cmbToBill);
 			}
 			catch (SqlException ex)
 			{
@@ -303,6 +305,20 @@ namespace POS
 			{
 				this.con.Close();
 			}
+		}
+
+		private void FillBills(ComboBox cmb)
+		{
+			string selectCommandText = "select Bill_No from APOS_BillPrint where POS_Code=@POS_Code and Session=@Session and Firm=@Firm order by LEFT(APOS_BillPrint.Bill_No,PATINDEX('%[0-9]%',REPLACE(APOS_BillPrint.Bill_No,APOS_BillPrint.Prefix,SPACE(Len(APOS_BillPrint.Prefix))))-1), CONVERT(INT,SUBSTRING(APOS_BillPrint.Bill_No,PATINDEX('%[0-9]%',REPLACE(APOS_BillPrint.Bill_No,APOS_BillPrint.Prefix,SPACE(Len(APOS_BillPrint.Prefix)))),LEN(APOS_BillPrint.Bill_No)))";
+			SqlDataAdapter adapter = new SqlDataAdapter(selectCommandText, this.con);
+			adapter.SelectCommand.Parameters.AddWithValue("@POS_Code", this.cmbPOS.Text.Trim());
+			adapter.SelectCommand.Parameters.AddWithValue("@Session", this.session);
+			adapter.SelectCommand.Parameters.AddWithValue("@Firm", this.firm);
+			DataSet set = new DataSet();
+			adapter.Fill(set, "APOS_BillPrint");
+			cmb.DataSource = set.Tables["APOS_BillPrint"];
+			cmb.DisplayMember = "Bill_No";
+			cmb.SelectedIndex = -1;
 		}
 
 		private void toolStripClose_Click(object sender, EventArgs e)
