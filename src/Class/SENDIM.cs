@@ -391,7 +391,7 @@ namespace POS.Class
             {
                 ex.ToString();
                 con.Close();
-                return "MAIL SEND";
+                return ex.Message;
             }
         }
         /// <summary>
