@@ -718,7 +718,7 @@ namespace POS
             try
             {
                 #region[Command]
-                string com = "select EInvoiceUserId,EInvoicePassword,EInvoiceStatus from AUTO_ConfigEInvoice where EInvoiceProvider=@EInvoiceProvider and Firm=@Firm";
+                string com = "select EInvoiceId,EInvoiceUserId,EInvoicePassword,EInvoiceStatus from AUTO_ConfigEInvoice where EInvoiceProvider=@EInvoiceProvider and Firm=@Firm";
                 #endregion
                 da = new SqlDataAdapter(com, con);
                 da.SelectCommand.Parameters.AddWithValue("@EInvoiceProvider", cmbEInvoiceProvider.Text.Trim());
@@ -727,9 +727,14 @@ namespace POS
                 da.Fill(ds, "AUTO_ConfigEInvoice");
                 if (ds.Tables["AUTO_ConfigEInvoice"].Rows.Count > 0)
                 {
+                    label4.Text = ds.Tables["AUTO_ConfigEInvoice"].Rows[0]["EInvoiceId"].ToString();
                     txtEInvoiceUserId.Text = ds.Tables["AUTO_ConfigEInvoice"].Rows[0]["EInvoiceUserId"].ToString();
                     txtEInvoicePassword.Text = POS.Class.EDPassword.Decrypt(ds.Tables["AUTO_ConfigEInvoice"].Rows[0]["EInvoicePassword"].ToString());
                     chkEnbaled.Checked = Convert.ToBoolean(ds.Tables["AUTO_ConfigEInvoice"].Rows[0]["EInvoiceStatus"]);
+                }
+                else
+                {
+                    label4.Text = "";
                 }
             }
 
