@@ -149,6 +149,7 @@ namespace POS
                 cmd15.ExecuteNonQuery();
                 cmd16.ExecuteNonQuery();
                 cmd17.ExecuteNonQuery();
+                cmd18.ExecuteNonQuery();
                 cmd19.ExecuteNonQuery();
                 cmd20.ExecuteNonQuery();
                 cmd21.ExecuteNonQuery();
@@ -177,6 +178,7 @@ namespace POS
                 cmd44.ExecuteNonQuery();
                 cmd45.ExecuteNonQuery();
                 cmd46.ExecuteNonQuery();
+                cmd47.ExecuteNonQuery();
                 cmd48.ExecuteNonQuery();
                 cmd49.ExecuteNonQuery();
                 cmd50.ExecuteNonQuery();

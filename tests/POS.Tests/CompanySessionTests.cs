@@ -42,7 +42,7 @@ namespace POS.Tests
                 Assert.Equal(DataLAccess.Encrypt(Company.Password), user["Password"]);
                 Assert.Equal("T", user["User_Level"]);
                 Assert.Equal(DataMAccess.ProgramFolder(), Db.Query(con, "select ReportPath from APOS_ReportPath").Rows[0][0]);
-                Assert.Equal(91, Db.Query(con, "select Form_Name from APOS_Form").Rows.Count);
+                Assert.Equal(93, Db.Query(con, "select Form_Name from APOS_Form").Rows.Count);
                 Assert.True(Db.Query(con, "select State from AUTO_State where StateCode='09'").Rows.Count == 1);
                 Ui.Messages.Clear();
                 Company.Open(login, "Company", "Create Company");
