@@ -159,9 +159,9 @@ namespace POS
             loguid = logbuilder.UserID;
             logpwd = logbuilder.Password;
             pcname = SystemInformation.ComputerName;
-            // GetIPAddress returns null when the ping to the local host name does not succeed, so
-            // this line depends on that ping working.
-            ipaddress = GetIPAddress(Dns.GetHostName()).ToString();
+            // GetIPAddress returns null when the ping to the local host name does not succeed, and
+            // ipaddress is then left null.
+            ipaddress = GetIPAddress(Dns.GetHostName())?.ToString();
             server = "tcp:" + pcname + ",1433";
             try
             {
