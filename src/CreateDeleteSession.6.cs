@@ -521,9 +521,8 @@ namespace POS
                     }
                     else
                     {
-                        // This sets rbtnCreateNew to false, so a session type other than "AS" does
-                        // not select create-new here.
-                        rbtnCreateNew.Checked = false;
+                        // A session type other than "AS" selects create-new here.
+                        rbtnCreateNew.Checked = true;
                     }
                     // chkSession is only ever set to true in this branch, never cleared. A check
                     // mark left from an earlier session stays when this session's Status is not
@@ -553,7 +552,7 @@ namespace POS
                         }
                         else
                         {
-                            rbtnCreateNew.Checked = false;
+                            rbtnCreateNew.Checked = true;
                         }
                         chkSession.Checked = false;
                         // filetext is taken from the previous session's row only. The other two
