@@ -30,8 +30,16 @@ namespace POS
             custacttax = chkTAXACTIVE.Checked ? "Y" : "N";
             // Empty text saves as "0.00". Anything else is parsed as a double under the current
             // culture and fixed to two decimals, so "12.5" becomes "12.50" and "7" becomes "7.00".
-            cardvalue = string.IsNullOrEmpty(txtValue.Text.Trim()) ? "0.00" : Convert.ToDouble(txtValue.Text.Trim()).ToString("0.00");
-            cardpoint = string.IsNullOrEmpty(txtPoint.Text.Trim()) ? "0.00" : Convert.ToDouble(txtPoint.Text.Trim()).ToString("0.00");
+            try
+            {
+                cardvalue = string.IsNullOrEmpty(txtValue.Text.Trim()) ? "0.00" : Convert.ToDouble(txtValue.Text.Trim()).ToString("0.00");
+                cardpoint = string.IsNullOrEmpty(txtPoint.Text.Trim()) ? "0.00" : Convert.ToDouble(txtPoint.Text.Trim()).ToString("0.00");
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message.ToString(), "RunTime Error 40042", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
 
             remail = new Regex("^[a-zA-Z][\\w\\.-]{2,28}[a-zA-Z0-9]@[a-zA-Z0-9][\\w\\.-]*[a-zA-Z0-9]\\.[a-zA-Z][a-zA-Z\\.]*[a-zA-Z]$");
             // This expects a prefix from 01 to 37, then five letters, four digits and a letter.
@@ -437,13 +445,14 @@ namespace POS
                             con.Open();
 
                             // This existence check picks between update and insert, so repeated
-                            // saves rewrite the matching customer, description, type and firm row
-                            // instead of adding another.
-                            string querydupss = "select Customer_Code,Description,Type,POS_Code from APOS_Customer_Credit where Customer_Code=@Customer_Code and Description=@Description and Type=@Type and Firm=@Firm";
+                            // saves rewrite the matching customer, description, type, POS and firm
+                            // row instead of adding another.
+                            string querydupss = "select Customer_Code,Description,Type,POS_Code from APOS_Customer_Credit where Customer_Code=@Customer_Code and Description=@Description and Type=@Type and POS_Code=@POS_Code and Firm=@Firm";
                             cmd = new SqlCommand(querydupss, con);
                             cmd.Parameters.AddWithValue("@Customer_Code", cmbCustCode.Text.Trim());
                             cmd.Parameters.AddWithValue("@Description", dataGridView5.Rows[k].Cells[0].FormattedValue.ToString());
                             cmd.Parameters.AddWithValue("@Type", type);
+                            cmd.Parameters.AddWithValue("@POS_Code", str);
                             cmd.Parameters.AddWithValue("@Firm", firm);
 
                             SqlDataReader dupsReader = cmd.ExecuteReader();
@@ -456,13 +465,14 @@ namespace POS
 
                             if (dupsdir)
                             {
-                                string queryins = "update APOS_Customer_Credit set Credit_Limit=@Credit_Limit , Status=@Status where Customer_Code=@Customer_Code and Description=@Description and Type=@Type and Firm=@Firm";
+                                string queryins = "update APOS_Customer_Credit set Credit_Limit=@Credit_Limit , Status=@Status where Customer_Code=@Customer_Code and Description=@Description and Type=@Type and POS_Code=@POS_Code and Firm=@Firm";
                                 cmd = new SqlCommand(queryins, con);
                                 cmd.Parameters.AddWithValue("@Credit_Limit", credit);
                                 cmd.Parameters.AddWithValue("@Status", checkpos);
                                 cmd.Parameters.AddWithValue("@Customer_Code", cmbCustCode.Text.Trim());
                                 cmd.Parameters.AddWithValue("@Description", dataGridView5.Rows[k].Cells[0].FormattedValue.ToString());
                                 cmd.Parameters.AddWithValue("@Type", type);
+                                cmd.Parameters.AddWithValue("@POS_Code", str);
                                 cmd.Parameters.AddWithValue("@Firm", firm);
                                 con.Open();
                                 cmd.ExecuteNonQuery();
@@ -471,13 +481,14 @@ namespace POS
                             }
                             else
                             {
-                                string queryins = "insert into APOS_Customer_Credit(Customer_Code,Type,Description,Credit_Limit,Status,Firm)values(@Customer_Code,@Type,@Description,@Credit_Limit,@Status,@Firm)";
+                                string queryins = "insert into APOS_Customer_Credit(Customer_Code,Type,Description,Credit_Limit,Status,POS_Code,Firm)values(@Customer_Code,@Type,@Description,@Credit_Limit,@Status,@POS_Code,@Firm)";
                                 cmd = new SqlCommand(queryins, con);
                                 cmd.Parameters.AddWithValue("@Customer_Code", cmbCustCode.Text.Trim());
                                 cmd.Parameters.AddWithValue("@Type", type);
                                 cmd.Parameters.AddWithValue("@Description", dataGridView5.Rows[k].Cells[0].FormattedValue.ToString());
                                 cmd.Parameters.AddWithValue("@Credit_Limit", credit);
                                 cmd.Parameters.AddWithValue("@Status", checkpos);
+                                cmd.Parameters.AddWithValue("@POS_Code", str);
                                 cmd.Parameters.AddWithValue("@Firm", firm);
                                 con.Open();
                                 cmd.ExecuteNonQuery();
@@ -767,13 +778,14 @@ namespace POS
 
                                 // Rows are inserted directly, without the existence check used in
                                 // the update branch.
-                                queryins = "insert into APOS_Customer_Credit(Customer_Code,Type,Description,Credit_Limit,Status,Firm)values(@Customer_Code,@Type,@Description,@Credit_Limit,@Status,@Firm)";
+                                queryins = "insert into APOS_Customer_Credit(Customer_Code,Type,Description,Credit_Limit,Status,POS_Code,Firm)values(@Customer_Code,@Type,@Description,@Credit_Limit,@Status,@POS_Code,@Firm)";
                                 cmd = new SqlCommand(queryins, con);
                                 cmd.Parameters.AddWithValue("@Customer_Code", cmbCustCode.Text.Trim());
                                 cmd.Parameters.AddWithValue("@Type", type);
                                 cmd.Parameters.AddWithValue("@Description", dataGridView5.Rows[k].Cells[0].FormattedValue.ToString());
                                 cmd.Parameters.AddWithValue("@Credit_Limit", credit);
                                 cmd.Parameters.AddWithValue("@Status", checkpos);
+                                cmd.Parameters.AddWithValue("@POS_Code", str);
                                 cmd.Parameters.AddWithValue("@Firm", firm);
                                 con.Open();
                                 cmd.ExecuteNonQuery();
