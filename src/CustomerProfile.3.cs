@@ -99,10 +99,10 @@ namespace POS
                     cmd.Parameters.AddWithValue("@GTName", txtTName.Text.Trim());
                     cmd.Parameters.AddWithValue("@GCategory", cmbGCategory.Text.Trim());
                     cmd.Parameters.AddWithValue("@GProgramme", txtGDay.Text.Trim() + " " + cmbGTime.Text.Trim());
-                    // These two dates are passed as text, unlike the DateTime values used in the
-                    // lookup and update, so SQL Server converts them to the column type on insert.
-                    cmd.Parameters.AddWithValue("@GMemJoinDate", dateMEMJOIN.Text);
-                    cmd.Parameters.AddWithValue("@GMemValidity", dateMEMVALID.Text.Trim());
+                    // These two dates are passed as DateTime values, the same as in the lookup
+                    // and update.
+                    cmd.Parameters.AddWithValue("@GMemJoinDate", Convert.ToDateTime(dateMEMJOIN.Text));
+                    cmd.Parameters.AddWithValue("@GMemValidity", Convert.ToDateTime(dateMEMVALID.Text.Trim()));
                     cmd.Parameters.AddWithValue("@GMemStatus", cmbMEMSTATUS.Text.Trim());
                     cmd.Parameters.AddWithValue("@GRemark", txtGRemark.Text.Trim());
                     // GCDate records today's date at midnight, taken the same way as GMDate above.
