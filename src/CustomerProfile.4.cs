@@ -99,11 +99,12 @@ namespace POS
                     }
                     else
                     {
-                        // When the customer has no discount rows at all, only the discount column
-                        // is blanked. The tax code cells keep whatever they already held.
+                        // When the customer has no discount rows at all, the discount column is
+                        // blanked and every tax code is set to "NT".
                         for (int i = 0; i < dataGridView2.Rows.Count; i++)
                         {
                             dataGridView2.Rows[i].Cells[0].Value = "";
+                            dataGridView2.Rows[i].Cells[1].Value = "NT";
                         }
                         chkTAXACTIVE.Checked = false;
                         chkACTIVEDISC.Checked = false;
@@ -366,16 +367,18 @@ namespace POS
                     con.Close();
                     if (RecordExists == true)
                     {
-                        // Reads Rows[0] without checking the count. If the customer has no row for
-                        // the selected POS, the exception skips the rest of this tab, including
-                        // the bill list.
+                        // Reads Rows[0] only when the customer has a row for the selected POS, so
+                        // the rest of this tab, including the bill list, still loads.
                         String querv = "select Cust_Credit from APOS_Customer where Cust_Code=@Cust_Code and POS_Code=@POS_Code";
                         da = new SqlDataAdapter(querv, con);
                         da.SelectCommand.Parameters.AddWithValue("@Cust_Code", cmbCustCode.Text.Trim());
                         da.SelectCommand.Parameters.AddWithValue("@POS_Code", cmbPOS.Text.Trim());
                         ds = new DataSet();
                         da.Fill(ds, "APOS_Customer");
-                        label40.Text = ds.Tables["APOS_Customer"].Rows[0]["Cust_Credit"].ToString();
+                        if (ds.Tables["APOS_Customer"].Rows.Count > 0)
+                        {
+                            label40.Text = ds.Tables["APOS_Customer"].Rows[0]["Cust_Credit"].ToString();
+                        }
 
                         string querybl = "select ISNULL(SUM(ISNULL(convert(DECIMAL(18, 2),Cash),0)),0) as TotalCash,ISNULL(SUM(ISNULL(convert(DECIMAL(18, 2),Credit_Card),0)),0) as TotalCreditCard,ISNULL(SUM(ISNULL(convert(DECIMAL(18, 2),Cust_Credit),0)),0) as TotalCustCredit,ISNULL(SUM(ISNULL(convert(DECIMAL(18, 2),Cheque),0)),0) as TotalCheque,ISNULL(SUM(ISNULL(convert(DECIMAL(18, 2),Transfer_Amt),0)),0) as TotalTransferAmt  from APOS_BillPrint where Cust_Code=@Cust_Code and Bill_Status<>'Cancelled' and Session=@Session and Firm=@Firm";
                         da = new SqlDataAdapter(querybl, con);
@@ -391,8 +394,8 @@ namespace POS
                         totalTransfer = dtBT.Rows[0]["TotalTransferAmt"].ToString();
                         double calulationTotal = (Convert.ToDouble(totalCash) + Convert.ToDouble(totalCreditCard) + Convert.ToDouble(totalCheque) + Convert.ToDouble(totalTransfer) + Convert.ToDouble(totalCustCredit));
                         // Unlike the sums, TOP(1) returns no row when the customer has no bills in
-                        // this session. The Rows[0] read then throws and the bill list below is
-                        // not loaded.
+                        // this session. Rows[0] is then not read, and the bill list below still
+                        // loads.
                         string selqu = "select top(1) Date from APOS_BillPrint where Cust_Code=@Cust_Code and Bill_Status<>'Cancelled' and Session=@Session and Firm=@Firm order by Date desc";
                         da = new SqlDataAdapter(selqu, con);
                         da.SelectCommand.Parameters.AddWithValue("@Cust_Code", cmbCustCode.Text.Trim());
@@ -400,7 +403,10 @@ namespace POS
                         da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
                         dslbdr = new DataSet();
                         da.Fill(dslbdr, "APOS_BillPrint");
-                        selqu = dslbdr.Tables["APOS_BillPrint"].Rows[0]["Date"].ToString();
+                        if (dslbdr.Tables["APOS_BillPrint"].Rows.Count > 0)
+                        {
+                            selqu = dslbdr.Tables["APOS_BillPrint"].Rows[0]["Date"].ToString();
+                        }
                     }
                     else
                     {
