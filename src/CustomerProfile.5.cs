@@ -114,11 +114,9 @@ namespace POS
 					this.cmbSalePerson.Text = this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_SalePerson"].ToString();
 					this.txtDueDays.Text = this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["DueDays"].ToString();
 					this.cmbDEFCUST.Text = this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["DefCust"].ToString();
-					// Convert.ToBoolean throws on DBNull, so a NULL Cust_SMS or Cust_PMBNo ends up
-					// in the general catch (Error 3994). None of the bills, totals, discounts or
-					// credit limits after this line are then loaded.
-					this.chkSMS.Checked = Convert.ToBoolean(this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_SMS"]);
-					this.chkPMNO.Checked = Convert.ToBoolean(this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_PMBNo"]);
+					// A NULL Cust_SMS or Cust_PMBNo leaves the matching box unchecked.
+					this.chkSMS.Checked = this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_SMS"] != DBNull.Value && Convert.ToBoolean(this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_SMS"]);
+					this.chkPMNO.Checked = this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_PMBNo"] != DBNull.Value && Convert.ToBoolean(this.dsCUSTDETAIL.Tables["APOS_Customer"].Rows[0]["Cust_PMBNo"]);
 					this.OPNBALBIND();
 					// Group-member details are loaded only when gmem is exactly "Y".
 					if (this.gmem == "Y")
@@ -296,11 +294,12 @@ namespace POS
 					}
 					else
 					{
-						// When the customer has no discount rows at all, only the discount column
-						// is blanked. The tax code column keeps whatever it held before.
+						// When the customer has no discount rows at all, the discount column is
+						// blanked and every tax code is set to "NT".
 						for (int j = 0; j < this.dataGridView2.Rows.Count; j++)
 						{
 							this.dataGridView2.Rows[j].Cells[0].Value = "";
+							this.dataGridView2.Rows[j].Cells[1].Value = "NT";
 						}
 						this.chkTAXACTIVE.Checked = false;
 						this.chkACTIVEDISC.Checked = false;
@@ -412,9 +411,10 @@ namespace POS
 										for (int l = 0; l < this.checkedListBox1.Items.Count; l++)
 										{
 											this.str = (string)this.checkedListBox1.Items[l];
-											string selectBILLCGR = "select Status from APOS_Customer_Credit where POS_Code=@POS_Code and Type='Group' and Firm=@Firm";
+											string selectBILLCGR = "select Status from APOS_Customer_Credit where POS_Code=@POS_Code and Customer_Code=@Customer_Code and Type='Group' and Firm=@Firm";
 											this.da = new SqlDataAdapter(selectBILLCGR, this.con);
 											this.da.SelectCommand.Parameters.AddWithValue("@POS_Code", this.str);
+											this.da.SelectCommand.Parameters.AddWithValue("@Customer_Code", this.cmbCustCode.Text.Trim());
 											this.da.SelectCommand.Parameters.AddWithValue("@Firm", this.firm);
 											this.dsAPOS = new DataSet();
 											this.da.Fill(this.dsAPOS, "APOS_Customer_Credit");
