@@ -407,11 +407,11 @@ namespace POS
             }
             catch (SqlException sqe)
             {
-                sqe.ToString();
+                MessageBox.Show(sqe.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             catch (Exception ex)
             {
-                ex.ToString();
+                MessageBox.Show(ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }
