@@ -87,11 +87,10 @@ namespace POS
                             dgvHELP.Columns[0].DataPropertyName = "Cust_Name";
                             dgvHELP.Columns[1].HeaderText = "Code";
                             dgvHELP.Columns[1].DataPropertyName = "Cust_Code";
-                            // This column is found by name rather than by index. The name
-                            // "Cust_ID" belongs to whichever column currently carries it, and
-                            // rbtnCustId_CheckedChanged assigns that name to column 0.
-                            dgvHELP.Columns["Cust_ID"].HeaderText = "Cust. ID.";
-                            dgvHELP.Columns["Cust_ID"].DataPropertyName = "Cust_Identifier";
+                            // This column is found by index rather than by name, because
+                            // rbtnCustId_CheckedChanged assigns the name "Cust_ID" to column 0.
+                            dgvHELP.Columns[2].HeaderText = "Cust. ID.";
+                            dgvHELP.Columns[2].DataPropertyName = "Cust_Identifier";
                             dgvHELP.DataSource = dt;
                             dgvHELP.ClearSelection();
                         }
