@@ -79,7 +79,9 @@ namespace POS
                         || this.Text == "To Item Help for Item Quantity" || this.Text == "Help on From Item Supplier Wise Code" || this.Text == "Help on To Item Supplier Wise Code"
                         || this.Text == "Help on From Item Purchase Entry Code" || this.Text == "Help on To Item Purchase Entry Code"
                         || this.Text == "Help on From Item Supplier Wise Code(E)" || this.Text == "Help on To Item Supplier Wise Code(E)"
-                        || this.Text == "SR Code" || this.Text == "ICODE HELP" || this.Text == "IMCODE HELP" || this.Text == "Help Expired From Item Code" || this.Text == "Help Expired To Item Code")
+                        || this.Text == "SR Code" || this.Text == "ICODE HELP" || this.Text == "IMCODE HELP" || this.Text == "Help Expired From Item Code" || this.Text == "Help Expired To Item Code"
+                        || this.Text == "From Code Help for Stock Item" || this.Text == "To Code Help for Stock Item" || this.Text == "From Code Help for Stock Ledger" || this.Text == "To Code Help for Stock Ledger"
+                        || this.Text == "From Code Help for Day Stock" || this.Text == "To Code Help for Day Stock")
                     {
                         id = cell1;
                         nm = cell2;
@@ -157,7 +159,7 @@ namespace POS
                     // one still needs its own hand-off branch below to reach a screen.
                     if (this.Text == "Reference No Help for Return" || this.Text == "Help for Acknowledge" ||
                         this.Text == "From Invoice Help for Acknowledge" || this.Text == "To Invoice Help for Acknowledge"
-                        || this.Text == "From Suplpier Help for Acknowledge" || this.Text == "To Supplier Help for Acknowledge")
+                        || this.Text == "From Supplier Help for Acknowledge" || this.Text == "To Supplier Help for Acknowledge")
                     {
                         id = cell1;
                         nm = cell2;
@@ -450,8 +452,8 @@ namespace POS
                         ownerForm57.cmbACKNOWLEDGENO.Focus();
                         this.Close();
                     }
-                    // This title is not in any of the id/nm copy lists above, so this branch sends
-                    // whatever id and nm already hold.
+                    // This title is in the acknowledge id/nm copy list above, so this branch sends
+                    // the selected row.
                     if (this.Text == "From Supplier Help for Acknowledge")
                     {
                         ownerForm58.PassValue(id, nm);
@@ -720,8 +722,8 @@ namespace POS
                         ownerForm30.cmbtocode.Focus();
                         this.Close();
                     }
-                    // The Stock Item, Stock Ledger and Day Stock titles are not in the id/nm copy
-                    // lists above. For these titles, id and nm keep their earlier values.
+                    // The Stock Item, Stock Ledger and Day Stock titles take their id/nm from the
+                    // item-code copy list above.
                     if (this.Text == "From Code Help for Stock Item")
                     {
                         ownerForm31.PassValue(id, nm);
