@@ -78,13 +78,14 @@ namespace POS
                     nm = cell2;
                 }
                 
-                if (this.Text == "Help Ref No for Transfer Receipt")
+                if (this.Text == "Help Ref No for Transfer Receipt" || this.Text == "From Code Help for Item Wise Ledger" || this.Text == "To Code Help for Item Wise Ledger" || this.Text == "From Code Help for Stock Status on Date" || this.Text == "To Code Help for Stock Status on Date")
                 {
                     id = cell1;
                     nm = cell2;
                 }
                 if (this.Text == "Reference No Help for Transfer Internal" || this.Text == "Help on From Supplier Code" || this.Text == "Help on To Supplier Code" || this.Text == "Help on From Supplier Wise Code" || this.Text == "Help on To Supplier Wise Code" || this.Text == "Help for From Supplier Sale" || this.Text == "Help for To Supplier Sale" 
-                    || this.Text == "Help on From Supplier Code(E)" || this.Text == "Help on To Supplier Code(E)" || this.Text == "Help on From Goods Return Supplier Code" || this.Text == "Help on To Goods Return Supplier Code")
+                    || this.Text == "Help on From Supplier Code(E)" || this.Text == "Help on To Supplier Code(E)" || this.Text == "Help on From Goods Return Supplier Code" || this.Text == "Help on To Goods Return Supplier Code"
+                    || this.Text == "Help on From Supplier Wise Code(E)" || this.Text == "Help on To Supplier Wise Code(E)")
                 {
                     id = cell1;
                     nm = cell2;
@@ -875,8 +876,8 @@ namespace POS
                     ownerForm35.txtTSCode.Focus();
                     this.Close();
                 }
-                // This title and the three that follow read id and nm but are not in any of the
-                // lists above that copy cell1 and cell2 into them.
+                // This title and the three that follow read id and nm, which one of the lists
+                // above copies from cell1 and cell2.
                 if (this.Text == "From Code Help for Item Wise Ledger")
                 {
 
