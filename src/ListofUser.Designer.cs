@@ -556,7 +556,7 @@ namespace POS
                     if (this.Text == "Reference No Help for Wastage")
                     {
                         this.ActiveControl = txtSearch;
-                        strCustcode = "select count(*) from APOS_Wastage where POS_Code=@POS_Code and Session=@Session and Firm=@Firm";
+                        strCustcode = "select count(*) from APOS_Wastage where POS_Code=@POS_Code and WSTATUS<>'Canceled' and Session=@Session and Firm=@Firm";
                         cmd = new System.Data.SqlClient.SqlCommand(strCustcode, con);
                         cmd.Parameters.AddWithValue("@POS_Code", pos);
                         cmd.Parameters.AddWithValue("@Session", session);
@@ -568,7 +568,7 @@ namespace POS
                         strsearch = txtSearch.Text.Trim();
                         rbtnCode.Text = "Reference No";
                         rbtnDesc.Text = "Date";
-                        strQuery = "select distinct Date,Reference_No from APOS_Wastage where POS_Code=@POS_Code and Session=@Session and Firm=@Firm order by Date";
+                        strQuery = "select distinct Date,Reference_No from APOS_Wastage where POS_Code=@POS_Code and WSTATUS<>'Canceled' and Session=@Session and Firm=@Firm order by Date";
                         da = new System.Data.SqlClient.SqlDataAdapter(strQuery, con);
                         da.SelectCommand.Parameters.AddWithValue("@POS_Code", pos);
                         da.SelectCommand.Parameters.AddWithValue("@Session", session);
