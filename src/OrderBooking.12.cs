@@ -245,6 +245,7 @@ namespace POS
 						}
 						else
 						{
+							this.index = -1;
 							System.Windows.Forms.MessageBox.Show("You can't modify free item");
 						}
 					}
@@ -454,10 +455,9 @@ namespace POS
 						this.txtCode.Text = this.dgvOE["Item_Code", this.index].FormattedValue.ToString();
 						this.txtDescription.Text = this.dgvOE["Item_Description", this.index].FormattedValue.ToString();
 						this.txtRate.Text = this.dgvOE["Item_Rate", this.index].FormattedValue.ToString();
-						// Unlike type "N", quantity is parsed as an integer here. A fractional
-						// Item_Qty such as "1.5" throws FormatException, which is reported as
-						// ERROR 9849.
-						this.numericUpDown3.Value = (decimal)Convert.ToInt32(this.dgvOE["Item_Qty", this.index].FormattedValue.ToString());
+						// As in type "N", quantity is parsed as a decimal, so a fractional
+						// Item_Qty such as "1.5" is kept.
+						this.numericUpDown3.Value = Convert.ToDecimal(this.dgvOE["Item_Qty", this.index].FormattedValue.ToString());
 						if (this.idisctype == "A - Amount")
 						{
 							if (this.lid == "True")
