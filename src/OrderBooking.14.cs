@@ -371,7 +371,7 @@ namespace POS
                         mcalteruom = malteruom - alterQty - uomQtyInAlter;
                         if (mcalteruom % conversionunit == 0.0 || mcalteruom % conversionunit == 0.0)
                         {
-                            mcuom = Math.Floor((muom * conversionunit - uomQty * conversionunit) / conversionunit);
+                            mcuom = Math.Floor((muom * conversionunit - uomQty * conversionunit - alterQty) / conversionunit);
                         }
                         else
                         {
@@ -387,7 +387,7 @@ namespace POS
                         mrpcalteruom = mrpalteruom - mrpAlterQty - mrpUomQtyInAlter;
                         if (mrpcalteruom % conversionunit == 0.0 || mrpcalteruom % conversionunit == 0.0)
                         {
-                            mrpcuom = Math.Floor((mrpuom * conversionunit - mrpUomQty * conversionunit) / conversionunit);
+                            mrpcuom = Math.Floor((mrpuom * conversionunit - mrpUomQty * conversionunit - mrpAlterQty) / conversionunit);
                         }
                         else
                         {
@@ -610,11 +610,11 @@ namespace POS
             }
             catch (SqlException ex)
             {
-                ex.ToString();
+                MessageBox.Show(ex.Message, "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
             catch (Exception ex2)
             {
-                ex2.ToString();
+                MessageBox.Show(ex2.Message, "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
             finally
             {
