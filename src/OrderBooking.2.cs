@@ -590,7 +590,7 @@ namespace POS
                     // held in memory.
                     string item5 = "delete from APOS_ChangeTaxStructure where Effect_Date=Convert(DateTime,@Effect_Date,103)";
                     cmd = new SqlCommand(item5, con);
-                    cmd.Parameters.AddWithValue("@Effect_Date", row["Effect_Date"].ToString());
+                    cmd.Parameters.AddWithValue("@Effect_Date", date);
                     con.Open();
                     cmd.ExecuteNonQuery();
                     con.Close();
