@@ -188,14 +188,14 @@ namespace POS
                 // The window is looked up by its form name in the application's open forms.
                 PAYMENTQRCODE pAYMENTQRCODE = (PAYMENTQRCODE)Application.OpenForms["PAYMENTQRCODE"];
 
-                pAYMENTQRCODE.Close();
+                if (pAYMENTQRCODE != null) pAYMENTQRCODE.Close();
             }
 
             if (chkMSMode.Checked)
             {
                 MSMODE mSMODE = (MSMODE)Application.OpenForms["MSMODE"];
 
-                mSMODE.Close();
+                if (mSMODE != null) mSMODE.Close();
             }
         }
        
