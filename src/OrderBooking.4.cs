@@ -427,17 +427,17 @@ namespace POS
                         caldiscount = Convert.ToDouble(((caldiscount2) * (discount3)) / 100) + caldiscount1;
                         // Every tax result is cleared before the branches, because only the branch
                         // matching taxon and stax assigns them. An unmatched combination leaves
-                        // the line with zero taxable value and zero tax. cessamt is not cleared
-                        // here, so in that case it keeps the value from the previous item.
+                        // the line with zero taxable value, zero tax and zero cess.
                         gettt = 0;
                         calTaxAmt = 0;
                         nontax = 0;
                         calVAT = 0;
                         calVAT1 = 0;
                         calVAT2 = 0;
+                        cessamt = 0;
                         // Only "Percentage" structures are calculated. Any other cumtype leaves
-                        // taxable value and tax at zero, and the net then equals total minus
-                        // discount, plus whatever cessamt holds.
+                        // taxable value, tax and cess at zero, and the net then equals total
+                        // minus discount.
                         if (cumtype == "Percentage")
                         {
                             if (taxon == "On Value")
@@ -981,6 +981,7 @@ namespace POS
                         calVAT = 0;
                         calVAT1 = 0;
                         calVAT2 = 0;
+                        cessamt = 0;
                         if (cumtype == "Percentage")
                         {
                             if (taxon == "On Value")
@@ -1380,6 +1381,7 @@ namespace POS
                         calVAT = 0;
                         calVAT1 = 0;
                         calVAT2 = 0;
+                        cessamt = 0;
                         if (cumtype == "Percentage")
                         {
                             if (taxon == "On Value")
