@@ -45,7 +45,7 @@ namespace POS
 			txtSTotal.Text = subtotal.ToString("0.00");
 			// The paise are read as text after formatting to two places, so 123.45 gives values =
 			// 45 and roundvalue is compared on that 0-99 scale.
-			string[] getval = netamount.ToString("0.00").Split('.');
+			string[] getval = netamount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
 			values = Convert.ToDouble(getval[1]);
 			if (values == 0.0)
 			{
