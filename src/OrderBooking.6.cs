@@ -279,6 +279,7 @@ namespace POS
                     // quantity now in the spinner, without adding it to the old quantity.
                     if (index != -1)
                     {
+                        rowIndex = index;
                         double reqqty = Convert.ToDouble(numericUpDown3.Value);
                         rate = Convert.ToDouble(txtRate.Text.Trim());
 
@@ -398,11 +399,10 @@ namespace POS
                         caldiscount = Convert.ToDouble((caldiscount2 * discount3) / 100) + caldiscount1;
 
                         gettt = 0;
-                        calTaxAmt = calVAT1 = calVAT2 = calVAT = nontax = 0;
+                        calTaxAmt = calVAT1 = calVAT2 = calVAT = nontax = cessamt = 0;
 
                         // Tax is worked out only for "Percentage" cumulative types. For any other
-                        // type, calTaxAmt, calVAT and nontax stay at zero, and cessamt keeps its
-                        // previous value.
+                        // type, calTaxAmt, calVAT, nontax and cessamt stay at zero.
                         if (cumtype == "Percentage")
                         {
                             #region Taxam
@@ -897,7 +897,7 @@ namespace POS
                         caldiscount = Convert.ToDouble((caldiscount2 * discount3) / 100) + caldiscount1;
 
                         gettt = 0;
-                        calTaxAmt = calVAT1 = calVAT2 = calVAT = nontax = 0;
+                        calTaxAmt = calVAT1 = calVAT2 = calVAT = nontax = cessamt = 0;
 
                         if (cumtype == "Percentage")
                         {
@@ -1267,7 +1267,7 @@ namespace POS
                         caldiscount = Convert.ToDouble((caldiscount2 * discount3) / 100) + caldiscount1;
 
                         gettt = 0;
-                        calTaxAmt = calVAT1 = calVAT2 = calVAT = nontax = 0;
+                        calTaxAmt = calVAT1 = calVAT2 = calVAT = nontax = cessamt = 0;
                         if (cumtype == "Percentage")
                         {
                             #region Taxcal
