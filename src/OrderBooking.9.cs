@@ -121,6 +121,7 @@ namespace POS
                             // together mean all pages. Repeated copies come from the loop, not
                             // from this call.
                             cr.PrintToPrinter(1, true, 0, 0);
+                            cr.Dispose();
                             i = i + 1;
                         }
 
@@ -160,6 +161,7 @@ namespace POS
                             cr.SetParameterValue("SNO", sno);
                             cr.PrintOptions.PrinterName = printernm;
                             cr.PrintToPrinter(1, true, 0, 0);
+                            cr.Dispose();
                             i = i + 1;
                         }
                     }
@@ -189,6 +191,7 @@ namespace POS
                             cr.SetParameterValue("FIRM", firm);
                             cr.PrintOptions.PrinterName = printernm;
                             cr.PrintToPrinter(1, true, 0, 0);
+                            cr.Dispose();
                             i = i + 1;
                         }
                     }
@@ -215,6 +218,7 @@ namespace POS
                             cr.SetDataSource(dt);
                             cr.PrintOptions.PrinterName = printernm;
                             cr.PrintToPrinter(1, true, 0, 0);
+                            cr.Dispose();
                             i = i + 1;
                         }
                     }
