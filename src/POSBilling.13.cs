@@ -102,6 +102,10 @@ namespace POS
                         if (billtype == "Free" && freeRowindex != -1)
                         {
                             dgvBILL.Rows.RemoveAt(freeRowindex);
+                            if (freeRowindex < index)
+                            {
+                                index--;
+                            }
                         }
                         // When sioa is "True", lines are also auto-saved to the database against
                         // the held bill number. The saved copy is deleted by code and rate, so the
