@@ -144,6 +144,10 @@ namespace POS
                                 {
                                     vat = 0;
                                     Structaxtype = "N-NonTaxable";
+                                    cumtype = "";
+                                    taxon = "";
+                                    Tot = AmtTAX - Disct;
+                                    TotTAX = 0;
                                 }
 
                                 if (cumtype == "Percentage")
@@ -212,9 +216,8 @@ namespace POS
 
                                         if (inclType == "Inclusive")
                                         {
-                                            // This branch tests discount1, the field last written
-                                            // by the group-discount button, not Disc.
-                                            if (discount1 == 0)
+                                            // This branch tests this line's group discount Disc.
+                                            if (Disc == 0)
                                             {
                                                 total = Convert.ToDouble(rate * itmQ);
                                                 // Inclusive flat tax: the flat amount is subtracted
@@ -683,8 +686,9 @@ namespace POS
             {
                 DataGridViewRow dgvR = dgvGROUPDISC.Rows[e.RowIndex];
 
-                double amt = Convert.ToDouble(dgvR.Cells["Group_Amount"].Value.ToString());
-                double grpall = Convert.ToDouble(dgvR.Cells["Group_DiscPer"].Value.ToString());
+                double amt, grpall;
+                double.TryParse(Convert.ToString(dgvR.Cells["Group_Amount"].Value), out amt);
+                double.TryParse(Convert.ToString(dgvR.Cells["Group_DiscPer"].Value), out grpall);
 
                 dgvR.Cells["Group_DiscAmt"].Value = (amt * grpall) / 100;
             }
