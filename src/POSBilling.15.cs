@@ -43,9 +43,8 @@ namespace POS
 					cardad = dsMEMTYPE.Tables["APOS_Customer"].Rows[0]["AD"].ToString();
 					statetype = ((!string.IsNullOrEmpty(dsMEMTYPE.Tables["APOS_Customer"].Rows[0]["Cust_StateType"].ToString())) ? dsMEMTYPE.Tables["APOS_Customer"].Rows[0]["Cust_StateType"].ToString() : "INTRA");
 					txtSalePerson.Text = dsMEMTYPE.Tables["APOS_Customer"].Rows[0]["Cust_SalePerson"].ToString();
-					// Convert.ToInt32 throws on an empty DueDays; the catch shows the message and
-					// the fields after this line keep their old values.
-					bduedays = Convert.ToInt32(dsMEMTYPE.Tables["APOS_Customer"].Rows[0]["DueDays"].ToString());
+					// An empty DueDays counts as 0 days, the same as the walk-in default.
+					bduedays = string.IsNullOrWhiteSpace(dsMEMTYPE.Tables["APOS_Customer"].Rows[0]["DueDays"].ToString()) ? 0 : Convert.ToInt32(dsMEMTYPE.Tables["APOS_Customer"].Rows[0]["DueDays"].ToString());
 					custsms = dsMEMTYPE.Tables["APOS_Customer"].Rows[0]["Cust_SMS"].ToString();
 					string text2 = "select MUPOINT,MDAMT from APOS_CustomerLevel where Member_Type=@Member_Type";
 					da = new SqlDataAdapter(text2, con);
