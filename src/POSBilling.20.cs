@@ -155,12 +155,6 @@ namespace POS
                     getroundValue = 0;
                 }
                 txtNAmount.Text = subtotal2.ToString("0.00");
-                // The grand amount is the rounded net less the credit note and advance amounts. An
-                // empty or non-numeric value in either box throws here, and the catch below
-                // swallows it, so the remaining totals are not updated.
-                txtGAMT.Text = Convert.ToDouble(subtotal2 - Convert.ToDouble(txtCNAMT.Text.Trim()) - Convert.ToDouble(txtAdvAmt.Text.Trim())).ToString("0.00");
-
-                CALBALAMOUNT();
 
                 txtTQuantity.Text = totalquan.ToString();
 
@@ -183,6 +177,13 @@ namespace POS
                 txtSGST.Text = sgst.ToString("0.00");
                 txtCGST.Text = cgst.ToString("0.00");
                 txtIGST.Text = igst.ToString("0.00");
+
+                // The grand amount is the rounded net less the credit note and advance amounts. An
+                // empty or non-numeric value in either box throws here, after the other totals are
+                // set, and the catch below shows the error.
+                txtGAMT.Text = Convert.ToDouble(subtotal2 - Convert.ToDouble(txtCNAMT.Text.Trim()) - Convert.ToDouble(txtAdvAmt.Text.Trim())).ToString("0.00");
+
+                CALBALAMOUNT();
             }
             catch (SqlException se)
             {
@@ -190,7 +191,7 @@ namespace POS
             }
             catch (Exception ex)
             {
-                ex.ToString();
+                MessageBox.Show(ex.Message);
             }
             finally
             {
