@@ -245,6 +245,7 @@ namespace POS
                         {
                             MessageBox.Show("You can't pay using Loyality Card, because haven't enough balance");
                             cmbSMode.Focus();
+                            btnSaveBill.Enabled = true;
                             // This early return happens before any write, and leaves the focus on
                             // the settlement mode box.
                             return;
@@ -506,6 +507,7 @@ namespace POS
                 if (Convert.ToDouble(totcustcrdt) > Convert.ToDouble(chktcrdt))
                 {
                     MessageBox.Show("You can't credit more than credit limit");
+                    btnSaveBill.Enabled = true;
                     return;
                 }
                 else
@@ -516,6 +518,7 @@ namespace POS
                     if (Convert.ToDouble(custcredit) > Convert.ToDouble(climit))
                     {
                         MessageBox.Show("Cust Credit Shouldn't be greater than Credit Limit");
+                        btnSaveBill.Enabled = true;
                         btnBack.PerformClick();
                         return;
                     }
@@ -526,6 +529,7 @@ namespace POS
                         if (dgvBILL.Rows.Count.Equals(0))
                         {
                             MessageBox.Show("Must be one Item in a bill");
+                            btnSaveBill.Enabled = true;
                             return;
                         }
                         else
@@ -1270,11 +1274,11 @@ namespace POS
                                             cmd = new SqlCommand("CUSTOMERRECORD", con);
                                             cmd.CommandType = CommandType.StoredProcedure;
                                             cmd.Parameters.AddWithValue("@Action", "CONCUSTUPDATE");
-                                            cmd.Parameters.AddWithValue("@Cust_Code", txtCustomer.Text.Trim());
-                                            cmd.Parameters.AddWithValue("@Title", cmbTitle.Text.Trim());
-                                            cmd.Parameters.AddWithValue("@Cust_Name", txtCustName.Text.Trim());
-                                            cmd.Parameters.AddWithValue("@Cust_EmailId", txtEMAILID.Text.Trim());
-                                            cmd.Parameters.AddWithValue("@Cust_TINNO", txtGSTINNO.Text.Trim());
+                                            cmd.Parameters.AddWithValue("@Cust_Code", txtConsCustCode.Text.Trim());
+                                            cmd.Parameters.AddWithValue("@Title", cmbConsTitle.Text.Trim());
+                                            cmd.Parameters.AddWithValue("@Cust_Name", txtConsCustName.Text.Trim());
+                                            cmd.Parameters.AddWithValue("@Cust_EmailId", txtConsEmailId.Text.Trim());
+                                            cmd.Parameters.AddWithValue("@Cust_TINNO", txtConsGstIn.Text.Trim());
                                             con.Open();
                                             cmd.ExecuteNonQuery();
                                             con.Close();
@@ -1362,10 +1366,12 @@ namespace POS
                                 // retried. Any other error shows the message and clears the
                                 // screen.
                                 Cursor.Current = Cursors.Default;
+                                if (con.State != ConnectionState.Closed) con.Close();
                                 MessageBox.Show(se.Message, "RunTime Error 6419", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             }
                             catch (Exception exp)
                             {
+                                if (con.State != ConnectionState.Closed) con.Close();
                                 MessageBox.Show(exp.Message, "RunTime Error 6423", MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 getClear();
                             }
@@ -1373,6 +1379,9 @@ namespace POS
                     }
                 }
             }
+            // A bill left on screen can be saved again; a cleared screen reopens item entry,
+            // which keeps the save button off.
+            btnSaveBill.Enabled = !txtCode.Enabled;
             Cursor.Current = Cursors.Default;
         }
     }
