@@ -170,9 +170,9 @@ namespace POS
 		{
 			try
 			{
-				// The cost and MRP checks below compare sellqoh, not the rate box, so when bcprice
-				// is not "True" they see 0.
-				sellqoh = bcprice == "True" ? txtRate.Text.Trim() : "0";
+				// The cost and MRP checks below compare sellqoh, not the rate box, so when neither
+				// bcprice nor amrpprice is "True" they see 0.
+				sellqoh = (bcprice == "True" || amrpprice == "True") ? txtRate.Text.Trim() : "0";
 				if (string.IsNullOrEmpty(txtSNo.Text.Trim()))
 				{
 					tooltip.ToolTipTitle = "Empty";
