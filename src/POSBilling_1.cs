@@ -197,6 +197,7 @@ namespace POS
 					// These are reset for each row so a branch that does not run leaves zero
 					// instead of the previous row's figures.
 					gettt = 0.0;
+					cessamt = 0.0;
 					calTaxAmt = 0.0;
 					calVAT = 0.0;
 					calVAT1 = 0.0;
@@ -442,6 +443,7 @@ namespace POS
 					double totalDiscount = tradeDiscount + itemDiscount + pointDiscount + couponDiscount;
 					GetVAT();
 					gettt = 0.0;
+					cessamt = 0.0;
 					calTaxAmt = 0.0;
 					calVAT = 0.0;
 					calVAT1 = 0.0;
@@ -665,6 +667,7 @@ namespace POS
 					calTaxAmt = 0.0;
 					calVAT = 0.0;
 					nontax = 0.0;
+					cessamt = 0.0;
 					calVAT1 = 0.0;
 					calVAT2 = 0.0;
 					if (cumtype == "Percentage")
