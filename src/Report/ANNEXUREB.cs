@@ -37,6 +37,7 @@ namespace POS.Report
             dmac.CreateConnection();
             mcon = new SqlConnection(dmac.SqlCon.ConnectionString);
             InitializeComponent();
+            this.FormClosed += (s, ev) => { ReportDocument cr = crystalReportViewer1.ReportSource as ReportDocument; if (cr != null) { cr.Close(); cr.Dispose(); } };
         }
         /// <summary>
         /// Must be called before the form is shown, because Load reads firm, session, dates, type
@@ -213,11 +214,11 @@ namespace POS.Report
             }
             catch(SqlException ex)
             {
-                ex.ToString();
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             catch (Exception ex)
             {
-                ex.ToString();
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
