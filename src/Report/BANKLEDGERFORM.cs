@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Windows.Forms;
 using CrystalDecisions.CrystalReports.Engine;
 
@@ -19,11 +20,13 @@ namespace POS.Report
         DataMAccess dmac = new DataMAccess();
         DataLAccess dlac = new DataLAccess();
         private string reportpath = "";
+        private ReportDocument rpt;
         public BANKLEDGERFORM()
         {
             dmac.CreateConnection();
             mcon = new SqlConnection(dmac.SqlCon.ConnectionString);
             InitializeComponent();
+            this.FormClosed += (s, ev) => { if (rpt != null) { rpt.Close(); rpt.Dispose(); rpt = null; } };
         }
         /// <summary>
         /// Must be called before the form is shown, because Load reads these fields. A null firm
@@ -172,14 +175,14 @@ namespace POS.Report
                 string query = "select Bank_Name,Receipt,Payment,SETTMODE,ChequeNo,ChequeBank,TransferBank,Status,POS_Code,Location,Firm,RPNO,Date,Session,Narration,PartyCode,PartyName,Type,ATYPE from AUTO_BANKBALANCE where (Bank_Name=@Bank_Name or TransferBank=@Bank_Name) and Date between @FRMDATE and @TODATE and Status<>'Cancelled' and Firm=@Firm";
                 da = new SqlDataAdapter(query, con);
                 da.SelectCommand.Parameters.AddWithValue("@Bank_Name", bankname);
-                da.SelectCommand.Parameters.AddWithValue("@FRMDATE", Convert.ToDateTime(frmdate));
-                da.SelectCommand.Parameters.AddWithValue("@TODATE", Convert.ToDateTime(todate));
+                da.SelectCommand.Parameters.AddWithValue("@FRMDATE", Convert.ToDateTime(frmdate, new CultureInfo("en-GB")));
+                da.SelectCommand.Parameters.AddWithValue("@TODATE", Convert.ToDateTime(todate, new CultureInfo("en-GB")));
                 da.SelectCommand.Parameters.AddWithValue("@Session", session);
                 da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
                 dt = new DataTable(); da.Fill(dt);
 
 
-                ReportDocument rpt = new ReportDocument();
+                rpt = new ReportDocument();
                 rpt.Load(reportpath + @"BANKLEDGERREPORT.rpt");
                 rpt.SetDataSource(dt);
                 // These names must match the parameters defined in BANKLEDGERFORM.rpt. A missing
