@@ -32,6 +32,16 @@ namespace POS.Report
             dmac.CreateConnection();
             mcon = new SqlConnection(dmac.SqlCon.ConnectionString);
             InitializeComponent();
+            this.FormClosed += (s, e) =>
+            {
+                ReportDocument rpt = crystalReportViewer1.ReportSource as ReportDocument;
+                if (rpt != null)
+                {
+                    crystalReportViewer1.ReportSource = null;
+                    rpt.Close();
+                    rpt.Dispose();
+                }
+            };
         }
 
         /// <summary>
