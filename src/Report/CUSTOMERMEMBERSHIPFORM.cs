@@ -455,6 +455,12 @@ namespace POS.Report {
             if (disposing && (components != null)) {
                 components.Dispose();
             }
+            CrystalDecisions.CrystalReports.Engine.ReportDocument shown = crystalReportViewer1 == null ? null : crystalReportViewer1.ReportSource as CrystalDecisions.CrystalReports.Engine.ReportDocument;
+            if (disposing && shown != null) {
+                crystalReportViewer1.ReportSource = null;
+                shown.Close();
+                shown.Dispose();
+            }
             base.Dispose(disposing);
         }
 
