@@ -29,6 +29,7 @@ namespace POS.Report
               dmac.CreateConnection();
               mcon = new SqlConnection(dmac.SqlCon.ConnectionString);
             InitializeComponent(); 
+            this.FormClosed += (s, ev) => { CrystalDecisions.CrystalReports.Engine.ReportDocument cry = crystalReportViewer1.ReportSource as CrystalDecisions.CrystalReports.Engine.ReportDocument; if (cry != null) { cry.Close(); cry.Dispose(); } };
         }
          /// <summary>
          /// Must be called before the form is first shown, since Load reads these fields. Dates are
@@ -202,7 +203,7 @@ namespace POS.Report
                         dt = new DataTable();
                         da.Fill(dt);
                         CrystalDecisions.CrystalReports.Engine.ReportDocument cry = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-                        cry.Load(reportpath + "DEPTSALEREPRT.rpt");
+                        cry.Load(reportpath + "DEPTSALEREPORT.rpt");
                         cry.SetDataSource(dt);
                         cry.SetParameterValue("RPHEAD", rphead);
                         cry.SetParameterValue("FIRM", firm);
