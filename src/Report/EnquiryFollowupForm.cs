@@ -82,6 +82,7 @@ namespace POS.Report
                     da.Fill(dt);
 
                     ReportDocument rpt = new ReportDocument();
+                    this.FormClosed += (s, a) => { rpt.Close(); rpt.Dispose(); };
                     rpt.Load(reportpath + "EnquiryFollowupReport.rpt");
                     rpt.SetDataSource(dt);
                     crystalReportViewer1.ReportSource = rpt;
@@ -103,6 +104,7 @@ namespace POS.Report
                     da.Fill(dt);
 
                     ReportDocument rpt = new ReportDocument();
+                    this.FormClosed += (s, a) => { rpt.Close(); rpt.Dispose(); };
                     rpt.Load(reportpath + "EnquiryFollowupReport.rpt");
                     rpt.SetDataSource(dt);
                     crystalReportViewer1.ReportSource = rpt;
