@@ -19,6 +19,7 @@ namespace POS.Report
         DataTable dt;
         DataMAccess dmac = new DataMAccess();
         DataLAccess dlac = new DataLAccess();
+        ReportDocument rdoc;
 
         string reporttype, poscode, frmsuppinv, tosuppinv, session, firm,rpheader = "", Active, frmdt, todt, sno = "",header="",reportpath="";
         public MATERIALACKPMTFORM()
@@ -27,6 +28,7 @@ namespace POS.Report
             // Only the connection string is taken from dmac; mcon is a separate connection object.
             mcon = new SqlConnection(dmac.SqlCon.ConnectionString);
             InitializeComponent();
+            this.FormClosed += (s, e) => { if (rdoc != null) { rdoc.Close(); rdoc.Dispose(); } };
         }
         /// <summary>
         /// Copies the control texts at call time, so later edits on the calling screen do not
@@ -157,7 +159,7 @@ namespace POS.Report
                         da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
                         dt = new DataTable();
                         da.Fill(dt);
-                        ReportDocument rdoc = new ReportDocument();
+                        rdoc = new ReportDocument();
                         // Both supplier branches use this layout; they differ only in the WHERE
                         // clause.
                         rdoc.Load(reportpath +  "ACKNOWLEDGESUPPLIERREPORT.rpt");
@@ -185,7 +187,7 @@ namespace POS.Report
                         da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
                         dt = new DataTable();
                         da.Fill(dt);
-                        ReportDocument rdoc = new ReportDocument();
+                        rdoc = new ReportDocument();
                         rdoc.Load(reportpath + "ACKNOWLEDGESUPPLIERREPORT.rpt");
                         rdoc.SetDataSource(dt);
                         rdoc.SetParameterValue("HEADER", header);
@@ -213,7 +215,7 @@ namespace POS.Report
                         da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
                         dt = new DataTable();
                         da.Fill(dt);
-                        ReportDocument rdoc = new ReportDocument();
+                        rdoc = new ReportDocument();
                         rdoc.Load(reportpath + "ACKNOWLEDGEINVOICEREPORT.rpt");
                         rdoc.SetDataSource(dt);
                         rdoc.SetParameterValue("HEADER", header);
@@ -236,7 +238,7 @@ namespace POS.Report
                         da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
                         dt = new DataTable();
                         da.Fill(dt);
-                        ReportDocument rdoc = new ReportDocument();
+                        rdoc = new ReportDocument();
                         rdoc.Load(reportpath + "ACKNOWLEDGEINVOICEREPORT.rpt");
                         rdoc.SetDataSource(dt);
                         rdoc.SetParameterValue("HEADER", header);
