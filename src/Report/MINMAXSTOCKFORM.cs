@@ -795,6 +795,16 @@ namespace POS.Report
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing && crystalReportViewer1 != null)
+            {
+                CrystalDecisions.CrystalReports.Engine.ReportDocument shownReport = crystalReportViewer1.ReportSource as CrystalDecisions.CrystalReports.Engine.ReportDocument;
+                if (shownReport != null)
+                {
+                    crystalReportViewer1.ReportSource = null;
+                    shownReport.Close();
+                    shownReport.Dispose();
+                }
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
