@@ -23,6 +23,16 @@ namespace POS.Report
             dmac.CreateConnection();
             mcon = new SqlConnection(dmac.SqlCon.ConnectionString);
             InitializeComponent();
+            this.FormClosed += (s, args) =>
+            {
+                ReportDocument shown = crystalReportViewer1.ReportSource as ReportDocument;
+                if (shown != null)
+                {
+                    crystalReportViewer1.ReportSource = null;
+                    shown.Close();
+                    shown.Dispose();
+                }
+            };
         }
         /// <summary>
         /// Load reads these fields, so this must be called before the form is shown. A null type
