@@ -346,6 +346,13 @@ namespace POS.Report
         {
             if (disposing)
             {
+                CrystalDecisions.CrystalReports.Engine.ReportDocument shownReport = crystalReportViewer1 == null ? null : crystalReportViewer1.ReportSource as CrystalDecisions.CrystalReports.Engine.ReportDocument;
+                if (shownReport != null)
+                {
+                    crystalReportViewer1.ReportSource = null;
+                    shownReport.Close();
+                    shownReport.Dispose();
+                }
                 if (components != null)
                 {
                     components.Dispose();
