@@ -276,6 +276,16 @@ namespace POS.Report
             {
                 components.Dispose();
             }
+            if (disposing && crystalReportViewer1 != null)
+            {
+                ReportDocument shownReport = crystalReportViewer1.ReportSource as ReportDocument;
+                if (shownReport != null)
+                {
+                    crystalReportViewer1.ReportSource = null;
+                    shownReport.Close();
+                    shownReport.Dispose();
+                }
+            }
             base.Dispose(disposing);
         }
 
