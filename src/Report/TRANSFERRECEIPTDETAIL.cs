@@ -112,6 +112,7 @@ namespace POS.Report
                 dt = new DataTable();
                 da.Fill(dt);
                 ReportDocument sv = new ReportDocument();
+                this.FormClosed += (s, args) => { sv.Close(); sv.Dispose(); };
                 sv.Load(reportpath + "TRREGISTER.rpt");
                 sv.SetDataSource(dt);
                 // These names must match the parameters defined in TRREGISTER.rpt.
