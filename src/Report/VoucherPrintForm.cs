@@ -20,6 +20,7 @@ namespace POS.Report
         string sno = "";
         string reportpath = "";
         string poscode, voucherdate, voucherno, session, firm;
+        ReportDocument cryRpt;
         public VoucherPrintForm()
         {
             dmac.CreateConnection();
@@ -101,7 +102,7 @@ namespace POS.Report
                 // When nothing matches, the viewer stays empty and no message is shown.
                 if (dt.Rows.Count > 0)
                 {
-                    ReportDocument cryRpt = new ReportDocument();
+                    cryRpt = new ReportDocument();
                     // Any other paper type, including empty, falls back to the thermal layout.
                     if (papertype == "THERMAL3")
                     {
@@ -140,6 +141,24 @@ namespace POS.Report
             {
                 // Fill opens and closes a closed connection itself.
                 con.Close();
+                if (cryRpt != null && crystalReportViewer1.ReportSource != cryRpt)
+                {
+                    cryRpt.Close();
+                    cryRpt.Dispose();
+                    cryRpt = null;
+                }
+            }
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            base.OnFormClosed(e);
+            if (cryRpt != null)
+            {
+                crystalReportViewer1.ReportSource = null;
+                cryRpt.Close();
+                cryRpt.Dispose();
+                cryRpt = null;
             }
         }
 
