@@ -42,9 +42,9 @@ namespace POS
                 {
                     con.Open();
                     bool Iswastageexists = false;
-                    // The lookup is in APOS_Wastage. Its result only decides whether the line is
+                    // The lookup is in APOS_Return. Its result only decides whether the line is
                     // written through the bound DataTable or straight into the grid cells.
-                    string qryupdate = "select Reference_No from APOS_Wastage where Reference_No=@Reference_No and POS_Code=@POS_Code and Session=@Session and Firm=@Firm";
+                    string qryupdate = "select Reference_No from APOS_Return where Reference_No=@Reference_No and POS_Code=@POS_Code and Session=@Session and Firm=@Firm";
                     cmd = new SqlCommand(qryupdate, con);
                     cmd.Parameters.AddWithValue("@POS_Code", cmbPOS.Text.Trim());
                     cmd.Parameters.AddWithValue("@Reference_No", txtRefNo.Text.Trim());
