@@ -411,7 +411,7 @@ namespace POS
                     }
                     else if (cqoh == "True")
                     {
-                        if (modrowIndex != -1)
+                        if (rowIndex != -1)
                         {
                             // The quantities are compared as strings: a double's text against a
                             // decimal's text. Both sides must format alike for the comparison to
@@ -478,7 +478,7 @@ namespace POS
                         }
                         else
                         {
-                            // These checks run when modrowIndex is -1, and also when the quantity
+                            // These checks run when rowIndex is -1, and also when the quantity
                             // differs from the matched row's quantity.
                             if (!imactaltuom && modrowIndex == -1)
                             {
