@@ -542,12 +542,13 @@ namespace POS
         {
             tooltip.Hide(txtDescription);
             // The description can be typed only for item codes of 100 or below; a non-numeric code
-            // throws from Convert.ToInt32 here.
+            // blocks typing.
+            int codeNum;
             if (string.IsNullOrEmpty(txtCode.Text.Trim()))
             {
                 e.Handled = true;
             }
-            else if (Convert.ToInt32(txtCode.Text.Trim()) <= 100)
+            else if (int.TryParse(txtCode.Text.Trim(), out codeNum) && codeNum <= 100)
             {
                 e.Handled = false;
             }
