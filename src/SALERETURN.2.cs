@@ -226,6 +226,7 @@ namespace POS
             timer2.Stop();
             toolStripAlert.Visible = false;
             timer3.Interval = 3000;
+            timer3.Tick -= new System.EventHandler(timer3_Tick);
             timer3.Tick += new System.EventHandler(timer3_Tick);
             timer3.Start();
             // DoEvents lets the form repaint the alert at once.
@@ -237,6 +238,7 @@ namespace POS
             timer3.Stop();
             toolStripAlert.Visible = true;
             timer2.Interval = 3000;
+            timer2.Tick -= new System.EventHandler(timer2_Tick);
             timer2.Tick += new System.EventHandler(timer2_Tick);
             timer2.Start();
             Application.DoEvents();
