@@ -147,7 +147,7 @@ namespace POS
                     gettt = 0;
                     // Tax values are reset here, so when cumtype is not "Percentage" the line
                     // carries no tax.
-                    calTaxAmt = 0; nontax = 0; calVAT = 0;
+                    calTaxAmt = 0; nontax = 0; calVAT = 0; cessamt = 0;
                     calVAT1 = 0; calVAT2 = 0;
                     if (cumtype == "Percentage")
                     {
@@ -379,6 +379,7 @@ namespace POS
                     // match wins, and rowIndex, code, quan and billtype are overwritten for the
                     // steps below. A row whose cell 1 or 22 is empty throws, and the error ends in
                     // the general catch.
+                    code = ""; billtype = "";
                     foreach (DataGridViewRow dgvr in dgvCREDIT.Rows)
                     {
                         if (dgvr.Cells[1].Value.ToString().Equals(freeitem))
@@ -436,6 +437,7 @@ namespace POS
                                     // rounds a fractional quantity to the nearest whole number
                                     // first.
                                     multiply = Convert.ToInt32(numericUpDown1.Value) / Convert.ToInt32(billed);
+                                    freewith = "";
                                     // Only the date part is compared. When the free item has
                                     // expired, the free line is left as it was.
                                     if (!(DateTime.Parse(DateTime.Now.ToShortDateString()) > DateTime.Parse(fexpiry)))
@@ -453,9 +455,9 @@ namespace POS
                                                 }
                                             }
 
-                                            // freewith keeps its value from earlier calls. The
-                                            // removal is guarded only by freewith matching the
-                                            // current code.
+                                            // freewith is cleared before the scan, so the removal
+                                            // happens only when a free line linked to the
+                                            // current code was found.
                                             if (txtCode.Text.Trim() == freewith)
                                             {
                                                 dgvCREDIT.Rows.RemoveAt(rowIndex);
@@ -705,7 +707,7 @@ namespace POS
                         Convert.ToDouble((caldiscount2 * discount3) / 100) +
                         caldiscount1;
                     gettt = 0;
-                    calTaxAmt = 0; nontax = 0; calVAT = 0;
+                    calTaxAmt = 0; nontax = 0; calVAT = 0; cessamt = 0;
                     calVAT1 = 0; calVAT2 = 0;
                     if (cumtype == "Percentage")
                     {
@@ -1122,7 +1124,7 @@ namespace POS
                         caldiscount1;
 
                     gettt = 0;
-                    calTaxAmt = 0; nontax = 0; calVAT = 0;
+                    calTaxAmt = 0; nontax = 0; calVAT = 0; cessamt = 0;
                     calVAT1 = 0; calVAT2 = 0;
                     if (cumtype == "Percentage")
                     {
@@ -1316,6 +1318,7 @@ namespace POS
 
                     // This scan overwrites quan and rowIndex with the free line's values. The item
                     // line has already been written above, so this does not affect it.
+                    code = ""; billtype = "";
                     foreach (DataGridViewRow dgvr in dgvCREDIT.Rows)
                     {
                         if (dgvr.Cells[1].Value.ToString().Equals(freeitem))
@@ -1361,6 +1364,7 @@ namespace POS
                                     // The free multiple is based on the combined quantity quan1.
                                     // For example, 5 with billed 2 gives 2.
                                     multiply = Convert.ToInt32(quan1) / Convert.ToInt32(billed);
+                                    freewith = "";
                                     if (!(DateTime.Parse(DateTime.Now.ToShortDateString()) > DateTime.Parse(fexpiry)))
                                     {
                                         if (multiply == 0)
