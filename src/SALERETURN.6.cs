@@ -332,13 +332,14 @@ namespace POS
 					this.da.SelectCommand.Parameters.AddWithValue("@Session", this.session);
 					this.dt = new DataTable();
 					this.da.Fill(this.dt);
-					ReportDocument reportDocument2 = new ReportDocument();
+					ReportDocument reportDocument2;
 					int num = 0;
 					// Each pass loads, prints and disposes the report for a single copy. So a
 					// copies value of 3 sends three separate one-copy jobs, and a value of 0
 					// prints nothing.
 					while (num < Convert.ToInt32(this.copies))
 					{
+						reportDocument2 = new ReportDocument();
 						reportDocument2.Load(this.reportpath + this.btype + ".rpt");
 						reportDocument2.SetDataSource(this.dt);
 						reportDocument2.SetParameterValue("HEADER", this.cmpname);
