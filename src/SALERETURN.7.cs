@@ -137,14 +137,17 @@ namespace POS
                                                 con.Open();
                                                 da.Fill(ds, "APOS_Item_Master");
                                                 con.Close();
-                                                // This throws if the free item is missing from the
-                                                // item master for this POS and firm. That aborts the
-                                                // whole deletion.
-                                                DataRow dR1 = ds.Tables["APOS_Item_Master"].Rows[0];
-                                                iqoh = dR1["QOH"].ToString();
-                                                ifqty = dR1["Free_Qty"].ToString();
-                                                fdescription = dR1["Description"].ToString();
-                                                frate = dR1["Rate"].ToString();
+                                                // If the free item is missing from the item master
+                                                // for this POS and firm, its details are not read
+                                                // and the deletion goes on.
+                                                if (ds.Tables["APOS_Item_Master"].Rows.Count > 0)
+                                                {
+                                                    DataRow dR1 = ds.Tables["APOS_Item_Master"].Rows[0];
+                                                    iqoh = dR1["QOH"].ToString();
+                                                    ifqty = dR1["Free_Qty"].ToString();
+                                                    fdescription = dR1["Description"].ToString();
+                                                    frate = dR1["Rate"].ToString();
+                                                }
                                             }
                                         }
                                     }
