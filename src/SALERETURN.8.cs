@@ -591,8 +591,8 @@ namespace POS
 
         /// <summary>
         /// Total quantity of this item already returned against the original invoice, excluding the
-        /// current bill so that editing it does not count its own lines. Any error gives 0, which
-        /// makes the full invoiced quantity look returnable.
+        /// current bill so that editing it does not count its own lines. Any error is passed on to
+        /// the caller.
         /// </summary>
         private double RETURNQTY()
         {
@@ -628,11 +628,11 @@ namespace POS
             }
             catch (System.Data.SqlClient.SqlException)
             {
-                return 0;
+                throw;
             }
             catch (Exception)
             {
-                return 0;
+                throw;
             }
             finally
             {
