@@ -137,11 +137,14 @@ namespace POS
                                                 con.Open();
                                                 da.Fill(ds, "APOS_Item_Master");
                                                 con.Close();
-                                                DataRow dr2 = ds.Tables["APOS_Item_Master"].Rows[0];
-                                                iqoh = dr2["QOH"].ToString();
-                                                ifqty = dr2["Free_Qty"].ToString();
-                                                fdescription = dr2["Description"].ToString();
-                                                frate = dr2["Rate"].ToString();
+                                                if (ds.Tables["APOS_Item_Master"].Rows.Count > 0)
+                                                {
+                                                    DataRow dr2 = ds.Tables["APOS_Item_Master"].Rows[0];
+                                                    iqoh = dr2["QOH"].ToString();
+                                                    ifqty = dr2["Free_Qty"].ToString();
+                                                    fdescription = dr2["Description"].ToString();
+                                                    frate = dr2["Rate"].ToString();
+                                                }
                                             }
                                         }
 
@@ -653,10 +656,10 @@ namespace POS
                 {
                     txtAllDiscount.Text = txtAllDiscount.Text.Trim();
                     // The percent is applied to the snapshot total and commper is then added on
-                    // the discount only: bill 1000, 10% and commper 2 gives a discount of 100 and
-                    // a net of 1000 - (100 + 2) = 898.00.
+                    // the discounted amount: bill 1000, 10% and commper 2 gives a discount of 100
+                    // and a net of 900 + 18 = 918.00.
                     discountvalue = (tbillamt * Convert.ToDouble(txtAllDiscount.Text.Trim())) / 100;
-                    txtNAmount.Text = (tbillamt - (discountvalue + (discountvalue) * Convert.ToDouble(commper) / 100)).ToString("0.00");
+                    txtNAmount.Text = ((tbillamt - discountvalue) + (tbillamt - discountvalue) * Convert.ToDouble(commper) / 100).ToString("0.00");
                     txtAmountDisc.Text = discountvalue.ToString("0.00");
                 }
                 //To get the Discount Round from settings#
@@ -780,7 +783,7 @@ namespace POS
                         txtAllDiscount.Text = amountdis1.ToString("N" + dir);
                     }
                     amountdis2 = tbillamt - amountdis3;
-                    // Unlike the percent path, commper is added on the discounted amount: bill
+                    // As in the percent path, commper is added on the discounted amount: bill
                     // 1000, 150 off, commper 2 gives 850 + 17 = 867.00.
                     txtNAmount.Text = (amountdis2 + (amountdis2) * Convert.ToDouble(commper) / 100).ToString("0.00");
                 }
