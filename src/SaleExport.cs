@@ -165,7 +165,7 @@ namespace POS
                     MessageBox.Show("First click on a Blank Format then click on Import");
                 }
                 // SaleFormat.xlsx from "Blank Format" is the template. If it is absent, the
-                // package fails to open and the error is swallowed.
+                // package fails to open and the error is shown to the user.
                 FileInfo inputFile1 = new FileInfo(lstrDirInfo.FullName + @"\SaleFormat.xlsx");
 
                 FileInfo outputFile1 = new FileInfo(lstrDirInfo.FullName + @"\SaleImport.xlsx");
@@ -235,7 +235,7 @@ namespace POS
             }
             catch (Exception ex)
             {
-                ex.ToString();
+                MessageBox.Show("Sale Export failed: " + ex.Message);
             }
             finally
             {
