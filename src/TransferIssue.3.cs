@@ -50,9 +50,9 @@ namespace POS
                 MessageBox.Show("MUST BE ONE ITEM IN A TRANSFER ISSUE");
                 return;
             }
-            // Each command opens and closes the shared connection itself. The finally block closes
-            // it again in case an exception left it open. Statements that already ran before an
-            // exception stay applied.
+            // The quota check opens and closes the shared connection itself. The modify and row
+            // statements run in one transaction that is committed after the last row. The finally
+            // block closes the connection, which rolls back a transaction left uncommitted.
             try
             {
                 if (rbtnNEW.Checked == true)
@@ -94,6 +94,8 @@ namespace POS
                 // then at the destination, then delete the stored lines. The loop below then
                 // writes the grid back as if the transfer were new. If the delete ran first, the
                 // procedures would have no saved lines to reverse from.
+                con.Open();
+                SqlTransaction tran = con.BeginTransaction();
                 if (rbtnMODIFY.Checked == true)
                 {
                     // this code is for processed qty in multiple mrp system
@@ -108,9 +110,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Location", cmbLocation.Text.Trim());
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
                     cmd = new SqlCommand("SP_MANAGETIFLMQOH", con);
                     cmd.CommandType = CommandType.StoredProcedure;
@@ -122,9 +123,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Location", cmbLocation.Text.Trim());
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
                     // this code is for processed qty in multiple mrp system
 
@@ -138,9 +138,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Location", cmbTLocation.Text.Trim());
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
                     cmd = new SqlCommand("SP_MANAGETITLMQOH", con);
                     cmd.CommandType = CommandType.StoredProcedure;
@@ -152,9 +151,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Location", cmbTLocation.Text.Trim());
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
                     // Delete for modify record;
                     string del = "delete from APOS_Transfer_Issue where Reference_No=@Reference_No and Location=@Location and Session=@Session and Firm=@Firm";
@@ -163,14 +161,13 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Location", cmbLocation.Text.Trim());
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
                 }
 
                 // One insert and four stock calls run per grid row. A row whose cells 0 to 18 hold
                 // null makes Value.ToString() throw NullReferenceException. That stops the loop,
-                // and earlier rows stay saved.
+                // and the uncommitted work is rolled back.
                 for (int count = 0; count < dgvTI.Rows.Count; count++)
                 {
 
@@ -222,9 +219,8 @@ namespace POS
                     // New and modified lines are stored as "Completed". Cancel later flips the
                     // same rows to "Cancelled" rather than deleting them.
                     cmd.Parameters.AddWithValue("@TISTATUS", "Completed");
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
                     // this code is for processed qty in multiple mrp system
 
@@ -242,16 +238,15 @@ namespace POS
                     cmd.Parameters.AddWithValue("@MRP", dgvTI.Rows[count].Cells[19].FormattedValue.ToString());
                     // Convert.ToDecimal throws FormatException when the formatted UC cell is not
                     // numeric, including when it is empty. That lands in the general catch after
-                    // this row's insert has already run.
+                    // this row's insert, and the whole save is rolled back.
                     cmd.Parameters.AddWithValue("@UC", Convert.ToDecimal(dgvTI.Rows[count].Cells[27].FormattedValue));
                     cmd.Parameters.AddWithValue("@UnitType", dgvTI.Rows[count].Cells[28].FormattedValue.ToString());
                     cmd.Parameters.AddWithValue("@SameMRP", samemrp);
                     // The first pair of stock calls uses the source location.
                     cmd.Parameters.AddWithValue("@Location", cmbLocation.Text.Trim());
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
                     cmd = new SqlCommand("SP_MANAGETIFLQOH", con);
                     cmd.CommandType = CommandType.StoredProcedure;
@@ -267,9 +262,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@SameMRP", samemrp);
                     cmd.Parameters.AddWithValue("@Location", cmbLocation.Text.Trim());
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
                     // Update Receive Location
 
@@ -289,9 +283,8 @@ namespace POS
                     // changes stock at both ends.
                     cmd.Parameters.AddWithValue("@Location", cmbTLocation.Text.Trim());
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
                     cmd = new SqlCommand("SP_MANAGETITLQOH", con);
                     cmd.CommandType = CommandType.StoredProcedure;
@@ -307,10 +300,11 @@ namespace POS
                     cmd.Parameters.AddWithValue("@SameMRP", samemrp);
                     cmd.Parameters.AddWithValue("@Location", cmbTLocation.Text.Trim());
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
                 }
+                tran.Commit();
+                con.Close();
 
                 // Only after every row is saved: a NEW transfer is logged and the next series
                 // number is loaded for the following entry.
@@ -621,7 +615,8 @@ namespace POS
                 return;
             }
 
-            this.txtAmount.Text = (Convert.ToDouble(txtRate.Text.Trim()) * Convert.ToDouble(numericUpDown1.Value)).ToString();
+            double rate;
+            this.txtAmount.Text = double.TryParse(txtRate.Text.Trim(), out rate) ? (rate * Convert.ToDouble(numericUpDown1.Value)).ToString() : "0";
         }
 
         /// <summary>
@@ -636,7 +631,8 @@ namespace POS
                 return;
             }
 
-            this.txtAmount.Text = (Convert.ToDouble(txtRate.Text.Trim()) * Convert.ToDouble(numericUpDown1.Value)).ToString();
+            double rate;
+            this.txtAmount.Text = double.TryParse(txtRate.Text.Trim(), out rate) ? (rate * Convert.ToDouble(numericUpDown1.Value)).ToString() : "0";
         }
 
         /// <summary>
