@@ -19,6 +19,7 @@ namespace POS
                 // the whole total.
                 this.caldiscount = 0.0;
                 this.ctaxamt = 0.0;
+                this.cessamt = 0.0;
                 this.tax1 = 0.0;
                 this.tax2 = 0.0;
                 this.tax3 = 0.0;
@@ -44,7 +45,7 @@ namespace POS
                             // tax1 = 18.
                             this.ctaxamt = this.total / (100 + this.vat + this.cessper) * 100;
                             this.tax1 = this.ctaxamt * this.vat / 100.0;
-                            this.cessamt = this.total * this.cessper / 100;
+                            this.cessamt = this.ctaxamt * this.cessper / 100;
 
                         }
                     }
