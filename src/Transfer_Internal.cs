@@ -611,7 +611,7 @@ namespace POS
                             {
                                 dgvTI[3, rowIndex].Value = txtRate.Text.Trim();
                             }
-                            dgvTI[4, rowIndex].Value = numericUpDown1.Value; dgvTI[5, rowIndex].Value = txtAmount.Text.Trim();
+                            dgvTI[4, rowIndex].Value = numericUpDown1.Value; dgvTI[5, rowIndex].Value = subvalue.ToString("0.00");
                             dgvTI[6, rowIndex].Value = cmbTSCode.Text.Trim(); dgvTI[7, rowIndex].Value = txtIRemark.Text.Trim();
                             dgvTI[8, rowIndex].Value = Math.Round(tax1, 2, MidpointRounding.ToEven);
                             if (stax == "Inclusive")
