@@ -137,9 +137,9 @@ public partial class Transfer_Receipt : Form
                         }
                         dgvTR[10, modrowIndex].Value = txtRate.Text.Trim();
                         dgvTR[11, modrowIndex].Value = Math.Round(ctaxamt, 2, MidpointRounding.ToEven);
-                        dgvTR[12, modrowIndex].Value = Math.Round(nontax, 2, MidpointRounding.ToEven);
-                        dgvTR[13, modrowIndex].Value = discount1;
-                        dgvTR[14, modrowIndex].Value = caldiscount.ToString("0.00");
+                        dgvTR[12, modrowIndex].Value = discount1;
+                        dgvTR[13, modrowIndex].Value = caldiscount.ToString("0.00");
+                        dgvTR[14, modrowIndex].Value = Math.Round(nontax, 2, MidpointRounding.ToEven);
                         // Split tax columns are filled only when tax is charged "On Tax".
                         // Otherwise both parts show "NT" with 0.00, so the totals loop still reads
                         // numbers from those cells.
