@@ -93,9 +93,11 @@ namespace POS
                 // In modify mode, action 1 and then action 2 run against the stored lines before
                 // they are deleted. The delete must come last, so the procedures can still read
                 // the old rows when they change stock.
+                con.Open();
+                SqlTransaction tran = con.BeginTransaction();
                 if (rbtnMODIFY.Checked)
                 {
-                    cmd = new SqlCommand("SP_MANAGETRMQOH", con);
+                    cmd = new SqlCommand("SP_MANAGETRMQOH", con, tran);
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.Parameters.AddWithValue("@Action", "1");
                     cmd.Parameters.AddWithValue("@Reference_No", txtRefNo.Text.Trim());
@@ -105,11 +107,9 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Location", cmbLocation.Text.Trim());
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
-                    cmd = new SqlCommand("SP_MANAGETRMQOH", con);
+                    cmd = new SqlCommand("SP_MANAGETRMQOH", con, tran);
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.Parameters.AddWithValue("@Action", "2");
                     cmd.Parameters.AddWithValue("@Reference_No", txtRefNo.Text.Trim());
@@ -119,30 +119,26 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Location", cmbLocation.Text.Trim());
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
                     // Only rows matching reference, location, session and firm are removed. A
                     // receipt with the same number in another location or session is left alone.
                     string sql1 = "delete from APOS_Transfer_Receipt where Reference_No=@Reference_No and Location=@Location and Session=@Session and Firm=@Firm";
-                    cmd = new SqlCommand(sql1, con);
+                    cmd = new SqlCommand(sql1, con, tran);
                     cmd.Parameters.AddWithValue("@Reference_No", txtRefNo.Text.Trim());
                     cmd.Parameters.AddWithValue("@Location", cmbLocation.Text.Trim());
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
                     cmd.ExecuteNonQuery();
-                    con.Close();
                 }
-                // Each row is inserted and then sent to the stock procedures on its own, with no
-                // transaction around them. If a later row fails, the earlier rows stay saved and
-                // their stock stays changed.
+                // Each row is inserted and then sent to the stock procedures inside one
+                // transaction. If a later row fails, nothing from this save is kept and the
+                // stock is left as it was.
                 for (int i = 0; i <= dgvTR.Rows.Count - 1; i++)
                 {
                     string sql2 = "insert into APOS_Transfer_Receipt(Location,Turn_UOM,Reference_No,Date,Remark,Item_Code,Item_Description,UOM,Rate,Quantity,Amount,Tax_Structure,Item_Remark,Cal_Vat,Cal_Amt,Pur_Cost,Tax_Amt,NonTax_Amt,DiscPer,DiscAmt,Session,Firm,VT,VT_Value,ST,ST_Value,MRP,CessPer,CessAmt,BARCODE,STAX,TICODE,TIDESC,SUOM,MUOM,UC,UnitType,RoundValue,Transfer_IssueNo,TransferDate,TRSTATUS)" +
                                   "values(@Location,@Turn_UOM,@Reference_No,@Date,@Remark,@Item_Code,@Item_Description,@UOM,@Rate,@Quantity,@Amount,@Tax_Structure,@Item_Remark,@Cal_Vat,@Cal_Amt,@Pur_Cost,@Tax_Amt,@NonTax_Amt,@DiscPer,@DiscAmt,@Session,@Firm,@VT,@VT_Value,@ST,@ST_Value,@MRP,@CessPer,@CessAmt,@BARCODE,@STAX,@TICODE,@TIDESC,@SUOM,@MUOM,@UC,@UnitType,@RoundValue,@Transfer_IssueNo,@TransferDate,@TRSTATUS)";
-                    cmd = new SqlCommand(sql2, con);
+                    cmd = new SqlCommand(sql2, con, tran);
 
                     cmd.Parameters.AddWithValue("@Location", cmbLocation.Text.Trim());
                     // The second location is stored in the Turn_UOM column.
@@ -203,13 +199,11 @@ namespace POS
                     // changes this status and keeps the rows.
                     cmd.Parameters.AddWithValue("@TRSTATUS", "Completed");
 
-                    con.Open();
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
                     // Action 1 and then action 2 update stock for each item. The quantity in cell
                     // 4 is passed as all three quantity parameters.
-                    cmd = new SqlCommand("SP_MANAGETRQOH", con);
+                    cmd = new SqlCommand("SP_MANAGETRQOH", con, tran);
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.Parameters.AddWithValue("@Action", "1");
                     cmd.Parameters.AddWithValue("@Item_Code", dgvTR.Rows[i].Cells[0].FormattedValue.ToString());
@@ -219,18 +213,16 @@ namespace POS
                     cmd.Parameters.AddWithValue("@ItemType", "Billed");
                     cmd.Parameters.AddWithValue("@MRP", dgvTR.Rows[i].Cells[19].FormattedValue.ToString());
                     // UC is converted to decimal, so a unit conversion cell that is not numeric
-                    // throws here. This happens after the row's insert has already been committed.
+                    // throws here. This happens after the row's insert, and the whole save is rolled back.
                     cmd.Parameters.AddWithValue("@UC", Convert.ToDecimal(dgvTR.Rows[i].Cells[29].FormattedValue));
                     cmd.Parameters.AddWithValue("@UnitType", dgvTR.Rows[i].Cells[30].FormattedValue.ToString());
                     cmd.Parameters.AddWithValue("@SameMRP", samemrp);
                     cmd.Parameters.AddWithValue("@Location", cmbLocation.Text.Trim());
                     cmd.Parameters.AddWithValue("@Firm", firm);
 
-                    con.Open();
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
-                    cmd = new SqlCommand("SP_MANAGETRQOH", con);
+                    cmd = new SqlCommand("SP_MANAGETRQOH", con, tran);
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.Parameters.AddWithValue("@Action", "2");
                     cmd.Parameters.AddWithValue("@Item_Code", dgvTR.Rows[i].Cells[0].FormattedValue.ToString());
@@ -244,10 +236,10 @@ namespace POS
                     cmd.Parameters.AddWithValue("@SameMRP", samemrp);
                     cmd.Parameters.AddWithValue("@Location", cmbLocation.Text.Trim());
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
                     cmd.ExecuteNonQuery();
-                    con.Close();
                 }
+                tran.Commit();
+                con.Close();
                 // A new receipt is logged and the next series number is loaded. A modified receipt
                 // is logged and its reference cleared, so another saved receipt must be chosen
                 // before saving again.
@@ -305,8 +297,8 @@ namespace POS
             }
             finally
             {
-                // Every step closes the connection itself. This Close covers the case where an
-                // exception leaves it open.
+                // The connection is closed once the saved rows are committed. This Close covers
+                // the case where an exception leaves it open, and rolls back uncommitted rows.
                 con.Close();
             }
         }
@@ -533,7 +525,8 @@ namespace POS
                 txtAmount.Text = "0";
                 return;
             }
-            txtAmount.Text = ((Convert.ToDouble(txtRate.Text.Trim())) * (Convert.ToDouble(numericUpDown1.Value))).ToString();
+            double rate;
+            txtAmount.Text = double.TryParse(txtRate.Text.Trim(), out rate) ? (rate * (Convert.ToDouble(numericUpDown1.Value))).ToString() : "0";
         }
 
         /// <summary>
@@ -549,7 +542,8 @@ namespace POS
             }
             else
             {
-                txtAmount.Text = ((Convert.ToDouble(txtRate.Text.Trim())) * (Convert.ToDouble(numericUpDown1.Value))).ToString();
+                double rate;
+                txtAmount.Text = double.TryParse(txtRate.Text.Trim(), out rate) ? (rate * (Convert.ToDouble(numericUpDown1.Value))).ToString() : "0";
             }
         }
         /// <summary>
