@@ -112,8 +112,8 @@ namespace POS
         List<Class.PDFBillProduct> LoadProductsFromPdf1(string pdfPath)
         {
             List<Class.PDFBillProduct> products = new List<Class.PDFBillProduct>();
-            // The dump written below needs its target folder to exist, otherwise WriteAllText
-            // throws and the import stops with an error message.
+            // The dump written below is skipped when its target folder cannot be written, so
+            // the import carries on without it.
             string text = ExtractTextFromPdf(pdfPath);
             // Normalize non-breaking spaces and weird whitespace
             text = text.Replace('\u00A0', ' ');
@@ -122,7 +122,9 @@ namespace POS
             text = Regex.Replace(text, @"\s+", " ");
 
             // Save dump to inspect later
-            File.WriteAllText(@"D:\NORVENO\pdf_dump.txt", text);
+            try { File.WriteAllText(@"D:\NORVENO\pdf_dump.txt", text); }
+            catch (IOException) { }
+            catch (UnauthorizedAccessException) { }
 
             // Split on product start markers
             string[] productBlocks = Regex.Split(text, @"(?=PKT|BOX|PCS)");
@@ -171,7 +173,8 @@ namespace POS
                 // its slot and yields 0, keeping later fields aligned; once tokens run out, the
                 // remaining fields default to 0 or "".
                 decimal mrp = (i < parts.Count && decimal.TryParse(parts[i++], out var tempMRP)) ? tempMRP : 0;
-                string taxRate = (i < parts.Count) ? parts[i++] + "%" : "";
+                string taxRate = (i < parts.Count) ? parts[i++].TrimEnd('%') + "%" : "";
+                if (i < parts.Count && parts[i] == "%") i++;
                 decimal discount = (i < parts.Count && decimal.TryParse(parts[i++], out var tempDisc)) ? tempDisc : 0;
                 decimal netRate = (i < parts.Count && decimal.TryParse(parts[i++], out var tempNet)) ? tempNet : 0;
                 var product = new Class.PDFBillProduct
