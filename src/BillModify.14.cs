@@ -514,6 +514,7 @@ namespace POS
                         calVAT = 0;
                         calVAT1 = 0;
                         calVAT2 = 0;
+                        cessamt = 0;
                         if (cumtype == "Percentage")
                         {
                             if (taxon == "On Value")
@@ -771,6 +772,7 @@ namespace POS
                         calVAT = 0;
                         calVAT1 = 0;
                         calVAT2 = 0;
+                        cessamt = 0;
                         if (cumtype == "Percentage")
                         {
                             if (taxon == "On Value")
