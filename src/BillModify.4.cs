@@ -237,9 +237,9 @@ namespace POS
 					calVAT = 0;
 					calVAT1 = 0;
 					calVAT2 = 0;
+					cessamt = 0;
 					// Tax amounts are computed only when cumtype is "Percentage". For any other
-					// value calVAT and calTaxAmt stay 0. cessamt keeps whatever it held before,
-					// because it is not reset above.
+					// value calVAT, calTaxAmt and cessamt stay 0.
 					if (cumtype == "Percentage")
 					{
 						if (taxon == "On Value")
@@ -579,6 +579,7 @@ namespace POS
 					calVAT = 0;
 					calVAT1 = 0;
 					calVAT2 = 0;
+					cessamt = 0;
 					if (cumtype == "Percentage")
 					{
 						if (taxon == "On Value")
@@ -974,6 +975,7 @@ namespace POS
 					calVAT = 0;
 					calVAT1 = 0;
 					calVAT2 = 0;
+					cessamt = 0;
 					if (cumtype == "Percentage")
 					{
 						if (taxon == "On Value")
