@@ -168,6 +168,10 @@ namespace POS.Tests
                     Assert.Equal("25.00", Text(form, "txtDiscAmt"));   // 10 % of 250.00; each line gives 10 %, its tax stays on the full value
                     Assert.Equal(new[] { "20.00 216.00", "5.00 45.00" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["TRDDISC_Value"].FormattedValue + " " + r.Cells["Net_Amount"].FormattedValue));
                     Assert.Equal(new[] { "200.00", "36.00", "261.00" }, new[] { "txtTaxAmt", "txtVAT", "txtNAmount" }.Select(n => Text(form, n)));
+                    Ui.Find<RadioButton>(form, "rbtnA").Checked = true;
+                    Ui.Find<TextBox>(form, "txtDiscAmt").Text = "300";   // more than the bill's 250.00: no discount is given
+                    Ui.Call(form, "txtDiscAmt_Leave", form, EventArgs.Empty);
+                    Assert.Equal(new[] { "0", "0", "286.00" }, new[] { "txtDiscAmt", "txtDiscPer", "txtNAmount" }.Select(n => Text(form, n)));
                 }
                 finally
                 {
