@@ -244,7 +244,10 @@ namespace POS.Tests
         {
             Ui.Run(() =>
             {
-                BillModify form = Open(Start(), "BM7", "BC2");   // a card holder with 50 points
+                Login login = Start();
+                Db.Execute(Con(), "update APOS_Customer set DueDays=NULL where Cust_Code='BC2'");
+                BillModify form = Open(login, "BM7", "BC2");   // a card holder with 50 points and no due days
+                Assert.Equal("50.00", Text(form, "lblCardPoint"));
                 Ui.Find<CheckBox>(form, "chkCalPoint").Checked = true;
                 Ui.Find<RadioButton>(form, "rbtnpercent").Checked = true;
                 Ui.Find<TextBox>(form, "txtPoint").Text = "2";   // 2 % of the bill
