@@ -355,5 +355,32 @@ namespace POS.Tests
                     new[] { "txtTBILLB", "txtTBILLBP", "txtTAXAMTB", "txtTAXAMTBP", "txtAMOUNTB", "txtAMOUNTBP" }.Select(n => Text(form, n)));
             });
         }
+
+        [Fact]
+        public void LoyaltyCardPaysNoMoreThanItsValueWithTheCharges()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start();
+                SqlConnection con = Con();
+                Ins(con, "APOS_Attributes", "Attributes", "Show POS Service Charge", "Active", "True", "Machine_Name", Environment.MachineName);
+                Db.Insert(con, "APOS_Settlement_Master", "Settlement_Code", "L", "Settlement_Mode", "L - LOYALITY CARD");
+                Db.Execute(con, "update APOS_Customer set Value=290 where Cust_Code='BC2'");
+                try
+                {
+                    BillModify form = Open(login, "BM9", "BC2");
+                    Company.Fill(form, "cmbSMode", "L", "txtFreight", "10", "cmbReason", "Paid by card");   // 286.00 and 10.00 freight: more than the card's 290.00
+                    Ui.Find<Button>(form, "btnnextbill").PerformClick();
+                    Ui.Find<Button>(form, "btnSave").PerformClick();
+                    Ui.Pump(50);
+                    Assert.Contains(": You can't pay using Loyality Card, because haven't enough balance", Ui.Messages);
+                    Assert.Equal(290m, Db.Query(con, "select Value from APOS_Customer where Cust_Code='BC2'").Rows[0][0]);
+                }
+                finally
+                {
+                    Db.Execute(con, "delete from APOS_Attributes where Attributes='Show POS Service Charge'");
+                }
+            });
+        }
     }
 }
