@@ -142,6 +142,9 @@ namespace POS.Tests
                 Assert.Equal("436.00", Text(form, "txtNAmount"));
                 Row(form, 0, DialogResult.Yes);   // BI1 back into the entry boxes: 1 instead of 2
                 Assert.Equal("BI1", Text(form, "txtCode"));
+                KeyPressEventArgs key = new KeyPressEventArgs('x');   // a letter typed in the description of BI1
+                Ui.Call(form, "txtDescription_KeyPress", form, key);
+                Assert.True(key.Handled);
                 Ui.Find<NumericUpDown>(form, "numericUpDown3").Value = 1;
                 Ui.Find<Button>(form, "btnNext").PerformClick();
                 Ui.Pump(50);
