@@ -356,6 +356,11 @@ namespace POS.Tests
                 Ui.Find<Button>(form, "btnCHECK").PerformClick();
                 Assert.Equal(new[] { "1", "1", "100", "100", "118", "120" },
                     new[] { "txtTBILLB", "txtTBILLBP", "txtTAXAMTB", "txtTAXAMTBP", "txtAMOUNTB", "txtAMOUNTBP" }.Select(n => Text(form, n)));
+                Ins(Con(), "APOS_LocationAssign", "POS_Code", "MMPOS", "Location", "MMLOC");   // another POS, at a location of its own
+                Ins(Con(), "APOS_BillPrint", "Bill_No", "MM2", "Taxable_Amt", 50m, "NonTax_Amt", 0m, "Round_Value", 0m, "Amount", 59m, "Bill_Status", "Paid", "POS_Code", "MMPOS", "Location", "MMLOC", "Date", day, "Session", Company.Session);
+                Ui.Find<ComboBox>(form, "cmbPOS").Text = "MMPOS";
+                Ui.Find<Button>(form, "btnCHECK").PerformClick();
+                Assert.Equal(new[] { "1", "59" }, new[] { "txtTBILLBP", "txtAMOUNTBP" }.Select(n => Text(form, n)));
             });
         }
 
