@@ -254,8 +254,7 @@ namespace POS
                 dataGridView2.ClearSelection();
 
                 // The header supplies the bill total and payment mode. If several rows match, only
-                // the first is used. If none match, txtNTotal and custsett keep their earlier
-                // values.
+                // the first is used. If none match, txtNTotal and custsett are cleared.
                 string q1 = "select Amount,Sett_Mode from APOS_BillPrint where Bill_No=@Bill_No and POS_Code=@POS_Code and Location=@Location and Session=@Session and Firm=@Firm";
                 da = new SqlDataAdapter(q1, con);
                 da.SelectCommand.Parameters.AddWithValue("@Bill_No", cmbUBillNo.Text.Trim());
@@ -271,6 +270,11 @@ namespace POS
                     // custsett holds the payment mode of the bill loaded most recently in either
                     // the paid or the pending tab.
                     custsett = ds.Tables["APOS_BillPrint"].Rows[0]["Sett_Mode"].ToString();
+                }
+                else
+                {
+                    txtNTotal.Text = "";
+                    custsett = "";
                 }
                 // At most one customer row is read. Extra rows for the same bill are ignored.
                 string q2 = "Select Cust_Code,Cust_Name,Comments from APOS_CustBill where Bill_No=@Bill_No and POS_Code=@POS_Code and Location=@Location and Session=@Session and Firm=@Firm";
@@ -516,8 +520,7 @@ namespace POS
                     dataGridView3.Rows.Clear();
                 }
 
-                // The total and payment mode keep their previous values when no header row
-                // matches.
+                // The total and payment mode are cleared when no header row matches.
                 string q2 = "select Amount,Sett_Mode from APOS_BillPrint where Bill_No=@Bill_No and POS_Code=@POS_Code and Location=@Location and Session=@Session and Firm=@Firm";
                 da = new SqlDataAdapter(q2, con);
                 da.SelectCommand.Parameters.AddWithValue("@Bill_No", cmbBBillNo.Text.Trim());
@@ -531,6 +534,11 @@ namespace POS
                 {
                     txtNAmt.Text = ds.Tables["APOS_BillPrint"].Rows[0]["Amount"].ToString();
                     custsett = ds.Tables["APOS_BillPrint"].Rows[0]["Sett_Mode"].ToString();
+                }
+                else
+                {
+                    txtNAmt.Text = "";
+                    custsett = "";
                 }
                 string q1 = "select Cust_Code,Cust_Name,Comments from APOS_CustBill where Bill_No=@Bill_No and POS_Code=@POS_Code and Location=@Location and Session=@Session and Firm=@Firm";
                 da = new SqlDataAdapter(q1, con);
