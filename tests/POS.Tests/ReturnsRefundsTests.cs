@@ -248,6 +248,9 @@ namespace POS.Tests
             {
                 Login login = Company.SignIn();
                 Bill("SRB3");
+                Bill("SRB9");
+                Db.Execute(Con, "update APOS_Billing set Type='Free' where Bill_No='SRB9' and Item_Code='SRI2'");
+                Db.Execute(Con, "update APOS_BillPrint set SubTotal=260,Discount=0,VAT=13,Taxable_Amt=260,Round_Value=0 where Bill_No='SRB9'");
                 decimal ri1 = Qoh("SRI1");
                 Ui.Messages.Clear();
                 Company.Open(login, "Returns", "Bill Refund");
@@ -276,6 +279,18 @@ namespace POS.Tests
                 Assert.Equal(new object[] { "RN1", -105m, "Paid", "SRB3" }, refund.ItemArray);
                 Assert.Equal(new object[] { "SRI1", 1m }, Flat(Rows("select Item_Code,Quantity from APOS_Billing where Bill_No='RN1' and Sett_Type='Refund'")));
                 Assert.Equal(ri1 + 1, Qoh("SRI1"));
+
+                // The whole of SRB9 back: its free line of SRI2 leaves the stock of SRI2 as it was.
+                ri1 = Qoh("SRI1");
+                object[] ri2 = Flat(Rows("select P.QOH,T.QOH from APOS_PurchaseMaster P join APOS_TempRate T on T.Item_Code=P.Item_Code where P.Item_Code='SRI2'"));
+                Ui.Find<RadioButton>(form, "rbtnBillRefund").Checked = true;
+                bills.SelectedIndex = bills.FindStringExact("SRB9");
+                Ui.Pump(50);
+                Ui.Find<Button>(form, "btnRefund").PerformClick();
+                Ui.Answer(DialogResult.Cancel);
+                Ui.Find<Button>(form, "btnSaveBill").PerformClick();
+                Assert.Equal(ri1 + 2, Qoh("SRI1"));
+                Assert.Equal(ri2, Flat(Rows("select P.QOH,T.QOH from APOS_PurchaseMaster P join APOS_TempRate T on T.Item_Code=P.Item_Code where P.Item_Code='SRI2'")));
             });
         }
 
