@@ -283,10 +283,12 @@ namespace POS.Tests
                 Bill("B502", "Pending");
                 Bill("B503", "Cancelled");
                 Bill("B504", "Paid", "Cash");
+                Db.Insert(Con, "APOS_SaleInfo", "POS_Code", "OP2", "Firm", Company.Firm);
                 Ui.Messages.Clear();
                 Company.Open(login, "Billing", "Billing Item History");
                 Form history = login.OwnedForms.Single(f => f is BillingItemHistory);
                 Pick(history, "cmbPOS", Pos);
+                Assert.True(Ui.Find<ComboBox>(history, "cmbToBill").FindStringExact("B504") >= 0);
                 Company.Fill(history, "cmbFrmBill", "B501", "cmbToBill", "B503");
                 Ui.Find<Button>(history, "btnOk").PerformClick();
                 Ui.Pump();
@@ -298,6 +300,10 @@ namespace POS.Tests
                 Assert.Equal(200m, items.Rows[0]["NetAmount"]);
                 Assert.Contains("PARAMETER\tFIRM\t" + Company.Firm, Exported(report));
                 Assert.Empty(Ui.Messages);
+
+                // A till with no bills leaves nothing to choose.
+                Pick(history, "cmbPOS", "OP2");
+                Assert.Equal(0, Ui.Find<ComboBox>(history, "cmbFrmBill").Items.Count);
             });
         }
 
