@@ -123,6 +123,9 @@ namespace POS.Tests
                     Ui.Find<Button>(form, "btnSave").PerformClick();
                     Assert.Equal(wrong.Last(), form.ActiveControl.Name);
                 }
+                Ui.Find<TextBox>(form, "txtValue").Text = "ten";
+                Ui.Find<Button>(form, "btnSave").PerformClick();
+                Said("RunTime Error 40042");
                 Assert.Empty(Db.Query(Con, "select Cust_Code from APOS_Customer where Cust_Name='Wrong Input'").Rows);
             });
         }
@@ -386,6 +389,28 @@ namespace POS.Tests
                 Assert.Equal(new[] { "9876500222", "Your bill from " + Company.Firm }, new[] { sent.Query["to"], sent.Query["text"] });
                 Assert.Contains("A1\tWA1\tWA\t", System.Text.Encoding.UTF8.GetString(sent.Body));
                 Assert.False(File.Exists("WA1-Bill-" + DateTime.Today.ToString("dd MMMM yyyy") + ".pdf"));
+            });
+        }
+
+        [Fact]
+        public void GroupCreditIsSavedPerPos()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Company.SignIn();
+                Db.Execute(Con, "insert into APOS_SaleInfo(POS_Code,Firm) values('CA',@F),('CB',@F); insert into APOS_Group_Master(GroupCode,Firm) values('GRC',@F)", "@F", Company.Firm);
+                CustomerProfile form = Profile(login);
+                Ui.Find<Button>(form, "btnNew").PerformClick();
+                Ui.Find<TabControl>(form, "tabControl1").SelectedTab = Ui.Find<TabPage>(form, "tbGrpCatCredit");
+                CheckedListBox pos = Ui.Find<CheckedListBox>(form, "checkedListBox1");
+                pos.SetItemChecked(pos.Items.IndexOf("CB"), true);
+                Ui.Find<DataGridView>(form, "dataGridView5").Rows.Cast<DataGridViewRow>().Single(r => r.Cells[0].FormattedValue.ToString() == "GRC").Cells[1].Value = "500";
+                Company.Fill(form, "txtCName", "Credit Holder");
+                form.tn = "100";
+                Ui.Find<Button>(form, "btnSave").PerformClick();
+                Ui.Pump(100);
+                Assert.Equal(new[] { "CA 0 500", "CB 1 500" }, Db.Query(Con, "select POS_Code,Status,Credit_Limit from APOS_Customer_Credit where Customer_Code=@C and Description='GRC' and POS_Code in ('CA','CB') order by POS_Code", "@C", Code("Credit Holder"))
+                    .Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1] + " " + Convert.ToInt32(r[2])));
             });
         }
     }

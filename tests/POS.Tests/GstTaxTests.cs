@@ -358,6 +358,12 @@ namespace POS.Tests
 
                 Company.Fill(form, "cmbEInvoiceProvider", "GST Hero", "cmbEInvoiceProvider", "Master India");
                 Assert.Equal("S3cret!", Ui.Find<TextBox>(form, "txtEInvoicePassword").Text);
+                Company.Fill(form, "txtEInvoiceUserId", "acme.new");
+                Ui.Find<Button>(form, "btnSAVE").PerformClick();
+                Company.Fill(form, "cmbEInvoiceProvider", "GST Hero", "cmbEInvoiceProvider", "Master India", "cmbEInvoiceProvider", "GST Hero", "txtEInvoiceUserId", "hero.api", "txtEInvoicePassword", "H3ro!");
+                Ui.Find<Button>(form, "btnSAVE").PerformClick();
+                Assert.Equal(new[] { "GST Hero hero.api", "Master India acme.new" }, Db.Query(Db.Session(Company.Firm, Company.Session), "select EInvoiceProvider,EInvoiceUserId from AUTO_ConfigEInvoice where Firm=@Firm order by EInvoiceProvider", "@Firm", Company.Firm)
+                    .Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1]));
             });
         }
     }
