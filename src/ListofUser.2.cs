@@ -77,10 +77,10 @@ namespace POS
                                 dt = new DataTable(); da.Fill(dt);
                                 dgvHELP.Columns[0].HeaderText = "Code"; dgvHELP.Columns[0].DataPropertyName = "Cust_Code";
                                 dgvHELP.Columns[1].HeaderText = "Description"; dgvHELP.Columns[1].DataPropertyName = "Cust_Name";
-                                // This third column is found by name. The grid must have a column
-                                // called Cust_ID, or the indexer throws and the catch below ends
-                                // the load with the grid unbound.
-                                dgvHELP.Columns["Cust_ID"].HeaderText = "Cust. ID."; dgvHELP.Columns["Cust_ID"].DataPropertyName = "Cust_Identifier";
+                                // This third column is found by index rather than by name,
+                                // because rbtnCustId_CheckedChanged assigns the name "Cust_ID" to
+                                // column 0.
+                                dgvHELP.Columns[2].HeaderText = "Cust. ID."; dgvHELP.Columns[2].DataPropertyName = "Cust_Identifier";
                                 dgvHELP.DataSource = dt; dgvHELP.ClearSelection();
                             }
                             else
