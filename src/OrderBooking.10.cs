@@ -357,7 +357,7 @@ namespace POS
 							// The cents are read from the "0.00" text of netamount, so values is a
 							// whole number 0 to 99 and roundvalue is compared on that scale.
 							// Example: 245.37 splits into "245" and "37", values = 37.
-							string[] array = netamount.ToString("0.00").Split('.');
+							string[] array = netamount.ToString("0.00", global::System.Globalization.CultureInfo.InvariantCulture).Split('.');
 							values = global::System.Convert.ToDouble(array[1]);
 							// Zero cents means the net amount is already whole, so the integer
 							// part is used as is and no round-off is recorded.
@@ -554,7 +554,7 @@ namespace POS
 								}
 							}
 							txtSTotal.Text = subtotal.ToString("0.00");
-							string[] array2 = netamount.ToString("0.00").Split('.');
+							string[] array2 = netamount.ToString("0.00", global::System.Globalization.CultureInfo.InvariantCulture).Split('.');
 							values = global::System.Convert.ToDouble(array2[1]);
 							if (values == 0.0)
 							{
