@@ -317,7 +317,7 @@ namespace POS
 							// Splits the "0.00" text of the net amount into rupees and paise.
 							// array[1] is always two digits, so values runs from 0 to 99. Example:
 							// 152.37 gives values = 37.
-							string[] array = this.netamount.ToString("0.00").Split(new char[]
+							string[] array = this.netamount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split(new char[]
 							{
 								'.'
 							});
@@ -525,7 +525,7 @@ namespace POS
 								}
 							}
 							this.txtSTotal.Text = this.subtotal.ToString("0.00");
-							string[] array2 = this.netamount.ToString("0.00").Split(new char[]
+							string[] array2 = this.netamount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split(new char[]
 							{
 								'.'
 							});
