@@ -208,6 +208,11 @@ namespace POS.Tests
             Run("OB2", login =>
             {
                 OrderBooking form = Open(login);
+                Ui.Find<CheckBox>(form, "chkMSMode").Checked = true;
+                Said("Order No. Shouldn't Empty");
+                form.Close();
+                Assert.DoesNotContain(Ui.Messages, m => m.StartsWith("Unhandled"));
+                form = Open(login);
                 DataGridView grid = Ui.Find<DataGridView>(form, "dgvOE");
                 Press(form, "btnADDITEM");
                 Assert.Equal(0, grid.Rows.Count);
@@ -257,6 +262,14 @@ namespace POS.Tests
                 Assert.Equal(4.0, lines.Rows[0]["Quantity"]);
                 Assert.Equal(400m, Header(no)["Amount"]);
                 Assert.Equal(50m, Header(no)["Advance_Amt"]);
+                // A line picked for modify takes a new discount in place.
+                Pick(form, "M-Modify", no);
+                RowHeader(form, 0, DialogResult.Yes);
+                form.numericUpDown3.Value = 4;
+                Ui.Find<TextBox>(form, "txtDisc").Text = "10";
+                Press(form, "btnADDITEM");
+                Assert.Single(Ui.Find<DataGridView>(form, "dgvOE").Rows);
+                Assert.Equal("360.00", Text(form, "txtNAmount"));
 
                 Pick(form, "C-Cancel", no);
                 Press(form, "btnSave");
