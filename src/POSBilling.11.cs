@@ -169,8 +169,7 @@ namespace POS
 					this.caldiscount2 = Convert.ToDouble(this.total - this.caldiscount1);
 					this.caldiscount = Convert.ToDouble(this.caldiscount2 * this.discount3 / 100.0) + this.caldiscount1;
 					// All tax fields are reset here, so a cumtype other than "Percentage", or an
-					// unmatched taxon, leaves tax at zero. Note that cessamt is not reset and
-					// keeps the value from the previous call in that case.
+					// unmatched taxon, leaves tax and cess at zero.
 					this.fcaltaxamt = 0.0;
 					this.calTaxAmt = 0.0;
 					this.nontax = 0.0;
@@ -178,6 +177,7 @@ namespace POS
 					this.calVAT1 = 0.0;
 					this.calVAT2 = 0.0;
 					this.gettt = 0.0;
+					this.cessamt = 0.0;
 					if (this.cumtype == "Percentage")
 					{
 						// "On Value" taxes the gross total and ignores the discount. "On
@@ -1063,6 +1063,7 @@ namespace POS
 					this.calVAT2 = 0.0;
 					this.nontax = 0.0;
 					this.gettt = 0.0;
+					this.cessamt = 0.0;
 					if (this.cumtype == "Percentage")
 					{
 						if (this.taxon == "On Value")
@@ -1698,6 +1699,7 @@ namespace POS
 					this.caldiscount2 = Convert.ToDouble(this.total - this.caldiscount1);
 					this.caldiscount = Convert.ToDouble(this.caldiscount2 * this.discount3 / 100.0) + this.caldiscount1;
 					this.gettt = 0.0;
+					this.cessamt = 0.0;
 					this.calTaxAmt = 0.0;
 					this.fcaltaxamt = 0.0;
 					this.nontax = 0.0;
