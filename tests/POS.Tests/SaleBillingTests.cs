@@ -29,7 +29,7 @@ namespace POS.Tests
                 finally
                 {
                     foreach (string t in new[] { "LOCAL_DB", "APOS_SaleInfo where POS_Code='POS1'", "APOS_LocationAssign where POS_Code='POS1'", "APOS_DefaultReference", "APOS_Series_Master where POS_Code='POS1'",
-                        "APOS_Settlement_Master", "APOS_Tax_Structure where Tax_Structure_Code in ('SGST9','GST18','GST5I')", "APOS_RoundOff", "APOS_Customer where Cust_Code='PBC1'" })
+                        "APOS_Settlement_Master", "APOS_Tax_Structure where Tax_Structure_Code in ('SGST9','GST18','GST5I','FLAT0')", "APOS_RoundOff", "APOS_Customer where Cust_Code in ('PBC1','PBK1')" })
                     {
                         Db.Execute(Con, "delete from " + t);
                     }
@@ -194,6 +194,17 @@ namespace POS.Tests
                 Assert.Equal(new[] { "20", "3.6", "1.8", "1.8", "23.60" }, new[] { "Taxable_Amt", "Tax", "SGST_Value", "CGST_Value", "NetAmount" }.Select(c => Cell(form, 0, c)));
                 Assert.Equal(new[] { "100", "5", "105.00" }, new[] { "Taxable_Amt", "Tax", "NetAmount" }.Select(c => Cell(form, 1, c)));
                 Assert.Equal(new[] { "120.00", "8.60", "1.80", "1.80" }, new[] { "txtTaxAmt", "txtVAT", "txtSGST", "txtCGST" }.Select(n => Text(form, n)));
+                // a line with cess, then one of a flat-amount structure, which no percentage branch prices: it takes no cess of the line before
+                Db.Insert(Con, "APOS_Tax_Structure", "S_No", "4", "Tax_Structure_Code", "FLAT0", "Factor", 0, "TaxOn", "On Value", "STax", "Extra", "Cummulative_Type", "Amount", "Tax_Type", "T-Taxable", "Tax_Serial_No", "0");
+                Item("PBT2", "GST18", 10, 12);
+                Item("PBT3", "FLAT0", 10, 12);
+                Db.Execute(Con, "update APOS_PurchaseMaster set CessPer=10 where Item_Code='PBT2'");
+                Add(form, "PBT2", 10);
+                Add(form, "PBT3", 1);
+                Assert.Equal(new[] { "10", "128.00" }, new[] { "CESS_Value", "NetAmount" }.Select(c => Cell(form, 2, c)));
+                Assert.Equal(new[] { "0", "10.00" }, new[] { "CESS_Value", "NetAmount" }.Select(c => Cell(form, 3, c)));
+                Ui.Call(form, "txtAllDiscount_Leave", form, EventArgs.Empty);
+                Assert.Equal(new[] { "0", "10.00" }, new[] { "CESS_Value", "NetAmount" }.Select(c => Cell(form, 3, c)));
             });
         }
 
@@ -342,8 +353,13 @@ namespace POS.Tests
                 Assert.Equal(new[] { "PBC1", "Asha", "CARD1", "50" }, new[] { "txtCustomer", "txtCustName", "txtCard", "lblCardPoint" }.Select(n => Text(form, n).Replace(".00", "")));
                 Add(form, "PBP1", 10);
                 Ui.Find<TextBox>(form, "txtPoint").Text = "10";
+                Db.Insert(Con, "APOS_Customer", "Cust_Code", "PBK1", "Title", "Mr", "Cust_Name", "Ravi", "Cust_MobileNo", "9876500001", "Cust_Status", "Active");
+                form.PassValueCons("PBK1"); // the consignee, a member, with the name corrected
+                Ui.Find<CheckBox>(form, "chkActConsignee").Checked = true;
+                Ui.Find<TextBox>(form, "txtConsCustName").Text = "Ravi Kumar";
                 string bill = Save(form);
                 Assert.Equal("PBC1", Header(bill)["Cust_Code"]);
+                Assert.Equal(new object[] { "Asha", "Ravi Kumar" }, Db.Query(Con, "select Cust_Name from APOS_Customer where Cust_Code in ('PBC1','PBK1') order by Cust_Code").Rows.Cast<DataRow>().Select(r => r[0]));
                 Assert.Equal(61.8m, Db.Query(Con, "select Point from APOS_Customer where Cust_Code='PBC1'").Rows[0][0]);
                 form.txtContactNo.Text = "9876512345";
                 Ui.Call(form, "txtContactNo_Leave", form, EventArgs.Empty);
