@@ -180,6 +180,12 @@ namespace POS.Tests
                 int shown = Ui.Messages.Count;
                 Assert.Null(Report(login, "Bank Ledger", "txtBank", "Reports Bank", "txtFromDate", "31/13/" + Y, "txtToDate", May31));
                 Assert.Equal(shown + 1, Ui.Messages.Count);
+                // A month-first machine reads the dd/MM/yyyy range as the balances do.
+                CultureInfo shop = CultureInfo.CurrentCulture;
+                CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                try { text = Report(login, "Bank Ledger", "txtBank", "Reports Bank", "txtFromDate", May1, "txtToDate", May31); }
+                finally { CultureInfo.CurrentCulture = shop; }
+                Assert.True(text != null && Rows(text, "RPY1") == 1);
             });
         }
     
@@ -290,6 +296,7 @@ namespace POS.Tests
                 string range = "txtPOS|RP1|txtFromDate|" + May1 + "|txtToDate|" + May31;
                 string dept = Report(login, "Department Summary", range.Split('|'));
                 Assert.Equal(2, Rows(dept, "RP1"));
+                Assert.StartsWith("REPORT\tDEPTSALEREPORT.rpt\n", dept);
                 string items = Report(login, "Item Summary", range.Split('|')), itemsE = Report(login, "Item Summary (E)", range.Split('|'));
                 Assert.True(Rows(items, "R102") == 1 && Rows(items, "R101") == 0 && Rows(itemsE, "R101") == 1 && Rows(itemsE, "R102") == 0);
                 Assert.Equal(1, Rows(Report(login, "Item Sale History Bill Wise", range.Split('|')), "RB1"));
