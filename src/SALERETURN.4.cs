@@ -169,11 +169,11 @@ namespace POS
                             calVAT = 0;
                             calVAT1 = 0;
                             calVAT2 = 0;
+                            cessamt = 0;
 
 
                             // Only the "Percentage" cumulative type computes tax. Any other value
-                            // leaves calVAT, calTaxAmt and calVAT1/2 at 0. cessamt is not reset
-                            // here, so it keeps its previous value.
+                            // leaves calVAT, calTaxAmt, calVAT1/2 and cessamt at 0.
                             if (cumtype == "Percentage")
                             {
                                 if (taxon == "On Value")
@@ -454,7 +454,9 @@ namespace POS
 
                         // This scans the whole grid for a free row of freeitem. The last match
                         // wins, and rowIndex, code, quan and billtype are set from it. If nothing
-                        // matches, these fields keep whatever values they held before this call.
+                        // matches, code and billtype stay empty.
+                        code = "";
+                        billtype = "";
                         foreach (DataGridViewRow dr2 in dgvCREDIT.Rows)
                         {
                             // Every row's columns 1 and 22 must be non-null, or ToString throws
@@ -530,6 +532,7 @@ namespace POS
                                             if (tyu == 0)
                                             {
 
+                                                freewith = "";
                                                 foreach (DataGridViewRow dr8 in dgvCREDIT.Rows)
                                                 {
                                                     if (dr8.Cells[22].Value.ToString().Equals("Free") && dr8.Cells[1].Value.ToString().Equals(freeitem) && dr8.Cells[23].Value.ToString().Equals(txtCode.Text.Trim()))
@@ -542,9 +545,9 @@ namespace POS
                                                 }
 
 
-                                                // freewith is a field, so if no linked row was found
-                                                // it keeps an earlier value. Removal happens only
-                                                // when that value equals the current item code.
+                                                // freewith is cleared before the scan, so removal
+                                                // happens only when a row linked to the current
+                                                // item code was found.
                                                 if (txtCode.Text.Trim() == freewith)
                                                 {
                                                     dgvCREDIT.Rows.RemoveAt(rowIndex);
@@ -841,6 +844,7 @@ namespace POS
                             calVAT = 0;
                             calVAT1 = 0;
                             calVAT2 = 0;
+                            cessamt = 0;
 
 
                             // The tax branches are the same as in the update path. Keep all three
@@ -1363,6 +1367,7 @@ namespace POS
                             calVAT = 0;
                             calVAT1 = 0;
                             calVAT2 = 0;
+                            cessamt = 0;
 
 
                             if (cumtype == "Percentage")
@@ -1610,6 +1615,8 @@ namespace POS
                             // rowIndex is reassigned to the last free row of freeitem found. After
                             // this point, rowIndex no longer points to the billed row just
                             // updated.
+                            code = "";
+                            billtype = "";
                             foreach (DataGridViewRow dr2 in dgvCREDIT.Rows)
                             {
                                 if (dr2.Cells[1].Value.ToString().Equals(freeitem) && dr2.Cells[22].Value.ToString().Equals("Free"))
@@ -1666,6 +1673,7 @@ namespace POS
                                                 // removed.
                                                 if (tyu == 0)
                                                 {
+                                                    freewith = "";
                                                     foreach (DataGridViewRow dr8 in dgvCREDIT.Rows)
                                                     {
                                                         if (dr8.Cells[22].Value.ToString().Equals("Free") && dr8.Cells[1].Value.ToString().Equals(freeitem) && dr8.Cells[23].Value.ToString().Equals(txtCode.Text.Trim()))
