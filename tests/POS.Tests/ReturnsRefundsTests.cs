@@ -388,6 +388,16 @@ namespace POS.Tests
                 Item(form, "SRI2", 1);
                 DataGridView grid = Ui.Find<DataGridView>(form, "dgvCREDIT");
                 Assert.Equal(new[] { "SRI1", "1", "SRI2", "1" }, grid.Rows.Cast<DataGridViewRow>().SelectMany(r => new[] { r.Cells[1].Value.ToString(), r.Cells[4].Value.ToString() }));
+
+                // SRI2's line goes, though its item-fixed discount names no free item.
+                if (Rows("select Code from APOS_Discount_Master where Discount_Code='SRD1'").Rows.Count == 0)
+                {
+                    Db.Insert(Con, "APOS_Discount_Master", "Discount_Code", "SRD1", "Applicable_On", "ItemFixed", "Code", "SRI2", "Billed", 0, "POS_Code", Pos, "Firm", Company.Firm);
+                }
+                grid.CurrentCell = grid[1, 1];
+                Ui.Answer(DialogResult.No);
+                Ui.Call(form, "dataGridView2_RowHeaderMouseClick", grid, new DataGridViewCellMouseEventArgs(-1, 1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+                Assert.Equal(new[] { "SRI1" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value.ToString()));
             });
         }
 
@@ -399,12 +409,28 @@ namespace POS.Tests
                 // 20 % off SRI1's 105 leaves 84.00, of which 5 % tax on the discounted value is 4.00.
                 Login login = Company.SignIn();
                 Bill("SRB5", 20m);
-                Form form = SaleReturn(login);
-                Invoice(form, "SRB5");
-                Item(form, "SRI1", 1);
-                DataGridViewRow line = Ui.Find<DataGridView>(form, "dgvCREDIT").Rows[0];
-                Assert.Equal(new[] { "20.00", "21.00", "80.00", "4.00", "84.00" }, new[] { 12, 14, 16, 15, 9 }.Select(c => Convert.ToDecimal(line.Cells[c].Value).ToString("0.00")));
-                Assert.Equal(new[] { "84.00", "80.00", "4.00" }, new[] { "txtNAmount", "txtTaxAmt", "txtVAT" }.Select(n => Ui.Find<TextBox>(form, n).Text));
+                // The till's settlement mode (Cash) carries a 2 % commission.
+                Db.Insert(Con, "APOS_Settlement_Master", "Settlement_Code", "Cash", "Settlement_Mode", "C - CASH PAYMENT", "Commision", 2m);
+                try
+                {
+                    Form form = SaleReturn(login);
+                    Invoice(form, "SRB5");
+                    Item(form, "SRI1", 1);
+                    DataGridViewRow line = Ui.Find<DataGridView>(form, "dgvCREDIT").Rows[0];
+                    Assert.Equal(new[] { "20.00", "21.00", "80.00", "4.00", "84.00" }, new[] { 12, 14, 16, 15, 9 }.Select(c => Convert.ToDecimal(line.Cells[c].Value).ToString("0.00")));
+                    Assert.Equal(new[] { "84.00", "80.00", "4.00" }, new[] { "txtNAmount", "txtTaxAmt", "txtVAT" }.Select(n => Ui.Find<TextBox>(form, n).Text));
+
+                    // An overall 10 % off: 84.00 - 8.40 = 75.60, and the commission on that, 1.51.
+                    Ui.Find<Button>(form, "btnSave").PerformClick();
+                    Ui.Find<Button>(form, "btnODisc").PerformClick();
+                    Ui.Find<TextBox>(form, "txtAllDiscount").Text = "10";
+                    Ui.Call(form, "txtAllDiscount_Leave", form, EventArgs.Empty);
+                    Assert.Equal(new[] { "8.40", "77.11" }, new[] { "txtAmountDisc", "txtNAmount" }.Select(n => Ui.Find<TextBox>(form, n).Text));
+                }
+                finally
+                {
+                    Db.Execute(Con, "delete from APOS_Settlement_Master where Settlement_Code='Cash'");
+                }
             });
         }
     }
