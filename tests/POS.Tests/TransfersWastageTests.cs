@@ -153,6 +153,15 @@ namespace POS.Tests
                 Assert.Equal(7, Qoh("TI2-A", "Main"));
                 Assert.Equal(7, Qoh("TI2-A", "Branch"));
                 Assert.Equal(6, Qoh("TI2-B", "Main"));
+                // A saved line without its unit conversion stops the next modify part way: none of it stays.
+                Db.Execute(Con, "update APOS_Transfer_Issue set UC=null where Reference_No=@R", "@R", refno);
+                PickRef(form, refno);
+                Press(form, "btnOk");
+                Said("Error 3635");
+                Assert.Equal(2, Db.Query(Con, "select Item_Code from APOS_Transfer_Issue where Reference_No=@R", "@R", refno).Rows.Count);
+                Assert.Equal(7, Qoh("TI2-A", "Main"));
+                Assert.Equal(7, Qoh("TI2-A", "Branch"));
+                Assert.Equal(6, Qoh("TI2-B", "Main"));
             });
         }
 
@@ -253,17 +262,22 @@ namespace POS.Tests
             Ui.Run(() =>
             {
                 Login login = Start("IT1");
+                Db.Execute(Con, "update APOS_Item_Master set Tax='NT' where Item_Code='IT1-A'");
                 Transfer_Internal form = Open<Transfer_Internal>(login, "Internal Transfer");
                 string refno = form.txtRefNo.Text;
                 Ui.Find<ComboBox>(form, "cmbToLocation").Text = "Branch";
                 form.PassValue1("E01", "Ravi");
-                Line(form, "IT1-A", 3);
+                Line(form, "IT1-A", 1);
                 Line(form, "IT1-B", 2);
+                // The same item at the same tax code and rate again updates its line to the new quantity.
+                Ui.Answer(DialogResult.OK);
+                Line(form, "IT1-A", 3);
                 Press(form, "btnGETotal");
                 Press(form, "btnOk");
                 Said("Record Saved Successfully");
-                DataTable rows = Db.Query(Con, "select Item_Code,Quantity,To_Location,Received_By from APOS_Transfer_Internal where Reference_No=@R order by Item_Code", "@R", refno);
+                DataTable rows = Db.Query(Con, "select Item_Code,Quantity,Amount,To_Location,Received_By from APOS_Transfer_Internal where Reference_No=@R order by Item_Code", "@R", refno);
                 Assert.Equal(2, rows.Rows.Count);
+                Assert.Equal(150m, rows.Rows[0]["Amount"]);
                 Assert.Equal("E01", rows.Rows[0]["Received_By"]);
                 Assert.Equal(7, Qoh("IT1-A", "Main"));
                 Assert.Equal(7, Qoh("IT1-A", "Branch"));
@@ -363,6 +377,14 @@ namespace POS.Tests
                 Line(form, "TR2-B", 1);
                 Press(form, "btnOK");
                 Said("Record Saved Successfully");
+                Assert.Equal(3, Db.Query(Con, "select Item_Code from APOS_Transfer_Receipt where Reference_No=@R", "@R", refno).Rows.Count);
+                Assert.Equal(13, Qoh("TR2-A", "Main"));
+                Assert.Equal(11, Qoh("TR2-B", "Main"));
+                // A saved line without its unit conversion stops the next modify part way: none of it stays.
+                Db.Execute(Con, "update APOS_Transfer_Receipt set UC=null where Reference_No=@R", "@R", refno);
+                PickRef(form, refno);
+                Press(form, "btnOK");
+                Said("Error 3863");
                 Assert.Equal(3, Db.Query(Con, "select Item_Code from APOS_Transfer_Receipt where Reference_No=@R", "@R", refno).Rows.Count);
                 Assert.Equal(13, Qoh("TR2-A", "Main"));
                 Assert.Equal(11, Qoh("TR2-B", "Main"));
