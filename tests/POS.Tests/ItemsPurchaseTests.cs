@@ -237,7 +237,7 @@ namespace POS.Tests
                 try
                 {
                     string pdf = Pdf(folder, "TAX INVOICE Sun Foods", "PKT 10.50 SOAP BAR 2 3401 30.00 18 2.00 8.50", "BOX 120 TEA DUST 1 0902 150 5 0 114",
-                        "PCS abc JUNK 1 2 3", "PCS 7.25 PEN 500 10 9608 10 12 0.25 7");
+                        "PCS abc JUNK 1 2 3", "PCS 7.25 PEN 500 10 9608 10 12 0.25 7", "PKT 5.00 SALT 1 2501 20.00 5 % 1.00 4.00");
                     string mapping = Path.Combine(folder, "map.json");
                     File.WriteAllText(mapping, "{\"SerialNo\":\"S.No\",\"ProductName\":\"Item\",\"Price\":\"Rate\",\"MRP\":\"MRP\",\"TaxRate\":\"GST\",\"NetRate\":\"Net\",\"Unknown\":\"X\"}");
                     Company.Open(login, "Purchase", "Upload Purchase from PDF");
@@ -250,7 +250,9 @@ namespace POS.Tests
                     Assert.Equal(new object[] { "2", "TEA DUST", "120", "150", "5%", "114" }, grid.Rows[1].ItemArray);
                     // A line whose price is no number is dropped; a name ends at its first number ("PEN 500": 500 is skipped, 10 is the HSN).
                     Assert.Equal(new object[] { "3", "PEN", "7.25", "9608", "10%", "0.25" }, grid.Rows[2].ItemArray);
-                    Assert.Equal(3, grid.Rows.Count);
+                    // A tax rate with its percent sign apart leaves discount and net rate in their places.
+                    Assert.Equal(new object[] { "4", "SALT", "5.00", "20.00", "5%", "4.00" }, grid.Rows[3].ItemArray);
+                    Assert.Equal(4, grid.Rows.Count);
                     Assert.Contains("SOAP BAR", File.ReadAllText(@"D:\NORVENO\pdf_dump.txt"));
                     Assert.Empty(Ui.Messages);
                     Company.Fill(form, "txtFILEPATHPDF", Path.Combine(folder, "none.pdf"));
