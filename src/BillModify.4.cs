@@ -1422,9 +1422,8 @@ namespace POS
 
 				txtSTotal.Text = subtotal.ToString("0.00");
 				// values is the paise part of the net as a whole number. Example: 123.45 gives 45.
-				// The "0.00" format always yields two digits, though a culture using a comma as
-				// decimal separator would break the split.
-				string[] words = netAmount.ToString("0.00").Split('.');
+				// The invariant "0.00" format always yields '.' and two digits.
+				string[] words = netAmount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
 				values = Convert.ToDouble(words[1]);
 				if (values == 0)
 				{
