@@ -112,7 +112,7 @@ namespace POS
                         // netAmount is formatted to two places and split at the point, so values
                         // holds the paise as a whole number from 0 to 99. For example, 245.37
                         // gives amtSplit {"245", "37"} and values 37.
-                        string[] amtSplit = netAmount.ToString("0.00").Split('.');
+                        string[] amtSplit = netAmount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                         values = Convert.ToDouble(amtSplit[1]);
                         // No paise means the bill is already whole, so the rupee part is used as
                         // it stands and no rounding adjustment is shown.
