@@ -614,7 +614,7 @@ namespace POS
                         // Redisplay the totals from the sums over the rows that remain, so the
                         // header always matches the grid after a removal.
                         txtSTotal.Text = subtotal.ToString("0.00");
-                        string[] array = netAmount.ToString("0.00").Split(new char[]
+                        string[] array = netAmount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split(new char[]
                         {
                             '.'
                         });
