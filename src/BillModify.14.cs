@@ -383,7 +383,7 @@ namespace POS
                             double av = 0;
                             double final = 0;
                             av = Convert.ToDouble(txtNAmount.Text.Trim());
-                            var Namount = av.ToString("0.00").Split('.');
+                            var Namount = av.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                             // values holds the two digits after the decimal point, from 0 to 99.
                             // roundvalue is the threshold compared against it.
                             values = Convert.ToDouble(Namount[1]);
