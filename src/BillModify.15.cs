@@ -360,7 +360,7 @@ namespace POS
                         }
                         // The paise part is read as a whole number from 0 to 99. Example: 123.45
                         // gives values 45. roundvalue is compared in the same paise units.
-                        string[] amountParts = netAmount.ToString("0.00").Split('.');
+                        string[] amountParts = netAmount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                         values = Convert.ToDouble(amountParts[1]);
                         if (values == 0)
                         {
