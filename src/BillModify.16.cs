@@ -538,7 +538,7 @@ namespace POS
                     }
                     // The paise part is read from the fixed two-decimal text, so values ranges 0
                     // to 99, e.g. 1234.67 gives 67.
-                    String[] arr = daum.ToString("0.00").Split('.');
+                    String[] arr = daum.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
 
                     values = Convert.ToDouble(arr[1]);
                     if (values == 0)
@@ -624,7 +624,7 @@ namespace POS
                     // The point deduction is applied before rounding, so rounding works on the net
                     // after points.
                     daum = daum - calpointamt;
-                    String[] arr = daum.ToString("0.00").Split('.');
+                    String[] arr = daum.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                     values = Convert.ToDouble(arr[1]);
                     if (values == 0)
                     {
