@@ -218,7 +218,7 @@ namespace POS
                                 }
                             }
                             txtSTotal.Text = subtotal.ToString("0.00");
-                            string[] getsplit = subtotal1.ToString("0.00").Split('.');
+                            string[] getsplit = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                             // The two-digit fraction is read as a whole number of paise, so
                             // 1234.56 splits into "1234" and "56" and gives 56; roundvalue is
                             // compared on that same 0 to 99 scale.
@@ -673,7 +673,7 @@ namespace POS
                 amt = Convert.ToDouble(txtNAmount.Text.Trim());
 
 
-                string[] getsplit = amt.ToString("0.00").Split('.');
+                string[] getsplit = amt.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                 values = Convert.ToDouble(getsplit[1]);
 
                 if (valuetype == "Low")
@@ -796,7 +796,7 @@ namespace POS
                 amt = Convert.ToDouble(txtNAmount.Text.Trim());
 
 
-                string[] getsplit = amt.ToString("0.00").Split('.');
+                string[] getsplit = amt.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                 values = Convert.ToDouble(getsplit[1]);
 
                 if (valuetype == "Low")
