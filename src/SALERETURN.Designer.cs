@@ -102,7 +102,7 @@ namespace POS
                 }
                 txtSTotal.Text = subtotal.ToString("0.00");
 
-                var subtotalsplit = subtotal1.ToString("0.00").Split('.');
+                var subtotalsplit = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                 values = Convert.ToDouble(subtotalsplit[1]);
                 if (values == 0.0)
                 {
@@ -309,7 +309,7 @@ namespace POS
                     }
                 }
                 txtSTotal.Text = subtotal.ToString("0.00");
-                var subtotalsplit = subtotal1.ToString("0.00").Split('.');
+                var subtotalsplit = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                 values = Convert.ToDouble(subtotalsplit[1]);
                 if (values == 0.0)
                 {
