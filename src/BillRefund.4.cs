@@ -482,7 +482,7 @@ namespace POS
                                 getroundvalue = 0;
                                 // values is the paise part of the grand total from 0 to 99. For
                                 // example, 123.45 gives 45.
-                                string[] valsplit = totalvalue.ToString("0.00").Split('.');
+                                string[] valsplit = totalvalue.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                 values = Convert.ToDouble(valsplit[1]);
                                 if (values == 0)
                                 {
@@ -807,7 +807,7 @@ namespace POS
                                     totalvalue = totalvalue + Convert.ToDouble(dgvREFUND.Rows[i].Cells[6].Value.ToString());
                                 }
                                 getroundvalue = 0;
-                                string[] valsplit = totalvalue.ToString("0.00").Split('.');
+                                string[] valsplit = totalvalue.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                 values = Convert.ToDouble(valsplit[1]);
                                 if (values == 0)
                                 {
