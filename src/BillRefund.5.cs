@@ -304,7 +304,7 @@ namespace POS
                 roundvalue = 0;
                 // values is the paise part of the net total read as a whole number. For example,
                 // 123.45 splits into "123" and "45", so values is 45.
-                string[] Split = Onetamount.ToString("0.00").Split(new Char[] { '.' });
+                string[] Split = Onetamount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split(new Char[] { '.' });
                 values = Convert.ToDouble(Split[1]);
 
                 // A whole-rupee total needs no rounding, and the rounding amount is zero.
