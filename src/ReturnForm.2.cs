@@ -200,10 +200,8 @@ namespace POS
                         }
 
                         //round off
-                        string[] pieces = subtotal1.ToString("0.00").Split('.');
+                        string[] pieces = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                         // values is the paise part as a whole number, for example 37 for 245.37.
-                        // This assumes the current culture uses '.' as the decimal separator. With
-                        // ',' the Split yields one piece and pieces[1] throws.
                         values = Convert.ToDouble(pieces[1]);
                         // A bill with no paise is left unrounded. roundvalue is the paise cut-off
                         // and valuetype chooses the rounding direction.
@@ -361,7 +359,7 @@ namespace POS
                             }
 
                             //round off
-                            string[] pieces = subtotal1.ToString("0.00").Split('.');
+                            string[] pieces = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                             values = Convert.ToDouble(pieces[1]);
                             if (values == 0) { subtotal2 = Convert.ToDouble(pieces[0]); getroundValue = 0.00; }
                             else if (valuetype == "Low")
@@ -534,7 +532,7 @@ namespace POS
                         }
 
                         //round off
-                        string[] pieces = subtotal1.ToString("0.00").Split('.');
+                        string[] pieces = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                         values = Convert.ToDouble(pieces[1]);
                         if (values == 0) { subtotal2 = Convert.ToDouble(pieces[0]); getroundValue = 0.00; }
                         else if (valuetype == "Low")
@@ -683,7 +681,7 @@ namespace POS
                         }
 
                         //round off
-                        string[] pieces = subtotal1.ToString("0.00").Split('.');
+                        string[] pieces = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                         values = Convert.ToDouble(pieces[1]);
                         if (values == 0) { subtotal2 = Convert.ToDouble(pieces[0]); getroundValue = 0.00; }
                         else if (valuetype == "Low")
@@ -830,7 +828,7 @@ namespace POS
                             }
 
                             //round off
-                            string[] pieces = subtotal1.ToString("0.00").Split('.');
+                            string[] pieces = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                             values = Convert.ToDouble(pieces[1]);
                             if (values == 0) { subtotal2 = Convert.ToDouble(pieces[0]); getroundValue = 0.00; }
                             else if (valuetype == "Low")
