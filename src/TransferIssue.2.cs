@@ -272,9 +272,8 @@ namespace POS
                         txtTAXAMT.Text = tottaxamt.ToString("0.00"); txtGST.Text = tottax.ToString("0.00"); txtCESS.Text = totcess.ToString("0.00");
 
                         // Round-off works on paise. tamt is formatted to two decimals and split at
-                        // '.', so values is the paise part from 0 to 99. This expects '.' as the
-                        // current culture's decimal separator.
-                        string[] roundVal3 = tamt.ToString("0.00").Split('.');
+                        // '.', so values is the paise part from 0 to 99.
+                        string[] roundVal3 = tamt.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                         values = Convert.ToDouble(roundVal3[1]);
                         // A whole amount needs no round-off. For example, 245.00 gives subtotal2
                         // 245 and round value 0.
@@ -476,7 +475,7 @@ namespace POS
 
                             // Same round-off rules as in the edit path. For example, with "Both"
                             // and roundvalue 50, a total of 1023.50 becomes 1024 (+0.50).
-                            string[] roundVal4 = tamt.ToString("0.00").Split('.');
+                            string[] roundVal4 = tamt.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                             values = Convert.ToDouble(roundVal4[1]);
                             if (values == 0)
                             {
@@ -643,7 +642,7 @@ namespace POS
 
                             // Same round-off rules as above. For example, with "High" and
                             // roundvalue 50, 88.49 stays 88.49 and 88.50 becomes 89 (+0.50).
-                            string[] roundVal5 = tamt.ToString("0.00").Split('.');
+                            string[] roundVal5 = tamt.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                             values = Convert.ToDouble(roundVal5[1]);
                             if (values == 0)
                             {
@@ -809,7 +808,7 @@ namespace POS
                             txtTAXAMT.Text = tottaxamt.ToString("0.00"); txtGST.Text = tottax.ToString("0.00"); txtCESS.Text = totcess.ToString("0.00");
 
                             // Same round-off rules as above.
-                            string[] roundVal6 = tamt.ToString("0.00").Split('.');
+                            string[] roundVal6 = tamt.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                             values = Convert.ToDouble(roundVal6[1]);
                             if (values == 0)
                             {
