@@ -391,7 +391,7 @@ namespace POS
                             // to two places and split at '.', so 123.45 gives spl[0] = "123" and
                             // values = 45. roundvalue is compared in the same hundredths unit, and
                             // getroundValue is the signed change shown beside the grand total.
-                            string[] spl = subtotal1.ToString("0.00").Split(new char[] { '.' });
+                            string[] spl = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split(new char[] { '.' });
                             values = Convert.ToDouble(spl[1]);
                             if (values == 0.00)  // NO Round Value
                             {
@@ -522,7 +522,7 @@ namespace POS
                             txtTTax.Text = vat.ToString("0.00");
                             txtCESS.Text = excise.ToString("0.00");
                             txtOthers.Text = otax.ToString("0.00");
-                            string[] spl = subtotal1.ToString("0.00").Split(new char[] { '.' });
+                            string[] spl = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split(new char[] { '.' });
                             values = Convert.ToDouble(spl[1]);
                             if (values == 0.00)  // NO Round Value
                             {
@@ -654,7 +654,7 @@ namespace POS
                             txtTTax.Text = vat.ToString("0.00");
                             txtCESS.Text = excise.ToString("0.00");
                             txtOthers.Text = otax.ToString("0.00");
-                            string[] spl = subtotal1.ToString("0.00").Split(new char[] { '.' });
+                            string[] spl = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split(new char[] { '.' });
                             values = Convert.ToDouble(spl[1]);
                             if (values == 0.00)  // NO Round Value
                             {
