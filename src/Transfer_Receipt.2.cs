@@ -222,9 +222,8 @@ public partial class Transfer_Receipt : Form
                         txtCESS.Text = totcess.ToString("0.00");
                         // Rounding works on the paise part of the line total: "0.00" formatting
                         // then splitting on '.' gives whole and fractional digits, so 152.37
-                        // becomes "152" and "37" and values is 37. This assumes the current
-                        // culture writes '.' as the decimal separator.
-                        string[] value = tamt.ToString("0.00").Split('.');
+                        // becomes "152" and "37" and values is 37.
+                        string[] value = tamt.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                         values = Convert.ToDouble(value[1]);
                         // A total with no paise, such as 152.00, is taken as the whole-rupee part
                         // and rounding is reported as 0 whatever valuetype is.
@@ -424,7 +423,7 @@ public partial class Transfer_Receipt : Form
                             txtTAXAMT.Text = tottaxamt.ToString("0.00");
                             txtGST.Text = tottax.ToString("0.00");
                             txtCESS.Text = totcess.ToString("0.00");
-                            string[] value = tamt.ToString("0.00").Split('.');
+                            string[] value = tamt.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                             values = Convert.ToDouble(value[1]);
                             if (values == 0)
                             {
@@ -597,7 +596,7 @@ public partial class Transfer_Receipt : Form
                             txtTAXAMT.Text = tottaxamt.ToString("0.00");
                             txtGST.Text = tottax.ToString("0.00");
                             txtCESS.Text = totcess.ToString("0.00");
-                            string[] value = tamt.ToString("0.00").Split('.');
+                            string[] value = tamt.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                             values = Convert.ToDouble(value[1]);
                             if (values == 0)
                             {
@@ -772,7 +771,7 @@ public partial class Transfer_Receipt : Form
                             txtTAXAMT.Text = tottaxamt.ToString("0.00");
                             txtGST.Text = tottax.ToString("0.00");
                             txtCESS.Text = totcess.ToString("0.00");
-                            string[] value = tamt.ToString("0.00").Split('.');
+                            string[] value = tamt.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                             values = Convert.ToDouble(value[1]);
                             if (values == 0)
                             {
