@@ -225,7 +225,7 @@ namespace POS
                             // integer from its two-decimal text. For example, 123.37 gives a
                             // values of 37 and 123.00 gives 0, which leaves the whole rupees
                             // unchanged with no round-off.
-                            string[] dec = subtotal1.ToString("0.00").Split('.');
+                            string[] dec = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                             values = Convert.ToDouble(dec[1]);
                             if (values == 0)
                             {
@@ -587,7 +587,7 @@ namespace POS
                             mcalteruom = malteruom + item_iqoh + alt_iqoh_mrp;
                             if (mcalteruom % conversionunit == 0 || mcalteruom % conversionunit == 0)
                             {
-                                mcuom = Math.Floor((muom * conversionunit + alt_iqoh * conversionunit) / conversionunit);
+                                mcuom = Math.Floor((muom * conversionunit + alt_iqoh * conversionunit + item_iqoh) / conversionunit);
 
                             }
                             else
@@ -650,8 +650,7 @@ namespace POS
                     else
                     {
                         cmbUOM.Enabled = true;
-                        // Both units are added to the combo list on every load. cmbUOM is never
-                        // cleared here.
+                        cmbUOM.Items.Clear();
                         cmbUOM.Items.Add(ds.Tables["APOS_Item_Master"].Rows[0]["UOM"].ToString());
                         cmbUOM.Items.Add(ds.Tables["APOS_Item_Master"].Rows[0]["IMAlterUOM"].ToString());
                         cmbUOM.Text = uom;
