@@ -508,6 +508,7 @@ namespace POS
                     else
                     {
                         cmbUOM.Enabled = true;
+                        cmbUOM.Items.Clear();
                         cmbUOM.Items.Add(dsITEMDET.Tables["APOS_Item_Master"].Rows[0]["UOM"].ToString());
                         cmbUOM.Items.Add(dsITEMDET.Tables["APOS_Item_Master"].Rows[0]["IMAlterUOM"].ToString());
                         cmbUOM.Text = uom;
