@@ -816,7 +816,7 @@ CREATE TABLE dbo.APOS_Customer_Credit (
     Description   nvarchar(200) NULL,
     Firm          nvarchar(120) NULL,
     POS_Code      nvarchar(50) NULL,
-    Status        nvarchar(50) NULL,
+    Status        bit NULL DEFAULT 0,
     Type          nvarchar(50) NULL
 )
 GO
