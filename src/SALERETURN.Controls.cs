@@ -176,7 +176,7 @@ namespace POS
             this.btnSave = Place(this, new Button(), "btnSave", 172, 655, 75, "D&one");
             this.btnDBill = Place(this, new Button(), "btnDBill", 252, 655, 75, "&Bill");
             this.btnBack = Place(this, new Button(), "btnBack", 332, 655, 75, "Bac&k");
-            this.btnODisc = Place(this, new Button(), "btnODisc", 412, 655, 75, "Disc&ount");
+            this.btnODisc = Place(this, new Button(), "btnODisc", 412, 655, 75, "OVERALL DISCOUNT");
             this.btnSaveBill = Place(this, new Button(), "btnSaveBill", 492, 655, 75, "&Save");
             this.btnClose = Place(this, new Button(), "btnClose", 572, 655, 75, "&Close");
 
