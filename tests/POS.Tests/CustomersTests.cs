@@ -409,8 +409,11 @@ namespace POS.Tests
                 form.tn = "100";
                 Ui.Find<Button>(form, "btnSave").PerformClick();
                 Ui.Pump(100);
-                Assert.Equal(new[] { "CA 0 500", "CB 1 500" }, Db.Query(Con, "select POS_Code,Status,Credit_Limit from APOS_Customer_Credit where Customer_Code=@C and Description='GRC' and POS_Code in ('CA','CB') order by POS_Code", "@C", Code("Credit Holder"))
-                    .Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1] + " " + Convert.ToInt32(r[2])));
+                Assert.Equal(new[] { "CA 500", "CB 500" }, Db.Query(Con, "select POS_Code,Credit_Limit from APOS_Customer_Credit where Customer_Code=@C and Description='GRC' and POS_Code in ('CA','CB') order by POS_Code", "@C", Code("Credit Holder"))
+                    .Rows.Cast<DataRow>().Select(r => r[0] + " " + Convert.ToInt32(r[1])));
+                // Reloading the customer shows the POS that was checked.
+                Ui.Find<ComboBox>(form, "cmbCustCode").Text = Code("Credit Holder");
+                Assert.Equal(new[] { false, true }, new[] { "CA", "CB" }.Select(p => pos.GetItemChecked(pos.Items.IndexOf(p))));
             });
         }
     }

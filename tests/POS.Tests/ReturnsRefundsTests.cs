@@ -423,6 +423,7 @@ namespace POS.Tests
                     // An overall 10 % off: 84.00 - 8.40 = 75.60, and the commission on that, 1.51.
                     Ui.Find<Button>(form, "btnSave").PerformClick();
                     Ui.Find<Button>(form, "btnODisc").PerformClick();
+                    Assert.True(Ui.Find<GroupBox>(form, "groupBox1").Visible);
                     Ui.Find<TextBox>(form, "txtAllDiscount").Text = "10";
                     Ui.Call(form, "txtAllDiscount_Leave", form, EventArgs.Empty);
                     Assert.Equal(new[] { "8.40", "77.11" }, new[] { "txtAmountDisc", "txtNAmount" }.Select(n => Ui.Find<TextBox>(form, n).Text));
