@@ -578,7 +578,7 @@ namespace POS
 						mcalteruom = malteruom - num7 - num6;
 						if (mcalteruom % conversionunit == 0.0 || mcalteruom % conversionunit == 0.0)
 						{
-							mcuom = Math.Floor((muom * conversionunit - num5 * conversionunit) / conversionunit);
+							mcuom = Math.Floor((muom * conversionunit - num5 * conversionunit - num7) / conversionunit);
 						}
 						else
 						{
@@ -592,7 +592,7 @@ namespace POS
 						mrpcalteruom = mrpalteruom - num10 - num9;
 						if (mrpcalteruom % conversionunit == 0.0 || mrpcalteruom % conversionunit == 0.0)
 						{
-							mrpcuom = Math.Floor((mrpuom * conversionunit - num8 * conversionunit) / conversionunit);
+							mrpcuom = Math.Floor((mrpuom * conversionunit - num8 * conversionunit - num10) / conversionunit);
 						}
 						else
 						{
