@@ -695,12 +695,12 @@ namespace POS
                         mrpcuom = Math.Floor((mrpuom * conversionunit - num3 * conversionunit - num5) / conversionunit);
                         mrpcalteruom = mrpalteruom - num5 - num4;
                         // When the alternate remainder divides evenly by conversionunit the base
-                        // figure is recomputed from base-unit rows only; otherwise it is taken as
+                        // figure is recomputed as above; otherwise it is taken as
                         // the integer quotient of the alternate remainder, so 29 alternate units
                         // at 12 per base unit show as 2.
                         if (mrpcalteruom % conversionunit == 0.0 || mrpcalteruom % conversionunit == 0.0)
                         {
-                            mrpcuom = Math.Floor((mrpuom * conversionunit - num3 * conversionunit) / conversionunit);
+                            mrpcuom = Math.Floor((mrpuom * conversionunit - num3 * conversionunit - num5) / conversionunit);
                         }
                         else
                         {
