@@ -117,15 +117,15 @@ namespace POS
         {
             tooltip.Hide(txtDescription);
            // Description can be typed only when the item code is a number up to 100. Any other
-           // code blocks typing. A non-numeric code makes Convert.ToInt32 throw inside this key
-           // handler.
+           // code blocks typing.
+           int codeNo;
            if(string.IsNullOrEmpty(txtCode.Text.Trim()))
             {
                 e.Handled = true;
             }
             else
             {
-                if (Convert.ToInt32(txtCode.Text.Trim()) <= 100)
+                if (int.TryParse(txtCode.Text.Trim(), out codeNo) && codeNo <= 100)
                 {
                     e.Handled = false;
                 }
