@@ -1142,9 +1142,10 @@ namespace POS
                                     #region -- INSERT BANK BALANCE --
                                     // These mode-name comparisons are ordinal and case-sensitive,
                                     // unlike the ones above. Even so, a bank entry is written
-                                    // whenever card, cheque, transfer, GPay, PhonePe or UPI
-                                    // carries an amount above zero, whatever the mode name.
-                                    if (getsettmode.Equals("R - CREDIT CARD") || getsettmode.Equals("B - BANKER CHEQUE") || getsettmode.Equals("B - BANK TRANSFER") || getsettmode.Equals("G - GPAY") || getsettmode.Equals("P - PHONEPE") || getsettmode.Equals("U - UPI") || Convert.ToDouble(ccredit) > 0 || Convert.ToDouble(cheque) > 0 || Convert.ToDouble(tranamt) > 0 || Convert.ToDouble(gpay) > 0 || Convert.ToDouble(phonepe) > 0 || Convert.ToDouble(upi) > 0)
+                                    // whenever card, cheque, transfer, GPay, PhonePe, UPI,
+                                    // AmazonPay or BharatPe carries an amount above zero,
+                                    // whatever the mode name.
+                                    if (getsettmode.Equals("R - CREDIT CARD") || getsettmode.Equals("B - BANKER CHEQUE") || getsettmode.Equals("B - BANK TRANSFER") || getsettmode.Equals("G - GPAY") || getsettmode.Equals("P - PHONEPE") || getsettmode.Equals("U - UPI") || Convert.ToDouble(ccredit) > 0 || Convert.ToDouble(cheque) > 0 || Convert.ToDouble(tranamt) > 0 || Convert.ToDouble(gpay) > 0 || Convert.ToDouble(phonepe) > 0 || Convert.ToDouble(upi) > 0 || Convert.ToDouble(amazonpay) > 0 || Convert.ToDouble(bharatpe) > 0)
                                     {
                                         cmd = new SqlCommand("BANKBALANCERECORD", con);
                                         cmd.CommandType = CommandType.StoredProcedure;
