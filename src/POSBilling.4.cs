@@ -186,10 +186,8 @@ namespace POS
                 }
                 txtSTotal.Text = subtotal.ToString("0.00");
                 // Splits the two-decimal text into whole and paise parts, so 245.37 gives "245"
-                // and 37. This depends on the current culture writing "." as the decimal
-                // separator. If it does not, valkdk[1] does not exist and the general catch is
-                // taken.
-                string[] valkdk = subtotal1.ToString("0.00").Split('.');
+                // and 37.
+                string[] valkdk = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                 values = Convert.ToDouble(valkdk[1]);
                 // values is the paise part, between 0 and 99. With 0 the amount is already whole
                 // and there is nothing to round off.
@@ -454,7 +452,7 @@ namespace POS
                             igst += Convert.ToDouble(dgvBILL.Rows[i].Cells["Tax"].FormattedValue);
                     }
                     txtSTotal.Text = subtotal.ToString("0.00");
-                    string[] valkdk = subtotal1.ToString("0.00").Split('.');
+                    string[] valkdk = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                     values = Convert.ToDouble(valkdk[1]);
                     if (values == 0)
                     {
