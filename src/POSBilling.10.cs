@@ -149,7 +149,7 @@ namespace POS
                 }
 
                 txtSTotal.Text = subtotal.ToString("0.00");
-                var amounts = subtotal1.ToString("0.00").Split('.');
+                var amounts = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                 // Relies on "0.00" formatting with '.' as the decimal separator, so amounts[1]
                 // holds the two-digit paise part. For 123.45, values becomes 45. The threshold
                 // roundvalue is compared on that same 0 to 99 scale.
