@@ -157,7 +157,7 @@ namespace POS
                         // The net total is split at the decimal point, and the two-digit fraction
                         // becomes a paise value from 0 to 99. For example, 123.45 gives a values
                         // of 45.
-                        string[] str = subtotal1.ToString("0.00").Split('.');
+                        string[] str = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                         values = Convert.ToDouble(str[1]);
                         // A whole amount needs no rounding, whatever the rounding mode.
                         if (values == 0)
