@@ -290,7 +290,7 @@ namespace POS
                     txtTaxAmt.Text = taxableamt_item.ToString("0.00");
                     txtVAT.Text = TaxTot.ToString("0.00");
 
-                    string[] parts = NetTot.ToString("0.00").Split('.');
+                    string[] parts = NetTot.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                     // Takes the two-digit fractional part of the net total as a whole number, so
                     // it is on the same scale as roundvalue. For example, 123.45 gives "45" and
                     // then 45.
