@@ -95,7 +95,7 @@ namespace POS
                 // values is the two-digit paise part of the net amount, from 0 to 99, and
                 // roundvalue is compared against it in the same units. For example, 123.45 gives
                 // values = 45.
-                string[] calRnd = subtotal1.ToString("0.00").Split('.');
+                string[] calRnd = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
                 values = Convert.ToDouble(calRnd[1]);
                 // A whole amount needs no rounding whatever the mode, so the rounding adjustment
                 // is zero.
