@@ -173,6 +173,10 @@ namespace POS.Tests
                 Add(form, "BPBA1", 2);
                 Add(form, "INK item", 1);
                 Add(form, "PBA1", 1);
+                form.txtCode.Text = "PBA1";
+                KeyPressEventArgs key = new KeyPressEventArgs('x');   // a letter typed in the description beside an item code of letters
+                Ui.Call(form, "txtDescription_KeyPress", form, key);
+                Assert.True(key.Handled);
                 Assert.Equal(2, form.dgvBILL.Rows.Count);
                 Assert.Equal(new[] { "PBA1", "3", "10.00", "12.00", "PCS" }, new[] { "Item_Code", "Item_Qty", "Item_Rate", "Item_MRP", "S_UOM" }.Select(c => Cell(form, 0, c)));
                 Assert.Equal("INK", Cell(form, 1, "Item_Code"));
@@ -321,7 +325,7 @@ namespace POS.Tests
         }
 
         [Fact]
-        public void UpiAndCreditSettlementsRecordTheirModeAndCreditNeedsTheCustomersName()
+        public void UpiAmazonPayAndCreditSettlementsRecordTheirModeAndCreditNeedsTheCustomersName()
         {
             Run(() =>
             {
@@ -331,6 +335,11 @@ namespace POS.Tests
                 string upi = Save(form);
                 Assert.Equal(new object[] { 12m, 0m, "Paid" }, new[] { "UPI", "Cash", "Bill_Status" }.Select(c => Header(upi)[c]));
                 Assert.Single(Db.Query(Con, "select * from AUTO_BANKBALANCE where RPNO=@B", "@B", upi).Rows);
+                Db.Insert(Con, "APOS_Settlement_Master", "Settlement_Code", "AMAZON", "Settlement_Mode", "A - AmazonPay", "Commision", 0);
+                Add(form, "PBU1", 1);
+                form.cmbSMode.Text = "AMAZON";
+                string amazon = Save(form);
+                Assert.Equal(12m, Db.Query(Con, "select Receipt from AUTO_BANKBALANCE where RPNO=@B", "@B", amazon).Rows.Cast<DataRow>().Single()[0]);
                 Add(form, "PBU1", 1);
                 form.cmbSMode.Text = "CREDIT";
                 string credit = Save(form);
