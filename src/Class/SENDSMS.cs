@@ -19,8 +19,8 @@ namespace POS.Class
         public static string smsg = "";
         public static string smstext = "";
         /// <summary>
-        /// Always returns "SMS SEND", whether the message went out, no template was found, or any
-        /// step threw.
+        /// Returns "SMS SEND" whether the message went out or no template was found, and the error's
+        /// message when a step throws.
         /// </summary>
         public static string SendSms(string cnm, string mobno,string passdefmsgtype, string firm, string session)
         {
@@ -88,12 +88,12 @@ namespace POS.Class
             catch (System.Data.SqlClient.SqlException ex)
             {
                 ex.ToString();
-                return "SMS SEND";
+                return ex.Message;
             }
             catch (Exception ex)
             {
                 ex.ToString();
-                return "SMS SEND";
+                return ex.Message;
             }
         }
 
