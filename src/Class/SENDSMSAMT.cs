@@ -18,7 +18,7 @@ namespace POS.Class
         public static string smsg = "", sfmsg = "";
         public static string smstext = "";
         /// <summary>
-        /// Always returns "SMS SEND", even when nothing is sent or an exception occurs.
+        /// Returns "SMS SEND", even when nothing is sent, and the error's message when an exception occurs.
         /// </summary>
         public static string SendSms(string cnm, string mobno, string billno, string gamt, string passdefmsgtype, string firm, string session)
         {
@@ -82,7 +82,7 @@ namespace POS.Class
             catch (Exception ex)
             {
                 ex.ToString();
-                return "SMS SEND";
+                return ex.Message;
             }
         }
 
