@@ -19,7 +19,7 @@ namespace POS.Class
         public static string sfmsg = "";
         public static string smstext = "";
         /// <summary>
-        /// Always returns "SMS SEND", whatever happened.
+        /// Returns "SMS SEND", or the error's message when a step throws.
         /// </summary>
         public static string SendSms(string cnm, string admmobno, string admbillno, string gamt, string passdefmsgtype, string firm, string session)
         {
@@ -45,7 +45,7 @@ namespace POS.Class
                 if (!String.IsNullOrEmpty(smstext) && !String.IsNullOrEmpty(admmobno))
                 {
                     // No "Customer" fallback here, so a null name makes Replace throw and the
-                    // catch ends the send silently.
+                    // catch ends the send with the error's message.
                     smstext = smstext.Replace("{CustomerName}", cnm).Replace("{BillNo}", admbillno).Replace("{BillAmount}", gamt).Replace("{Firm}", firm);
                     //API CALLING
                     cmd = new SqlCommand("CALLSMSAPI", con);
@@ -77,7 +77,7 @@ namespace POS.Class
             catch (Exception ex)
             {
                 ex.ToString();
-                return "SMS SEND";
+                return ex.Message;
             }
         }
 
