@@ -22,7 +22,7 @@ namespace POS.Class
         public static string smsg = "";
         public static string smstext = "";
         /// <summary>
-        /// Always returns "SMS SEND", even on failure or when there is no template.
+        /// Returns "SMS SEND", also when there is no template, and the error's message on failure.
         /// </summary>
         public static string SendSms(string mobno, string av, string cnm, string firm, string session)
         {
@@ -61,7 +61,7 @@ namespace POS.Class
                 if (!String.IsNullOrEmpty(smstext))
                 {
                     // No fallback for the name here; a null name throws inside Replace and the
-                    // catch swallows it.
+                    // catch returns its message.
                     smstext = smstext.Replace("{CustomerName}", cnm).Replace("{WalletAmount}", av).Replace("{Firm}", firm);
                     //API CALLING
                     cmd = new SqlCommand("CALLSMSAPI", con);
@@ -93,7 +93,7 @@ namespace POS.Class
             catch (Exception ex)
             {
                 ex.ToString();
-                return "SMS SEND";
+                return ex.Message;
             }
         }
     }
