@@ -18,7 +18,8 @@ namespace POS.Class
         public static string url = "";
         public static string smstext = "";
         /// <summary>
-        /// Always returns "SMS SEND"; nothing is sent without an active template or an admin number.
+        /// Returns "SMS SEND", or the error's message when a step throws; nothing is sent without an
+        /// active template or an admin number.
         /// </summary>
         public static string SendSms(TextBox cnm, string admmobno, string admbillno, string oldbillamt, string gamt, string passdefmsgtype, string firm, string session)
         {
@@ -67,7 +68,7 @@ namespace POS.Class
             catch (Exception ex)
             {
                 ex.ToString();
-                return "SMS SEND";
+                return ex.Message;
             }
         }
     }
