@@ -20,7 +20,7 @@ namespace POS.Class
         public static string smstext = "";
         /// <summary>
         /// The name is read from a TextBox, so this must run where that control can be read safely;
-        /// a null control throws and the send is silently dropped.
+        /// a null control throws and the send is dropped with the error's message.
         /// </summary>
         public static string SendSms(TextBox cnm, string admmobno, string admbillno, string oldbillamt, string gamt, string passdefmsgtype, string firm, string session)
         {
@@ -78,7 +78,7 @@ namespace POS.Class
             catch (Exception ex)
             {
                 ex.ToString();
-                return "SMS SEND";
+                return ex.Message;
             }
         }
 
