@@ -18,7 +18,7 @@ namespace POS.Class
         public static string smsg = "";
         public static string smstext = "";
         /// <summary>
-        /// Always returns "SMS SEND", including on errors and when there is no template.
+        /// Returns "SMS SEND", also when there is no template, and the error's message on errors.
         /// </summary>
         public static string SendSms(string mobno, string gpoint, string cnm, string passdefmsgtype, string firm, string session)
         {
@@ -76,12 +76,12 @@ namespace POS.Class
             catch (System.Data.SqlClient.SqlException ex)
             {
                 ex.ToString();
-                return "SMS SEND";
+                return ex.Message;
             }
             catch (Exception ex)
             {
                 ex.ToString();
-                return "SMS SEND";
+                return ex.Message;
             }
         }
     }
