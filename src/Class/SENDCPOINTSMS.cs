@@ -17,7 +17,8 @@ namespace POS.Class
         public static string url = "";
         public static string smstext = "";
         /// <summary>
-        /// Always returns "SMS SEND"; nothing is sent without an active template.
+        /// Returns "SMS SEND", or the error's message when a step throws; nothing is sent without an
+        /// active template.
         /// </summary>
         public static string SendSms(string cnm, string custcard, string totalpoint, string mobno, string passdefmsgtype, string firm, string session)
         {
@@ -66,7 +67,7 @@ namespace POS.Class
             catch (Exception ex)
             {
                 ex.ToString();
-                return "SMS SEND";
+                return ex.Message;
             }
         }
     }
