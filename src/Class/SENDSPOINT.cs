@@ -18,7 +18,7 @@ namespace POS.Class
         public static string smsg = "";
         public static string smstext = "";
         /// <summary>
-        /// Always returns "SMS SEND", whatever the outcome.
+        /// Returns "SMS SEND", or the error's message when a step throws.
         /// </summary>
         public static string SendSms(string mobno,string gpoint, string cnm,string passdefmsgtype, string firm, string session)
         {
@@ -76,7 +76,7 @@ namespace POS.Class
             catch (Exception ex)
             {
                 ex.ToString();
-                return "SMS SEND";
+                return ex.Message;
             }
         }
     }
