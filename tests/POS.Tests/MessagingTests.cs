@@ -143,7 +143,7 @@ namespace POS.Tests
                 Db.Execute(con, "update AUTO_ConfigureSmsText set SMSStatus='Inactive' where SMSType='SMS Default'");
                 Db.Execute(con, "update AUTO_ConfigApi set IsEnabled='0' where APIType='SMS Point'");
                 Assert.Equal("SMS SEND", SENDSMS.SendSms("Asha", "1", Text, F, S));
-                Assert.Equal("SMS SEND", SENDSPOINT.SendSms("2", "1.00", "Asha", Text, F, S));
+                Assert.NotEqual("SMS SEND", SENDSPOINT.SendSms("2", "1.00", "Asha", Text, F, S));   // no enabled gateway: the send fails and says so
                 SENDSMSAMTADMIN.SendSms("Asha", "", "B/1", "10.00", Text, F, S);
                 SENDSMSAMTADMIN.SendSms("Asha", "3", "B/1", "10.00", "Whats App Automation", F, S);
                 Db.Execute(con, "update AUTO_ConfigureSmsText set SMSFirm='Other Firm'");
