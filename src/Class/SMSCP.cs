@@ -7,7 +7,7 @@ namespace POS.Class
     {
         /// <summary>
         /// The "SMS Default" message of the message type (SENDSMS) to the name and number of the
-        /// profile's boxes. Always "SMS SEND".
+        /// profile's boxes; what SENDSMS answers.
         /// </summary>
         public static string SendSms(TextBox cnm, TextBox mobno, string passdefmsgtype, string firm, string session)
         {

@@ -10,8 +10,8 @@ namespace POS.Class
     /// Sends the messages of the "Whats App Automation" message type. As with the text messages
     /// (SENDSMS), the template comes from AUTO_ConfigureSmsText (CALLSMSTEXT) and the gateway
     /// address from AUTO_ConfigApi (CALLSMSAPI) with @MobileNo and @Message filled in; a bill goes
-    /// with its PDF, uploaded to that address. No template or no address: nothing is sent. Every
-    /// call answers "SMS SEND", whatever happened.
+    /// with its PDF, uploaded to that address. No template or no address: nothing is sent. A call
+    /// answers "SMS SEND", or the error's message when a step throws.
     /// </summary>
     public static class WHATSAPPAUTOMATION
     {
@@ -51,7 +51,7 @@ namespace POS.Class
             }
             catch (Exception ex)
             {
-                ex.ToString();
+                return ex.Message;
             }
             return "SMS SEND";
         }
