@@ -29,8 +29,8 @@ namespace POS.Tests
         static Login Start()
         {
             Login login = Company.SignIn();
-            // The tax codes are named as the form rebuilds them ("GST" and the rate), so other parts'
-            // tests lay codes of the same names: this part's are laid again when another took them away.
+            // The tax codes are named as the form rebuilds them ("GST" and the rate), so other test
+            // classes lay codes of the same names: these are laid again when another took them away.
             if (Db.Query(Con(), "select S_No from APOS_Tax_Structure where S_No='92'").Rows.Count == 0)
             {
                 SqlConnection con = Con();
