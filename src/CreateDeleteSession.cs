@@ -184,8 +184,8 @@ namespace POS
 
                 // The firm name is the text between "->" and "-@-" in the title. With no match,
                 // Groups[1] is empty, so firm becomes "" and later lookups by firm find no rows.
-                string pattan = "->(.*?)-@-";
-                Match firmname = Regex.Match(str2, pattan);
+                string pattern = "->(.*?)-@-";
+                Match firmname = Regex.Match(str2, pattern);
                 firm = firmname.Groups[1].Value.Trim();
                 // Needs firm and previoussession from the steps above. This opens the connection
                 // for this firm's current session, and its connection string is then split into

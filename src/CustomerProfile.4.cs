@@ -131,8 +131,8 @@ namespace POS
                     // the later branches do not rebind it.
                     if (rbtnGrp.Checked)
                     {
-                        string qw = "select distinct GroupCode from APOS_Group_Master where Firm=@Firm";
-                        da = new SqlDataAdapter(qw, con);
+                        string querygroup = "select distinct GroupCode from APOS_Group_Master where Firm=@Firm";
+                        da = new SqlDataAdapter(querygroup, con);
                         da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
                         dt = new DataTable();
                         da.Fill(dt);
@@ -181,8 +181,8 @@ namespace POS
 
                             if (rbtnGrp.Checked)
                             {
-                                string qw = "select distinct GroupCode from APOS_Group_Master where Firm=@Firm";
-                                da = new SqlDataAdapter(qw, con);
+                                string querygroup = "select distinct GroupCode from APOS_Group_Master where Firm=@Firm";
+                                da = new SqlDataAdapter(querygroup, con);
                                 da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
                                 dt = new DataTable();
                                 da.Fill(dt);
@@ -303,8 +303,8 @@ namespace POS
                     if (RecordExists == false)
                     {
                         rbtnGrp.Checked = true;
-                        string qw = "select distinct GroupCode from APOS_Group_Master where Firm=@Firm";
-                        da = new SqlDataAdapter(qw, con);
+                        string querygroup = "select distinct GroupCode from APOS_Group_Master where Firm=@Firm";
+                        da = new SqlDataAdapter(querygroup, con);
                         da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
                         dt = new DataTable();
                         da.Fill(dt);

@@ -77,8 +77,8 @@ namespace POS.Report
                 con = new SqlConnection(dlac.SqlCon.ConnectionString);
                 // Only the first matching firm row is used. With no match, TIN stays empty, and
                 // the B2CS and HSN reports receive it as GSTIN.
-                string qwe = "select TIN_No from AUTO_Firm where Company_Name=@Firm";
-                da = new SqlDataAdapter(qwe, mcon);
+                string sqlfirmtin = "select TIN_No from AUTO_Firm where Company_Name=@Firm";
+                da = new SqlDataAdapter(sqlfirmtin, mcon);
                 // The firm name goes in as a parameter, so names containing quotes do not alter
                 // the query text.
                 da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
