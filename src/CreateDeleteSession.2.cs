@@ -61,7 +61,7 @@ namespace POS
                     {
                         // ValidateFinancialYearUpdate decides whether the existing row may be
                         // touched at all. "Session Already Exist" is shown in either case.
-                        if (ValidateFinancialYearUpdate(cmbSession.Text.Trim().ToString()))
+                        if (ValidateFinancialYearUpdate(cmbSession.Text.Trim()))
                         {
                             // Making a session active first clears Status on every session of the
                             // firm, then sets this one. This order leaves exactly one active
@@ -112,7 +112,7 @@ namespace POS
                         #region Else
                         // A new session needs a valid financial year and a completed day-end of
                         // the current session. Otherwise nothing is written.
-                        if (ValidateFinancialYear(cmbSession.Text.Trim().ToString()))
+                        if (ValidateFinancialYear(cmbSession.Text.Trim()))
                         {
                             if (DAYENDSESSION())
                             {

@@ -432,7 +432,7 @@ namespace POS
                 {
                     txtDisc.Text = "0";
                     txtDisc.SelectionStart = 0;
-                    txtDisc.SelectionLength = txtDisc.Text.ToString().Length;
+                    txtDisc.SelectionLength = txtDisc.Text.Length;
                 }
             }
             catch (Exception ex)

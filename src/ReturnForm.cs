@@ -387,7 +387,7 @@ namespace POS
                     {
                         tax = cmbTax.Text.Trim();
                     }
-                    strval = txtCode.Text.ToString();
+                    strval = txtCode.Text;
                     rowIndex = -1;
                     // Finds an existing grid row with the same code, description, tax, rate, MRP
                     // and UOM. If several rows match, the last one wins. The cells are compared as

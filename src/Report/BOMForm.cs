@@ -41,9 +41,9 @@ namespace POS.Report
         public void BOMDATA(string frmtype, TextBox fcode, TextBox tcode, ComboBox poscode, string loc, string ssn, string fm)
         {
             this.formtype = frmtype;
-            this.fromcode = fcode.Text.ToString();
-            this.tocode = tcode.Text.ToString();
-            this.pcode = poscode.Text.ToString();
+            this.fromcode = fcode.Text;
+            this.tocode = tcode.Text;
+            this.pcode = poscode.Text;
             this.location = loc;
             this.firm = fm;
             this.session = ssn;
