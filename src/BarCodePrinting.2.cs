@@ -248,7 +248,7 @@ namespace POS
                                  // The template is read again from disk for every row, because
                                  // body is rewritten in place by the Replace calls and cannot be
                                  // reused.
-                                 string body = ""; ;
+                                 string body = "";
                                  using (FileStream fsSource = new FileStream(fileErrorPath, FileMode.Open, FileAccess.Read))
                                  {
                                      using (StreamReader sr = new StreamReader(fsSource))

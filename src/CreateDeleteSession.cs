@@ -177,7 +177,7 @@ namespace POS
                 // second character of "--" onward. If "--" is missing, IndexOf gives -1 and the
                 // whole title is searched. The regex then keeps the first digits-dash-digits run,
                 // so a title holding "2023-2024" gives previoussession "2023-2024".
-                string value = str2.Substring(str2.IndexOf("--") + 1); ;
+                string value = str2.Substring(str2.IndexOf("--") + 1);
                 Regex regexObj = new Regex(@"(\d+)[-](\d+)");
                 Match matchResult = regexObj.Match(value);
                 previoussession = matchResult.Value;
@@ -330,7 +330,7 @@ namespace POS
                 // Get the current financial year (yyyy-yyyy) and extract the start and end year.
                 string[] currentYears = previoussession.Split('-');
                 int currentStartYear = int.Parse(currentYears[0]);
-                int currentEndYear = int.Parse(currentYears[1]); ;
+                int currentEndYear = int.Parse(currentYears[1]);
 
                 // Split the new financial year into start and end years.
                 string[] years = financialYear.Split('-');

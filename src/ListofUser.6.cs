@@ -55,7 +55,7 @@ namespace POS
                     if (this.Text == "Order Booking" || this.Text == "Trainer in Customer Profile")
                     {
                         id = cell1;
-                        nm = cell2; ;
+                        nm = cell2;
                     }
                     // These are the item-code titles. A new item lookup needs its title here as
                     // well as its own hand-off branch below.
