@@ -171,8 +171,8 @@ namespace POS
                                         qoh1 = ((qoh + tqoh).ToString("N" + diri));
                                         fqoh1 = ((fqoh + tqoh).ToString("N" + diri));
                                     }
-                                    string hello1 = "update APOS_PurchaseMaster set QOH=@QOH,FQOH=@FQOH where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
-                                    cmd = new SqlCommand(hello1, con);
+                                    string updateFromQoh = "update APOS_PurchaseMaster set QOH=@QOH,FQOH=@FQOH where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
+                                    cmd = new SqlCommand(updateFromQoh, con);
                                     cmd.Parameters.AddWithValue("@QOH", qoh1);
                                     cmd.Parameters.AddWithValue("@FQOH", fqoh1);
                                     cmd.Parameters.AddWithValue("@Item_Code", dgvTI.Rows[i].Cells[0].Value.ToString());
@@ -226,8 +226,8 @@ namespace POS
                                         qoh1 = ((qoh - tqoh).ToString("N" + diri));
                                         fqoh1 = ((fqoh - tqoh).ToString("N" + diri));
                                     }
-                                    string hello1 = "update APOS_PurchaseMaster set QOH=@QOH,FQOH=@FQOH where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
-                                    cmd = new SqlCommand(hello1, con);
+                                    string updateFromQoh = "update APOS_PurchaseMaster set QOH=@QOH,FQOH=@FQOH where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
+                                    cmd = new SqlCommand(updateFromQoh, con);
                                     cmd.Parameters.AddWithValue("@QOH", qoh1);
                                     cmd.Parameters.AddWithValue("@FQOH", fqoh1);
                                     cmd.Parameters.AddWithValue("@Item_Code", dgvTI.Rows[i].Cells[0].Value.ToString());
@@ -241,8 +241,8 @@ namespace POS
                             // On this path the line is rewritten without CessPer, CessAmt or
                             // RoundValue, so those columns keep their stored values. The
                             // same-destination edit writes the other columns listed here.
-                            string hello = "update APOS_Transfer_Internal set Received_By=@Received_By,Received_Name=@Received_Name,UOM=@UOM,Date=Convert(DateTime,@Date,103),Rate=@Rate,Quantity=@Quantity,Amount=@Amount,Tax_Code=@Tax_Code,To_Location=@To_Location,Item_Remark=@Item_Remark,Cal_Vat=@Cal_Vat,Cal_Amt=@Cal_Amt,Pur_Cost=@Pur_Cost,Tax_Amt=@Tax_Amt,NonTax_Amt=@NonTax_Amt,DiscPer=@DiscPer,DiscAmt=@DiscAmt,VT=@VT,VT_Value=@VT_Value,ST=@ST,ST_Value=@ST_Value where Item_Code=@Item_Code and Reference_No=@Reference_No and From_Location=@From_Location and Session=@Session and Firm=@Firm";
-                            cmd = new SqlCommand(hello, con);
+                            string updateLine = "update APOS_Transfer_Internal set Received_By=@Received_By,Received_Name=@Received_Name,UOM=@UOM,Date=Convert(DateTime,@Date,103),Rate=@Rate,Quantity=@Quantity,Amount=@Amount,Tax_Code=@Tax_Code,To_Location=@To_Location,Item_Remark=@Item_Remark,Cal_Vat=@Cal_Vat,Cal_Amt=@Cal_Amt,Pur_Cost=@Pur_Cost,Tax_Amt=@Tax_Amt,NonTax_Amt=@NonTax_Amt,DiscPer=@DiscPer,DiscAmt=@DiscAmt,VT=@VT,VT_Value=@VT_Value,ST=@ST,ST_Value=@ST_Value where Item_Code=@Item_Code and Reference_No=@Reference_No and From_Location=@From_Location and Session=@Session and Firm=@Firm";
+                            cmd = new SqlCommand(updateLine, con);
                             cmd.Parameters.AddWithValue("@Received_By", txtReceived.Text.Trim());
                             cmd.Parameters.AddWithValue("@Received_Name", txtRecByName.Text.Trim());
                             cmd.Parameters.AddWithValue("@UOM", dgvTI.Rows[i].Cells[2].Value.ToString());
@@ -277,8 +277,8 @@ namespace POS
                         {
                             con.Open();
                             bool itemExists = false;
-                            string testst = "select Item_Code from APOS_Item_Master where Item_Code=@Item_Code and Firm=@Firm";
-                            cmd = new SqlCommand(testst, con);
+                            string checkItem = "select Item_Code from APOS_Item_Master where Item_Code=@Item_Code and Firm=@Firm";
+                            cmd = new SqlCommand(checkItem, con);
                             cmd.Parameters.AddWithValue("@Item_Code", dgvTI.Rows[i].Cells[0].Value.ToString());
                             cmd.Parameters.AddWithValue("@Firm", firm);
                             SqlDataReader dr = null;
@@ -345,8 +345,8 @@ namespace POS
                                         qoh1 = (qoh + Convert.ToDouble(dgvTI.Rows[i].Cells[4].Value)).ToString("N" + diri);
                                         FQOH = Convert.ToDouble(qoh1).ToString() ;
                                     }
-                                    string hello11 = "update APOS_PurchaseMaster set QOH=@QOH,FQOH=@FQOH where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
-                                    cmd = new SqlCommand(hello11, con);
+                                    string updateToQoh = "update APOS_PurchaseMaster set QOH=@QOH,FQOH=@FQOH where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
+                                    cmd = new SqlCommand(updateToQoh, con);
                                     cmd.Parameters.AddWithValue("@QOH", qoh1);
                                     cmd.Parameters.AddWithValue("@FQOH", FQOH);
                                     cmd.Parameters.AddWithValue("@Item_Code", dgvTI.Rows[i].Cells[0].Value.ToString());
@@ -387,8 +387,8 @@ namespace POS
                                         fqoh1 = dr31["FQOH"].ToString();
                                         fqoh = Convert.ToDouble(fqoh1) - Convert.ToDouble(dgvTI.Rows[i].Cells[4].Value);
                                     }
-                                    string hello31 = "update APOS_PurchaseMaster set QOH=@QOH,FQOH=@FQOH where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
-                                    cmd = new SqlCommand(hello31, con);
+                                    string updateOldToQoh = "update APOS_PurchaseMaster set QOH=@QOH,FQOH=@FQOH where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
+                                    cmd = new SqlCommand(updateOldToQoh, con);
                                     cmd.Parameters.AddWithValue("@QOH", qoh1);
                                     cmd.Parameters.AddWithValue("@FQOH", fqoh.ToString("N" + diri));
                                     cmd.Parameters.AddWithValue("@Item_Code", dgvTI.Rows[i].Cells[0].Value.ToString());
@@ -424,8 +424,8 @@ namespace POS
                                         // The new row's master data, including cost, barcode,
                                         // reorder levels, MRP and expiry, comes from the From
                                         // location. Only the quantities come from the grid.
-                                        string hello21 = "insert into APOS_PurchaseMaster(Item_Code,Item_Description,Category,Item_Group,BarCode,BarCode_Print,Opening_Balance,Purchase_Cost,QOH,Free_Qty,FQOH,Expire,Expiry_Date,ReOrder_Qty,ReOrder_Level,Minimum_Level,Maximum_Level,MRP,Location,Firm)values(@Item_Code,@Item_Description,@Category,@Item_Group,@BarCode,@BarCode_Print,@Opening_Balance,@Purchase_Cost,@QOH,@Free_Qty,@FQOH,@Expire,@Expiry_Date,@ReOrder_Qty,@ReOrder_Level,@Minimum_Level,@Maximum_Level,@MRP,@Location,@Firm)";
-                                        cmd = new SqlCommand(hello21, con);
+                                        string insertToStock = "insert into APOS_PurchaseMaster(Item_Code,Item_Description,Category,Item_Group,BarCode,BarCode_Print,Opening_Balance,Purchase_Cost,QOH,Free_Qty,FQOH,Expire,Expiry_Date,ReOrder_Qty,ReOrder_Level,Minimum_Level,Maximum_Level,MRP,Location,Firm)values(@Item_Code,@Item_Description,@Category,@Item_Group,@BarCode,@BarCode_Print,@Opening_Balance,@Purchase_Cost,@QOH,@Free_Qty,@FQOH,@Expire,@Expiry_Date,@ReOrder_Qty,@ReOrder_Level,@Minimum_Level,@Maximum_Level,@MRP,@Location,@Firm)";
+                                        cmd = new SqlCommand(insertToStock, con);
                                         cmd.Parameters.AddWithValue("@Item_Code", dgvTI.Rows[i].Cells[0].Value.ToString());
                                         cmd.Parameters.AddWithValue("@Item_Description", dgvTI.Rows[i].Cells[1].Value.ToString());
                                         cmd.Parameters.AddWithValue("@Category", ds.Tables[0].Rows[0]["Category"].ToString());
@@ -487,8 +487,8 @@ namespace POS
                                             fqoh1 = dr31["FQOH"].ToString();
                                             fqoh = Convert.ToDouble(fqoh1) - Convert.ToDouble(dgvTI.Rows[i].Cells[4].Value);
                                         }
-                                        string hello31 = "update APOS_PurchaseMaster set QOH=@QOH,FQOH=@FQOH where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
-                                        cmd = new SqlCommand(hello31, con);
+                                        string updateOldToQoh = "update APOS_PurchaseMaster set QOH=@QOH,FQOH=@FQOH where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
+                                        cmd = new SqlCommand(updateOldToQoh, con);
                                         cmd.Parameters.AddWithValue("@QOH", qoh1);
                                         cmd.Parameters.AddWithValue("@FQOH", fqoh.ToString("N" + diri));
                                         cmd.Parameters.AddWithValue("@Item_Code", dgvTI.Rows[i].Cells[0].Value.ToString());
@@ -502,8 +502,8 @@ namespace POS
 
                                 }
                             }
-                            string hello = "update APOS_Transfer_Internal set Received_By=@Received_By,Received_Name=@Received_Name,UOM=@UOM,Date=Convert(DateTime,@Date,103),Rate=@Rate,Quantity=@Quantity,Amount=@Amount,Tax_Code=@Tax_Code,To_Location=@To_Location,Item_Remark=@Item_Remark,Cal_Vat=@Cal_Vat,Cal_Amt=@Cal_Amt,Pur_Cost=@Pur_Cost,Tax_Amt=@Tax_Amt,NonTax_Amt=@NonTax_Amt,DiscPer=@DiscPer,DiscAmt=@DiscAmt,VT=@VT,VT_Value=@VT_Value,ST=@ST,ST_Value=@ST_Value,CessPer=@CessPer,CessAmt=@CessAmt,RoundValue=@RoundValue where Item_Code=@Item_Code and Reference_No=@Reference_No and From_Location=@From_Location and Session=@Session and Firm=@Firm";
-                            cmd = new SqlCommand(hello, con);
+                            string updateLine = "update APOS_Transfer_Internal set Received_By=@Received_By,Received_Name=@Received_Name,UOM=@UOM,Date=Convert(DateTime,@Date,103),Rate=@Rate,Quantity=@Quantity,Amount=@Amount,Tax_Code=@Tax_Code,To_Location=@To_Location,Item_Remark=@Item_Remark,Cal_Vat=@Cal_Vat,Cal_Amt=@Cal_Amt,Pur_Cost=@Pur_Cost,Tax_Amt=@Tax_Amt,NonTax_Amt=@NonTax_Amt,DiscPer=@DiscPer,DiscAmt=@DiscAmt,VT=@VT,VT_Value=@VT_Value,ST=@ST,ST_Value=@ST_Value,CessPer=@CessPer,CessAmt=@CessAmt,RoundValue=@RoundValue where Item_Code=@Item_Code and Reference_No=@Reference_No and From_Location=@From_Location and Session=@Session and Firm=@Firm";
+                            cmd = new SqlCommand(updateLine, con);
                             cmd.Parameters.AddWithValue("@Received_By", txtReceived.Text.Trim());
                             cmd.Parameters.AddWithValue("@Received_Name", txtRecByName.Text.Trim());
                             cmd.Parameters.AddWithValue("@UOM", dgvTI.Rows[i].Cells[2].Value.ToString());
@@ -544,8 +544,8 @@ namespace POS
                     {
                         // A new line is saved with Status "Success" before any stock is moved. If
                         // the stock steps below fail, the line stays in the table.
-                        string hello3 = "insert into APOS_Transfer_Internal(From_Location,To_Location,Reference_No,Date,Received_By,Received_Name,Item_Code,Item_Description,UOM,Rate,Quantity,Amount,Tax_Code,Item_Remark,Cal_Vat,Cal_Amt,Pur_Cost,Tax_Amt,NonTax_Amt,DiscPer,DiscAmt,Status,Session,Firm,VT,VT_Value,ST,ST_Value,CessPer,CessAmt,RoundValue)values(@From_Location,@To_Location,@Reference_No,@Date,@Received_By,@Received_Name,@Item_Code,@Item_Description,@UOM,@Rate,@Quantity,@Amount,@Tax_Code,@Item_Remark,@Cal_Vat,@Cal_Amt,@Pur_Cost,@Tax_Amt,@NonTax_Amt,@DiscPer,@DiscAmt,@Status,@Session,@Firm,@VT,@VT_Value,@ST,@ST_Value,@CessPer,@CessAmt,@RoundValue)";
-                        cmd = new SqlCommand(hello3, con);
+                        string insertLine = "insert into APOS_Transfer_Internal(From_Location,To_Location,Reference_No,Date,Received_By,Received_Name,Item_Code,Item_Description,UOM,Rate,Quantity,Amount,Tax_Code,Item_Remark,Cal_Vat,Cal_Amt,Pur_Cost,Tax_Amt,NonTax_Amt,DiscPer,DiscAmt,Status,Session,Firm,VT,VT_Value,ST,ST_Value,CessPer,CessAmt,RoundValue)values(@From_Location,@To_Location,@Reference_No,@Date,@Received_By,@Received_Name,@Item_Code,@Item_Description,@UOM,@Rate,@Quantity,@Amount,@Tax_Code,@Item_Remark,@Cal_Vat,@Cal_Amt,@Pur_Cost,@Tax_Amt,@NonTax_Amt,@DiscPer,@DiscAmt,@Status,@Session,@Firm,@VT,@VT_Value,@ST,@ST_Value,@CessPer,@CessAmt,@RoundValue)";
+                        cmd = new SqlCommand(insertLine, con);
                         cmd.Parameters.AddWithValue("@From_Location", cmbFLocation.Text.Trim());
                         cmd.Parameters.AddWithValue("@To_Location", cmbToLocation.Text.Trim());
                         cmd.Parameters.AddWithValue("@Reference_No", txtRefNo.Text.Trim());
@@ -613,8 +613,8 @@ namespace POS
                             // quantity, and then the From location is reduced by the same amount.
                             if (hasrecord15)
                             {
-                                string zkn1 = "select Category,Item_Group,Purchase_Cost,Expire,Expiry_Date,QOH,Free_Qty,FQOH,ReOrder_Qty,ReOrder_Level,Minimum_Level,Maximum_Level,Expire,Purchase_Cost,Expiry_Date,MRP,UOM,BarCode,BarCode_Print from APOS_PurchaseMaster where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
-                                da = new SqlDataAdapter(zkn1, con);
+                                string selectFromStock = "select Category,Item_Group,Purchase_Cost,Expire,Expiry_Date,QOH,Free_Qty,FQOH,ReOrder_Qty,ReOrder_Level,Minimum_Level,Maximum_Level,Expire,Purchase_Cost,Expiry_Date,MRP,UOM,BarCode,BarCode_Print from APOS_PurchaseMaster where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
+                                da = new SqlDataAdapter(selectFromStock, con);
                                 da.SelectCommand.Parameters.AddWithValue("@Item_Code", dgvTI.Rows[i].Cells[0].Value.ToString());
                                 da.SelectCommand.Parameters.AddWithValue("@Location", cmbFLocation.Text.Trim());
                                 da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
@@ -630,8 +630,8 @@ namespace POS
                                 edate = dr28["Expiry_Date"].ToString();
                                 qohpe = Convert.ToDouble(dr28["FQOH"].ToString());
                                 expire = dr28["Expire"].ToString();
-                                string zkn7 = "select QOH,Free_Qty,FQOH from APOS_PurchaseMaster where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
-                                da = new SqlDataAdapter(zkn7, con);
+                                string selectToQoh = "select QOH,Free_Qty,FQOH from APOS_PurchaseMaster where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
+                                da = new SqlDataAdapter(selectToQoh, con);
                                 da.SelectCommand.Parameters.AddWithValue("@Item_Code", dgvTI.Rows[i].Cells[0].Value.ToString());
                                 da.SelectCommand.Parameters.AddWithValue("@Location", cmbToLocation.Text.Trim());
                                 da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
@@ -652,8 +652,8 @@ namespace POS
                                     qoh1 = (qoh + Convert.ToDouble(dgvTI.Rows[i].Cells[4].Value)).ToString("N" + diri);
                                     FQOH = Convert.ToDouble(qoh1).ToString();
                                 }
-                                string hello5 = "update APOS_PurchaseMaster set QOH=@QOH,FQOH=@FQOH where Item_Code=@Item_Code  and Location=@Location and Firm=@Firm";
-                                cmd = new SqlCommand(hello5, con);
+                                string updateToQoh = "update APOS_PurchaseMaster set QOH=@QOH,FQOH=@FQOH where Item_Code=@Item_Code  and Location=@Location and Firm=@Firm";
+                                cmd = new SqlCommand(updateToQoh, con);
                                 cmd.Parameters.AddWithValue("@QOH", qoh1);
                                 cmd.Parameters.AddWithValue("@FQOH", FQOH);
                                 cmd.Parameters.AddWithValue("@Item_Code", dgvTI.Rows[i].Cells[0].Value.ToString());
@@ -663,8 +663,8 @@ namespace POS
                                 cmd.ExecuteNonQuery();
                                 con.Close();
 
-                                string zkn8 = "select QOH,FQOH from APOS_PurchaseMaster where Item_Code=@Item_Code  and Location=@Location and Firm=@Firm";
-                                da = new SqlDataAdapter(zkn8, con);
+                                string selectFromQoh = "select QOH,FQOH from APOS_PurchaseMaster where Item_Code=@Item_Code  and Location=@Location and Firm=@Firm";
+                                da = new SqlDataAdapter(selectFromQoh, con);
                                 da.SelectCommand.Parameters.AddWithValue("@Item_Code", dgvTI.Rows[i].Cells[0].Value.ToString());
                                 da.SelectCommand.Parameters.AddWithValue("@Location", cmbFLocation.Text.Trim());
                                 da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
@@ -694,8 +694,8 @@ namespace POS
                                     fqoh1 = dr9["FQOH"].ToString();
                                     fqoh = Convert.ToDouble(fqoh1) - Convert.ToDouble(dgvTI.Rows[i].Cells[4].Value);
                                 }
-                                string hello6 = "update APOS_PurchaseMaster set QOH=@QOH,FQOH=@FQOH where Item_Code=@Item_Code  and Location=@Location and Firm=@Firm";
-                                cmd = new SqlCommand(hello6, con);
+                                string updateFromQoh = "update APOS_PurchaseMaster set QOH=@QOH,FQOH=@FQOH where Item_Code=@Item_Code  and Location=@Location and Firm=@Firm";
+                                cmd = new SqlCommand(updateFromQoh, con);
                                 cmd.Parameters.AddWithValue("@QOH", qoh1);
                                 cmd.Parameters.AddWithValue("@FQOH", fqoh.ToString("N" + diri));
                                 cmd.Parameters.AddWithValue("@Item_Code", dgvTI.Rows[i].Cells[0].Value.ToString());
@@ -710,8 +710,8 @@ namespace POS
                             // location is reduced.
                             if (!hasrecord15)
                             {
-                                string zkb = "select Category,Item_Group,Purchase_Cost,Expire,Expiry_Date,QOH,Free_Qty,FQOH,ReOrder_Qty,ReOrder_Level,Minimum_Level,Maximum_Level,Expire,Purchase_Cost,Expiry_Date,MRP,UOM,BarCode,BarCode_Print from APOS_PurchaseMaster where Item_Code=@Item_Code and Item_Description=@Item_Description and Location=@Location and Firm=@Firm";
-                                da = new SqlDataAdapter(zkb, con);
+                                string selectFromStock = "select Category,Item_Group,Purchase_Cost,Expire,Expiry_Date,QOH,Free_Qty,FQOH,ReOrder_Qty,ReOrder_Level,Minimum_Level,Maximum_Level,Expire,Purchase_Cost,Expiry_Date,MRP,UOM,BarCode,BarCode_Print from APOS_PurchaseMaster where Item_Code=@Item_Code and Item_Description=@Item_Description and Location=@Location and Firm=@Firm";
+                                da = new SqlDataAdapter(selectFromStock, con);
                                 da.SelectCommand.Parameters.AddWithValue("@Item_Code", dgvTI.Rows[i].Cells[0].Value.ToString());
                                 da.SelectCommand.Parameters.AddWithValue("@Item_Description", dgvTI.Rows[i].Cells[1].Value.ToString());
                                 da.SelectCommand.Parameters.AddWithValue("@Location", cmbFLocation.Text.Trim());
@@ -730,8 +730,8 @@ namespace POS
                                     edate = dr18["Expiry_Date"].ToString();
                                     qohpe = Convert.ToDouble(dr18["FQOH"].ToString());
                                     expire = dr18["Expire"].ToString();
-                                    string hello23 = "insert into APOS_PurchaseMaster(Item_Code,Item_Description,Category,Item_Group,BarCode,BarCode_Print,Opening_Balance,Purchase_Cost,QOH,Free_Qty,FQOH,Expire,Expiry_Date,ReOrder_Qty,ReOrder_Level,Minimum_Level,Maximum_Level,MRP,Location,Firm)values(@Item_Code,@Item_Description,@Category,@Item_Group,@BarCode,@BarCode_Print,@Opening_Balance,@Purchase_Cost,@QOH,@Free_Qty,@FQOH,@Expire,@Expiry_Date,@ReOrder_Qty,@ReOrder_Level,@Minimum_Level,@Maximum_Level,@MRP,@Location,@Firm)";
-                                    cmd = new SqlCommand(hello23, con);
+                                    string insertToStock = "insert into APOS_PurchaseMaster(Item_Code,Item_Description,Category,Item_Group,BarCode,BarCode_Print,Opening_Balance,Purchase_Cost,QOH,Free_Qty,FQOH,Expire,Expiry_Date,ReOrder_Qty,ReOrder_Level,Minimum_Level,Maximum_Level,MRP,Location,Firm)values(@Item_Code,@Item_Description,@Category,@Item_Group,@BarCode,@BarCode_Print,@Opening_Balance,@Purchase_Cost,@QOH,@Free_Qty,@FQOH,@Expire,@Expiry_Date,@ReOrder_Qty,@ReOrder_Level,@Minimum_Level,@Maximum_Level,@MRP,@Location,@Firm)";
+                                    cmd = new SqlCommand(insertToStock, con);
                                     cmd.Parameters.AddWithValue("@Item_Code", dgvTI.Rows[i].Cells[0].Value.ToString());
                                     cmd.Parameters.AddWithValue("@Item_Description", dgvTI.Rows[i].Cells[1].Value.ToString());
                                     cmd.Parameters.AddWithValue("@Category", ds.Tables[0].Rows[0]["Category"].ToString());
@@ -757,8 +757,8 @@ namespace POS
                                     con.Open();
                                     cmd.ExecuteNonQuery();
                                     con.Close();
-                                    string zkn9 = "select QOH,FQOH from APOS_PurchaseMaster where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
-                                    da = new SqlDataAdapter(zkn9, con);
+                                    string selectFromQoh = "select QOH,FQOH from APOS_PurchaseMaster where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
+                                    da = new SqlDataAdapter(selectFromQoh, con);
                                     da.SelectCommand.Parameters.AddWithValue("@Item_Code", dgvTI.Rows[i].Cells[0].Value.ToString());
                                     da.SelectCommand.Parameters.AddWithValue("@Location", cmbFLocation.Text.Trim());
                                     da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
@@ -789,8 +789,8 @@ namespace POS
                                         fqoh1 = dr19["FQOH"].ToString();
                                         fqoh = Convert.ToDouble(fqoh1) - Convert.ToDouble(dgvTI.Rows[i].Cells[4].Value);
                                     }
-                                    string hello40 = "update APOS_PurchaseMaster set QOH=@QOH,FQOH=@FQOH where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
-                                    cmd = new SqlCommand(hello40, con);
+                                    string updateFromQoh = "update APOS_PurchaseMaster set QOH=@QOH,FQOH=@FQOH where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
+                                    cmd = new SqlCommand(updateFromQoh, con);
                                     cmd.Parameters.AddWithValue("@QOH", qoh1);
                                     cmd.Parameters.AddWithValue("@FQOH", fqoh.ToString("N" + diri));
                                     cmd.Parameters.AddWithValue("@Item_Code", dgvTI.Rows[i].Cells[0].Value.ToString());
@@ -841,8 +841,8 @@ namespace POS
                         SqlDataReader refdr1 = cmd.ExecuteReader();
                         if (refdr1.Read())
                         {
-                            string sme12 = refdr1[0].ToString();
-                            txtRefNo.Text = sme12;
+                            string maxRef = refdr1[0].ToString();
+                            txtRefNo.Text = maxRef;
                         }
                         con.Close();
                     }
@@ -862,8 +862,8 @@ namespace POS
                 // A Transaction_Type row must exist for this location, session and firm. If not,
                 // Rows[0] throws after all lines are saved. Ref_Auto must also parse as an
                 // integer.
-                string test1he = "select Ref_Auto,Prefix from APOS_Transaction_Type where Transaction_Description='Transfer Internal' and Transaction_Location=@Location and Session=@Session and Firm=@Firm";
-                da = new SqlDataAdapter(test1he, con);
+                string selectRefAuto = "select Ref_Auto,Prefix from APOS_Transaction_Type where Transaction_Description='Transfer Internal' and Transaction_Location=@Location and Session=@Session and Firm=@Firm";
+                da = new SqlDataAdapter(selectRefAuto, con);
                 da.SelectCommand.Parameters.AddWithValue("@Location", cmbFLocation.Text.Trim());
                 da.SelectCommand.Parameters.AddWithValue("@Session", session);
                 da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
@@ -871,16 +871,16 @@ namespace POS
                 con.Open();
                 da.Fill(ds, "APOS_Transaction_Type");
                 con.Close();
-                DataRow drrr1 = ds.Tables["APOS_Transaction_Type"].Rows[0];
-                no = Convert.ToInt32(drrr1["Ref_Auto"].ToString());
-                refno = drrr1["Prefix"].ToString();
+                DataRow drTransType = ds.Tables["APOS_Transaction_Type"].Rows[0];
+                no = Convert.ToInt32(drTransType["Ref_Auto"].ToString());
+                refno = drTransType["Prefix"].ToString();
                 // When Ref_Auto is 1, the form proposes the next reference at once, built from
                 // Prefix and the stored counter plus one.
                 if (no == 1)
                 {
 
-                    string thos7 = "select MAX(Reference_No)from APOS_Transaction_Type where Transaction_Description='Transfer Internal' and Transaction_Location=@Location and Session=@Session and Firm=@Firm";
-                    cmd = new SqlCommand(thos7, con);
+                    string selectMaxRef = "select MAX(Reference_No)from APOS_Transaction_Type where Transaction_Description='Transfer Internal' and Transaction_Location=@Location and Session=@Session and Firm=@Firm";
+                    cmd = new SqlCommand(selectMaxRef, con);
                     cmd.Parameters.AddWithValue("@Location", cmbFLocation.Text.Trim());
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
