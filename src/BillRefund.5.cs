@@ -715,7 +715,7 @@ namespace POS
                         {
                             r = row.Index;
                             xqty = Convert.ToDouble(dgvBILL[4, r].Value.ToString());   //quantity
-                            double rxxx1 = Convert.ToDouble(dgvBILL[3, r].Value.ToString());
+                            double xrate = Convert.ToDouble(dgvBILL[3, r].Value.ToString());
                             SUM1 = Convert.ToDouble(dgvBILL[5, r].Value.ToString());
                             xdis = Convert.ToDouble(dgvBILL[13, r].Value.ToString());   //discount
 
@@ -726,7 +726,7 @@ namespace POS
                     {
 
                         double xxqty = Convert.ToDouble(dgvREFUND.Rows[RowIndex].Cells[4].Value.ToString());
-                        double xxx = xqty + xxqty;
+                        double xnewqty = xqty + xxqty;
                         // The refunded amount is added back to the bill row's amount, then the
                         // discount and VAT are recalculated on the new total using the row's
                         // stored percentages.
@@ -739,7 +739,7 @@ namespace POS
                         double OXvatamt = (OXposttax * xvat) / 100;
                         double OXnettamt2 = OXposttax + OXvatamt;
 
-                        dgvBILL[4, r].Value = xxx.ToString();
+                        dgvBILL[4, r].Value = xnewqty.ToString();
                         dgvBILL[5, r].Value = sub2.ToString("0.00");
                         dgvBILL[6, r].Value = OXnettamt2.ToString("0.00");
                         dgvBILL[15, r].Value = OXvat.ToString("0.00");
