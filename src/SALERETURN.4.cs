@@ -515,7 +515,7 @@ namespace POS
                                         // quantity to the nearest whole number (ties to even)
                                         // first. A non-numeric billed throws, and the error is
                                         // reported.
-                                        int tyu = Convert.ToInt32(numericUpDown1.Value) / Convert.ToInt32(billed);
+                                        int multiply = Convert.ToInt32(numericUpDown1.Value) / Convert.ToInt32(billed);
 
                                         // An expired free item gets no change to its row. The
                                         // empty branch is the "do nothing" case.
@@ -529,7 +529,7 @@ namespace POS
                                             // When the quantity falls below one scheme multiple,
                                             // the free row linked to this item through FreeWith
                                             // (column 23) is removed.
-                                            if (tyu == 0)
+                                            if (multiply == 0)
                                             {
 
                                                 freewith = "";
@@ -554,15 +554,15 @@ namespace POS
                                                 }
 
                                             }
-                                            else if ((Convert.ToDouble(billed) * tyu) <= Convert.ToDouble(numericUpDown1.Value))
+                                            else if ((Convert.ToDouble(billed) * multiply) <= Convert.ToDouble(numericUpDown1.Value))
                                             {
-                                                // The free row is rewritten with fqty × tyu units
+                                                // The free row is rewritten with fqty × multiply units
                                                 // and every money and tax column zeroed. For
-                                                // example, fqty 1 with tyu 2 gives quantity "2".
+                                                // example, fqty 1 with multiply 2 gives quantity "2".
                                                 dgvCREDIT[1, rowIndex].Value = freeitem;
                                                 dgvCREDIT[2, rowIndex].Value = fdescription;
                                                 dgvCREDIT[3, rowIndex].Value = frate;
-                                                dgvCREDIT[4, rowIndex].Value = (Convert.ToDouble(fqty) * tyu).ToString();
+                                                dgvCREDIT[4, rowIndex].Value = (Convert.ToDouble(fqty) * multiply).ToString();
                                                 dgvCREDIT[5, rowIndex].Value = "0";
                                                 dgvCREDIT[6, rowIndex].Value = "";
                                                 dgvCREDIT[9, rowIndex].Value = "0"; //subval
@@ -634,7 +634,7 @@ namespace POS
                                         }
                                         // The multiples are computed the same way as above. For
                                         // example, qty 10 with billed 4 gives 2 free lots.
-                                        int tyu = Convert.ToInt32(numericUpDown1.Value) / Convert.ToInt32(billed);
+                                        int multiply = Convert.ToInt32(numericUpDown1.Value) / Convert.ToInt32(billed);
 
                                         if (DateTime.Parse((DateTime.Now).ToShortDateString()) > DateTime.Parse(fexpiry))
                                         {
@@ -642,9 +642,9 @@ namespace POS
                                         }
                                         else
                                         {
-                                            if (tyu != 0)
+                                            if (multiply != 0)
                                             {
-                                                if ((Convert.ToDouble(billed) * tyu) <= Convert.ToDouble(numericUpDown1.Value))
+                                                if ((Convert.ToDouble(billed) * multiply) <= Convert.ToDouble(numericUpDown1.Value))
                                                 {
                                                     // Rows.Add() is used directly on the grid here,
                                                     // while the new-row path adds to the bound DataTable
@@ -657,7 +657,7 @@ namespace POS
                                                     dgvCREDIT[1, count4].Value = freeitem;
                                                     dgvCREDIT[2, count4].Value = fdescription;
                                                     dgvCREDIT[3, count4].Value = frate;
-                                                    dgvCREDIT[4, count4].Value = (Convert.ToDouble(fqty) * tyu).ToString();
+                                                    dgvCREDIT[4, count4].Value = (Convert.ToDouble(fqty) * multiply).ToString();
                                                     dgvCREDIT[5, count4].Value = "0";
                                                     dgvCREDIT[6, count4].Value = "";
                                                     dgvCREDIT[9, count4].Value = "0"; //subval
@@ -1136,7 +1136,7 @@ namespace POS
                                         }
                                         // Whole scheme multiples are counted. For example, qty 6
                                         // with billed 2 gives 3 free lots.
-                                        int tyu = Convert.ToInt32(numericUpDown1.Value) / Convert.ToInt32(billed);
+                                        int multiply = Convert.ToInt32(numericUpDown1.Value) / Convert.ToInt32(billed);
 
                                         if (DateTime.Parse((DateTime.Now).ToShortDateString()) > DateTime.Parse(fexpiry))
                                         {
@@ -1146,9 +1146,9 @@ namespace POS
                                         {
                                             // When the quantity is below one multiple, no free row
                                             // is added.
-                                            if (tyu != 0)
+                                            if (multiply != 0)
                                             {
-                                                if ((Convert.ToDouble(billed) * tyu) <= Convert.ToDouble(numericUpDown1.Value))
+                                                if ((Convert.ToDouble(billed) * multiply) <= Convert.ToDouble(numericUpDown1.Value))
                                                 {
 
                                                     #region new row with free item
@@ -1164,8 +1164,8 @@ namespace POS
                                                     dr9["Item_Description"] = fdescription;
                                                     dr9["Rate"] = frate;
                                                     // The free quantity is fqty per multiple. For
-                                                    // example, fqty 1 with tyu 3 gives "3".
-                                                    dr9["Quantity"] = (Convert.ToDouble(fqty) * tyu).ToString();
+                                                    // example, fqty 1 with multiply 3 gives "3".
+                                                    dr9["Quantity"] = (Convert.ToDouble(fqty) * multiply).ToString();
                                                     dr9["SubTotal"] = "0";
                                                     dr9["SerialNo"] = "";
                                                     dr9["NetAmount"] = "0";
@@ -1660,7 +1660,7 @@ namespace POS
                                             }
                                             // Multiples are counted on the combined quantity. For
                                             // example, 8 with billed 3 gives 2.
-                                            int tyu = Convert.ToInt32(totalqty) / Convert.ToInt32(billed);
+                                            int multiply = Convert.ToInt32(totalqty) / Convert.ToInt32(billed);
 
                                             if (DateTime.Parse((DateTime.Now).ToShortDateString()) > DateTime.Parse(fexpiry))
                                             {
@@ -1671,7 +1671,7 @@ namespace POS
                                                 // When the combined quantity drops below one
                                                 // multiple, the free row linked to this item is
                                                 // removed.
-                                                if (tyu == 0)
+                                                if (multiply == 0)
                                                 {
                                                     freewith = "";
                                                     foreach (DataGridViewRow dr8 in dgvCREDIT.Rows)
@@ -1696,14 +1696,14 @@ namespace POS
 
 
                                                 }
-                                                else if ((Convert.ToDouble(billed) * tyu) <= Convert.ToDouble(totalqty))
+                                                else if ((Convert.ToDouble(billed) * multiply) <= Convert.ToDouble(totalqty))
                                                 {
                                                     dgvCREDIT[1, rowIndex].Value = freeitem;
                                                     dgvCREDIT[2, rowIndex].Value = fdescription;
                                                     dgvCREDIT[3, rowIndex].Value = frate;
                                                     // The free quantity is recomputed from the combined
                                                     // multiples.
-                                                    dgvCREDIT[4, rowIndex].Value = (Convert.ToDouble(fqty) * tyu).ToString();
+                                                    dgvCREDIT[4, rowIndex].Value = (Convert.ToDouble(fqty) * multiply).ToString();
                                                     dgvCREDIT[5, rowIndex].Value = "0";
                                                     // Column 5 is written twice, so SubTotal ends up as
                                                     // an empty string. Column 6 (SerialNo) is not
@@ -1776,7 +1776,7 @@ namespace POS
                                                 fexpiry = Convert.ToDateTime(DateTime.Now.ToShortDateString()).AddDays(1).ToString();
                                             }
                                             // The combined quantity sets the number of free lots.
-                                            int tyu = Convert.ToInt32(totalqty) / Convert.ToInt32(billed);
+                                            int multiply = Convert.ToInt32(totalqty) / Convert.ToInt32(billed);
 
                                             if (DateTime.Parse((DateTime.Now).ToShortDateString()) > DateTime.Parse(fexpiry))
                                             {
@@ -1784,9 +1784,9 @@ namespace POS
                                             }
                                             else
                                             {
-                                                if (tyu != 0)
+                                                if (multiply != 0)
                                                 {
-                                                    if ((Convert.ToDouble(billed) * tyu) <= Convert.ToDouble(totalqty))
+                                                    if ((Convert.ToDouble(billed) * multiply) <= Convert.ToDouble(totalqty))
                                                     {
                                                         // The row is appended directly to the grid at the
                                                         // end, so count4 is its index.
@@ -1796,7 +1796,7 @@ namespace POS
                                                         dgvCREDIT[1, count4].Value = freeitem;
                                                         dgvCREDIT[2, count4].Value = fdescription;
                                                         dgvCREDIT[3, count4].Value = frate;
-                                                        dgvCREDIT[4, count4].Value = (Convert.ToDouble(fqty) * tyu).ToString();
+                                                        dgvCREDIT[4, count4].Value = (Convert.ToDouble(fqty) * multiply).ToString();
                                                         dgvCREDIT[5, count4].Value = "0";
                                                         dgvCREDIT[6, count4].Value = "";
                                                         dgvCREDIT[9, count4].Value = "0"; //subval
