@@ -119,7 +119,7 @@ namespace POS
                 da = new SqlDataAdapter(q1, con);
                 // Only the bank flagged DefBank = 1 is read, and only its first row is used. With
                 // no such bank, the bank and UPI fields keep whatever values they had before.
-                da.SelectCommand.Parameters.AddWithValue("@DefBank", (int)1);
+                da.SelectCommand.Parameters.AddWithValue("@DefBank", 1);
 
                 ds = new DataSet();
                 da.Fill(ds, "AUTO_Bank");

@@ -435,7 +435,7 @@ namespace POS
             txtIDescription.Text = "";
             cmbUOM.Text = "";
             txtRate.Text = "";
-            numericUpDown1.Value = (decimal)1;
+            numericUpDown1.Value = 1;
             txtAmount.Text = "";
             cmbTSCode.Text = "";
             cmbTLocation.Text = "";
