@@ -752,7 +752,7 @@ namespace POS
                 if (String.IsNullOrEmpty(txtDisc.Text.Trim()))
                 {
                     txtDisc.Text = "0";
-                    txtDisc.Select(0, txtDisc.Text.ToString().Length);
+                    txtDisc.Select(0, txtDisc.Text.Length);
                 }
             }
             catch (Exception ex)

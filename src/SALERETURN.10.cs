@@ -530,7 +530,7 @@ namespace POS
                 if (string.IsNullOrEmpty(txtDisc.Text.Trim()))
                 {
                     txtDisc.Text = "0";
-                    txtDisc.Select(0, txtDisc.Text.ToString().Length);
+                    txtDisc.Select(0, txtDisc.Text.Length);
                 }
             }
             catch (Exception g)
