@@ -207,7 +207,7 @@ namespace POS
                         dgvTI[11, modrowIndex].Value = Math.Round(ctaxamt, 2, MidpointRounding.ToEven);
                         dgvTI[12, modrowIndex].Value = Math.Round(nontax, 2, MidpointRounding.ToEven);
                         dgvTI[13, modrowIndex].Value = discount1;
-                        dgvTI[14, modrowIndex].Value = caldiscount.ToString("0.00"); ;
+                        dgvTI[14, modrowIndex].Value = caldiscount.ToString("0.00");
                         // VT and ST parts are filled only when taxon is "On Tax". Otherwise they
                         // are forced to "NT" and zero, so the tax totals do not pick up values
                         // from an earlier item.
@@ -420,7 +420,7 @@ namespace POS
                             row["Tax_Amt"] = Math.Round(ctaxamt, 2, MidpointRounding.ToEven);
                             row["NonTax_Amt"] = Math.Round(nontax, 2, MidpointRounding.ToEven);
                             row["DiscPer"] = discount1;
-                            row["DiscAmt"] = caldiscount.ToString("0.00"); ;
+                            row["DiscAmt"] = caldiscount.ToString("0.00");
                             if (taxon == "On Tax")
                             {
                                 row["VT"] = vat1;
@@ -889,7 +889,7 @@ namespace POS
                             txtICode.Text = ""; txtIDescription.Text = ""; txtRate.Text = ""; txtMRP.Text = ""; cmbUOM.Text = ""; ibarcode = "";
                             numericUpDown1.Value = 1; txtAmount.Text = ""; ibarcode = "";
                             txtIRemark.Text = ""; cmbTSCode.Text = "";
-                            txtICode.Focus(); ;
+                            txtICode.Focus();
                         }
                     }
                 }

@@ -113,7 +113,7 @@ namespace POS
                     // Fill opens and closes a closed connection on its own; with the explicit Open
                     // here, Fill leaves the connection as it found it, and the Close on the next
                     // line closes it again.
-                    con.Open(); ;
+                    con.Open();
                     da.Fill(ds2, "APOS_DefaultLocation");
                     con.Close();
                     ds.Tables[0].Merge(ds2.Tables[0]);
