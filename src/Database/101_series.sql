@@ -586,7 +586,7 @@ BEGIN
 END
 GO
 
--- Callers: BillModify.5.cs
+-- Callers: BillModify.SaveBill.cs
 CREATE PROCEDURE GETBILLMODIFYCURRSERIES
     @Transaction_Description nvarchar(100),
     @Transaction_Location nvarchar(100),
@@ -625,7 +625,7 @@ BEGIN
 END
 GO
 
--- Callers: BillModify.6.cs, BillModify.5.cs, BillModify.16.cs
+-- Callers: BillModify.ReferralPoints.cs, BillModify.SaveBill.cs, BillModify.VoidBillAndRedeemPoints.cs
 CREATE PROCEDURE GETCUSTCODEPOINT
     @Cust_Code nvarchar(50),
     @CurrPoint varchar(30) = NULL OUTPUT

@@ -320,7 +320,7 @@ BEGIN
 END
 GO
 
--- Callers: BillOperation.3.cs, BillModify.Designer.cs, BillModify.16.cs
+-- Callers: BillOperation.3.cs, BillModify.Designer.cs, BillModify.VoidBillAndRedeemPoints.cs
 CREATE PROCEDURE SP_MANAGEBBMQOH
     @Action varchar(10),
     @Bill_No nvarchar(50),
@@ -775,7 +775,7 @@ BEGIN
 END
 GO
 
--- Callers: BillOperation.3.cs, BillModify.Designer.cs, BillModify.16.cs
+-- Callers: BillOperation.3.cs, BillModify.Designer.cs, BillModify.VoidBillAndRedeemPoints.cs
 CREATE PROCEDURE SP_MANAGEBBMBOM
     @Action varchar(10),
     @ItemType nvarchar(20) = NULL,
@@ -887,7 +887,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.8.cs, SALERETURN.6.cs, BillOperation.3.cs, BillOperation.4.cs, BillModify.Designer.cs, BillModify.16.cs
+-- Callers: OrderBooking.8.cs, SALERETURN.6.cs, BillOperation.3.cs, BillOperation.4.cs, BillModify.Designer.cs, BillModify.VoidBillAndRedeemPoints.cs
 CREATE PROCEDURE SP_DELETECONSUMEBOM
     @Action nvarchar(30),
     @Bill_No nvarchar(50),

@@ -442,7 +442,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.8.cs, POSBilling.7.cs, BillModify.6.cs, BillModify.5.cs, BillModify.16.cs
+-- Callers: OrderBooking.8.cs, POSBilling.7.cs, BillModify.ReferralPoints.cs, BillModify.SaveBill.cs, BillModify.VoidBillAndRedeemPoints.cs
 CREATE PROCEDURE CUSTOMERRECORD
     @Action nvarchar(500),
     @Cust_Code nvarchar(500),

@@ -1,6 +1,6 @@
 -- Stored procedures that the program calls, part 5: settings, searches, messages and reports.
 
--- Callers: SALERETURN.cs, GSTOUTPUTREPORT.cs, CreateDeleteSession.cs, ListofUser.Designer.cs, OrderBooking.3.cs, BillModify.3.cs, MonthlySaleReport.cs, SALERETURN.2.cs, OrderBooking.2.cs, POSBILLING.6.cs, TransferIssue.cs, BillingItemHistory.cs, Transfer_Receipt.cs, Wastage.cs, ReturnForm.cs, POSBilling.5.cs, MonthlyCreditNote.cs, CustomerMembershipItemSaleReport.cs, BILLMISMATCH.cs, BillOperation.cs
+-- Callers: SALERETURN.cs, GSTOUTPUTREPORT.cs, CreateDeleteSession.cs, ListofUser.Designer.cs, OrderBooking.3.cs, BillModify.Load.cs, MonthlySaleReport.cs, SALERETURN.2.cs, OrderBooking.2.cs, POSBILLING.6.cs, TransferIssue.cs, BillingItemHistory.cs, Transfer_Receipt.cs, Wastage.cs, ReturnForm.cs, POSBilling.5.cs, MonthlyCreditNote.cs, CustomerMembershipItemSaleReport.cs, BILLMISMATCH.cs, BillOperation.cs
 CREATE PROCEDURE ATTRIBUTESRECORD
     @Attributes nvarchar(200),
     @Machine_Name nvarchar(200),
@@ -101,7 +101,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.13.cs, SALERETURN.7.cs, OrderBooking.14.cs, POSBilling.15.cs, SALERETURN.9.cs, BillModify.12.cs, BillModify.8.cs
+-- Callers: POSBilling.13.cs, SALERETURN.7.cs, OrderBooking.14.cs, POSBilling.15.cs, SALERETURN.9.cs, BillModify.ItemLookup.cs, BillModify.RowPickAndItemSearch.cs
 CREATE PROCEDURE ITEMCODEBILLINGSEARCH
     @Item_Code nvarchar(150),
     @BarCode nvarchar(150) = NULL,
@@ -152,7 +152,7 @@ CREATE PROCEDURE ICCHANGEDITEMTAX
 AS
 BEGIN
     -- PBITEMTAX: the item's sale and purchase tax codes and its units. Without an item row the purchase
-    -- tax is "NT" (no tax) and there is no alternate unit, as src/BillModify.8.cs does it by hand.
+    -- tax is "NT" (no tax) and there is no alternate unit, as src/BillModify.RowPickAndItemSearch.cs does it by hand.
     SET @GETPURCHASETAX = 'NT'
     SET @GETIMACTALTUOM = 0
     SET @GETCONVERSIONUNIT = 0
@@ -189,7 +189,7 @@ BEGIN
     -- cost is the last purchase cost when @GETLPCOST is "Y" and one is kept; otherwise the purchase
     -- cost less its discount (PMRD, percent when PMRDDISC is "P", else amount) plus the purchase tax
     -- (the first run of digits in @PURCHASETAX; "NT" or none adds no tax, and with no tax code at all
-    -- the plain cost is kept), as src/BillModify.8.cs works it out by hand.
+    -- the plain cost is kept), as src/BillModify.RowPickAndItemSearch.cs works it out by hand.
     DECLARE @Cost decimal(18,2), @CostLP decimal(18,2), @DiscType nvarchar(10), @Disc decimal(18,2)
     DECLARE @LP decimal(18,4), @Tax nvarchar(20), @i int, @c nchar(1)
     SET @result = NULL
@@ -407,7 +407,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.9.cs, BillModify.9.cs
+-- Callers: OrderBooking.9.cs, BillModify.BillCalculate.cs
 CREATE PROCEDURE SP_BILLPAPERTYPE_MASTER
     @BillType nvarchar(50),
     @PaperType varchar(13) = NULL OUTPUT,
@@ -480,7 +480,7 @@ BEGIN
 END
 GO
 
--- Callers: BillModify.3.cs, POSBilling.5.cs, Class/SENDSMSAV.cs
+-- Callers: BillModify.Load.cs, POSBilling.5.cs, Class/SENDSMSAV.cs
 CREATE PROCEDURE CALLDEFAULTMSGTYPE
     @DefMsg nvarchar(10),
     @DEFMSGTYPE varchar(50) = NULL OUTPUT
