@@ -8,7 +8,7 @@
 -- no row in it and makes none, so on a fresh database SP_DBCONFIGCHECK hands back nothing, the
 -- callers' EDLicense.Decrypt turns that into "", and SP_CHECKDBCONFIG refuses every document.
 
--- Callers: SALERETURN.cs, OrderBooking.2.cs, TransferIssue.cs, Transfer_Receipt.cs, Wastage.cs, ReturnForm.cs, POSBilling.5.cs
+-- Callers: SALERETURN.cs, OrderBooking.2.cs, TransferIssue.cs, Transfer_Receipt.cs, Wastage.cs, ReturnForm.cs, POSBilling.Load.cs
 CREATE PROCEDURE SP_DBCONFIGCHECK
     @Action nvarchar(20),
     @Session nvarchar(50),

@@ -12,7 +12,7 @@
 -- procedures hand it out and move the series on by one, keeping the digits' width
 -- (INV/9 -> INV/10, 000009 -> 000010).
 
--- Callers: POSBilling.9.cs, POSBILLING.6.cs, POSBilling.4.cs
+-- Callers: POSBilling.AddItemGrid.cs, POSBilling.Setup.cs, POSBilling.HeldBillAndOrder.cs
 CREATE PROCEDURE GETSERIES
     @OrderBill nvarchar(50),
     @POS_Code nvarchar(50),
@@ -30,7 +30,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.20.cs
+-- Callers: POSBilling.RecalculateAndHold.cs
 CREATE PROCEDURE GETCURRSERIES
     @OrderBill nvarchar(50),
     @POS_Code nvarchar(50),
@@ -69,7 +69,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.9.cs
+-- Callers: POSBilling.AddItemGrid.cs
 CREATE PROCEDURE GETAPSERIES
     @OrderBill nvarchar(50),
     @SBS nvarchar(10),
@@ -85,7 +85,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.20.cs
+-- Callers: POSBilling.RecalculateAndHold.cs
 CREATE PROCEDURE GETAPCURRSERIES
     @OrderBill nvarchar(50),
     @SBS nvarchar(10),
@@ -283,7 +283,7 @@ BEGIN
 END
 GO
 
--- Callers: SALERETURN.2.cs, POSBILLING.6.cs, OrderBooking.13.cs
+-- Callers: SALERETURN.2.cs, POSBilling.Setup.cs, OrderBooking.13.cs
 CREATE PROCEDURE GETCUSTSERIES
     @Transaction_Description nvarchar(100),
     @CurrSeries varchar(30) = NULL OUTPUT
@@ -560,7 +560,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.20.cs
+-- Callers: POSBilling.RecalculateAndHold.cs
 CREATE PROCEDURE GETHOLDCURRSERIES
     @Transaction_Description nvarchar(100),
     @Transaction_Location nvarchar(100),
@@ -612,7 +612,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.7.cs
+-- Callers: POSBilling.SaveBill.cs
 CREATE PROCEDURE GETCUSTPOINT
     @Cust_Identifier nvarchar(50),
     @Cust_Status nvarchar(20),

@@ -28,7 +28,7 @@
 -- materials recorded under a cancelled sale return, and SP_DELETECONSUMEBOM deletes or re-marks the
 -- recorded rows.
 
--- Callers: POSBilling.7.cs
+-- Callers: POSBilling.SaveBill.cs
 CREATE PROCEDURE SP_MANAGEQOH
     @Action varchar(10),
     @Item_Code nvarchar(50),
@@ -689,7 +689,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.8.cs, POSBilling.7.cs, BillModify.Designer.cs
+-- Callers: OrderBooking.8.cs, POSBilling.SaveBill.cs, BillModify.Designer.cs
 CREATE PROCEDURE SP_MANAGEBOM
     @Action varchar(10),
     @ActiveSalesBOM nvarchar(10) = NULL,

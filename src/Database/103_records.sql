@@ -1,7 +1,7 @@
 -- Stored procedures that the program calls, part 4: the rows that bills, orders, payments and
 -- customers write. Each parameter a caller passes is stored in the column of the same name.
 
--- Callers: POSBilling.7.cs, BillModify.Designer.cs
+-- Callers: POSBilling.SaveBill.cs, BillModify.Designer.cs
 CREATE PROCEDURE BILLRECORD
     @Action nvarchar(500),
     @S_No nvarchar(500) = NULL,
@@ -82,7 +82,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.7.cs, BillModify.Designer.cs
+-- Callers: POSBilling.SaveBill.cs, BillModify.Designer.cs
 CREATE PROCEDURE BILLPRINTRECORD
     @Action nvarchar(500),
     @POS_Code nvarchar(500) = NULL,
@@ -244,7 +244,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.8.cs, POSBilling.7.cs, BillModify.Designer.cs
+-- Callers: OrderBooking.8.cs, POSBilling.SaveBill.cs, BillModify.Designer.cs
 CREATE PROCEDURE DAYBOOKRECORD
     @Action nvarchar(500),
     @Date datetime = NULL,
@@ -305,7 +305,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.7.cs, BillModify.Designer.cs
+-- Callers: POSBilling.SaveBill.cs, BillModify.Designer.cs
 CREATE PROCEDURE ARRECEIPTRECORD
     @Action nvarchar(500),
     @AR_ReceiptNo nvarchar(500),
@@ -369,7 +369,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.7.cs, BillModify.Designer.cs
+-- Callers: POSBilling.SaveBill.cs, BillModify.Designer.cs
 CREATE PROCEDURE BANKBALANCERECORD
     @Action nvarchar(500),
     @RPNO nvarchar(500),
@@ -404,7 +404,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.7.cs, BillModify.Designer.cs
+-- Callers: POSBilling.SaveBill.cs, BillModify.Designer.cs
 CREATE PROCEDURE CUSTBILLRECORD
     @Action nvarchar(500),
     @POS_Code nvarchar(500),
@@ -442,7 +442,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.8.cs, POSBilling.7.cs, BillModify.ReferralPoints.cs, BillModify.SaveBill.cs, BillModify.VoidBillAndRedeemPoints.cs
+-- Callers: OrderBooking.8.cs, POSBilling.SaveBill.cs, BillModify.ReferralPoints.cs, BillModify.SaveBill.cs, BillModify.VoidBillAndRedeemPoints.cs
 CREATE PROCEDURE CUSTOMERRECORD
     @Action nvarchar(500),
     @Cust_Code nvarchar(500),
@@ -501,7 +501,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.8.cs
+-- Callers: POSBilling.QrCouponAndSms.cs
 CREATE PROCEDURE PNTSMSRECORD
     @MobileNo nvarchar(500),
     @smstext nvarchar(500),

@@ -1,6 +1,6 @@
 -- Stored procedures that the program calls, part 5: settings, searches, messages and reports.
 
--- Callers: SALERETURN.cs, GSTOUTPUTREPORT.cs, CreateDeleteSession.cs, ListofUser.Designer.cs, OrderBooking.3.cs, BillModify.Load.cs, MonthlySaleReport.cs, SALERETURN.2.cs, OrderBooking.2.cs, POSBILLING.6.cs, TransferIssue.cs, BillingItemHistory.cs, Transfer_Receipt.cs, Wastage.cs, ReturnForm.cs, POSBilling.5.cs, MonthlyCreditNote.cs, CustomerMembershipItemSaleReport.cs, BILLMISMATCH.cs, BillOperation.cs
+-- Callers: SALERETURN.cs, GSTOUTPUTREPORT.cs, CreateDeleteSession.cs, ListofUser.Designer.cs, OrderBooking.3.cs, BillModify.Load.cs, MonthlySaleReport.cs, SALERETURN.2.cs, OrderBooking.2.cs, POSBilling.Setup.cs, TransferIssue.cs, BillingItemHistory.cs, Transfer_Receipt.cs, Wastage.cs, ReturnForm.cs, POSBilling.Load.cs, MonthlyCreditNote.cs, CustomerMembershipItemSaleReport.cs, BILLMISMATCH.cs, BillOperation.cs
 CREATE PROCEDURE ATTRIBUTESRECORD
     @Attributes nvarchar(200),
     @Machine_Name nvarchar(200),
@@ -13,7 +13,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.13.cs, POSBILLING.3.cs
+-- Callers: OrderBooking.13.cs, POSBilling.ContactAndPassValues.cs
 CREATE PROCEDURE CUSTMOBILECARDSEARCH
     @Action nvarchar(20),
     @Cust_Code nvarchar(50) = NULL,
@@ -65,7 +65,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBILLING.6.cs, OrderBooking.13.cs
+-- Callers: POSBilling.Setup.cs, OrderBooking.13.cs
 CREATE PROCEDURE CUSTOMERDEFAULTSELECT
     @Action nvarchar(20),
     @DefCust nvarchar(10),
@@ -101,7 +101,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.13.cs, SALERETURN.7.cs, OrderBooking.14.cs, POSBilling.15.cs, SALERETURN.9.cs, BillModify.ItemLookup.cs, BillModify.RowPickAndItemSearch.cs
+-- Callers: POSBilling.RowPickAndItemSearch.cs, SALERETURN.7.cs, OrderBooking.14.cs, POSBilling.CustomerAndItemCode.cs, SALERETURN.9.cs, BillModify.ItemLookup.cs, BillModify.RowPickAndItemSearch.cs
 CREATE PROCEDURE ITEMCODEBILLINGSEARCH
     @Item_Code nvarchar(150),
     @BarCode nvarchar(150) = NULL,
@@ -136,7 +136,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.13.cs
+-- Callers: POSBilling.RowPickAndItemSearch.cs
 CREATE PROCEDURE ICCHANGEDITEMTAX
     @Action nvarchar(20),
     @StateType nvarchar(20) = NULL,
@@ -164,7 +164,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.13.cs
+-- Callers: POSBilling.RowPickAndItemSearch.cs
 CREATE PROCEDURE ICCHANGEDPUROPN
     @Action nvarchar(20),
     @GETLPCOST nvarchar(10) = NULL,
@@ -240,7 +240,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.16.cs
+-- Callers: POSBilling.ItemDetails.cs
 CREATE PROCEDURE ICLEAVEITEMDET
     @Action nvarchar(20),
     @StateType nvarchar(20) = NULL,
@@ -278,7 +278,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.16.cs
+-- Callers: POSBilling.ItemDetails.cs
 CREATE PROCEDURE ICLEAVEPURITEM
     @Action nvarchar(20),
     @Item_Code nvarchar(50),
@@ -318,7 +318,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.19.cs
+-- Callers: POSBilling.ClearAndMrpStock.cs
 CREATE PROCEDURE ICMRPCHANGEDMRPINFO
     @Action nvarchar(20),
     @GETLPCOST nvarchar(10) = NULL,
@@ -390,7 +390,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.16.cs
+-- Callers: POSBilling.ItemDetails.cs
 CREATE PROCEDURE ICLEAVEUOM
     @Action nvarchar(20),
     @UOM_Code nvarchar(50),
@@ -424,7 +424,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBILLING.6.cs
+-- Callers: POSBilling.Setup.cs
 CREATE PROCEDURE SP_EDSELECT
     @Action nvarchar(30),
     @EDType nvarchar(30),
@@ -480,7 +480,7 @@ BEGIN
 END
 GO
 
--- Callers: BillModify.Load.cs, POSBilling.5.cs, Class/SENDSMSAV.cs
+-- Callers: BillModify.Load.cs, POSBilling.Load.cs, Class/SENDSMSAV.cs
 CREATE PROCEDURE CALLDEFAULTMSGTYPE
     @DefMsg nvarchar(10),
     @DEFMSGTYPE varchar(50) = NULL OUTPUT
