@@ -7,7 +7,7 @@ namespace POS
 {
 	public partial class POSBilling : Form
 	{
-#if REPEATED_FIELDS // these fields repeat POSBilling.cs and POSBilling.2.cs, which the build keeps
+#if REPEATED_FIELDS // these fields repeat POSBilling.cs and POSBilling.FieldsAndCustomer.cs, which the build keeps
 		private SqlCommand cmd;
 
 		private SqlDataAdapter da;

@@ -6,7 +6,7 @@ namespace POS
 {
 	public partial class POSBilling : Form
 	{
-#if REPEATED_FIELDS // these fields repeat POSBilling.cs and POSBilling.2.cs, which the build keeps
+#if REPEATED_FIELDS // these fields repeat POSBilling.cs and POSBilling.FieldsAndCustomer.cs, which the build keeps
 		private SaleCustomerDisplay saleCustomerDisplay;
 
 		public string taxcode;

@@ -17,7 +17,7 @@ namespace POS
     {
         #region FIELD DECLARATION
 
-#if REPEATED_FIELDS // these fields repeat POSBilling.cs and POSBilling.2.cs, which the build keeps
+#if REPEATED_FIELDS // these fields repeat POSBilling.cs and POSBilling.FieldsAndCustomer.cs, which the build keeps
         private SqlCommand cmd;
         public string type, valuetype, getposcode, session, firm,cod, nontaxamt, sbs,defloc;
         private double totalCess, values, getroundValue, subtotal, totalNonTax, totalTax, calVAT, totalquan, subtotal1, subtotal2, caldiscount, roundvalue, cgst, sgst, igst, totamt;
