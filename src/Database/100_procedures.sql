@@ -8,7 +8,7 @@
 -- no row in it and makes none, so on a fresh database SP_DBCONFIGCHECK hands back nothing, the
 -- callers' EDLicense.Decrypt turns that into "", and SP_CHECKDBCONFIG refuses every document.
 
--- Callers: SALERETURN.cs, OrderBooking.2.cs, TransferIssue.cs, Transfer_Receipt.cs, Wastage.cs, ReturnForm.cs, POSBilling.Load.cs
+-- Callers: SALERETURN.cs, OrderBooking.Load.cs, TransferIssue.cs, Transfer_Receipt.cs, Wastage.cs, ReturnForm.cs, POSBilling.Load.cs
 CREATE PROCEDURE SP_DBCONFIGCHECK
     @Action nvarchar(20),
     @Session nvarchar(50),
@@ -41,7 +41,7 @@ BEGIN
 END
 GO
 
--- Callers: SALERETURN.5.cs, OrderBooking.8.cs, Transfer_Receipt.3.cs, CustomerProfile.2.cs, TransferIssue.3.cs, Wastage.Added.cs
+-- Callers: SALERETURN.5.cs, OrderBooking.SaveOrder.cs, Transfer_Receipt.3.cs, CustomerProfile.2.cs, TransferIssue.3.cs, Wastage.Added.cs
 CREATE PROCEDURE SP_CHECKDBCONFIG
     @Action nvarchar(20),
     @TN nvarchar(120) = NULL,

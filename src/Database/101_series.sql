@@ -121,7 +121,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.3.cs
+-- Callers: OrderBooking.AddItem.cs
 CREATE PROCEDURE GETORDER
     @OrderBill nvarchar(50),
     @POS_Code nvarchar(50),
@@ -138,7 +138,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.7.cs
+-- Callers: OrderBooking.Series.cs
 CREATE PROCEDURE GETCURRORDER
     @OrderBill nvarchar(50),
     @POS_Code nvarchar(50),
@@ -283,7 +283,7 @@ BEGIN
 END
 GO
 
--- Callers: SALERETURN.2.cs, POSBilling.Setup.cs, OrderBooking.13.cs
+-- Callers: SALERETURN.2.cs, POSBilling.Setup.cs, OrderBooking.CustomerLookup.cs
 CREATE PROCEDURE GETCUSTSERIES
     @Transaction_Description nvarchar(100),
     @CurrSeries varchar(30) = NULL OUTPUT
@@ -295,7 +295,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.7.cs
+-- Callers: OrderBooking.Series.cs
 CREATE PROCEDURE GETCUSTCURRSERIES
     @Transaction_Description nvarchar(100),
     @CurrNo varchar(30) = NULL OUTPUT
@@ -482,7 +482,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.7.cs
+-- Callers: OrderBooking.Series.cs
 CREATE PROCEDURE GETRECEIPTCURRSERIES
     @Transaction_Description nvarchar(100),
     @Transaction_Location nvarchar(100),

@@ -112,7 +112,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.8.cs
+-- Callers: OrderBooking.SaveOrder.cs
 CREATE PROCEDURE SP_MANAGEOBQOH
     @Action varchar(10),
     @Item_Code nvarchar(50),
@@ -154,7 +154,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.8.cs
+-- Callers: OrderBooking.SaveOrder.cs
 CREATE PROCEDURE SP_MANAGEOBMQOH
     @Action varchar(10),
     @Item_Code nvarchar(50),
@@ -481,7 +481,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.8.cs
+-- Callers: OrderBooking.SaveOrder.cs
 CREATE PROCEDURE SP_MANAGEOBBMQOH
     @Action varchar(10),
     @Order_No nvarchar(50),
@@ -689,7 +689,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.8.cs, POSBilling.SaveBill.cs, BillModify.Designer.cs
+-- Callers: OrderBooking.SaveOrder.cs, POSBilling.SaveBill.cs, BillModify.Designer.cs
 CREATE PROCEDURE SP_MANAGEBOM
     @Action varchar(10),
     @ActiveSalesBOM nvarchar(10) = NULL,
@@ -732,7 +732,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.8.cs
+-- Callers: OrderBooking.SaveOrder.cs
 CREATE PROCEDURE SP_MANAGEOBBOM
     @Action varchar(10),
     @ActiveSalesBOM nvarchar(10) = NULL,
@@ -803,7 +803,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.8.cs
+-- Callers: OrderBooking.SaveOrder.cs
 CREATE PROCEDURE SP_MANAGEOBBMBOM
     @Action varchar(10),
     @ItemType nvarchar(20) = NULL,
@@ -887,7 +887,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.8.cs, SALERETURN.6.cs, BillOperation.3.cs, BillOperation.4.cs, BillModify.Designer.cs, BillModify.VoidBillAndRedeemPoints.cs
+-- Callers: OrderBooking.SaveOrder.cs, SALERETURN.6.cs, BillOperation.3.cs, BillOperation.4.cs, BillModify.Designer.cs, BillModify.VoidBillAndRedeemPoints.cs
 CREATE PROCEDURE SP_DELETECONSUMEBOM
     @Action nvarchar(30),
     @Bill_No nvarchar(50),

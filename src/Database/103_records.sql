@@ -244,7 +244,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.8.cs, POSBilling.SaveBill.cs, BillModify.Designer.cs
+-- Callers: OrderBooking.SaveOrder.cs, POSBilling.SaveBill.cs, BillModify.Designer.cs
 CREATE PROCEDURE DAYBOOKRECORD
     @Action nvarchar(500),
     @Date datetime = NULL,
@@ -442,7 +442,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.8.cs, POSBilling.SaveBill.cs, BillModify.ReferralPoints.cs, BillModify.SaveBill.cs, BillModify.VoidBillAndRedeemPoints.cs
+-- Callers: OrderBooking.SaveOrder.cs, POSBilling.SaveBill.cs, BillModify.ReferralPoints.cs, BillModify.SaveBill.cs, BillModify.VoidBillAndRedeemPoints.cs
 CREATE PROCEDURE CUSTOMERRECORD
     @Action nvarchar(500),
     @Cust_Code nvarchar(500),

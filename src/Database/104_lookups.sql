@@ -1,6 +1,6 @@
 -- Stored procedures that the program calls, part 5: settings, searches, messages and reports.
 
--- Callers: SALERETURN.cs, GSTOUTPUTREPORT.cs, CreateDeleteSession.cs, ListofUser.Designer.cs, OrderBooking.3.cs, BillModify.Load.cs, MonthlySaleReport.cs, SALERETURN.2.cs, OrderBooking.2.cs, POSBilling.Setup.cs, TransferIssue.cs, BillingItemHistory.cs, Transfer_Receipt.cs, Wastage.cs, ReturnForm.cs, POSBilling.Load.cs, MonthlyCreditNote.cs, CustomerMembershipItemSaleReport.cs, BILLMISMATCH.cs, BillOperation.cs
+-- Callers: SALERETURN.cs, GSTOUTPUTREPORT.cs, CreateDeleteSession.cs, ListofUser.Designer.cs, OrderBooking.AddItem.cs, BillModify.Load.cs, MonthlySaleReport.cs, SALERETURN.2.cs, OrderBooking.Load.cs, POSBilling.Setup.cs, TransferIssue.cs, BillingItemHistory.cs, Transfer_Receipt.cs, Wastage.cs, ReturnForm.cs, POSBilling.Load.cs, MonthlyCreditNote.cs, CustomerMembershipItemSaleReport.cs, BILLMISMATCH.cs, BillOperation.cs
 CREATE PROCEDURE ATTRIBUTESRECORD
     @Attributes nvarchar(200),
     @Machine_Name nvarchar(200),
@@ -13,7 +13,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.13.cs, POSBilling.ContactAndPassValues.cs
+-- Callers: OrderBooking.CustomerLookup.cs, POSBilling.ContactAndPassValues.cs
 CREATE PROCEDURE CUSTMOBILECARDSEARCH
     @Action nvarchar(20),
     @Cust_Code nvarchar(50) = NULL,
@@ -65,7 +65,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.Setup.cs, OrderBooking.13.cs
+-- Callers: POSBilling.Setup.cs, OrderBooking.CustomerLookup.cs
 CREATE PROCEDURE CUSTOMERDEFAULTSELECT
     @Action nvarchar(20),
     @DefCust nvarchar(10),
@@ -101,7 +101,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.RowPickAndItemSearch.cs, SALERETURN.7.cs, OrderBooking.14.cs, POSBilling.CustomerAndItemCode.cs, SALERETURN.9.cs, BillModify.ItemLookup.cs, BillModify.RowPickAndItemSearch.cs
+-- Callers: POSBilling.RowPickAndItemSearch.cs, SALERETURN.7.cs, OrderBooking.KeyHandlersAndItemLookup.cs, POSBilling.CustomerAndItemCode.cs, SALERETURN.9.cs, BillModify.ItemLookup.cs, BillModify.RowPickAndItemSearch.cs
 CREATE PROCEDURE ITEMCODEBILLINGSEARCH
     @Item_Code nvarchar(150),
     @BarCode nvarchar(150) = NULL,
@@ -407,7 +407,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.9.cs, BillModify.BillCalculate.cs
+-- Callers: OrderBooking.PrintAndReset.cs, BillModify.BillCalculate.cs
 CREATE PROCEDURE SP_BILLPAPERTYPE_MASTER
     @BillType nvarchar(50),
     @PaperType varchar(13) = NULL OUTPUT,
