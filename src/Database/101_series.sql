@@ -229,7 +229,7 @@ BEGIN
 END
 GO
 
--- Callers: SALERETURN.2.cs
+-- Callers: SALERETURN.AddItem.cs
 CREATE PROCEDURE GETCREDIT
     @OrderBill nvarchar(50),
     @POS_Code nvarchar(50),
@@ -246,7 +246,7 @@ BEGIN
 END
 GO
 
--- Callers: SALERETURN.5.cs
+-- Callers: SALERETURN.SaveBill.cs
 CREATE PROCEDURE GETCREDITCURR
     @OrderBill nvarchar(50),
     @POS_Code nvarchar(50),
@@ -283,7 +283,7 @@ BEGIN
 END
 GO
 
--- Callers: SALERETURN.2.cs, POSBilling.Setup.cs, OrderBooking.CustomerLookup.cs
+-- Callers: SALERETURN.AddItem.cs, POSBilling.Setup.cs, OrderBooking.CustomerLookup.cs
 CREATE PROCEDURE GETCUSTSERIES
     @Transaction_Description nvarchar(100),
     @CurrSeries varchar(30) = NULL OUTPUT
@@ -508,7 +508,7 @@ BEGIN
 END
 GO
 
--- Callers: SALERETURN.5.cs, BillRefund.cs
+-- Callers: SALERETURN.SaveBill.cs, BillRefund.cs
 CREATE PROCEDURE GETPAYMENTCURRSERIES
     @Transaction_Description nvarchar(100),
     @Transaction_Location nvarchar(100),
@@ -534,7 +534,7 @@ BEGIN
 END
 GO
 
--- Callers: SALERETURN.5.cs, BillRefund.cs
+-- Callers: SALERETURN.SaveBill.cs, BillRefund.cs
 CREATE PROCEDURE GETVOUCHERCURRSERIES
     @Transaction_Description nvarchar(100),
     @Transaction_Location nvarchar(100),

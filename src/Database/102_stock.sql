@@ -424,7 +424,7 @@ BEGIN
 END
 GO
 
--- Callers: SALERETURN.6.cs
+-- Callers: SALERETURN.CancelPrintAndClear.cs
 CREATE PROCEDURE SP_MANAGEBSRMQOH
     @Action varchar(10),
     @Bill_No nvarchar(50),
@@ -859,7 +859,7 @@ BEGIN
 END
 GO
 
--- Callers: SALERETURN.6.cs
+-- Callers: SALERETURN.CancelPrintAndClear.cs
 CREATE PROCEDURE SP_MANAGEBSRMBOM
     @Action varchar(10),
     @ItemType nvarchar(20) = NULL,
@@ -887,7 +887,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.SaveOrder.cs, SALERETURN.6.cs, BillOperation.3.cs, BillOperation.4.cs, BillModify.Designer.cs, BillModify.VoidBillAndRedeemPoints.cs
+-- Callers: OrderBooking.SaveOrder.cs, SALERETURN.CancelPrintAndClear.cs, BillOperation.3.cs, BillOperation.4.cs, BillModify.Designer.cs, BillModify.VoidBillAndRedeemPoints.cs
 CREATE PROCEDURE SP_DELETECONSUMEBOM
     @Action nvarchar(30),
     @Bill_No nvarchar(50),

@@ -37,7 +37,7 @@ namespace POS.Tests
         public void PlanCheckRefusesWithoutPlanAndAllowsOnlyUnderIt()
         {
             SqlConnection con = Db.Scratch();
-            // As SALERETURN.cs reads the plan and SALERETURN.5.cs asks before a sale return is saved.
+            // As SALERETURN.cs reads the plan and SALERETURN.SaveBill.cs asks before a sale return is saved.
             Dictionary<string, string> plan = Call(con, "SP_DBCONFIGCHECK", new object[] { "@Action", "SReturn", "@Session", Session, "@Firm", Firm },
                 "@TN", 120, "@PLANTYPE", 120, "@DF", 120);
             Assert.Equal("", plan["@TN"]);
