@@ -320,7 +320,7 @@ BEGIN
 END
 GO
 
--- Callers: BillOperation.3.cs, BillModify.Designer.cs, BillModify.VoidBillAndRedeemPoints.cs
+-- Callers: BillOperation.CancelAndUndoSettlement.cs, BillModify.Designer.cs, BillModify.VoidBillAndRedeemPoints.cs
 CREATE PROCEDURE SP_MANAGEBBMQOH
     @Action varchar(10),
     @Bill_No nvarchar(50),
@@ -372,7 +372,7 @@ BEGIN
 END
 GO
 
--- Callers: BillOperation.4.cs
+-- Callers: BillOperation.UndoCancellation.cs
 CREATE PROCEDURE SP_MANAGEAUBCQOH
     @Action varchar(10),
     @Bill_No nvarchar(50),
@@ -775,7 +775,7 @@ BEGIN
 END
 GO
 
--- Callers: BillOperation.3.cs, BillModify.Designer.cs, BillModify.VoidBillAndRedeemPoints.cs
+-- Callers: BillOperation.CancelAndUndoSettlement.cs, BillModify.Designer.cs, BillModify.VoidBillAndRedeemPoints.cs
 CREATE PROCEDURE SP_MANAGEBBMBOM
     @Action varchar(10),
     @ItemType nvarchar(20) = NULL,
@@ -831,7 +831,7 @@ BEGIN
 END
 GO
 
--- Callers: BillOperation.4.cs
+-- Callers: BillOperation.UndoCancellation.cs
 CREATE PROCEDURE SP_MANAGEAUBCBOM
     @Action varchar(10),
     @ItemType nvarchar(20) = NULL,
@@ -887,7 +887,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.SaveOrder.cs, SALERETURN.CancelPrintAndClear.cs, BillOperation.3.cs, BillOperation.4.cs, BillModify.Designer.cs, BillModify.VoidBillAndRedeemPoints.cs
+-- Callers: OrderBooking.SaveOrder.cs, SALERETURN.CancelPrintAndClear.cs, BillOperation.CancelAndUndoSettlement.cs, BillOperation.UndoCancellation.cs, BillModify.Designer.cs, BillModify.VoidBillAndRedeemPoints.cs
 CREATE PROCEDURE SP_DELETECONSUMEBOM
     @Action nvarchar(30),
     @Bill_No nvarchar(50),
