@@ -175,7 +175,7 @@ BEGIN
 END
 GO
 
--- Callers: BillRefund.3.cs
+-- Callers: BillRefund.RefundAndPrint.cs
 CREATE PROCEDURE GETREFUND
     @OrderBill nvarchar(50),
     @POS_Code nvarchar(50),

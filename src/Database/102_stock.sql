@@ -1,6 +1,6 @@
 -- Stored procedures that the program calls, part 3: quantity on hand and bill of materials.
 --
--- Stock is kept in two places, as the program's own code keeps it (src/BillRefund.2.cs,
+-- Stock is kept in two places, as the program's own code keeps it (src/BillRefund.SaveBill.cs,
 -- src/Transfer_Internal.3.cs): APOS_PurchaseMaster holds QOH (sold items), Free_Qty (free items) and
 -- FQOH (both) per Item_Code, Location and Firm; APOS_TempRate holds QOH and Free_Qty per MRP as well.
 -- Every SP_MANAGE...QOH procedure is called twice in a row: Action "1" moves APOS_PurchaseMaster and
