@@ -518,7 +518,7 @@ BEGIN
 END
 GO
 
--- Callers: CustomerProfile.3.cs
+-- Callers: CustomerProfile.MembershipAndDelete.cs
 CREATE PROCEDURE SP_OPNBAL_MASTER
     @Action nvarchar(500),
     @OpnType nvarchar(500),

@@ -86,7 +86,7 @@ BEGIN
 END
 GO
 
--- Callers: CustomerProfile.2.cs
+-- Callers: CustomerProfile.Save.cs
 CREATE PROCEDURE CUSTOMERDEFAULTUPDATE
     @Action nvarchar(20),
     @DefaultCust nvarchar(50) = NULL
@@ -461,7 +461,7 @@ BEGIN
 END
 GO
 
--- Callers: CustomerProfile.4.cs
+-- Callers: CustomerProfile.TabChange.cs
 CREATE PROCEDURE SP_EMPLOYEECHECK
     @EmpName nvarchar(100),
     @DesgName nvarchar(100),
