@@ -4,7 +4,7 @@
 -- 104_lookups.sql (settings, searches and reports).
 --
 -- The plan values live in AUTO_DBConfig (TOTBILL, TOTSR, ... , PLANTYPE, DF per SESSION and FIRM),
--- the table that src/CreateDeleteSession.2.cs copies from one session to the next. The project ships
+-- the table that src/CreateDeleteSession.SaveSession.cs copies from one session to the next. The project ships
 -- no row in it and makes none, so on a fresh database SP_DBCONFIGCHECK hands back nothing, the
 -- callers' EDLicense.Decrypt turns that into "", and SP_CHECKDBCONFIG refuses every document.
 

@@ -3,7 +3,7 @@
 -- Two kinds of series:
 -- * APOS_Series_Master (bills, orders, credit notes, refunds): one row per OrderBill type, POS_Code,
 --   SBS, Type, Session and Firm. Series_No is the prefix text and Current_No the next number in full,
---   prefix included (src/CreateDeleteSession.2.cs starts a session's row at Series_No + "1").
+--   prefix included (src/CreateDeleteSession.SaveSession.cs starts a session's row at Series_No + "1").
 -- * APOS_Transaction_Type (transfers, returns, wastage, receipts, payments, vouchers, holds, bill
 --   modify vouchers, customer codes): one row per Transaction_Description, Transaction_Location,
 --   Session and Firm. Prefix is the prefix text and Reference_No the next number's digits
