@@ -520,7 +520,7 @@ BEGIN
 END
 GO
 
--- Callers: BarCodePrinting.2.cs
+-- Callers: BarCodePrinting.Print.cs
 CREATE PROCEDURE INSERTDATAFROMSUBITEMS
     @pairCount int,
     @Firm nvarchar(100)
