@@ -196,7 +196,7 @@ BEGIN
 END
 GO
 
--- Callers: TransferIssue.3.cs
+-- Callers: TransferIssue.SaveAndDelete.cs
 CREATE PROCEDURE SP_MANAGETIFLQOH
     @Action varchar(10),
     @Item_Code nvarchar(50),
@@ -238,7 +238,7 @@ BEGIN
 END
 GO
 
--- Callers: TransferIssue.3.cs
+-- Callers: TransferIssue.SaveAndDelete.cs
 CREATE PROCEDURE SP_MANAGETITLQOH
     @Action varchar(10),
     @Item_Code nvarchar(50),
@@ -585,7 +585,7 @@ BEGIN
 END
 GO
 
--- Callers: TransferIssue.3.cs
+-- Callers: TransferIssue.SaveAndDelete.cs
 CREATE PROCEDURE SP_MANAGETIFLMQOH
     @Action varchar(10),
     @Reference_No nvarchar(50),
@@ -637,7 +637,7 @@ BEGIN
 END
 GO
 
--- Callers: TransferIssue.3.cs
+-- Callers: TransferIssue.SaveAndDelete.cs
 CREATE PROCEDURE SP_MANAGETITLMQOH
     @Action varchar(10),
     @Reference_No nvarchar(50),
