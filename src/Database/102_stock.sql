@@ -1,7 +1,7 @@
 -- Stored procedures that the program calls, part 3: quantity on hand and bill of materials.
 --
 -- Stock is kept in two places, as the program's own code keeps it (src/BillRefund.SaveBill.cs,
--- src/Transfer_Internal.3.cs): APOS_PurchaseMaster holds QOH (sold items), Free_Qty (free items) and
+-- src/Transfer_Internal.Save.cs): APOS_PurchaseMaster holds QOH (sold items), Free_Qty (free items) and
 -- FQOH (both) per Item_Code, Location and Firm; APOS_TempRate holds QOH and Free_Qty per MRP as well.
 -- Every SP_MANAGE...QOH procedure is called twice in a row: Action "1" moves APOS_PurchaseMaster and
 -- Action "2" moves APOS_TempRate (the row at the line's MRP, or every MRP row of the item when the
