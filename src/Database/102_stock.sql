@@ -279,7 +279,7 @@ BEGIN
 END
 GO
 
--- Callers: Transfer_Receipt.3.cs
+-- Callers: Transfer_Receipt.SaveAndDelete.cs
 CREATE PROCEDURE SP_MANAGETRQOH
     @Action varchar(10),
     @Item_Code nvarchar(50),
@@ -533,7 +533,7 @@ BEGIN
 END
 GO
 
--- Callers: Transfer_Receipt.3.cs
+-- Callers: Transfer_Receipt.SaveAndDelete.cs
 CREATE PROCEDURE SP_MANAGETRMQOH
     @Action varchar(10),
     @Reference_No nvarchar(50),
