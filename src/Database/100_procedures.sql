@@ -41,7 +41,7 @@ BEGIN
 END
 GO
 
--- Callers: SALERETURN.SaveBill.cs, OrderBooking.SaveOrder.cs, Transfer_Receipt.SaveAndDelete.cs, CustomerProfile.Save.cs, TransferIssue.SaveAndDelete.cs, Wastage.Added.cs
+-- Callers: SALERETURN.SaveBill.cs, OrderBooking.SaveOrder.cs, Transfer_Receipt.SaveAndDelete.cs, CustomerProfile.Save.cs, TransferIssue.SaveAndDelete.cs, Wastage.FieldsAndSave.cs
 CREATE PROCEDURE SP_CHECKDBCONFIG
     @Action nvarchar(20),
     @TN nvarchar(120) = NULL,
