@@ -4,8 +4,8 @@ using System.Windows.Forms;
 namespace POS
 {
     /// <summary>
-    /// The controls of the bill modify form that its code uses (its first-commit BillModify.Designer.cs holds
-    /// the bill update, not InitializeComponent), laid out in plain rows: the bill and entry boxes in a grid of
+    /// The controls of the bill modify form that its code uses (the form has no
+    /// InitializeComponent of its own), laid out in plain rows: the bill and entry boxes in a grid of
     /// captioned cells, the bill lines below them, the tax and group discount grids and the consignee and
     /// membership tabs beside them. Every control is named after its field; the handlers are wired here.
     /// </summary>

@@ -4,8 +4,8 @@ using System.Windows.Forms;
 namespace POS
 {
     /// <summary>
-    /// The list's controls (its first-commit ListofUser.Designer.cs holds the Load handler, not
-    /// InitializeComponent). The grid's two columns are named "Code" and "Description", the names
+    /// The list's controls (the list has no
+    /// InitializeComponent of its own). The grid's two columns are named "Code" and "Description", the names
     /// the selection handlers read; Load binds them per caption.
     /// </summary>
     public partial class ListofUser

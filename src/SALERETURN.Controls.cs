@@ -4,8 +4,8 @@ using static POS.FormLayout;
 namespace POS
 {
     /// <summary>
-    /// The sale return screen's controls (its first-commit SALERETURN.Designer.cs holds the line
-    /// calculation, not InitializeComponent). The credit grid's columns carry the names that the
+    /// The sale return screen's controls (the screen has no
+    /// InitializeComponent of its own). The credit grid's columns carry the names that the
     /// modify path's table uses; the invoice grid holds the original bill's lines.
     /// </summary>
     public partial class SALERETURN

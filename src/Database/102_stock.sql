@@ -70,7 +70,7 @@ BEGIN
 END
 GO
 
--- Callers: BillModify.Designer.cs
+-- Callers: BillModify.BillUpdate.cs
 CREATE PROCEDURE SP_MANAGEBMQOH
     @Action varchar(10),
     @Item_Code nvarchar(50),
@@ -320,7 +320,7 @@ BEGIN
 END
 GO
 
--- Callers: BillOperation.CancelAndUndoSettlement.cs, BillModify.Designer.cs, BillModify.VoidBillAndRedeemPoints.cs
+-- Callers: BillOperation.CancelAndUndoSettlement.cs, BillModify.BillUpdate.cs, BillModify.VoidBillAndRedeemPoints.cs
 CREATE PROCEDURE SP_MANAGEBBMQOH
     @Action varchar(10),
     @Bill_No nvarchar(50),
@@ -689,7 +689,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.SaveOrder.cs, POSBilling.SaveBill.cs, BillModify.Designer.cs
+-- Callers: OrderBooking.SaveOrder.cs, POSBilling.SaveBill.cs, BillModify.BillUpdate.cs
 CREATE PROCEDURE SP_MANAGEBOM
     @Action varchar(10),
     @ActiveSalesBOM nvarchar(10) = NULL,
@@ -775,7 +775,7 @@ BEGIN
 END
 GO
 
--- Callers: BillOperation.CancelAndUndoSettlement.cs, BillModify.Designer.cs, BillModify.VoidBillAndRedeemPoints.cs
+-- Callers: BillOperation.CancelAndUndoSettlement.cs, BillModify.BillUpdate.cs, BillModify.VoidBillAndRedeemPoints.cs
 CREATE PROCEDURE SP_MANAGEBBMBOM
     @Action varchar(10),
     @ItemType nvarchar(20) = NULL,
@@ -887,7 +887,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.SaveOrder.cs, SALERETURN.CancelPrintAndClear.cs, BillOperation.CancelAndUndoSettlement.cs, BillOperation.UndoCancellation.cs, BillModify.Designer.cs, BillModify.VoidBillAndRedeemPoints.cs
+-- Callers: OrderBooking.SaveOrder.cs, SALERETURN.CancelPrintAndClear.cs, BillOperation.CancelAndUndoSettlement.cs, BillOperation.UndoCancellation.cs, BillModify.BillUpdate.cs, BillModify.VoidBillAndRedeemPoints.cs
 CREATE PROCEDURE SP_DELETECONSUMEBOM
     @Action nvarchar(30),
     @Bill_No nvarchar(50),

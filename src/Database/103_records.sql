@@ -1,7 +1,7 @@
 -- Stored procedures that the program calls, part 4: the rows that bills, orders, payments and
 -- customers write. Each parameter a caller passes is stored in the column of the same name.
 
--- Callers: POSBilling.SaveBill.cs, BillModify.Designer.cs
+-- Callers: POSBilling.SaveBill.cs, BillModify.BillUpdate.cs
 CREATE PROCEDURE BILLRECORD
     @Action nvarchar(500),
     @S_No nvarchar(500) = NULL,
@@ -82,7 +82,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.SaveBill.cs, BillModify.Designer.cs
+-- Callers: POSBilling.SaveBill.cs, BillModify.BillUpdate.cs
 CREATE PROCEDURE BILLPRINTRECORD
     @Action nvarchar(500),
     @POS_Code nvarchar(500) = NULL,
@@ -209,7 +209,7 @@ BEGIN
 END
 GO
 
--- Callers: BillModify.Designer.cs
+-- Callers: BillModify.BillUpdate.cs
 CREATE PROCEDURE BILLMODIFYRECORD
     @Action nvarchar(500),
     @BMVoucher nvarchar(500) = NULL,
@@ -244,7 +244,7 @@ BEGIN
 END
 GO
 
--- Callers: OrderBooking.SaveOrder.cs, POSBilling.SaveBill.cs, BillModify.Designer.cs
+-- Callers: OrderBooking.SaveOrder.cs, POSBilling.SaveBill.cs, BillModify.BillUpdate.cs
 CREATE PROCEDURE DAYBOOKRECORD
     @Action nvarchar(500),
     @Date datetime = NULL,
@@ -305,7 +305,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.SaveBill.cs, BillModify.Designer.cs
+-- Callers: POSBilling.SaveBill.cs, BillModify.BillUpdate.cs
 CREATE PROCEDURE ARRECEIPTRECORD
     @Action nvarchar(500),
     @AR_ReceiptNo nvarchar(500),
@@ -369,7 +369,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.SaveBill.cs, BillModify.Designer.cs
+-- Callers: POSBilling.SaveBill.cs, BillModify.BillUpdate.cs
 CREATE PROCEDURE BANKBALANCERECORD
     @Action nvarchar(500),
     @RPNO nvarchar(500),
@@ -404,7 +404,7 @@ BEGIN
 END
 GO
 
--- Callers: POSBilling.SaveBill.cs, BillModify.Designer.cs
+-- Callers: POSBilling.SaveBill.cs, BillModify.BillUpdate.cs
 CREATE PROCEDURE CUSTBILLRECORD
     @Action nvarchar(500),
     @POS_Code nvarchar(500),

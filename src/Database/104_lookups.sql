@@ -1,6 +1,6 @@
 -- Stored procedures that the program calls, part 5: settings, searches, messages and reports.
 
--- Callers: SALERETURN.cs, GSTOUTPUTREPORT.cs, CreateDeleteSession.cs, ListofUser.Designer.cs, OrderBooking.AddItem.cs, BillModify.Load.cs, MonthlySaleReport.cs, SALERETURN.AddItem.cs, OrderBooking.Load.cs, POSBilling.Setup.cs, TransferIssue.cs, BillingItemHistory.cs, Transfer_Receipt.cs, Wastage.cs, ReturnForm.cs, POSBilling.Load.cs, MonthlyCreditNote.cs, CustomerMembershipItemSaleReport.cs, BILLMISMATCH.cs, BillOperation.cs
+-- Callers: SALERETURN.cs, GSTOUTPUTREPORT.cs, CreateDeleteSession.cs, ListofUser.Load.cs, OrderBooking.AddItem.cs, BillModify.Load.cs, MonthlySaleReport.cs, SALERETURN.AddItem.cs, OrderBooking.Load.cs, POSBilling.Setup.cs, TransferIssue.cs, BillingItemHistory.cs, Transfer_Receipt.cs, Wastage.cs, ReturnForm.cs, POSBilling.Load.cs, MonthlyCreditNote.cs, CustomerMembershipItemSaleReport.cs, BILLMISMATCH.cs, BillOperation.cs
 CREATE PROCEDURE ATTRIBUTESRECORD
     @Attributes nvarchar(200),
     @Machine_Name nvarchar(200),
