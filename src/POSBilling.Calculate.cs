@@ -650,7 +650,7 @@ namespace POS
 											// freeSets*billed cannot exceed the quantity after
 											// integer division. Returning here would skip the
 											// renumbering at the end.
-											if (Convert.ToDouble(this.billed) * (double)freeSets > this.newquan)
+											if (Convert.ToDouble(this.billed) * freeSets > this.newquan)
 											{
 												return;
 											}
@@ -663,7 +663,7 @@ namespace POS
 												dataTable.Rows[rowIndex]["Rate"] = this.frate;
 												// The free quantity is stored as text. Example: fqty
 												// 1 with 2 sets gives "2".
-												dataTable.Rows[rowIndex]["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
+												dataTable.Rows[rowIndex]["Quantity"] = (Convert.ToDouble(this.fqty) * freeSets).ToString();
 												dataTable.Rows[rowIndex]["SubTotal"] = "0";
 												dataTable.Rows[rowIndex]["SerialNo"] = "";
 												dataTable.Rows[rowIndex]["NetAmount"] = "0";
@@ -702,7 +702,7 @@ namespace POS
 												dataTable.Rows[rowIndex]["Item_Description"] = this.fdescription;
 												dataTable.Rows[rowIndex]["MRP"] = "0.00";
 												dataTable.Rows[rowIndex]["Rate"] = this.frate;
-												dataTable.Rows[rowIndex]["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
+												dataTable.Rows[rowIndex]["Quantity"] = (Convert.ToDouble(this.fqty) * freeSets).ToString();
 												dataTable.Rows[rowIndex]["SubTotal"] = "0";
 												dataTable.Rows[rowIndex]["SerialNo"] = "";
 												dataTable.Rows[rowIndex]["NetAmount"] = "0";
@@ -740,7 +740,7 @@ namespace POS
 												this.dgvBILL["Item_Description", rowIndex].Value = this.fdescription;
 												this.dgvBILL["Item_MRP", rowIndex].Value = "0.00";
 												this.dgvBILL["Sub_Rate", rowIndex].Value = this.frate;
-												this.dgvBILL["Item_Qty", rowIndex].Value = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
+												this.dgvBILL["Item_Qty", rowIndex].Value = (Convert.ToDouble(this.fqty) * freeSets).ToString();
 												this.dgvBILL["Sub_Total", rowIndex].Value = "0";
 												this.dgvBILL["Serial_No", rowIndex].Value = "";
 												this.dgvBILL["NetAmount", rowIndex].Value = "0";
@@ -803,7 +803,7 @@ namespace POS
 								// Adds nothing before the first full set or after expiry.
 								if (!(DateTime.Parse(DateTime.Now.ToShortDateString()) > DateTime.Parse(this.fexpiry)) && freeSets != 0)
 								{
-									if (Convert.ToDouble(this.billed) * (double)freeSets > this.newquan)
+									if (Convert.ToDouble(this.billed) * freeSets > this.newquan)
 									{
 										return;
 									}
@@ -816,7 +816,7 @@ namespace POS
 										dataRow["Item_Description"] = this.fdescription;
 										dataRow["MRP"] = "0.00";
 										dataRow["Rate"] = this.frate;
-										dataRow["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
+										dataRow["Quantity"] = (Convert.ToDouble(this.fqty) * freeSets).ToString();
 										dataRow["SubTotal"] = "0";
 										dataRow["SerialNo"] = "";
 										dataRow["NetAmount"] = "0";
@@ -859,7 +859,7 @@ namespace POS
 										dataRow["Item_Description"] = this.fdescription;
 										dataRow["MRP"] = "0.00";
 										dataRow["Rate"] = this.frate;
-										dataRow["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
+										dataRow["Quantity"] = (Convert.ToDouble(this.fqty) * freeSets).ToString();
 										dataRow["SubTotal"] = "0";
 										dataRow["SerialNo"] = "";
 										dataRow["NetAmount"] = "0";
@@ -903,7 +903,7 @@ namespace POS
 										this.dgvBILL["Item_Description", lastRow].Value = this.fdescription;
 										this.dgvBILL["Item_MRP", lastRow].Value = "0.00";
 										this.dgvBILL["Sub_Rate", lastRow].Value = this.frate;
-										this.dgvBILL["Item_Qty", lastRow].Value = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
+										this.dgvBILL["Item_Qty", lastRow].Value = (Convert.ToDouble(this.fqty) * freeSets).ToString();
 										this.dgvBILL["Sub_Total", lastRow].Value = "0";
 										this.dgvBILL["Serial_No", lastRow].Value = "";
 										this.dgvBILL["NetAmount", lastRow].Value = "0";
@@ -1452,7 +1452,7 @@ namespace POS
 							int freeSets = Convert.ToInt32(this.numericUpDown1.Value) / Convert.ToInt32(this.billed);
 							if (!(DateTime.Parse(DateTime.Now.ToShortDateString()) > DateTime.Parse(this.fexpiry)) && freeSets != 0)
 							{
-								if (Convert.ToDouble(this.billed) * (double)freeSets > Convert.ToDouble(this.numericUpDown1.Value))
+								if (Convert.ToDouble(this.billed) * freeSets > Convert.ToDouble(this.numericUpDown1.Value))
 								{
 									return;
 								}
@@ -1465,7 +1465,7 @@ namespace POS
 									dataRow["Item_Description"] = this.fdescription;
 									dataRow["MRP"] = "0.00";
 									dataRow["Rate"] = this.frate;
-									dataRow["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
+									dataRow["Quantity"] = (Convert.ToDouble(this.fqty) * freeSets).ToString();
 									dataRow["SubTotal"] = "0";
 									dataRow["SerialNo"] = "";
 									dataRow["NetAmount"] = "0";
@@ -1508,7 +1508,7 @@ namespace POS
 									dataRow["Item_Description"] = this.fdescription;
 									dataRow["MRP"] = "0.00";
 									dataRow["Rate"] = this.frate;
-									dataRow["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
+									dataRow["Quantity"] = (Convert.ToDouble(this.fqty) * freeSets).ToString();
 									dataRow["SubTotal"] = "0";
 									dataRow["SerialNo"] = "";
 									dataRow["NetAmount"] = "0";
@@ -1552,7 +1552,7 @@ namespace POS
 									this.dgvBILL["Item_Description", lastRow].Value = this.fdescription;
 									this.dgvBILL["Item_MRP", lastRow].Value = "0.00";
 									this.dgvBILL["Sub_Rate", lastRow].Value = this.frate;
-									this.dgvBILL["Item_Qty", lastRow].Value = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
+									this.dgvBILL["Item_Qty", lastRow].Value = (Convert.ToDouble(this.fqty) * freeSets).ToString();
 									this.dgvBILL["Sub_Total", lastRow].Value = "0";
 									this.dgvBILL["Serial_No", lastRow].Value = "";
 									this.dgvBILL["NetAmount", lastRow].Value = "0";
@@ -2102,7 +2102,7 @@ namespace POS
 										}
 										else
 										{
-											if (Convert.ToDouble(this.billed) * (double)freeSets > Convert.ToDouble(this.newquan))
+											if (Convert.ToDouble(this.billed) * freeSets > Convert.ToDouble(this.newquan))
 											{
 												return;
 											}
@@ -2113,7 +2113,7 @@ namespace POS
 												dataTable.Rows[rowIndex]["Item_Description"] = this.fdescription;
 												dataTable.Rows[rowIndex]["MRP"] = "0.00";
 												dataTable.Rows[rowIndex]["Rate"] = this.frate;
-												dataTable.Rows[rowIndex]["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
+												dataTable.Rows[rowIndex]["Quantity"] = (Convert.ToDouble(this.fqty) * freeSets).ToString();
 												dataTable.Rows[rowIndex]["SubTotal"] = "0";
 												dataTable.Rows[rowIndex]["SerialNo"] = "";
 												dataTable.Rows[rowIndex]["NetAmount"] = "0";
@@ -2152,7 +2152,7 @@ namespace POS
 												dataTable.Rows[rowIndex]["Item_Description"] = this.fdescription;
 												dataTable.Rows[rowIndex]["MRP"] = "0.00";
 												dataTable.Rows[rowIndex]["Rate"] = this.frate;
-												dataTable.Rows[rowIndex]["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
+												dataTable.Rows[rowIndex]["Quantity"] = (Convert.ToDouble(this.fqty) * freeSets).ToString();
 												dataTable.Rows[rowIndex]["SubTotal"] = "0";
 												dataTable.Rows[rowIndex]["SerialNo"] = "";
 												dataTable.Rows[rowIndex]["NetAmount"] = "0";
@@ -2190,7 +2190,7 @@ namespace POS
 												this.dgvBILL["Item_Description", rowIndex].Value = this.fdescription;
 												this.dgvBILL["Item_MRP", rowIndex].Value = "0.00";
 												this.dgvBILL["Sub_Rate", rowIndex].Value = this.frate;
-												this.dgvBILL["Item_Qty", rowIndex].Value = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
+												this.dgvBILL["Item_Qty", rowIndex].Value = (Convert.ToDouble(this.fqty) * freeSets).ToString();
 												this.dgvBILL["Sub_Total", rowIndex].Value = "0";
 												this.dgvBILL["Serial_No", rowIndex].Value = "";
 												this.dgvBILL["NetAmount", rowIndex].Value = "0";
@@ -2252,7 +2252,7 @@ namespace POS
 								int freeSets = Convert.ToInt32(this.newquan) / Convert.ToInt32(this.billed);
 								if (!(DateTime.Parse(DateTime.Now.ToShortDateString()) > DateTime.Parse(this.fexpiry)) && freeSets != 0)
 								{
-									if (Convert.ToDouble(this.billed) * (double)freeSets > Convert.ToDouble(this.newquan))
+									if (Convert.ToDouble(this.billed) * freeSets > Convert.ToDouble(this.newquan))
 									{
 										return;
 									}
@@ -2265,7 +2265,7 @@ namespace POS
 										dataRow["Item_Description"] = this.fdescription;
 										dataRow["MRP"] = "0.00";
 										dataRow["Rate"] = this.frate;
-										dataRow["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
+										dataRow["Quantity"] = (Convert.ToDouble(this.fqty) * freeSets).ToString();
 										dataRow["SubTotal"] = "0";
 										dataRow["SerialNo"] = "";
 										dataRow["NetAmount"] = "0";
@@ -2308,7 +2308,7 @@ namespace POS
 										dataRow["Item_Description"] = this.fdescription;
 										dataRow["MRP"] = "0.00";
 										dataRow["Rate"] = this.frate;
-										dataRow["Quantity"] = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
+										dataRow["Quantity"] = (Convert.ToDouble(this.fqty) * freeSets).ToString();
 										dataRow["SubTotal"] = "0";
 										dataRow["SerialNo"] = "";
 										dataRow["NetAmount"] = "0";
@@ -2352,7 +2352,7 @@ namespace POS
 										this.dgvBILL["Item_Description", lastRow].Value = this.fdescription;
 										this.dgvBILL["Item_MRP", lastRow].Value = "0.00";
 										this.dgvBILL["Sub_Rate", lastRow].Value = this.frate;
-										this.dgvBILL["Item_Qty", lastRow].Value = (Convert.ToDouble(this.fqty) * (double)freeSets).ToString();
+										this.dgvBILL["Item_Qty", lastRow].Value = (Convert.ToDouble(this.fqty) * freeSets).ToString();
 										this.dgvBILL["Sub_Total", lastRow].Value = "0";
 										this.dgvBILL["Serial_No", lastRow].Value = "";
 										this.dgvBILL["NetAmount", lastRow].Value = "0";
