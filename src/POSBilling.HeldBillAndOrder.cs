@@ -187,13 +187,13 @@ namespace POS
                 txtSTotal.Text = subtotal.ToString("0.00");
                 // Splits the two-decimal text into whole and paise parts, so 245.37 gives "245"
                 // and 37.
-                string[] valkdk = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
-                values = Convert.ToDouble(valkdk[1]);
+                string[] getval = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
+                values = Convert.ToDouble(getval[1]);
                 // values is the paise part, between 0 and 99. With 0 the amount is already whole
                 // and there is nothing to round off.
                 if (values == 0)
                 {
-                    subtotal2 = Convert.ToDouble(valkdk[0]);
+                    subtotal2 = Convert.ToDouble(getval[0]);
                     getroundValue = 0;
                 }
                 else
@@ -452,11 +452,11 @@ namespace POS
                             igst += Convert.ToDouble(dgvBILL.Rows[i].Cells["Tax"].FormattedValue);
                     }
                     txtSTotal.Text = subtotal.ToString("0.00");
-                    string[] valkdk = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
-                    values = Convert.ToDouble(valkdk[1]);
+                    string[] getval = subtotal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split('.');
+                    values = Convert.ToDouble(getval[1]);
                     if (values == 0)
                     {
-                        subtotal2 = Convert.ToDouble(valkdk[0]);
+                        subtotal2 = Convert.ToDouble(getval[0]);
                         getroundValue = 0;
                     }
                     else

@@ -320,9 +320,9 @@ namespace POS
                 // too, so the only thing carried forward is whether the counter exists in
                 // APOS_SaleInfo.
                 sqlread = cmd.ExecuteReader();
-                bool rsttt = sqlread != null && sqlread.HasRows;
+                bool posexists = sqlread != null && sqlread.HasRows;
                 con.Close();
-                if (rsttt == true)
+                if (posexists == true)
                 {
                     // Both branches query APOS_LocationAssign the same way. With dlcpos "True" the
                     // lookup key is getposcode; otherwise it is the raw combo text. The two differ
@@ -365,8 +365,8 @@ namespace POS
 
                     // Payment modes are listed for every firm, not filtered by firm. SelectedIndex
                     // -1 leaves nothing chosen until the counter's default mode is applied below.
-                    string sql22333 = "select Settlement_Code from APOS_Settlement_Master";
-                    da = new SqlDataAdapter(sql22333, con);
+                    string sqlsettlement = "select Settlement_Code from APOS_Settlement_Master";
+                    da = new SqlDataAdapter(sqlsettlement, con);
                     ds = new DataSet();
                     da.Fill(ds, "APOS_Settlement_Master");
                     if (ds.Tables["APOS_Settlement_Master"].Rows.Count > 0)
@@ -430,10 +430,10 @@ namespace POS
                 }
                 // For an unknown counter only the payment mode list is reloaded. defloc, commper
                 // and commamt keep the values from the previous counter.
-                if (rsttt == false)
+                if (posexists == false)
                 {
-                    string sql22333 = "select Settlement_Code from APOS_Settlement_Master";
-                    da = new SqlDataAdapter(sql22333, con);
+                    string sqlsettlement = "select Settlement_Code from APOS_Settlement_Master";
+                    da = new SqlDataAdapter(sqlsettlement, con);
                     ds = new DataSet();
                     da.Fill(ds, "APOS_Settlement_Master");
                     if (ds.Tables["APOS_Settlement_Master"].Rows.Count > 0)
