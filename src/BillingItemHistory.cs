@@ -182,40 +182,10 @@ namespace POS
 						this.cmbPOS.Text = this.ds.Tables["AUTO_CDPOS"].Rows[0]["POSNAME"].ToString();
 					}
 				}
-				// Sorts by the text before the first digit, then numerically. Matches of Prefix
-				// are blanked so digits inside the prefix are skipped. With Prefix "B", "B9" sorts
-				// before "B12". Every character from that first digit on must be numeric or
-				// CONVERT raises an error.
-				string selectCommandText4 = "select Bill_No from APOS_BillPrint where POS_Code=@POS_Code and Session=@Session and Firm=@Firm order by LEFT(APOS_BillPrint.Bill_No,PATINDEX('%[0-9]%',REPLACE(APOS_BillPrint.Bill_No,APOS_BillPrint.Prefix,SPACE(Len(APOS_BillPrint.Prefix))))-1), CONVERT(INT,SUBSTRING(APOS_BillPrint.Bill_No,PATINDEX('%[0-9]%',REPLACE(APOS_BillPrint.Bill_No,APOS_BillPrint.Prefix,SPACE(Len(APOS_BillPrint.Prefix)))),LEN(APOS_BillPrint.Bill_No)))";
-				this.da = new SqlDataAdapter(selectCommandText4, this.con);
 				// Bills for the terminal shown at load; cmbPOS_TextChanged refills them when the
 				// terminal changes.
-				this.da.SelectCommand.Parameters.AddWithValue("@POS_Code", this.cmbPOS.Text.Trim());
-				this.da.SelectCommand.Parameters.AddWithValue("@Session", this.session);
-				this.da.SelectCommand.Parameters.AddWithValue("@Firm", this.firm);
-				this.ds = new DataSet();
-				this.da.Fill(this.ds, "APOS_BillPrint");
-				if (this.ds.Tables["APOS_BillPrint"].Rows.Count > 0)
-				{
-					this.cmbFrmBill.DataSource = this.ds.Tables["APOS_BillPrint"];
-					this.cmbFrmBill.DisplayMember = "Bill_No";
-					this.cmbFrmBill.SelectedIndex = -1;
-				}
-				// A second copy gives cmbToBill its own table. Two combos bound to one table share
-				// a position, so picking one bill would move the other.
-				string selectCommandText5 = "select Bill_No from APOS_BillPrint where POS_Code=@POS_Code and Session=@Session and Firm=@Firm order by LEFT(APOS_BillPrint.Bill_No,PATINDEX('%[0-9]%',REPLACE(APOS_BillPrint.Bill_No,APOS_BillPrint.Prefix,SPACE(Len(APOS_BillPrint.Prefix))))-1), CONVERT(INT,SUBSTRING(APOS_BillPrint.Bill_No,PATINDEX('%[0-9]%',REPLACE(APOS_BillPrint.Bill_No,APOS_BillPrint.Prefix,SPACE(Len(APOS_BillPrint.Prefix)))),LEN(APOS_BillPrint.Bill_No)))";
-				this.da = new SqlDataAdapter(selectCommandText5, this.con);
-				this.da.SelectCommand.Parameters.AddWithValue("@POS_Code", this.cmbPOS.Text.Trim());
-				this.da.SelectCommand.Parameters.AddWithValue("@Session", this.session);
-				this.da.SelectCommand.Parameters.AddWithValue("@Firm", this.firm);
-				this.ds = new DataSet();
-				this.da.Fill(this.ds, "APOS_BillPrint");
-				if (this.ds.Tables["APOS_BillPrint"].Rows.Count > 0)
-				{
-					this.cmbToBill.DataSource = this.ds.Tables["APOS_BillPrint"];
-					this.cmbToBill.DisplayMember = "Bill_No";
-					this.cmbToBill.SelectedIndex = -1;
-				}
+				this.FillBills(this.cmbFrmBill);
+				this.FillBills(this.cmbToBill);
 				this.cmbPOS.Focus();
 			}
 			catch (SqlException ex)
@@ -307,6 +277,13 @@ namespace POS
 			}
 		}
 
+		/// <summary>
+		/// Lists the chosen terminal's bills in the combo, each combo from its own table: two combos
+		/// bound to one table share a position, so picking one bill would move the other. Sorts by
+		/// the text before the first digit, then numerically. Matches of Prefix are blanked so
+		/// digits inside the prefix are skipped. With Prefix "B", "B9" sorts before "B12". Every
+		/// character from that first digit on must be numeric or CONVERT raises an error.
+		/// </summary>
 		private void FillBills(ComboBox cmb)
 		{
 			string selectCommandText = "select Bill_No from APOS_BillPrint where POS_Code=@POS_Code and Session=@Session and Firm=@Firm order by LEFT(APOS_BillPrint.Bill_No,PATINDEX('%[0-9]%',REPLACE(APOS_BillPrint.Bill_No,APOS_BillPrint.Prefix,SPACE(Len(APOS_BillPrint.Prefix))))-1), CONVERT(INT,SUBSTRING(APOS_BillPrint.Bill_No,PATINDEX('%[0-9]%',REPLACE(APOS_BillPrint.Bill_No,APOS_BillPrint.Prefix,SPACE(Len(APOS_BillPrint.Prefix)))),LEN(APOS_BillPrint.Bill_No)))";
