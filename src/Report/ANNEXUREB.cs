@@ -37,7 +37,7 @@ namespace POS.Report
             dmac.CreateConnection();
             mcon = new SqlConnection(dmac.SqlCon.ConnectionString);
             InitializeComponent();
-            this.FormClosed += (s, ev) => { ReportDocument cr = crystalReportViewer1.ReportSource as ReportDocument; if (cr != null) { cr.Close(); cr.Dispose(); } };
+            this.FormClosed += (s, ev) => ShownReport.Close(crystalReportViewer1);
         }
         /// <summary>
         /// Must be called before the form is shown, because Load reads firm, session, dates, type

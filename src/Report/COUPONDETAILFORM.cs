@@ -32,16 +32,7 @@ namespace POS.Report
             dmac.CreateConnection();
             mcon = new SqlConnection(dmac.SqlCon.ConnectionString);
             InitializeComponent();
-            this.FormClosed += (s, e) =>
-            {
-                ReportDocument rpt = crystalReportViewer1.ReportSource as ReportDocument;
-                if (rpt != null)
-                {
-                    crystalReportViewer1.ReportSource = null;
-                    rpt.Close();
-                    rpt.Dispose();
-                }
-            };
+            this.FormClosed += (s, e) => ShownReport.Close(crystalReportViewer1);
         }
 
         /// <summary>

@@ -455,11 +455,8 @@ namespace POS.Report {
             if (disposing && (components != null)) {
                 components.Dispose();
             }
-            CrystalDecisions.CrystalReports.Engine.ReportDocument shown = crystalReportViewer1 == null ? null : crystalReportViewer1.ReportSource as CrystalDecisions.CrystalReports.Engine.ReportDocument;
-            if (disposing && shown != null) {
-                crystalReportViewer1.ReportSource = null;
-                shown.Close();
-                shown.Dispose();
+            if (disposing) {
+                ShownReport.Close(crystalReportViewer1);
             }
             base.Dispose(disposing);
         }

@@ -29,7 +29,7 @@ namespace POS.Report
               dmac.CreateConnection();
               mcon = new SqlConnection(dmac.SqlCon.ConnectionString);
             InitializeComponent(); 
-            this.FormClosed += (s, ev) => { CrystalDecisions.CrystalReports.Engine.ReportDocument cry = crystalReportViewer1.ReportSource as CrystalDecisions.CrystalReports.Engine.ReportDocument; if (cry != null) { cry.Close(); cry.Dispose(); } };
+            this.FormClosed += (s, ev) => ShownReport.Close(crystalReportViewer1);
         }
          /// <summary>
          /// Must be called before the form is first shown, since Load reads these fields. Dates are

@@ -28,16 +28,7 @@ namespace POS.Report
           public EMPSALARY() {
               dmac.CreateConnection();
               mcon = new SqlConnection(dmac.SqlCon.ConnectionString);
-              this.FormClosed += (s, e) =>
-              {
-                  CrystalDecisions.CrystalReports.Engine.ReportDocument rpt = crystalReportViewer1.ReportSource as CrystalDecisions.CrystalReports.Engine.ReportDocument;
-                  if (rpt != null)
-                  {
-                      crystalReportViewer1.ReportSource = null;
-                      rpt.Close();
-                      rpt.Dispose();
-                  }
-              };
+              this.FormClosed += (s, e) => ShownReport.Close(crystalReportViewer1);
             InitializeComponent(); 
         }
           /// <summary>

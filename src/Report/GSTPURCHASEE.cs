@@ -50,7 +50,7 @@ namespace POS.Report
             // built from the firm and session in Load.
             mcon = new SqlConnection(this.dmac.SqlCon.ConnectionString);
             this.InitializeComponent();
-            this.FormClosed += (s, ev) => { ReportDocument document = this.crystalReportViewer1.ReportSource as ReportDocument; if (document != null) { document.Close(); document.Dispose(); } };
+            this.FormClosed += (s, ev) => ShownReport.Close(crystalReportViewer1);
         }
         /// <summary>
         /// B2B, B2BUR and HSN hand frm and to to SQL Server style 103 (dd/mm/yyyy). CDNR parses

@@ -48,16 +48,7 @@ namespace POS.Report
             // does not depend on firm or session, so it can be set up before Load.
             mcon = new SqlConnection(dmac.SqlCon.ConnectionString);
             InitializeComponent();
-            this.FormClosed += (s, ev) =>
-            {
-                ReportDocument rd = crystalReportViewer1.ReportSource as ReportDocument;
-                crystalReportViewer1.ReportSource = null;
-                if (rd != null)
-                {
-                    rd.Close();
-                    rd.Dispose();
-                }
-            };
+            this.FormClosed += (s, ev) => ShownReport.Close(crystalReportViewer1);
 
         }
         /// <summary>

@@ -795,15 +795,9 @@ namespace POS.Report
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && crystalReportViewer1 != null)
+            if (disposing)
             {
-                CrystalDecisions.CrystalReports.Engine.ReportDocument shownReport = crystalReportViewer1.ReportSource as CrystalDecisions.CrystalReports.Engine.ReportDocument;
-                if (shownReport != null)
-                {
-                    crystalReportViewer1.ReportSource = null;
-                    shownReport.Close();
-                    shownReport.Dispose();
-                }
+                ShownReport.Close(crystalReportViewer1);
             }
             if (disposing && (components != null))
             {

@@ -23,16 +23,7 @@ namespace POS.Report
             dmac.CreateConnection();
             mcon = new SqlConnection(dmac.SqlCon.ConnectionString);
             InitializeComponent();
-            this.FormClosed += (s, args) =>
-            {
-                ReportDocument shown = crystalReportViewer1.ReportSource as ReportDocument;
-                if (shown != null)
-                {
-                    crystalReportViewer1.ReportSource = null;
-                    shown.Close();
-                    shown.Dispose();
-                }
-            };
+            this.FormClosed += (s, args) => ShownReport.Close(crystalReportViewer1);
         }
         /// <summary>
         /// Load reads these fields, so this must be called before the form is shown. A null type

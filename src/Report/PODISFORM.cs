@@ -360,15 +360,9 @@ namespace POS.Report
         }
         protected override void Dispose(bool disposing)
         {
-            if (disposing && crystalReportViewer1 != null)
+            if (disposing)
             {
-                ReportDocument loadedReport = crystalReportViewer1.ReportSource as ReportDocument;
-                crystalReportViewer1.ReportSource = null;
-                if (loadedReport != null)
-                {
-                    loadedReport.Close();
-                    loadedReport.Dispose();
-                }
+                ShownReport.Close(crystalReportViewer1);
             }
             if (disposing && (components != null))
                 {

@@ -346,13 +346,7 @@ namespace POS.Report
         {
             if (disposing)
             {
-                CrystalDecisions.CrystalReports.Engine.ReportDocument shownReport = crystalReportViewer1 == null ? null : crystalReportViewer1.ReportSource as CrystalDecisions.CrystalReports.Engine.ReportDocument;
-                if (shownReport != null)
-                {
-                    crystalReportViewer1.ReportSource = null;
-                    shownReport.Close();
-                    shownReport.Dispose();
-                }
+                ShownReport.Close(crystalReportViewer1);
                 if (components != null)
                 {
                     components.Dispose();

@@ -276,15 +276,9 @@ namespace POS.Report
             {
                 components.Dispose();
             }
-            if (disposing && crystalReportViewer1 != null)
+            if (disposing)
             {
-                ReportDocument shownReport = crystalReportViewer1.ReportSource as ReportDocument;
-                if (shownReport != null)
-                {
-                    crystalReportViewer1.ReportSource = null;
-                    shownReport.Close();
-                    shownReport.Dispose();
-                }
+                ShownReport.Close(crystalReportViewer1);
             }
             base.Dispose(disposing);
         }
