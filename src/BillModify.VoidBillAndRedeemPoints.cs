@@ -26,6 +26,7 @@ namespace POS
     {
         private void btnVOIDBILL_Click(object sender, EventArgs e)
         {
+            SqlTransaction tran = null;
             try
             {
                 if (String.IsNullOrEmpty(cmbBillNo.Text.Trim()))
@@ -42,8 +43,8 @@ namespace POS
                 }
                 else
                 {
-                    // Each step opens and closes the shared connection with no transaction around
-                    // them, so an error part way leaves the earlier steps applied.
+                    // The steps up to the customer's update run on the shared connection in one
+                    // transaction, so an error part way leaves none of them applied.
                     cmd = new SqlCommand("SP_MANAGEBBMQOH", con);
                     cmd.CommandType = CommandType.StoredProcedure;
                     // Action 1 and action 2 of the same procedure run in this order with identical
@@ -57,8 +58,9 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
                     con.Open();
+                    tran = con.BeginTransaction();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
 
                     cmd = new SqlCommand("SP_MANAGEBBMQOH", con);
@@ -71,9 +73,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Location", defloc);
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
 
                     cmd = new SqlCommand("SP_MANAGEBBMBOM", con);
@@ -87,22 +88,21 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Location", defloc);
                     cmd.Parameters.AddWithValue("@Firm", firm);
                     cmd.Parameters.AddWithValue("@Session", session);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
-                    con.Open();
                     String upar1al = "select AR_ReceiptNo from APOS_AR_CustSettlement where AR_ReceiptNo=@AR_ReceiptNo and POS_Code=@POS_Code and Session=@Session and Firm=@Firm";
                     cmd = new SqlCommand(upar1al, con);
                     cmd.Parameters.AddWithValue("@AR_ReceiptNo", txtBillNo.Text.Trim());
                     cmd.Parameters.AddWithValue("@POS_Code", getposcode);
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    // The reader is never read or disposed; only HasRows is used, and closing the
-                    // connection releases it before the next command runs on the same connection.
+                    // The reader is never read; only HasRows is used, and it is closed before the
+                    // next command runs on the same connection.
+                    cmd.Transaction = tran;
                     SqlDataReader r = cmd.ExecuteReader();
                     bool exists = r != null && r.HasRows;
-                    con.Close();
+                    r.Close();
                     if (exists)
                     {
                         String ursal = "update APOS_AR_CustSettlement set Status=@Status where AR_ReceiptNo=@AR_ReceiptNo and POS_Code=@POS_Code and Session=@Session and Firm=@Firm";
@@ -115,9 +115,8 @@ namespace POS
                         cmd.Parameters.AddWithValue("@POS_Code", getposcode);
                         cmd.Parameters.AddWithValue("@Session", session);
                         cmd.Parameters.AddWithValue("@Firm", firm);
-                        con.Open();
+                        cmd.Transaction = tran;
                         cmd.ExecuteNonQuery();
-                        con.Close();
                     }
 
                     String ur = "update APOS_Billing set Bill_Status=@Bill_Status where Bill_No=@Bill_No and POS_Code=@POS_Code and Location=@Location and Session=@Session and Firm=@Firm";
@@ -128,9 +127,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Location", defloc);
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
                     //**** POINT STATUS FOR CARD POINT
 
                     cmd = new SqlCommand("GETCUSTCODEPOINT", con);
@@ -138,9 +136,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Cust_Code", ocalpccode);
                     cmd.Parameters.Add("@CurrPoint", SqlDbType.VarChar, 30);
                     cmd.Parameters["@CurrPoint"].Direction = ParameterDirection.Output;
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
                     if (String.IsNullOrEmpty(cmd.Parameters["@CurrPoint"].Value.ToString()))
                     {
                         calcurrpoint = 0;
@@ -195,9 +192,8 @@ namespace POS
                     // The balance read just before the update is passed as the previous point
                     // value, so the stored procedure receives both old and new balances.
                     cmd.Parameters.AddWithValue("@PreviousPoint", calcurrpoint);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
                     //**** POINT STATUS FOR YOUR CARD
 
@@ -206,9 +202,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Cust_Code", txtCCode.Text.Trim());
                     cmd.Parameters.Add("@CurrPoint", SqlDbType.VarChar, 30);
                     cmd.Parameters["@CurrPoint"].Direction = ParameterDirection.Output;
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
                     if (String.IsNullOrEmpty(cmd.Parameters["@CurrPoint"].Value.ToString()))
                     {
@@ -233,9 +228,8 @@ namespace POS
                         cmd.Parameters.AddWithValue("@Cust_Code", orefpccode);
                         cmd.Parameters.Add("@CurrPoint", SqlDbType.VarChar, 30);
                         cmd.Parameters["@CurrPoint"].Direction = ParameterDirection.Output;
-                        con.Open();
+                        cmd.Transaction = tran;
                         cmd.ExecuteNonQuery();
-                        con.Close();
                         if (String.IsNullOrEmpty(cmd.Parameters["@CurrPoint"].Value.ToString()))
                         {
                             refcurrpoint = 0;
@@ -266,9 +260,8 @@ namespace POS
                         cmd.Parameters.AddWithValue("@Cust_Code", orefpccode);
                         cmd.Parameters.AddWithValue("@Point", reftotalpoint);
                         cmd.Parameters.AddWithValue("@PreviousPoint", refcurrpoint);
-                        con.Open();
+                        cmd.Transaction = tran;
                         cmd.ExecuteNonQuery();
-                        con.Close();
                         // refpccode keeps the referrer code for later use after the reversal has
                         // been written.
                         refpccode = orefpccode;
@@ -286,7 +279,7 @@ namespace POS
                     cmd.Parameters.AddWithValue("@RefPoint", refcalpoint);
                     cmd.Parameters.AddWithValue("@Bill_Status", "Cancelled");
                     // getdate must parse as a date or Convert.ToDateTime throws and the catch
-                    // shows the error after earlier updates have already been committed.
+                    // rolls back the earlier updates before it shows the error.
                     cmd.Parameters.AddWithValue("@BCDATE", Convert.ToDateTime(getdate));
                     // The cancel time is stored as a 24-hour HH:mm string, separate from the date
                     // column.
@@ -296,9 +289,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Location", defloc);
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
                     //* DELETE CONSUME BOM
                     cmd = new SqlCommand("SP_DELETECONSUMEBOM", con);
                     cmd.CommandType = CommandType.StoredProcedure;
@@ -308,14 +300,13 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Location", defloc);
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
                     // The coupon is freed only when rcalcou is "Y"; UPDATECOUSTATUS also skips an
                     // empty coupon code.
                     if (rcalcou == "Y")
                     {
-                        UPDATECOUSTATUS();
+                        UPDATECOUSTATUS(tran);
                     }
                     String findt = "update APOS_DayBook_Management set Status=@Status where Narration=@Narration and POS_Code=@POS_Code and Location=@Location and Session=@Session and Firm=@Firm";
                     cmd = new SqlCommand(findt, con);
@@ -327,9 +318,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Location", defloc);
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
                     String ur1ns = "update APOS_CustBill set Cust_Code=@Cust_Code,Cust_Name=@Cust_Name,Comments=@Comments where Bill_No=@Bill_No and POS_Code=@POS_Code and Location=@Location and Session=@Session and Firm=@Firm";
                     cmd = new SqlCommand(ur1ns, con);
@@ -342,9 +332,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Location", defloc);
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
                     if (String.IsNullOrEmpty(lblCardValue.Text.Trim()))
                     {
@@ -363,9 +352,9 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Value", loyalityvalue);
                     cmd.Parameters.AddWithValue("@Point", totalpoint);
                     cmd.Parameters.AddWithValue("@Cust_Code", txtCCode.Text.Trim());
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
+                    tran.Commit();
 
                     CAPTUREOPERATIONALLOG("CANCEL");
                     admbillno = txtBillNo.Text.Trim();
@@ -391,10 +380,12 @@ namespace POS
             }
             catch (SqlException ex)
             {
+                if (tran != null && tran.Connection != null) tran.Rollback();
                 MessageBox.Show(ex.Message, "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             catch (Exception ex)
             {
+                if (tran != null && tran.Connection != null) tran.Rollback();
                 MessageBox.Show(ex.Message, "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
@@ -404,7 +395,7 @@ namespace POS
             }
         }
 
-        private void UPDATECOUSTATUS()
+        private void UPDATECOUSTATUS(SqlTransaction tran)
         {
             try
             {
@@ -417,9 +408,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@CouponNo", txtCOUCODE.Text.Trim());
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
                 }
             }
             catch (SqlException ex)
@@ -429,10 +419,6 @@ namespace POS
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
-            }
-            finally
-            {
-                con.Close();
             }
         }
 

@@ -390,5 +390,41 @@ namespace POS.Tests
                 }
             });
         }
+
+        /// <summary>Opens a bill whose loyalty payment was left empty: the void and the save convert it late, after their first updates.</summary>
+        static BillModify OpenWithoutLoyalty(Login login, string bill)
+        {
+            SaveBill(bill);
+            Db.Execute(Con(), "update APOS_BillPrint set Loyality_Card=NULL where Bill_No=@b", "@b", bill);
+            Company.Open(login, "Billing", "Bill Modify");
+            BillModify form = login.MdiChildren.OfType<BillModify>().Last();
+            Ui.Find<ComboBox>(form, "cmbPOS").Text = Pos;
+            Ui.Pump(50);
+            ComboBox bills = Ui.Find<ComboBox>(form, "cmbBillNo");
+            bills.SelectedIndex = bills.FindStringExact(bill);
+            Ui.Pump(50);
+            Ui.Messages.Clear();
+            return form;
+        }
+
+        static string Stock() => string.Join(" ", Db.Query(Con(), "select Item_Code,QOH from APOS_PurchaseMaster where Location=@l order by 1", "@l", Loc).Rows.Cast<DataRow>().Select(r => r[0] + "=" + r[1]));
+
+        [Fact]
+        public void VoidThatFailsPartWayLeavesTheBillAndTheStockAsTheyWere()
+        {
+            Ui.Run(() =>
+            {
+                BillModify form = OpenWithoutLoyalty(Start(), "BM10");
+                string stock = Stock();
+                Ui.Find<Control>(form, "cmbReason").Text = "Wrong customer";
+                Ui.Find<Button>(form, "btnVOIDBILL").PerformClick();
+                Ui.Pump(50);
+                Assert.Contains(Ui.Messages, m => m.StartsWith("ERROR: "));
+                Assert.DoesNotContain(": Bill Cancelled Successfully", Ui.Messages);
+                Assert.Equal("Paid", Saved("BM10", "APOS_BillPrint", "Bill_Status").Rows[0][0]);
+                Assert.All(Saved("BM10", "APOS_Billing", "Bill_Status").Rows.Cast<DataRow>(), r => Assert.Equal("Paid", r[0]));
+                Assert.Equal(stock, Stock());   // not given back, so that a second try does not give it back twice
+            });
+        }
     }
 }
