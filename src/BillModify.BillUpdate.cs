@@ -9,6 +9,7 @@ namespace POS
     {
         private void BILLUPDATE()
         {
+            SqlTransaction tran = null;
             try
             {
                 // Update Bill Details
@@ -407,6 +408,8 @@ namespace POS
                 }
                 #endregion
 
+                con.Open();
+                tran = con.BeginTransaction();
                 if (bmret == "True")
                 {
                     string BMDelete = "delete from APOS_BillModify where Bill_No=@Bill_No and POS_Code=@POS_Code and Location=@Location and Session=@Session and Firm=@Firm";
@@ -416,9 +419,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Location", defloc);
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
                     string BMPDelete = "delete from APOS_BillModifyPrint where Bill_No=@Bill_No and POS_Code=@POS_Code and Location=@Location and Session=@Session and Firm=@Firm";
                     cmd = new SqlCommand(BMPDelete, con);
@@ -427,9 +429,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Location", defloc);
                     cmd.Parameters.AddWithValue("@Session", session);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
                 }
 
                 cmd = new SqlCommand("SP_MANAGEBBMQOH", con);
@@ -442,9 +443,8 @@ namespace POS
                 cmd.Parameters.AddWithValue("@Location", defloc);
                 cmd.Parameters.AddWithValue("@Session", session);
                 cmd.Parameters.AddWithValue("@Firm", firm);
-                con.Open();
+                cmd.Transaction = tran;
                 cmd.ExecuteNonQuery();
-                con.Close();
 
                 cmd = new SqlCommand("SP_MANAGEBBMQOH", con);
                 cmd.CommandType = CommandType.StoredProcedure;
@@ -456,9 +456,8 @@ namespace POS
                 cmd.Parameters.AddWithValue("@Location", defloc);
                 cmd.Parameters.AddWithValue("@Session", session);
                 cmd.Parameters.AddWithValue("@Firm", firm);
-                con.Open();
+                cmd.Transaction = tran;
                 cmd.ExecuteNonQuery();
-                con.Close();
 
                 cmd = new SqlCommand("SP_MANAGEBBMBOM", con);
                 cmd.CommandType = CommandType.StoredProcedure;
@@ -471,11 +470,10 @@ namespace POS
                 cmd.Parameters.AddWithValue("@Location", defloc);
                 cmd.Parameters.AddWithValue("@Firm", firm);
                 cmd.Parameters.AddWithValue("@Session", session);
-                con.Open();
+                cmd.Transaction = tran;
                 cmd.ExecuteNonQuery();
-                con.Close();
 
-                GETBILLMODIFYCURRSERIES();
+                GETBILLMODIFYCURRSERIES(tran);
 
                 cmd = new SqlCommand("BILLMODIFYRECORD", con);
                 cmd.CommandType = CommandType.StoredProcedure;
@@ -487,9 +485,8 @@ namespace POS
                 cmd.Parameters.AddWithValue("@Location", defloc);
                 cmd.Parameters.AddWithValue("@Session", session);
                 cmd.Parameters.AddWithValue("@Firm", firm);
-                con.Open();
+                cmd.Transaction = tran;
                 cmd.ExecuteNonQuery();
-                con.Close();
 
                 cmd = new SqlCommand("BILLMODIFYRECORD", con);
                 cmd.CommandType = CommandType.StoredProcedure;
@@ -501,9 +498,8 @@ namespace POS
                 cmd.Parameters.AddWithValue("@Location", defloc);
                 cmd.Parameters.AddWithValue("@Session", session);
                 cmd.Parameters.AddWithValue("@Firm", firm);
-                con.Open();
+                cmd.Transaction = tran;
                 cmd.ExecuteNonQuery();
-                con.Close();
 
                 cmd = new SqlCommand("BILLRECORD", con);
                 cmd.CommandType = CommandType.StoredProcedure;
@@ -513,9 +509,8 @@ namespace POS
                 cmd.Parameters.AddWithValue("@Location", defloc);
                 cmd.Parameters.AddWithValue("@Session", session);
                 cmd.Parameters.AddWithValue("@Firm", firm);
-                con.Open();
+                cmd.Transaction = tran;
                 cmd.ExecuteNonQuery();
-                con.Close();
 
                 cmd = new SqlCommand("SP_DELETECONSUMEBOM", con);
                 cmd.CommandType = CommandType.StoredProcedure;
@@ -525,9 +520,8 @@ namespace POS
                 cmd.Parameters.AddWithValue("@Location", defloc);
                 cmd.Parameters.AddWithValue("@Session", session);
                 cmd.Parameters.AddWithValue("@Firm", firm);
-                con.Open();
+                cmd.Transaction = tran;
                 cmd.ExecuteNonQuery();
-                con.Close();
 
                 for (int i = 0; i < dgvBILL.Rows.Count; i++)
                 {
@@ -588,9 +582,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@MUOM", dgvBILL.Rows[i].Cells["M_UOM"].FormattedValue.ToString());
                     cmd.Parameters.AddWithValue("@UC", Convert.ToDecimal(dgvBILL.Rows[i].Cells["U_C"].FormattedValue.ToString()));
                     cmd.Parameters.AddWithValue("@UnitType", dgvBILL.Rows[i].Cells["UNIT_TYPE"].FormattedValue.ToString());
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
                     cmd = new SqlCommand("SP_MANAGEBMQOH", con);
                     cmd.CommandType = CommandType.StoredProcedure;
@@ -606,9 +599,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@SameMRP", samemrp);
                     cmd.Parameters.AddWithValue("@Location", defloc);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
                     cmd = new SqlCommand("SP_MANAGEBMQOH", con);
                     cmd.CommandType = CommandType.StoredProcedure;
@@ -624,9 +616,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@SameMRP", samemrp);
                     cmd.Parameters.AddWithValue("@Location", defloc);
                     cmd.Parameters.AddWithValue("@Firm", firm);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
 
                     cmd = new SqlCommand("SP_MANAGEBOM", con);
                     cmd.CommandType = CommandType.StoredProcedure;
@@ -647,9 +638,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Location", defloc);
                     cmd.Parameters.AddWithValue("@Firm", firm);
                     cmd.Parameters.AddWithValue("@Session", session);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
                 }
 
                 cmd = new SqlCommand("BILLPRINTRECORD", con);
@@ -768,9 +758,8 @@ namespace POS
                 {
                     cmd.Parameters.AddWithValue("@BuyerOrderDate", Convert.ToDateTime(buyerorderdate));
                 }
-                con.Open();
+                cmd.Transaction = tran;
                 cmd.ExecuteNonQuery();
-                con.Close();
 
                 if (string.IsNullOrEmpty(lblCardValue.Text.Trim()))
                 {
@@ -791,9 +780,8 @@ namespace POS
                 cmd.Parameters.AddWithValue("@Member_Type", smemtype);
                 cmd.Parameters.AddWithValue("@DPOS", cmbPOS.Text.Trim());
                 cmd.Parameters.AddWithValue("@Cust_Code", txtCCode.Text.Trim());
-                con.Open();
+                cmd.Transaction = tran;
                 cmd.ExecuteNonQuery();
-                con.Close();
 
                 if (chkActConsignee.Checked == true)
                 {
@@ -804,9 +792,8 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Cust_EmailId", txtConsEmailId.Text.Trim());
                     cmd.Parameters.AddWithValue("@DPOS", cmbPOS.Text.Trim());
                     cmd.Parameters.AddWithValue("@Cust_Code", txtConsCustCode.Text.Trim());
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
                 }
 
                 string customerdeltadd = "CUSTBILLRECORD";
@@ -827,9 +814,8 @@ namespace POS
                 cmd.Parameters.AddWithValue("@Location", defloc);
                 cmd.Parameters.AddWithValue("@Session", session);
                 cmd.Parameters.AddWithValue("@Firm", firm);
-                con.Open();
+                cmd.Transaction = tran;
                 cmd.ExecuteNonQuery();
-                con.Close();
 
                 cmd = new SqlCommand("DAYBOOKRECORD", con);
                 cmd.CommandType = CommandType.StoredProcedure;
@@ -868,9 +854,8 @@ namespace POS
                 cmd.Parameters.AddWithValue("@Location", defloc);
                 cmd.Parameters.AddWithValue("@Session", session);
                 cmd.Parameters.AddWithValue("@Firm", firm);
-                con.Open();
+                cmd.Transaction = tran;
                 cmd.ExecuteNonQuery();
-                con.Close();
 
                 // BANK LEDGER ENTRY
 
@@ -881,9 +866,8 @@ namespace POS
                 cmd.Parameters.AddWithValue("@POS_Code", getposcode);
                 cmd.Parameters.AddWithValue("@Session", session);
                 cmd.Parameters.AddWithValue("@Firm", firm);
-                con.Open();
+                cmd.Transaction = tran;
                 cmd.ExecuteNonQuery();
-                con.Close();
 
                 if (getsettmode.Equals("R - CREDIT CARD") || getsettmode.Equals("B - BANKER CHEQUE") || getsettmode.Equals("B - BANK TRANSFER") || getsettmode.Equals("G - GPAY") || getsettmode.Equals("P - PHONEPE") || getsettmode.Equals("U - UPI") ||
                     Convert.ToDouble(ccredit) > 0 || Convert.ToDouble(cheque) > 0 || Convert.ToDouble(tranamt) > 0 || Convert.ToDouble(gpay) > 0 || Convert.ToDouble(phonepe) > 0 || Convert.ToDouble(upi) > 0 || Convert.ToDouble(amazonpay) > 0 || Convert.ToDouble(bharatpe) > 0)
@@ -911,25 +895,24 @@ namespace POS
                     cmd.Parameters.AddWithValue("@Location", defloc);
                     cmd.Parameters.AddWithValue("@Firm", firm);
                     cmd.Parameters.AddWithValue("@Session", session);
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
                 }
 
                 if (!(chkMSMode.Checked))
                 {
                     if (getsettmode.Equals("G - CUSTOMER CREDIT", StringComparison.InvariantCultureIgnoreCase) || getsettmode.Equals("A - A/C RECEIVABLE", StringComparison.InvariantCultureIgnoreCase) || string.IsNullOrEmpty(getsettmode))
                     {
-                        con.Open();
                         string ARCSDELTE = "select AR_ReceiptNo from APOS_AR_CustSettlement where AR_ReceiptNo=@AR_ReceiptNo and Session=@Session and POS_Code=@POS_Code and Firm=@Firm";
                         cmd = new SqlCommand(ARCSDELTE, con);
                         cmd.Parameters.AddWithValue("@AR_ReceiptNo", cmbBillNo.Text.Trim());
                         cmd.Parameters.AddWithValue("@POS_Code", getposcode);
                         cmd.Parameters.AddWithValue("@Session", session);
                         cmd.Parameters.AddWithValue("@Firm", firm);
+                        cmd.Transaction = tran;
                         SqlDataReader dr = cmd.ExecuteReader();
                         bool arcsdelte = dr != null && dr.HasRows;
-                        con.Close();
+                        dr.Close();
                         if (arcsdelte)
                         {
                             cmd = new SqlCommand("ARRECEIPTRECORD", con);
@@ -974,9 +957,8 @@ namespace POS
                             cmd.Parameters.AddWithValue("@POS_Code", getposcode);
                             cmd.Parameters.AddWithValue("@Session", session);
                             cmd.Parameters.AddWithValue("@Firm", firm);
-                            con.Open();
+                            cmd.Transaction = tran;
                             cmd.ExecuteNonQuery();
-                            con.Close();
                         }
                         else
                         {
@@ -1034,23 +1016,22 @@ namespace POS
                             cmd.Parameters.AddWithValue("@SPReturn", "0.00");
                             cmd.Parameters.AddWithValue("@CNNo", txtCNNO.Text.Trim());
                             cmd.Parameters.AddWithValue("@CNAmt", txtCNAMT.Text.Trim());
-                            con.Open();
+                            cmd.Transaction = tran;
                             cmd.ExecuteNonQuery();
-                            con.Close();
                         }
                     }
                     else
                     {
-                        con.Open();
                         string ARCSDELTE = "select AR_ReceiptNo from APOS_AR_CustSettlement where AR_ReceiptNo=@AR_ReceiptNo and Session=@Session and POS_Code=@POS_Code and Firm=@Firm";
                         cmd = new SqlCommand(ARCSDELTE, con);
                         cmd.Parameters.AddWithValue("@AR_ReceiptNo", cmbBillNo.Text.Trim());
                         cmd.Parameters.AddWithValue("@POS_Code", getposcode);
                         cmd.Parameters.AddWithValue("@Session", session);
                         cmd.Parameters.AddWithValue("@Firm", firm);
+                        cmd.Transaction = tran;
                         SqlDataReader dr = cmd.ExecuteReader();
                         bool arcsdelte = dr != null && dr.HasRows;
-                        con.Close();
+                        dr.Close();
                         if (arcsdelte)
                         {
                             cmd = new SqlCommand("ARRECEIPTRECORD", con);
@@ -1060,9 +1041,8 @@ namespace POS
                             cmd.Parameters.AddWithValue("@POS_Code", getposcode);
                             cmd.Parameters.AddWithValue("@Session", session);
                             cmd.Parameters.AddWithValue("@Firm", firm);
-                            con.Open();
+                            cmd.Transaction = tran;
                             cmd.ExecuteNonQuery();
-                            con.Close();
                         }
                     }
                 }
@@ -1070,16 +1050,16 @@ namespace POS
                 {
                     if (System.Convert.ToDouble(custcredit) > 0)
                     {
-                        con.Open();
                         string ARCSDELTE = "select AR_ReceiptNo from APOS_AR_CustSettlement where AR_ReceiptNo=@AR_ReceiptNo and Session=@Session and POS_Code=@POS_Code and Firm=@Firm";
                         cmd = new SqlCommand(ARCSDELTE, con);
                         cmd.Parameters.AddWithValue("@AR_ReceiptNo", cmbBillNo.Text.Trim());
                         cmd.Parameters.AddWithValue("@POS_Code", getposcode);
                         cmd.Parameters.AddWithValue("@Session", session);
                         cmd.Parameters.AddWithValue("@Firm", firm);
+                        cmd.Transaction = tran;
                         SqlDataReader dr = cmd.ExecuteReader();
                         bool arcsdelte = dr != null && dr.HasRows;
-                        con.Close();
+                        dr.Close();
                         if (arcsdelte)
                         {
                             cmd = new SqlCommand("ARRECEIPTRECORD", con);
@@ -1124,9 +1104,8 @@ namespace POS
                             cmd.Parameters.AddWithValue("@POS_Code", getposcode);
                             cmd.Parameters.AddWithValue("@Session", session);
                             cmd.Parameters.AddWithValue("@Firm", firm);
-                            con.Open();
+                            cmd.Transaction = tran;
                             cmd.ExecuteNonQuery();
-                            con.Close();
                         }
                         else
                         {
@@ -1184,23 +1163,22 @@ namespace POS
                             cmd.Parameters.AddWithValue("@SPReturn", "0.00");
                             cmd.Parameters.AddWithValue("@CNNo", txtCNNO.Text.Trim());
                             cmd.Parameters.AddWithValue("@CNAmt", txtCNAMT.Text.Trim());
-                            con.Open();
+                            cmd.Transaction = tran;
                             cmd.ExecuteNonQuery();
-                            con.Close();
                         }
                     }
                     else
                     {
-                        con.Open();
                         string ARCSDELTE = "select AR_ReceiptNo from APOS_AR_CustSettlement where AR_ReceiptNo=@AR_ReceiptNo and Session=@Session and POS_Code=@POS_Code and Firm=@Firm";
                         cmd = new SqlCommand(ARCSDELTE, con);
                         cmd.Parameters.AddWithValue("@AR_ReceiptNo", cmbBillNo.Text.Trim());
                         cmd.Parameters.AddWithValue("@POS_Code", getposcode);
                         cmd.Parameters.AddWithValue("@Session", session);
                         cmd.Parameters.AddWithValue("@Firm", firm);
+                        cmd.Transaction = tran;
                         SqlDataReader dr = cmd.ExecuteReader();
                         bool arcsdelte = dr != null && dr.HasRows;
-                        con.Close();
+                        dr.Close();
                         if (arcsdelte)
                         {
                             cmd = new SqlCommand("ARRECEIPTRECORD", con);
@@ -1210,21 +1188,20 @@ namespace POS
                             cmd.Parameters.AddWithValue("@POS_Code", getposcode);
                             cmd.Parameters.AddWithValue("@Session", session);
                             cmd.Parameters.AddWithValue("@Firm", firm);
-                            con.Open();
+                            cmd.Transaction = tran;
                             cmd.ExecuteNonQuery();
-                            con.Close();
                         }
                     }
                 }
+                tran.Commit();
                 return;
             }
-            catch (SqlException sql)
+            catch (Exception)
             {
-                MessageBox.Show(sql.Message, "ERROR 6724", MessageBoxButtons.OK, MessageBoxIcon.Error);
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message, "ERROR 6728", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                // Nothing of the update stays, and the caller shows the error instead of going on
+                // as if the bill were saved.
+                if (tran != null && tran.Connection != null) tran.Rollback();
+                throw;
             }
             finally
             {

@@ -79,9 +79,9 @@ namespace POS
 
         /// <summary>
         /// Gets the next Bill Modify voucher number for this POS, session and firm from the stored
-        /// procedure's output parameter.
+        /// procedure's output parameter, on the bill update's transaction.
         /// </summary>
-        private void GETBILLMODIFYCURRSERIES()
+        private void GETBILLMODIFYCURRSERIES(SqlTransaction tran)
         {
             try
             {
@@ -94,9 +94,8 @@ namespace POS
                 cmd.Parameters.AddWithValue("@Firm", firm);
                 cmd.Parameters.Add("@CurrNo", SqlDbType.VarChar, 30);
                 cmd.Parameters["@CurrNo"].Direction = ParameterDirection.Output;
-                con.Open();
+                cmd.Transaction = tran;
                 cmd.ExecuteNonQuery();
-                con.Close();
 
                 // The number is read only after ExecuteNonQuery; if the call throws, bmvoucher
                 // keeps its earlier value.
@@ -109,10 +108,6 @@ namespace POS
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
-            }
-            finally
-            {
-                con.Close();
             }
         }
         private void btnSave_Click(object sender, EventArgs e)

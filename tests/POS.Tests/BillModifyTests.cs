@@ -426,5 +426,27 @@ namespace POS.Tests
                 Assert.Equal(stock, Stock());   // not given back, so that a second try does not give it back twice
             });
         }
+
+        [Fact]
+        public void SaveThatFailsPartWayLeavesTheBillAsItWasAndSaysSo()
+        {
+            Ui.Run(() =>
+            {
+                BillModify form = OpenWithoutLoyalty(Start(), "BM11");
+                string stock = Stock(), lines = string.Join(" ", Saved("BM11", "APOS_Billing", "Item_Code,Quantity").Rows.Cast<DataRow>().Select(r => r[0] + "=" + r[1]));
+                Item(form, "BI2", 3);
+                Ui.Find<Control>(form, "cmbReason").Text = "Three more towels";
+                Ui.Find<Button>(form, "btnnextbill").PerformClick();
+                Ui.Find<Button>(form, "btnSave").PerformClick();
+                Ui.Pump(50);
+                Assert.DoesNotContain(": BILL MODIFIED SUCCESSFULLY", Ui.Messages);
+                Assert.Contains(Ui.Messages, m => m.StartsWith("Error 3612: "));
+                Assert.Equal(lines, string.Join(" ", Saved("BM11", "APOS_Billing", "Item_Code,Quantity").Rows.Cast<DataRow>().Select(r => r[0] + "=" + r[1])));
+                Assert.Equal(286m, Saved("BM11", "APOS_BillPrint", "Amount").Rows[0][0]);
+                Assert.Empty(Saved("BM11", "APOS_BillModify", "Item_Code").Rows);
+                Assert.Equal(stock, Stock());
+                Assert.Empty(Db.Query(Db.Login(), "select Operation from APOS_OperationalLog where Reference_No='BM11'").Rows);
+            });
+        }
     }
 }
