@@ -7,7 +7,7 @@ namespace POS
 {
     public partial class BillModify : Form
     {
-        private void BILLUPDATE()
+        private bool BILLUPDATE()
         {
             SqlTransaction tran = null;
             try
@@ -125,7 +125,7 @@ namespace POS
                         {
                             MessageBox.Show("You can't pay using Loyality Card, because haven't enough balance");
                             cmbSMode.Focus();
-                            return;
+                            return false;
                         }
                         billstatus = "Paid";
                         settmode = cmbSMode.Text.Trim();
@@ -1194,7 +1194,7 @@ namespace POS
                     }
                 }
                 tran.Commit();
-                return;
+                return true;
             }
             catch (Exception)
             {

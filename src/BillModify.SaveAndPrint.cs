@@ -149,7 +149,7 @@ namespace POS
                     // The order matters. The bill is saved first, then the log entry is written,
                     // then the QR code is generated, and only after that is the reprint query run.
                     // This way the printout and the QR image reflect the saved change.
-                    BILLUPDATE();
+                    if (!BILLUPDATE()) return;
                     CAPTUREOPERATIONALLOG("MODIFY");
                     GENERATEQRCODE();
 

@@ -281,7 +281,7 @@ namespace POS
                             
                         // Order matters: the bill is updated before it is logged and before the QR
                         // code is made, so both use the saved data.
-                        BILLUPDATE();                       
+                        if (!BILLUPDATE()) return;                       
                         CAPTUREOPERATIONALLOG("MODIFY");
                         GENERATEQRCODE();
                         admbillno = txtBillNo.Text.Trim();

@@ -379,9 +379,11 @@ namespace POS.Tests
                     BillModify form = Open(login, "BM9", "BC2");
                     Company.Fill(form, "cmbSMode", "L", "txtFreight", "10", "cmbReason", "Paid by card");   // 286.00 and 10.00 freight: more than the card's 290.00
                     Ui.Find<Button>(form, "btnnextbill").PerformClick();
+                    Ui.Messages.Clear();
                     Ui.Find<Button>(form, "btnSave").PerformClick();
                     Ui.Pump(50);
                     Assert.Contains(": You can't pay using Loyality Card, because haven't enough balance", Ui.Messages);
+                    Assert.DoesNotContain(": BILL MODIFIED SUCCESSFULLY", Ui.Messages);
                     Assert.Equal(290m, Db.Query(con, "select Value from APOS_Customer where Cust_Code='BC2'").Rows[0][0]);
                 }
                 finally
