@@ -301,7 +301,7 @@ namespace POS
                 {
                     Onetamount = Onetamount + Convert.ToDouble(dgvBILL.Rows[i].Cells[6].Value.ToString());
                 }
-                roundvalue = 0;
+                Oroundvalue = 0;
                 // values is the paise part of the net total read as a whole number. For example,
                 // 123.45 splits into "123" and "45", so values is 45.
                 string[] Split = Onetamount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture).Split(new Char[] { '.' });
@@ -311,7 +311,7 @@ namespace POS
                 if (values == 0)
                 {
                     Osubtotal2 = Convert.ToDouble(Split[0]);
-                    roundvalue = 0;
+                    Oroundvalue = 0;
                 }
                 else
                 {
@@ -322,14 +322,14 @@ namespace POS
                         if (values < roundvalue)
                         {
                             // Rounding down records a negative adjustment. For example, 123.45
-                            // becomes 123 with roundvalue -0.45.
+                            // becomes 123 with Oroundvalue -0.45.
                             Osubtotal2 = Math.Floor(Onetamount);
-                            roundvalue = -1 * (values / 100);
+                            Oroundvalue = -1 * (values / 100);
                         }
                         else
                         {
                             Osubtotal2 = Onetamount;
-                            roundvalue = 0;
+                            Oroundvalue = 0;
                         }
                     }
                     else if (valuetype == "Both")
@@ -337,15 +337,15 @@ namespace POS
                         if (values < roundvalue)
                         {
                             Osubtotal2 = Math.Floor(Onetamount);
-                            roundvalue = -1 * (values / 100);
+                            Oroundvalue = -1 * (values / 100);
 
                         }
                         else
                         {
                             // Rounding up records the amount added. For example, 123.45 becomes
-                            // 124 with roundvalue (100 - 45) / 100 = 0.55.
+                            // 124 with Oroundvalue (100 - 45) / 100 = 0.55.
                             Osubtotal2 = Math.Ceiling(Onetamount);
-                            roundvalue = (100 - values) / 100;
+                            Oroundvalue = (100 - values) / 100;
 
                         }
 
@@ -356,19 +356,19 @@ namespace POS
                         if (values >= roundvalue)
                         {
                             Osubtotal2 = Math.Ceiling(Onetamount);
-                            roundvalue = (100 - values) / 100;
+                            Oroundvalue = (100 - values) / 100;
 
                         }
                         else
                         {
                             Osubtotal2 = Onetamount;
-                            roundvalue = 0;
+                            Oroundvalue = 0;
                         }
                     }
                     else
                     {
                         Osubtotal2 = Onetamount;
-                        roundvalue = 0;
+                        Oroundvalue = 0;
                     }
                 }
                 // From here on the net total is the rounded figure. The unrounded sum is not kept.

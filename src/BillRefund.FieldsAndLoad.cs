@@ -29,7 +29,7 @@ namespace POS
         int copies = 1, rowIndex = -1, rowIndex1 = -1;
         double quan, quantity, rate, refundqty, discpercentage, vatpercentage, discount1, discount3, caldiscount1, caldiscount2, gettt, value, values, roundvalue, getroundvalue;
         double vat, vat1, vat2, cessper, cessamt, calTaxAmt, calVAT, calVAT1, calVAT2, nontax, totalCess, stvalue, vtvalue, stvalue1, vtvalue1;
-        double Ostotal, Odiscount, Ototaxamt, Otovat, Onetamount, Osubtotal2, ononTaxAmt, qoh, qoh2, iqoh2, ifqty2, trqoh, trfqty;
+        double Ostotal, Odiscount, Ototaxamt, Otovat, Onetamount, Osubtotal2, Oroundvalue, ononTaxAmt, qoh, qoh2, iqoh2, ifqty2, trqoh, trfqty;
 
         public BillRefund()
         {

@@ -498,7 +498,7 @@ namespace POS
                         cmd = new SqlCommand(query, con);
                         cmd.Parameters.AddWithValue("@Sale_Person", cmbSalePerson.Text.Trim());
                         cmd.Parameters.AddWithValue("@DPOS", cmbPOS.Text.Trim());
-                        cmd.Parameters.AddWithValue("@Round_Value", roundvalue.ToString("0.00"));
+                        cmd.Parameters.AddWithValue("@Round_Value", Oroundvalue.ToString("0.00"));
                         cmd.Parameters.AddWithValue("@RBillNo", txtBillNo.Text.Trim());
                         cmd.Parameters.AddWithValue("@Bill_No", cmbBillNo.Text.Trim());
                         cmd.Parameters.AddWithValue("@POS_Code", getposcode);
@@ -545,7 +545,7 @@ namespace POS
                         cmd.Parameters.AddWithValue("@Sett_Date", Convert.ToDateTime(billDate));
                         cmd.Parameters.AddWithValue("@Bill_Status", billstatus);
                         // The partial refund stores getroundvalue here, while the original bill
-                        // update above used roundvalue.
+                        // update above used Oroundvalue.
                         cmd.Parameters.AddWithValue("@Round_Value", getroundvalue.ToString("0.00"));
                         cmd.Parameters.AddWithValue("@Voucher_No", voucher1);
                         cmd.Parameters.AddWithValue("@VT_Value", vtvalue1.ToString("0.00"));

@@ -434,5 +434,58 @@ namespace POS.Tests
                 }
             });
         }
+
+        /// <summary>Opens Bill Refund on the till with the bill picked.</summary>
+        static Form Refund(Login login, string bill, bool whole)
+        {
+            Ui.Messages.Clear();
+            Company.Open(login, "Returns", "Bill Refund");
+            Form form = login.MdiChildren.Single(f => f is BillRefund);
+            ComboBox pos = Ui.Find<ComboBox>(form, "cmbPOS"), bills = Ui.Find<ComboBox>(form, "cmbBillNo");
+            pos.SelectedIndex = pos.FindStringExact(Pos);
+            Ui.Pump(50);
+            Ui.Find<RadioButton>(form, whole ? "rbtnBillRefund" : "rbtnItemRefund").Checked = true;
+            bills.SelectedIndex = bills.FindStringExact(bill);
+            Ui.Pump(50);
+            Ui.Find<Button>(form, "btnRefund").PerformClick();
+            return form;
+        }
+
+        [Fact]
+        public void BillRefundRoundsWhatIsLeftOfTheBillAsTheRoundOffModeSays()
+        {
+            Ui.Run(() =>
+            {
+                // SRI2's line nets 63.45, so one SRI1 back leaves 105 + 63.45 = 168.45, which "Low" below 50 paise rounds down.
+                Login login = Company.SignIn();
+                Bill("SRB6");
+                Db.Execute(Con, "update APOS_Billing set SubTotal=63.45,NetAmount=63.45 where Bill_No='SRB6' and Item_Code='SRI2'");
+                Db.Execute(Con, "delete from APOS_RoundOff");
+                Db.Insert(Con, "APOS_RoundOff", "RoundOffValue", 50m, "Value_Type", "Low");
+                // The refund takes a number of its own, and the series goes back after it for the other tests.
+                object series = Rows("select Current_No from APOS_Series_Master where OrderBill='R-Refund' and POS_Code=@P", "@P", Pos).Rows[0][0];
+                Db.Execute(Con, "update APOS_Series_Master set Current_No='RN61' where OrderBill='R-Refund' and POS_Code=@P", "@P", Pos);
+                try
+                {
+                    Form form = Refund(login, "SRB6", false);
+                    Ui.Call(form, "Bill_Refund_KeyDown", form, new KeyEventArgs(Keys.F1));
+                    ListofUser list = form.OwnedForms.OfType<ListofUser>().Single();
+                    Ui.Find<TextBox>(list, "txtSearch").Text = "SRI1";
+                    Ui.Find<Button>(list, "btnSelect").PerformClick();
+                    Ui.Find<NumericUpDown>(form, "numericUpDown3").Value = 1;
+                    Ui.Find<Button>(form, "btnAdd").PerformClick();
+                    Ui.Find<Button>(form, "btnSave").PerformClick();
+                    Ui.Find<Button>(form, "btnDBill").PerformClick();
+                    Ui.Answer(DialogResult.Cancel);
+                    Ui.Find<Button>(form, "btnSaveBill").PerformClick();
+                    Assert.Equal(new object[] { 168m, -0.45m }, Rows("select Amount,Round_Value from APOS_BillPrint where Bill_No='SRB6' and Sett_Type='Bill'").Rows[0].ItemArray);
+                }
+                finally
+                {
+                    Db.Execute(Con, "delete from APOS_RoundOff");
+                    Db.Execute(Con, "update APOS_Series_Master set Current_No=@N where OrderBill='R-Refund' and POS_Code=@P", "@N", series, "@P", Pos);
+                }
+            });
+        }
     }
 }
