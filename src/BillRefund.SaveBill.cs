@@ -632,9 +632,9 @@ namespace POS
                         cmd.Parameters.AddWithValue("@Narration", txtBillNo.Text.Trim());
                         cmd.Parameters.AddWithValue("@Cashier", "");
                         cmd.Parameters.AddWithValue("@CNNo", cmbBillNo.Text.Trim());
-                        // The credit-note amount on a partial refund is Onetamount. The full
-                        // refund uses the form's net amount instead.
-                        cmd.Parameters.AddWithValue("@CNAmt", Onetamount.ToString("0.00"));
+                        // The credit-note amount is the refund's net amount from the form, as
+                        // on a full refund.
+                        cmd.Parameters.AddWithValue("@CNAmt", txtNAmount.Text.Trim());
                         cmd.Parameters.AddWithValue("@Location", defloc);
                         cmd.Parameters.AddWithValue("@Session", session);
                         cmd.Parameters.AddWithValue("@Firm", firm);

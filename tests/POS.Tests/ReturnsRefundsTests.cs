@@ -279,6 +279,8 @@ namespace POS.Tests
                 Assert.Equal(new object[] { "RN1", -105m, "Paid", "SRB3" }, refund.ItemArray);
                 Assert.Equal(new object[] { "SRI1", 1m }, Flat(Rows("select Item_Code,Quantity from APOS_Billing where Bill_No='RN1' and Sett_Type='Refund'")));
                 Assert.Equal(ri1 + 1, Qoh("SRI1"));
+                // The day book's credit note carries what was refunded, not what is left of the bill.
+                Assert.Equal(-105m, Rows("select CNAmt from APOS_DayBook_Management where CNNo='SRB3' and DayBook_Head='Refund'").Rows[0][0]);
 
                 // The whole of SRB9 back: its free line of SRI2 leaves the stock of SRI2 as it was.
                 ri1 = Qoh("SRI1");
