@@ -19,6 +19,7 @@ namespace POS
         SqlConnection con = new SqlConnection();
         SqlCommand cmd;
         SqlDataAdapter da;
+        SqlTransaction tran;
         DataSet ds, dsETAX, dsFACTOR1, dsFACTOR2, dsTSN, dsTXN;
         DataTable dt;
         DataLAccess dlac = new DataLAccess();

@@ -117,8 +117,8 @@ namespace POS
             // lookup.
             settmode = cmbSMode.Text.Trim();
 
-            // Every statement below opens and closes the connection by itself, with no transaction
-            // around them. If a later statement fails, the rows already written stay in place.
+            // Each save runs its statements in one transaction on one open connection. An error
+            // that reaches the catch below rolls all of them back.
             try
             {
                 //Partial Refund
@@ -138,6 +138,8 @@ namespace POS
                     }
                     else
                     {
+                        con.Open();
+                        tran = con.BeginTransaction();
                         // -1 stays only if no line has a zero quantity. In that case nothing is
                         // deleted.
                         int rowIndex = -1;
@@ -167,9 +169,8 @@ namespace POS
                                 cmd.Parameters.AddWithValue("@Location", defloc);
                                 cmd.Parameters.AddWithValue("@Session", session);
                                 cmd.Parameters.AddWithValue("@Firm", firm);
-                                con.Open();
+                                cmd.Transaction = tran;
                                 cmd.ExecuteNonQuery();
-                                con.Close();
 
                                 // The grid row is removed only after its database row is deleted.
                                 // This keeps dgvBILL matching APOS_Billing for the update loop
@@ -219,9 +220,8 @@ namespace POS
                             cmd.Parameters.AddWithValue("@Location", defloc);
                             cmd.Parameters.AddWithValue("@Session", session);
                             cmd.Parameters.AddWithValue("@Firm", firm);
-                            con.Open();
+                            cmd.Transaction = tran;
                             cmd.ExecuteNonQuery();
-                            con.Close();
 
                             // stvalue and vtvalue total only the lines left on the original bill.
                             // They feed the APOS_BillPrint update of that bill.
@@ -281,13 +281,13 @@ namespace POS
                             cmd.Parameters.AddWithValue("@Location", defloc);
                             cmd.Parameters.AddWithValue("@Session", session);
                             cmd.Parameters.AddWithValue("@Firm", firm);
-                            con.Open();
+                            cmd.Transaction = tran;
                             cmd.ExecuteNonQuery();
-                            con.Close();
 
                             //To Update Item QOH
                             query = "Select FQOH,QOH,Free_Qty,Item_Code from APOS_PurchaseMaster where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
                             da = new SqlDataAdapter(query, con);
+                            da.SelectCommand.Transaction = tran;
                             da.SelectCommand.Parameters.AddWithValue("@Item_Code", dgvREFUND.Rows[j].Cells[1].Value.ToString());
                             da.SelectCommand.Parameters.AddWithValue("@Location", defloc);
                             da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
@@ -352,6 +352,7 @@ namespace POS
                                 {
                                     query = "Select QOH,Free_Qty,Item_Code from APOS_TempRate where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
                                     da = new SqlDataAdapter(query, con);
+                                    da.SelectCommand.Transaction = tran;
                                     da.SelectCommand.Parameters.AddWithValue("@Item_Code", dgvREFUND.Rows[j].Cells[1].Value.ToString());
                                     da.SelectCommand.Parameters.AddWithValue("@Location", defloc);
                                     da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
@@ -407,9 +408,8 @@ namespace POS
                                         cmd.Parameters.AddWithValue("@Item_Code", dgvREFUND.Rows[j].Cells[1].Value.ToString());
                                         cmd.Parameters.AddWithValue("@Location", defloc);
                                         cmd.Parameters.AddWithValue("@Firm", firm);
-                                        con.Open();
+                                        cmd.Transaction = tran;
                                         cmd.ExecuteNonQuery();
-                                        con.Close();
                                     }
                                 }
                                 else
@@ -418,6 +418,7 @@ namespace POS
                                     // one item has stock at several MRPs.
                                     query = "Select QOH,Free_Qty,Item_Code from APOS_TempRate where Item_Code=@Item_Code and MRP=@MRP and Location=@Location and Firm=@Firm";
                                     da = new SqlDataAdapter(query, con);
+                                    da.SelectCommand.Transaction = tran;
                                     da.SelectCommand.Parameters.AddWithValue("@Item_Code", dgvREFUND.Rows[j].Cells[1].Value.ToString());
                                     da.SelectCommand.Parameters.AddWithValue("@MRP", dgvREFUND.Rows[j].Cells[36].Value.ToString());
                                     da.SelectCommand.Parameters.AddWithValue("@Location", defloc);
@@ -470,9 +471,8 @@ namespace POS
                                         cmd.Parameters.AddWithValue("@MRP", dgvREFUND.Rows[j].Cells[36].Value.ToString());
                                         cmd.Parameters.AddWithValue("@Location", defloc);
                                         cmd.Parameters.AddWithValue("@Firm", firm);
-                                        con.Open();
+                                        cmd.Transaction = tran;
                                         cmd.ExecuteNonQuery();
-                                        con.Close();
                                     }
                                 }
 
@@ -483,9 +483,8 @@ namespace POS
                                 cmd.Parameters.AddWithValue("@Item_Code", dgvREFUND.Rows[j].Cells[1].Value.ToString());
                                 cmd.Parameters.AddWithValue("@Location", defloc);
                                 cmd.Parameters.AddWithValue("@Firm", firm);
-                                con.Open();
+                                cmd.Transaction = tran;
                                 cmd.ExecuteNonQuery();
-                                con.Close();
                             }
 
                             stvalue1 = stvalue1 + Convert.ToDouble(dgvREFUND.Rows[j].Cells[35].Value);
@@ -505,9 +504,8 @@ namespace POS
                         cmd.Parameters.AddWithValue("@Location", defloc);
                         cmd.Parameters.AddWithValue("@Session", session);
                         cmd.Parameters.AddWithValue("@Firm", firm);
-                        con.Open();
+                        cmd.Transaction = tran;
                         cmd.ExecuteNonQuery();
-                        con.Close();
 
                         // The voucher series must be fetched before the insert, because voucher1
                         // is written into it.
@@ -563,9 +561,8 @@ namespace POS
                         cmd.Parameters.AddWithValue("@Location", defloc);
                         cmd.Parameters.AddWithValue("@Session", session);
                         cmd.Parameters.AddWithValue("@Firm", firm);
-                        con.Open();
+                        cmd.Transaction = tran;
                         cmd.ExecuteNonQuery();
-                        con.Close();
 
                         //Insert Data in APOS_CustBill
                         query = "insert into APOS_CustBill(POS_Code,DPOS,Bill_No,Cust_Code,Cust_Name,Address,EmailId,Mobile_No,Credit_Limit,LO_Date,Comments,Location,Session,Firm) values(@POS_Code,@DPOS,@Bill_No,@Cust_Code,@Cust_Name,@Address,@EmailId,@Mobile_No,@Credit_Limit,@LO_Date,@Comments,@Location,@Session,@Firm)";
@@ -584,9 +581,8 @@ namespace POS
                         cmd.Parameters.AddWithValue("@Location", defloc);
                         cmd.Parameters.AddWithValue("@Session", session);
                         cmd.Parameters.AddWithValue("@Firm", firm);
-                        con.Open();
+                        cmd.Transaction = tran;
                         cmd.ExecuteNonQuery();
-                        con.Close();
 
                         // The payment series must be fetched before the insert, because it
                         // supplies prefno for Reference_No.
@@ -638,8 +634,9 @@ namespace POS
                         cmd.Parameters.AddWithValue("@Location", defloc);
                         cmd.Parameters.AddWithValue("@Session", session);
                         cmd.Parameters.AddWithValue("@Firm", firm);
-                        con.Open();
+                        cmd.Transaction = tran;
                         cmd.ExecuteNonQuery();
+                        tran.Commit();
                         con.Close();
                     }
 
@@ -664,6 +661,8 @@ namespace POS
                     }
                     else
                     {
+                        con.Open();
+                        tran = con.BeginTransaction();
                         // The bill series is fetched first, as on a partial refund.
                         GETCURRSERIES();
                         stvalue = 0d; vtvalue = 0d;
@@ -673,6 +672,7 @@ namespace POS
                         {
                             query = "Select FQOH,QOH,Free_Qty,Item_Code from APOS_PurchaseMaster where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
                             da = new SqlDataAdapter(query, con);
+                            da.SelectCommand.Transaction = tran;
                             da.SelectCommand.Parameters.AddWithValue("@Item_Code", dgvBILL.Rows[j].Cells[1].Value.ToString());
                             da.SelectCommand.Parameters.AddWithValue("@Location", defloc);
                             da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
@@ -734,6 +734,7 @@ namespace POS
                                 {
                                     query = "Select QOH,Free_Qty,Item_Code from APOS_TempRate where Item_Code=@Item_Code and Location=@Location and Firm=@Firm";
                                     da = new SqlDataAdapter(query, con);
+                                    da.SelectCommand.Transaction = tran;
                                     da.SelectCommand.Parameters.AddWithValue("@Item_Code", dgvBILL.Rows[j].Cells[1].Value.ToString());
                                     da.SelectCommand.Parameters.AddWithValue("@Location", defloc);
                                     da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
@@ -782,15 +783,15 @@ namespace POS
                                         cmd.Parameters.AddWithValue("@Item_Code", dgvBILL.Rows[j].Cells[1].Value.ToString());
                                         cmd.Parameters.AddWithValue("@Location", defloc);
                                         cmd.Parameters.AddWithValue("@Firm", firm);
-                                        con.Open();
+                                        cmd.Transaction = tran;
                                         cmd.ExecuteNonQuery();
-                                        con.Close();
                                     }
                                 }
                                 else
                                 {
                                     query = "Select QOH,Free_Qty,Item_Code from APOS_TempRate where Item_Code=@Item_Code and MRP=@MRP and Location=@Location and Firm=@Firm";
                                     da = new SqlDataAdapter(query, con);
+                                    da.SelectCommand.Transaction = tran;
                                     da.SelectCommand.Parameters.AddWithValue("@Item_Code", dgvBILL.Rows[j].Cells[1].Value.ToString());
                                     da.SelectCommand.Parameters.AddWithValue("@MRP", dgvBILL.Rows[j].Cells[36].Value.ToString());
                                     da.SelectCommand.Parameters.AddWithValue("@Location", defloc);
@@ -841,9 +842,8 @@ namespace POS
                                         cmd.Parameters.AddWithValue("@MRP", dgvBILL.Rows[j].Cells[36].Value.ToString());
                                         cmd.Parameters.AddWithValue("@Location", defloc);
                                         cmd.Parameters.AddWithValue("@Firm", firm);
-                                        con.Open();
+                                        cmd.Transaction = tran;
                                         cmd.ExecuteNonQuery();
-                                        con.Close();
                                     }
                                 }
 
@@ -854,9 +854,8 @@ namespace POS
                                 cmd.Parameters.AddWithValue("@Item_Code", dgvBILL.Rows[j].Cells[1].Value.ToString());
                                 cmd.Parameters.AddWithValue("@Location", defloc);
                                 cmd.Parameters.AddWithValue("@Firm", firm);
-                                con.Open();
+                                cmd.Transaction = tran;
                                 cmd.ExecuteNonQuery();
-                                con.Close();
                             }
 
                             // The line is copied with its original S_No under the refund bill
@@ -897,9 +896,8 @@ namespace POS
                             cmd.Parameters.AddWithValue("@Location", defloc);
                             cmd.Parameters.AddWithValue("@Session", session);
                             cmd.Parameters.AddWithValue("@Firm", firm);
-                            con.Open();
+                            cmd.Transaction = tran;
                             cmd.ExecuteNonQuery();
-                            con.Close();
 
                             // On a full refund these totals cover every original line. They go on
                             // both the refund bill and the day-book entry.
@@ -953,9 +951,8 @@ namespace POS
                         cmd.Parameters.AddWithValue("@Location", defloc);
                         cmd.Parameters.AddWithValue("@Session", session);
                         cmd.Parameters.AddWithValue("@Firm", firm);
-                        con.Open();
+                        cmd.Transaction = tran;
                         cmd.ExecuteNonQuery();
-                        con.Close();
 
                         //Insert Data in APOS_CustBill
                         query = "insert into APOS_CustBill(POS_Code,Bill_No,Cust_Code,Cust_Name,Address,EmailId,Mobile_No,Credit_Limit,LO_Date,Comments,Location,Session,Firm) values(@POS_Code,@Bill_No,@Cust_Code,@Cust_Name,@Address,@EmailId,@Mobile_No,@Credit_Limit,@LO_Date,@Comments,@Location,@Session,@Firm)";
@@ -973,9 +970,8 @@ namespace POS
                         cmd.Parameters.AddWithValue("@Location", defloc);
                         cmd.Parameters.AddWithValue("@Session", session);
                         cmd.Parameters.AddWithValue("@Firm", firm);
-                        con.Open();
+                        cmd.Transaction = tran;
                         cmd.ExecuteNonQuery();
-                        con.Close();
 
                         GETPAYMENTCURRSERIES();
                         //For Daybook
@@ -1018,9 +1014,8 @@ namespace POS
                         cmd.Parameters.AddWithValue("@Location", defloc);
                         cmd.Parameters.AddWithValue("@Session", session);
                         cmd.Parameters.AddWithValue("@Firm", firm);
-                        con.Open();
+                        cmd.Transaction = tran;
                         cmd.ExecuteNonQuery();
-                        con.Close();
 
                         //UPDATING BILLING BILLSTATUS AS FINISHED
                         //To Update BillingStaus as finished in APOS_Billing
@@ -1031,9 +1026,8 @@ namespace POS
                         cmd.Parameters.AddWithValue("@Location", defloc);
                         cmd.Parameters.AddWithValue("@Session", session);
                         cmd.Parameters.AddWithValue("@Firm", firm);
-                        con.Open();
+                        cmd.Transaction = tran;
                         cmd.ExecuteNonQuery();
-                        con.Close();
 
                         //To Update BillStatus as finished in APOS_BillPrint
                         query = "update APOS_BillPrint set Bill_Status='Finished' where Bill_No=@Bill_No and POS_Code=@POS_Code and Location=@Location and Session=@Session and Firm=@Firm";
@@ -1043,9 +1037,8 @@ namespace POS
                         cmd.Parameters.AddWithValue("@Location", defloc);
                         cmd.Parameters.AddWithValue("@Session", session);
                         cmd.Parameters.AddWithValue("@Firm", firm);
-                        con.Open();
+                        cmd.Transaction = tran;
                         cmd.ExecuteNonQuery();
-                        con.Close();
 
                         //To Update Daybook status as finished in DayBook_management
                         query = "update APOS_DayBook_Management set Status='Finished' where Narration=@Narration and POS_Code=@POS_Code and Location=@Location and Session=@Session and Firm=@Firm";
@@ -1055,8 +1048,9 @@ namespace POS
                         cmd.Parameters.AddWithValue("@Location", defloc);
                         cmd.Parameters.AddWithValue("@Session", session);
                         cmd.Parameters.AddWithValue("@Firm", firm);
-                        con.Open();
+                        cmd.Transaction = tran;
                         cmd.ExecuteNonQuery();
+                        tran.Commit();
                         con.Close();
                     }
 
@@ -1074,19 +1068,21 @@ namespace POS
 
             catch (SqlException es)
             {
+                if (tran?.Connection != null) tran.Rollback();
                 MessageBox.Show(es.Message.ToString(), "Error 2196", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
             }
             catch (Exception ex)
             {
+                if (tran?.Connection != null) tran.Rollback();
                 MessageBox.Show(ex.Message.ToString(), "Error 2200", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
             }
             finally
             {
                 // The finally block always resets the form and closes the connection, including
-                // after an exception between an Open and its Close. Calling Close on a connection
-                // that is already closed does nothing.
+                // after an exception inside a save. Calling Close on a connection that is already
+                // closed does nothing.
                 GETRESET();
                 con.Close();
             }

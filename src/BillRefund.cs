@@ -393,9 +393,8 @@ namespace POS
                 // characters.
                 cmd.Parameters.Add("@CurrNo", SqlDbType.VarChar, 30);
                 cmd.Parameters["@CurrNo"].Direction = ParameterDirection.Output;
-                con.Open();
+                cmd.Transaction = tran;
                 cmd.ExecuteNonQuery();
-                con.Close();
                 // Output values are readable only after ExecuteNonQuery completes. A DBNull output
                 // becomes an empty string.
                 voucher1 = cmd.Parameters["@CurrNo"].Value.ToString();
@@ -407,10 +406,6 @@ namespace POS
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message.ToString());
-            }
-            finally
-            {
-                con.Close();
             }
         }
 
@@ -431,9 +426,8 @@ namespace POS
                 }
                 cmd.Parameters.Add("@CurrNo", SqlDbType.VarChar, 30);
                 cmd.Parameters["@CurrNo"].Direction = ParameterDirection.Output;
-                con.Open();
+                cmd.Transaction = tran;
                 cmd.ExecuteNonQuery();
-                con.Close();
                 prefno = cmd.Parameters["@CurrNo"].Value.ToString();
             }
             catch (SqlException se)
@@ -443,10 +437,6 @@ namespace POS
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message.ToString());
-            }
-            finally
-            {
-                con.Close();
             }
         }
 
@@ -472,9 +462,8 @@ namespace POS
                     cmd.Parameters.Add("@Prefix", SqlDbType.VarChar, 15);
                     cmd.Parameters["@CurrNo"].Direction = ParameterDirection.Output;
                     cmd.Parameters["@Prefix"].Direction = ParameterDirection.Output;
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
                     // The refund number replaces the text box contents. If the call fails, the box
                     // keeps its earlier text, and serprefix keeps its old value.
                     txtBillNo.Text = cmd.Parameters["@CurrNo"].Value.ToString();
@@ -496,9 +485,8 @@ namespace POS
                     cmd.Parameters.Add("@Prefix", SqlDbType.VarChar, 15);
                     cmd.Parameters["@CurrNo"].Direction = ParameterDirection.Output;
                     cmd.Parameters["@Prefix"].Direction = ParameterDirection.Output;
-                    con.Open();
+                    cmd.Transaction = tran;
                     cmd.ExecuteNonQuery();
-                    con.Close();
                     txtBillNo.Text = cmd.Parameters["@CurrNo"].Value.ToString();
                     serprefix = cmd.Parameters["@Prefix"].Value.ToString();
 
@@ -511,12 +499,6 @@ namespace POS
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message.ToString(), "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
-            }
-            finally
-            {
-                // Close on an already closed connection does nothing, so this is harmless after
-                // the explicit Close in the try block.
-                con.Close();
             }
         }
     }

@@ -489,5 +489,24 @@ namespace POS.Tests
                 }
             });
         }
+
+        [Fact]
+        public void AWholeBillRefundThatFailsLeavesTheStockTheLinesAndTheSeriesAsTheyWere()
+        {
+            Ui.Run(() =>
+            {
+                // SRB7's header has no SubTotal, Discount, VAT or Taxable_Amt, so the refund bill's header
+                // fails to save after the stock and the refund lines are written.
+                Login login = Company.SignIn();
+                Bill("SRB7");
+                Func<object[]> state = () => new object[] { Qoh("SRI1"), Qoh("SRI2"), Rows("select count(*) from APOS_Billing where Sett_Type='Refund'").Rows[0][0],
+                    Rows("select Current_No from APOS_Series_Master where OrderBill='R-Refund' and POS_Code=@P", "@P", Pos).Rows[0][0] };
+                object[] before = state();
+                Form form = Refund(login, "SRB7", true);
+                Ui.Find<Button>(form, "btnSaveBill").PerformClick();
+                Assert.Contains(Ui.Messages, m => m.StartsWith("Error 2196") || m.StartsWith("Error 2200"));
+                Assert.Equal(before, state());
+            });
+        }
     }
 }
