@@ -12,12 +12,13 @@
      {
          /// <summary>
          /// Handles Save for all three modes, chosen by type: "N" books a new order or estimate,
-         /// "M" rewrites an existing one, "C" cancels one. Each statement opens and closes the
-         /// shared connection itself and no transaction wraps them, so a failure partway leaves the
-         /// earlier writes in place.
+         /// "M" rewrites an existing one, "C" cancels one. A new order's and a modify's writes run in
+         /// one transaction on the shared connection, so a failure partway rolls them back before the
+         /// form is reset. A cancel's statements each open and close the connection.
          /// </summary>
          private void btnSaveOrder_Click(object sender, System.EventArgs e)
          {
+             SqlTransaction tran = null;
              try
              {
                  date = dateOrder.Text;
@@ -446,6 +447,8 @@
                              // An empty service-charge amount or percent is saved as 0.
                              chrgamt = string.IsNullOrEmpty(txtSChrgAmt.Text.Trim()) ? 0.00 : Convert.ToDouble(txtSChrgAmt.Text.Trim());
                              chrgper = string.IsNullOrEmpty(txtSChrgPer.Text.Trim()) ? 0.00 : Convert.ToDouble(txtSChrgPer.Text.Trim());
+                             con.Open();
+                             tran = con.BeginTransaction();
                              // The eqohonbook setting decides whether stock is adjusted at booking
                              // time. With "False" only the line rows are inserted. With any other
                              // value each row also updates quantity on hand and BOM consumption.
@@ -457,7 +460,7 @@
                                  {
                                      string sinsert = "insert into APOS_OrderBooking(S_No,Order_No,Prefix,Item_Code,Item_Description,Quantity,SubTotal,Discount_Percentage,Rate,VAT_Percentage,Discount,VAT,Taxable_Amt,NonTax_Amt,Tax_Code,NetAmount,SerialNo,POS_Code,DPOS,Date,Order_Status,Type,FreeWith,Cust_Code,Item_Rate,Location,Session,Firm,Order_Type,VT,VT_Value,ST,ST_Value,MRP,ITYPE,CessPer,CessAmt,SalePerson,SPCommPer,SPCommAmt,Pur_Cost,APur_Cost,IBSuppCode,Pur_GST,SUOM,MUOM,UC,UnitType)" +
                                          "values(@S_No,@Order_No,@Prefix,@Item_Code,@Item_Description,@Quantity,@SubTotal,@Discount_Percentage,@Rate,@VAT_Percentage,@Discount,@VAT,@Taxable_Amt,@NonTax_Amt,@Tax_Code,@NetAmount,@SerialNo,@POS_Code,@DPOS,@Date,@Order_Status,@Type,@FreeWith,@Cust_Code,@Item_Rate,@Location,@Session,@Firm,@Order_Type,@VT,@VT_Value,@ST,@ST_Value,@MRP,@ITYPE,@CessPer,@CessAmt,@SalePerson,@SPCommPer,@SPCommAmt,@Pur_Cost,@APur_Cost,@IBSuppCode,@Pur_GST,@SUOM,@MUOM,@UC,@UnitType)";
-                                     cmd = new SqlCommand(sinsert, con);
+                                     cmd = new SqlCommand(sinsert, con, tran);
                                      cmd.Parameters.AddWithValue("@S_No", dgvOE.Rows[i].Cells["S_No"].FormattedValue.ToString());
                                      cmd.Parameters.AddWithValue("@Order_No", txtOrderNo.Text.Trim());
                                      cmd.Parameters.AddWithValue("@Prefix", serprefix);
@@ -505,12 +508,10 @@
                                      cmd.Parameters.AddWithValue("@SUOM", dgvOE.Rows[i].Cells["S_UOM"].FormattedValue.ToString());
                                      cmd.Parameters.AddWithValue("@MUOM", dgvOE.Rows[i].Cells["M_UOM"].FormattedValue.ToString());
                                      // The U_C cell must hold a decimal. An empty cell throws
-                                     // here, after the earlier rows have already been inserted.
+                                     // here, and the rows already inserted are rolled back.
                                      cmd.Parameters.AddWithValue("@UC", Convert.ToDecimal(dgvOE.Rows[i].Cells["U_C"].FormattedValue.ToString()));
                                      cmd.Parameters.AddWithValue("@UnitType", dgvOE.Rows[i].Cells["UNIT_TYPE"].FormattedValue.ToString());
-                                     con.Open();
                                      cmd.ExecuteNonQuery();
-                                     con.Close();
                                  }
                              }
                              else
@@ -519,7 +520,7 @@
                                  {
                                      string sinsert = "insert into APOS_OrderBooking(S_No,Order_No,Prefix,Item_Code,Item_Description,Quantity,SubTotal,Discount_Percentage,Rate,VAT_Percentage,Discount,VAT,Taxable_Amt,NonTax_Amt,Tax_Code,NetAmount,SerialNo,POS_Code,DPOS,Date,Order_Status,Type,FreeWith,Cust_Code,Item_Rate,Location,Session,Firm,Order_Type,VT,VT_Value,ST,ST_Value,MRP,ITYPE,CessPer,CessAmt,SalePerson,SPCommPer,SPCommAmt,Pur_Cost,APur_Cost,IBSuppCode,Pur_GST,SUOM,MUOM,UC,UnitType)" +
                                          "values(@S_No,@Order_No,@Prefix,@Item_Code,@Item_Description,@Quantity,@SubTotal,@Discount_Percentage,@Rate,@VAT_Percentage,@Discount,@VAT,@Taxable_Amt,@NonTax_Amt,@Tax_Code,@NetAmount,@SerialNo,@POS_Code,@DPOS,@Date,@Order_Status,@Type,@FreeWith,@Cust_Code,@Item_Rate,@Location,@Session,@Firm,@Order_Type,@VT,@VT_Value,@ST,@ST_Value,@MRP,@ITYPE,@CessPer,@CessAmt,@SalePerson,@SPCommPer,@SPCommAmt,@Pur_Cost,@APur_Cost,@IBSuppCode,@Pur_GST,@SUOM,@MUOM,@UC,@UnitType)";
-                                     cmd = new SqlCommand(sinsert, con);
+                                     cmd = new SqlCommand(sinsert, con, tran);
                                      cmd.Parameters.AddWithValue("@S_No", dgvOE.Rows[i].Cells["S_No"].FormattedValue.ToString());
                                      cmd.Parameters.AddWithValue("@Order_No", txtOrderNo.Text.Trim());
                                      cmd.Parameters.AddWithValue("@Prefix", serprefix);
@@ -568,14 +569,12 @@
                                      cmd.Parameters.AddWithValue("@MUOM", dgvOE.Rows[i].Cells["M_UOM"].FormattedValue.ToString());
                                      cmd.Parameters.AddWithValue("@UC", Convert.ToDecimal(dgvOE.Rows[i].Cells["U_C"].FormattedValue.ToString()));
                                      cmd.Parameters.AddWithValue("@UnitType", dgvOE.Rows[i].Cells["UNIT_TYPE"].FormattedValue.ToString());
-                                     con.Open();
                                      cmd.ExecuteNonQuery();
-                                     con.Close();
 
                                      // The stock procedure is called twice per row, first with
                                      // Action "1" and then with "2". The same quantity is passed
                                      // for @imfqoh, @imqoh and @imfreeqty.
-                                     cmd = new SqlCommand("SP_MANAGEOBQOH", con);
+                                     cmd = new SqlCommand("SP_MANAGEOBQOH", con, tran);
                                      cmd.CommandType = CommandType.StoredProcedure;
                                      cmd.Parameters.AddWithValue("@Action", "1");
                                      cmd.Parameters.AddWithValue("@Item_Code", dgvOE.Rows[i].Cells["Item_Code"].FormattedValue.ToString());
@@ -589,11 +588,9 @@
                                      cmd.Parameters.AddWithValue("@SameMRP", samemrp);
                                      cmd.Parameters.AddWithValue("@Location", defloc);
                                      cmd.Parameters.AddWithValue("@Firm", firm);
-                                     con.Open();
                                      cmd.ExecuteNonQuery();
-                                     con.Close();
 
-                                     cmd = new SqlCommand("SP_MANAGEOBQOH", con);
+                                     cmd = new SqlCommand("SP_MANAGEOBQOH", con, tran);
                                      cmd.CommandType = CommandType.StoredProcedure;
                                      cmd.Parameters.AddWithValue("@Action", "2");
                                      cmd.Parameters.AddWithValue("@Item_Code", dgvOE.Rows[i].Cells["Item_Code"].FormattedValue.ToString());
@@ -607,13 +604,11 @@
                                      cmd.Parameters.AddWithValue("@SameMRP", samemrp);
                                      cmd.Parameters.AddWithValue("@Location", defloc);
                                      cmd.Parameters.AddWithValue("@Firm", firm);
-                                     con.Open();
                                      cmd.ExecuteNonQuery();
-                                     con.Close();
 
                                      // BOM consumption is recorded against the order number as
                                      // @BillNo, together with the machine name mname.
-                                     cmd = new SqlCommand("SP_MANAGEBOM", con);
+                                     cmd = new SqlCommand("SP_MANAGEBOM", con, tran);
                                      cmd.CommandType = CommandType.StoredProcedure;
                                      cmd.Parameters.AddWithValue("@Action", "1");
                                      cmd.Parameters.AddWithValue("@ActiveSalesBOM", activesalesbom);
@@ -632,9 +627,7 @@
                                      cmd.Parameters.AddWithValue("@Location", defloc);
                                      cmd.Parameters.AddWithValue("@Firm", firm);
                                      cmd.Parameters.AddWithValue("@Session", session);
-                                     con.Open();
                                      cmd.ExecuteNonQuery();
-                                     con.Close();
                                  }
                              }
 
@@ -642,7 +635,7 @@
                              // the settlement type and the advance.
                              string sinsert1 = "insert into APOS_OrderPrint(POS_Code,DPOS,SubTotal,Amount,Discount,VAT,Order_No,Prefix,Date,Taxable_Amt,NonTax_Amt,Order_Status,Sett_Mode,Mul_SettMode,Cash,Credit_Card,Cust_Credit,Cheque,Cheque_No,CBank_Name,Transfer_Amt,Transaction_No,TBank_Name,ACR,Member_Credit,MemParty_Credit,Staff_Credit,Paid_Coupon,Coupon_Code,Loyality_Card,Wallet,Offer,PAYTM,GPAY,PHONEPE,UPI,AmazonPay,BharatPe,Sett_Date,Sett_Type,Sett_OrderAmt,Delivery_Message,Billing_Instruction,Advance_Amt,Cust_Code,Location,Session,Firm,Order_Type,Service_ChargeAmt,Service_ChargePer,VT_Value,ST_Value,IGST,Cess,Round_Value,OSale_Person,COrderType,Cashier,IsDB)" +
                                  "values(@POS_Code,@DPOS,@SubTotal,@Amount,@Discount,@VAT,@Order_No,@Prefix,@Date,@Taxable_Amt,@NonTax_Amt,@Order_Status,@Sett_Mode,@Mul_SettMode,@Cash,@Credit_Card,@Cust_Credit,@Cheque,@Cheque_No,@CBank_Name,@Transfer_Amt,@Transaction_No,@TBank_Name,@ACR,@Member_Credit,@MemParty_Credit,@Staff_Credit,@Paid_Coupon,@Coupon_Code,@Loyality_Card,@Wallet,@Offer,@PAYTM,@GPAY,@PHONEPE,@UPI,@AmazonPay,@BharatPe,@Sett_Date,@Sett_Type,@Sett_OrderAmt,@Delivery_Message,@Billing_Instruction,@Advance_Amt,@Cust_Code,@Location,@Session,@Firm,@Order_Type,@Service_ChargeAmt,@Service_ChargePer,@VT_Value,@ST_Value,@IGST,@Cess,@Round_Value,@OSale_Person,@COrderType,@Cashier,@IsDB)";
-                             cmd = new SqlCommand(sinsert1, con);
+                             cmd = new SqlCommand(sinsert1, con, tran);
                              cmd.Parameters.AddWithValue("@POS_Code", getposcode);
                              cmd.Parameters.AddWithValue("@DPOS", cmbPOS.Text.Trim());
                              cmd.Parameters.AddWithValue("@SubTotal", txtSTotal.Text.Trim());
@@ -707,14 +700,12 @@
                              cmd.Parameters.AddWithValue("@COrderType", cmbOrderType.Text.Trim());
                              cmd.Parameters.AddWithValue("@Cashier", cashier);
                              cmd.Parameters.AddWithValue("@IsDB", chkISDB.Checked);
-                             con.Open();
                              cmd.ExecuteNonQuery();
-                             con.Close();
 
                              // Stores the customer and delivery details for the order. Cust_Name
                              // is the title and the name joined by a space.
                              string sinsert3 = "insert into APOS_CustOrder(POS_Code,DPOS,Order_No,Cust_Code,Cust_Name,Address,EmailId,Mobile_No,OB_Date,OB_Time,OD_Date,OD_Time,Location,Session,Firm) values(@POS_Code,@DPOS,@Order_No,@Cust_Code,@Cust_Name,@Address,@EmailId,@Mobile_No,@OB_Date,@OB_Time,@OD_Date,@OD_Time,@Location,@Session,@Firm)";
-                             cmd = new SqlCommand(sinsert3, con);
+                             cmd = new SqlCommand(sinsert3, con, tran);
                              cmd.Parameters.AddWithValue("@POS_Code", getposcode);
                              cmd.Parameters.AddWithValue("@DPOS", cmbPOS.Text.Trim());
                              cmd.Parameters.AddWithValue("@Order_No", txtOrderNo.Text.Trim());
@@ -730,17 +721,15 @@
                              cmd.Parameters.AddWithValue("@Location", defloc);
                              cmd.Parameters.AddWithValue("@Session", session);
                              cmd.Parameters.AddWithValue("@Firm", firm);
-                             con.Open();
                              cmd.ExecuteNonQuery();
-                             con.Close();
 
                              // The day-book receipt is written only when chkISDB is checked. Its
                              // Narration is the order number, which is how the modify and cancel
                              // steps find it again.
                              if (chkISDB.Checked)
                              {
-                                 GETRECEIPTCURRSERIES();
-                                 cmd = new SqlCommand("DAYBOOKRECORD", con);
+                                 GETRECEIPTCURRSERIES(tran);
+                                 cmd = new SqlCommand("DAYBOOKRECORD", con, tran);
                                  cmd.CommandType = CommandType.StoredProcedure;
                                  cmd.Parameters.AddWithValue("@Action", "ORDERDAYBOOKINSERT");
                                  cmd.Parameters.AddWithValue("@Date", Convert.ToDateTime(date));
@@ -786,9 +775,7 @@
                                  cmd.Parameters.AddWithValue("@Location", defloc);
                                  cmd.Parameters.AddWithValue("@Session", session);
                                  cmd.Parameters.AddWithValue("@Firm", firm);
-                                 con.Open();
                                  cmd.ExecuteNonQuery();
-                                 con.Close();
                              }
 
                              cntno = txtCustPhoneNo.Text.Trim();
@@ -797,7 +784,7 @@
                              // GSTIN refreshed from this form.
                              if (rbtnCUSTM.Checked)
                              {
-                                 cmd = new SqlCommand("CUSTOMERRECORD", con);
+                                 cmd = new SqlCommand("CUSTOMERRECORD", con, tran);
                                  cmd.CommandType = CommandType.StoredProcedure;
                                  cmd.Parameters.AddWithValue("@Action", "CUSTORDERUPDATE");
                                  cmd.Parameters.AddWithValue("@Cust_Code", txtCustCode.Text.Trim());
@@ -805,9 +792,7 @@
                                  cmd.Parameters.AddWithValue("@Cust_Name", txtCustName.Text.Trim());
                                  cmd.Parameters.AddWithValue("@Cust_City", cmbCity.Text.Trim());
                                  cmd.Parameters.AddWithValue("@Cust_TINNO", txtGSTIN.Text.Trim());
-                                 con.Open();
                                  cmd.ExecuteNonQuery();
-                                 con.Close();
                              }
 
                              // A new customer is created only when scatbill is "Y" and the
@@ -815,9 +800,9 @@
                              // membership and status.
                              if (scatbill == "Y" && rbtnCUSTN.Checked)
                              {
-                                 GETCUSTCURRSERIES();
+                                 GETCUSTCURRSERIES(tran);
 
-                                 cmd = new SqlCommand("CUSTOMERRECORD", con);
+                                 cmd = new SqlCommand("CUSTOMERRECORD", con, tran);
                                  cmd.CommandType = CommandType.StoredProcedure;
                                  cmd.Parameters.AddWithValue("@Action", "CUSTORDERINSERT");
                                  cmd.Parameters.AddWithValue("@Cust_Code", txtCustCode.Text.Trim());
@@ -843,10 +828,11 @@
                                  cmd.Parameters.AddWithValue("@Value", "0.00");
                                  cmd.Parameters.AddWithValue("@Point", "0.00");
                                  cmd.Parameters.AddWithValue("@Previous_Value", "0.00");
-                                 con.Open();
                                  cmd.ExecuteNonQuery();
-                                 con.Close();
                              }
+
+                             tran.Commit();
+                             con.Close();
 
                              //----OPERATIONAL LOG-----//
                              CAPTUREOPERATIONALLOG("ADD");
@@ -924,6 +910,8 @@
                      }
                      else
                      {
+                         con.Open();
+                         tran = con.BeginTransaction();
                          // Without stock tracking, the old rows are deleted one at a time by item
                          // and serial number, and then the grid is inserted again.
                          if (eqohonbook == "False")
@@ -936,11 +924,12 @@
                              da.SelectCommand.Parameters.AddWithValue("@Session", session);
                              da.SelectCommand.Parameters.AddWithValue("@Firm", firm);
                              dt = new DataTable();
+                             da.SelectCommand.Transaction = tran;
                              da.Fill(dt);
                              foreach (DataRow var in dt.AsEnumerable())
                              {
                                  string sdeletequantity = "delete from APOS_OrderBooking where Item_Code=@Item_Code and S_No=@S_No and Order_No=@Order_No and POS_Code=@POS_Code and Location=@Location and Session=@Session and Firm=@Firm";
-                                 cmd = new SqlCommand(sdeletequantity, con);
+                                 cmd = new SqlCommand(sdeletequantity, con, tran);
                                  cmd.Parameters.AddWithValue("@Item_Code", var["Item_Code"].ToString());
                                  cmd.Parameters.AddWithValue("@S_No", var["S_No"].ToString());
                                  cmd.Parameters.AddWithValue("@Order_No", txtOrderNo.Text.Trim());
@@ -948,16 +937,14 @@
                                  cmd.Parameters.AddWithValue("@Location", defloc);
                                  cmd.Parameters.AddWithValue("@Session", session);
                                  cmd.Parameters.AddWithValue("@Firm", firm);
-                                 con.Open();
                                  cmd.ExecuteNonQuery();
-                                 con.Close();
                              }
 
                              for (int i = 0; i <= dgvOE.Rows.Count - 1; i++)
                              {
                                  string sinsert = "insert into APOS_OrderBooking(S_No,Order_No,Prefix,Item_Code,Item_Description,Quantity,SubTotal,Discount_Percentage,Rate,VAT_Percentage,Discount,VAT,Taxable_Amt,NonTax_Amt,Tax_Code,NetAmount,SerialNo,POS_Code,DPOS,Date,Order_Status,Type,FreeWith,Cust_Code,Item_Rate,Location,Session,Firm,Order_Type,VT,VT_Value,ST,ST_Value,MRP,ITYPE,CessPer,CessAmt,SalePerson,SPCommPer,SPCommAmt,Pur_Cost,APur_Cost,IBSuppCode,Pur_GST,SUOM,MUOM,UC,UnitType)" +
                                      "values(@S_No,@Order_No,(select top 1 Prefix from APOS_OrderPrint where Order_No=@Order_No and POS_Code=@POS_Code and Location=@Location and Session=@Session and Firm=@Firm),@Item_Code,@Item_Description,@Quantity,@SubTotal,@Discount_Percentage,@Rate,@VAT_Percentage,@Discount,@VAT,@Taxable_Amt,@NonTax_Amt,@Tax_Code,@NetAmount,@SerialNo,@POS_Code,@DPOS,@Date,@Order_Status,@Type,@FreeWith,@Cust_Code,@Item_Rate,@Location,@Session,@Firm,@Order_Type,@VT,@VT_Value,@ST,@ST_Value,@MRP,@ITYPE,@CessPer,@CessAmt,@SalePerson,@SPCommPer,@SPCommAmt,@Pur_Cost,@APur_Cost,@IBSuppCode,@Pur_GST,@SUOM,@MUOM,@UC,@UnitType)";
-                                 cmd = new SqlCommand(sinsert, con);
+                                 cmd = new SqlCommand(sinsert, con, tran);
                                  cmd.Parameters.AddWithValue("@S_No", dgvOE.Rows[i].Cells["S_No"].FormattedValue.ToString());
                                  cmd.Parameters.AddWithValue("@Order_No", txtOrderNo.Text.Trim());
                                  cmd.Parameters.AddWithValue("@Item_Code", dgvOE.Rows[i].Cells["Item_Code"].FormattedValue.ToString());
@@ -1005,9 +992,7 @@
                                  cmd.Parameters.AddWithValue("@MUOM", dgvOE.Rows[i].Cells["M_UOM"].FormattedValue.ToString());
                                  cmd.Parameters.AddWithValue("@UC", Convert.ToDecimal(dgvOE.Rows[i].Cells["U_C"].FormattedValue.ToString()));
                                  cmd.Parameters.AddWithValue("@UnitType", dgvOE.Rows[i].Cells["UNIT_TYPE"].FormattedValue.ToString());
-                                 con.Open();
                                  cmd.ExecuteNonQuery();
-                                 con.Close();
 
                              }
                          }
@@ -1016,7 +1001,7 @@
                              // With stock tracking, the procedures that reverse stock and BOM use
                              // only the order number. They must therefore run before the delete
                              // below removes the rows they read.
-                             cmd = new SqlCommand("SP_MANAGEOBBMQOH", con);
+                             cmd = new SqlCommand("SP_MANAGEOBBMQOH", con, tran);
                              cmd.CommandType = CommandType.StoredProcedure;
                              cmd.Parameters.AddWithValue("@Action", "1");
                              cmd.Parameters.AddWithValue("@Order_No", txtOrderNo.Text.Trim());
@@ -1026,11 +1011,9 @@
                              cmd.Parameters.AddWithValue("@Location", defloc);
                              cmd.Parameters.AddWithValue("@Session", session);
                              cmd.Parameters.AddWithValue("@Firm", firm);
-                             con.Open();
                              cmd.ExecuteNonQuery();
-                             con.Close();
 
-                             cmd = new SqlCommand("SP_MANAGEOBBMQOH", con);
+                             cmd = new SqlCommand("SP_MANAGEOBBMQOH", con, tran);
                              cmd.CommandType = CommandType.StoredProcedure;
                              cmd.Parameters.AddWithValue("@Action", "2");
                              cmd.Parameters.AddWithValue("@Order_No", txtOrderNo.Text.Trim());
@@ -1040,11 +1023,9 @@
                              cmd.Parameters.AddWithValue("@Location", defloc);
                              cmd.Parameters.AddWithValue("@Session", session);
                              cmd.Parameters.AddWithValue("@Firm", firm);
-                             con.Open();
                              cmd.ExecuteNonQuery();
-                             con.Close();
 
-                             cmd = new SqlCommand("SP_MANAGEOBBMBOM", con);
+                             cmd = new SqlCommand("SP_MANAGEOBBMBOM", con, tran);
                              cmd.CommandType = CommandType.StoredProcedure;
                              cmd.Parameters.AddWithValue("@Action", "1");
                              cmd.Parameters.AddWithValue("@ItemType", "Billed");
@@ -1055,26 +1036,22 @@
                              cmd.Parameters.AddWithValue("@Location", defloc);
                              cmd.Parameters.AddWithValue("@Firm", firm);
                              cmd.Parameters.AddWithValue("@Session", session);
-                             con.Open();
                              cmd.ExecuteNonQuery();
-                             con.Close();
 
                              // Removes all line rows of the order before the grid is re-inserted.
                              string sdeletequantity = "delete from APOS_OrderBooking where Order_No=@Order_No and POS_Code=@POS_Code and Location=@Location and Session=@Session and Firm=@Firm";
-                             cmd = new SqlCommand(sdeletequantity, con);
+                             cmd = new SqlCommand(sdeletequantity, con, tran);
                              cmd.Parameters.AddWithValue("@Action", "BILLDELETE");
                              cmd.Parameters.AddWithValue("@Order_No", txtOrderNo.Text.Trim());
                              cmd.Parameters.AddWithValue("@POS_Code", getposcode);
                              cmd.Parameters.AddWithValue("@Location", defloc);
                              cmd.Parameters.AddWithValue("@Session", session);
                              cmd.Parameters.AddWithValue("@Firm", firm);
-                             con.Open();
                              cmd.ExecuteNonQuery();
-                             con.Close();
 
                              // Clears the BOM consumption recorded for this order number, so the
                              // insert loop below can record it again.
-                             cmd = new SqlCommand("SP_DELETECONSUMEBOM", con);
+                             cmd = new SqlCommand("SP_DELETECONSUMEBOM", con, tran);
                              cmd.CommandType = CommandType.StoredProcedure;
                              cmd.Parameters.AddWithValue("@Action", "DELETEBOMITEM");
                              cmd.Parameters.AddWithValue("@Bill_No", txtOrderNo.Text.Trim());
@@ -1082,15 +1059,13 @@
                              cmd.Parameters.AddWithValue("@Location", defloc);
                              cmd.Parameters.AddWithValue("@Session", session);
                              cmd.Parameters.AddWithValue("@Firm", firm);
-                             con.Open();
                              cmd.ExecuteNonQuery();
-                             con.Close();
 
                              for (int i = 0; i <= dgvOE.Rows.Count - 1; i++)
                              {
                                  string sinsert = "insert into APOS_OrderBooking(S_No,Order_No,Prefix,Item_Code,Item_Description,Quantity,SubTotal,Discount_Percentage,Rate,VAT_Percentage,Discount,VAT,Taxable_Amt,NonTax_Amt,Tax_Code,NetAmount,SerialNo,POS_Code,DPOS,Date,Order_Status,Type,FreeWith,Cust_Code,Item_Rate,Location,Session,Firm,Order_Type,VT,VT_Value,ST,ST_Value,MRP,ITYPE,CessPer,CessAmt,SalePerson,SPCommPer,SPCommAmt,Pur_Cost,APur_Cost,IBSuppCode,Pur_GST,SUOM,MUOM,UC,UnitType)" +
                                         "values(@S_No,@Order_No,(select top 1 Prefix from APOS_OrderPrint where Order_No=@Order_No and POS_Code=@POS_Code and Location=@Location and Session=@Session and Firm=@Firm),@Item_Code,@Item_Description,@Quantity,@SubTotal,@Discount_Percentage,@Rate,@VAT_Percentage,@Discount,@VAT,@Taxable_Amt,@NonTax_Amt,@Tax_Code,@NetAmount,@SerialNo,@POS_Code,@DPOS,@Date,@Order_Status,@Type,@FreeWith,@Cust_Code,@Item_Rate,@Location,@Session,@Firm,@Order_Type,@VT,@VT_Value,@ST,@ST_Value,@MRP,@ITYPE,@CessPer,@CessAmt,@SalePerson,@SPCommPer,@SPCommAmt,@Pur_Cost,@APur_Cost,@IBSuppCode,@Pur_GST,@SUOM,@MUOM,@UC,@UnitType)";
-                                 cmd = new SqlCommand(sinsert, con);
+                                 cmd = new SqlCommand(sinsert, con, tran);
                                  cmd.Parameters.AddWithValue("@S_No", dgvOE.Rows[i].Cells["S_No"].FormattedValue.ToString());
                                  cmd.Parameters.AddWithValue("@Order_No", txtOrderNo.Text.Trim());
                                  cmd.Parameters.AddWithValue("@Item_Code", dgvOE.Rows[i].Cells["Item_Code"].FormattedValue.ToString());
@@ -1138,14 +1113,12 @@
                                  cmd.Parameters.AddWithValue("@MUOM", dgvOE.Rows[i].Cells["M_UOM"].FormattedValue.ToString());
                                  cmd.Parameters.AddWithValue("@UC", Convert.ToDecimal(dgvOE.Rows[i].Cells["U_C"].FormattedValue.ToString()));
                                  cmd.Parameters.AddWithValue("@UnitType", dgvOE.Rows[i].Cells["UNIT_TYPE"].FormattedValue.ToString());
-                                 con.Open();
                                  cmd.ExecuteNonQuery();
-                                 con.Close();
 
                                  // For each re-inserted row, stock is reapplied with Action "1"
                                  // then "2", and BOM consumption is recorded against the booking
                                  // date.
-                                 cmd = new SqlCommand("SP_MANAGEOBMQOH", con);
+                                 cmd = new SqlCommand("SP_MANAGEOBMQOH", con, tran);
                                  cmd.CommandType = CommandType.StoredProcedure;
                                  cmd.Parameters.AddWithValue("@Action", "1");
                                  cmd.Parameters.AddWithValue("@Item_Code", dgvOE.Rows[i].Cells["Item_Code"].Value.ToString());
@@ -1159,11 +1132,9 @@
                                  cmd.Parameters.AddWithValue("@SameMRP", samemrp);
                                  cmd.Parameters.AddWithValue("@Location", defloc);
                                  cmd.Parameters.AddWithValue("@Firm", firm);
-                                 con.Open();
                                  cmd.ExecuteNonQuery();
-                                 con.Close();
 
-                                 cmd = new SqlCommand("SP_MANAGEOBMQOH", con);
+                                 cmd = new SqlCommand("SP_MANAGEOBMQOH", con, tran);
                                  cmd.CommandType = CommandType.StoredProcedure;
                                  cmd.Parameters.AddWithValue("@Action", "2");
                                  cmd.Parameters.AddWithValue("@Item_Code", dgvOE.Rows[i].Cells["Item_Code"].Value.ToString());
@@ -1177,11 +1148,9 @@
                                  cmd.Parameters.AddWithValue("@SameMRP", samemrp);
                                  cmd.Parameters.AddWithValue("@Location", defloc);
                                  cmd.Parameters.AddWithValue("@Firm", firm);
-                                 con.Open();
                                  cmd.ExecuteNonQuery();
-                                 con.Close();
 
-                                 cmd = new SqlCommand("SP_MANAGEOBBOM", con);
+                                 cmd = new SqlCommand("SP_MANAGEOBBOM", con, tran);
                                  cmd.CommandType = CommandType.StoredProcedure;
                                  cmd.Parameters.AddWithValue("@Action", "1");
                                  cmd.Parameters.AddWithValue("@ActiveSalesBOM", activesalesbom);
@@ -1200,9 +1169,7 @@
                                  cmd.Parameters.AddWithValue("@Location", defloc);
                                  cmd.Parameters.AddWithValue("@Firm", firm);
                                  cmd.Parameters.AddWithValue("@Session", session);
-                                 con.Open();
                                  cmd.ExecuteNonQuery();
-                                 con.Close();
                              }
                          }
 
@@ -1210,7 +1177,7 @@
                          // made the change. The key is order number, POS, location, session and
                          // firm.
                          string supdate = "update APOS_OrderPrint set DPOS=@DPOS,SubTotal=@SubTotal,Amount=@Amount,Discount=@Discount,VAT=@VAT,Taxable_Amt=@Taxable_Amt,NonTax_Amt=@NonTax_Amt,Sett_Mode=@Sett_Mode,Mul_SettMode=@Mul_SettMode,Cash=@Cash,Credit_Card=@Credit_Card,Cust_Credit=@Cust_Credit,Cheque=@Cheque,Cheque_No=@Cheque_No,CBank_Name=@CBank_Name,Transfer_Amt=@Transfer_Amt,Transaction_No=@Transaction_No,TBank_Name=@TBank_Name,ACR=@ACR,Member_Credit=@Member_Credit,MemParty_Credit=@MemParty_Credit,Staff_Credit=@Staff_Credit,Paid_Coupon=@Paid_Coupon,Coupon_Code=@Coupon_Code,Loyality_Card=@Loyality_Card,Wallet=@Wallet,Offer=@Offer,PAYTM=@PAYTM,GPAY=@GPAY,PHONEPE=@PHONEPE,UPI=@UPI,AmazonPay=@AmazonPay,BharatPe=@BharatPe,Sett_Date=@Sett_Date,Sett_Type=@Sett_Type,Sett_OrderAmt=@Sett_OrderAmt,Delivery_Message=@Delivery_Message,Billing_Instruction=@Billing_Instruction,Advance_Amt=@Advance_Amt,Cust_Code=@Cust_Code,Order_Type=@Order_Type,Service_ChargeAmt=@Service_ChargeAmt,Service_ChargePer=@Service_ChargePer,VT_Value=@VT_Value,ST_Value=@ST_Value,IGST=@IGST,Cess=@Cess,Round_Value=@Round_Value,OSale_Person=@OSale_Person,MCashier=@MCashier,IsDB=@IsDB where Order_No=@Order_No and POS_Code=@POS_Code and Location=@Location and Session=@Session and Firm=@Firm";
-                         cmd = new SqlCommand(supdate, con);
+                         cmd = new SqlCommand(supdate, con, tran);
                          cmd.Parameters.AddWithValue("@POS_Code", getposcode);
                          cmd.Parameters.AddWithValue("@DPOS", cmbPOS.Text.Trim());
                          cmd.Parameters.AddWithValue("@SubTotal", txtSTotal.Text.Trim());
@@ -1267,9 +1234,7 @@
                          cmd.Parameters.AddWithValue("@OSale_Person", txtSalePerson.Text.Trim());
                          cmd.Parameters.AddWithValue("@MCashier", cashier);
                          cmd.Parameters.AddWithValue("@IsDB", chkISDB.Checked);
-                         con.Open();
                          cmd.ExecuteNonQuery();
-                         con.Close();
 
 
                          // If the day-book flag is still set, the receipt is updated. If the flag
@@ -1277,7 +1242,7 @@
                          // marked Cancelled.
                          if (chkISDB.Checked)
                          {
-                             cmd = new SqlCommand("DAYBOOKRECORD", con);
+                             cmd = new SqlCommand("DAYBOOKRECORD", con, tran);
                              cmd.CommandType = CommandType.StoredProcedure;
                              cmd.Parameters.AddWithValue("@Action", "ORDERDAYBOOKUPDATE");
                              cmd.Parameters.AddWithValue("@Date", Convert.ToDateTime(date));
@@ -1317,24 +1282,23 @@
                              cmd.Parameters.AddWithValue("@Location", defloc);
                              cmd.Parameters.AddWithValue("@Session", session);
                              cmd.Parameters.AddWithValue("@Firm", firm);
-                             con.Open();
                              cmd.ExecuteNonQuery();
-                             con.Close();
                          }
                          else
                          {
                              string supdate1 = "update APOS_DayBook_Management set Status=@Status where Narration=@Narration and POS_Code=@POS_Code and Location=@Location and Session=@Session and Firm=@Firm";
-                             cmd = new SqlCommand(supdate1, con);
+                             cmd = new SqlCommand(supdate1, con, tran);
                              cmd.Parameters.AddWithValue("@Status", "Cancelled");
                              cmd.Parameters.AddWithValue("@Narration", txtOrderNo.Text.Trim());
                              cmd.Parameters.AddWithValue("@POS_Code", getposcode);
                              cmd.Parameters.AddWithValue("@Location", defloc);
                              cmd.Parameters.AddWithValue("@Session", session);
                              cmd.Parameters.AddWithValue("@Firm", firm);
-                             con.Open();
                              cmd.ExecuteNonQuery();
-                             con.Close();
                          }
+
+                         tran.Commit();
+                         con.Close();
 
                          //----OPERATIONAL LOG-----//
                          CAPTUREOPERATIONALLOG("MODIFY");
@@ -1467,12 +1431,16 @@
              }
              catch (SqlException sqlexception)
              {
+                 if (tran != null && tran.Connection != null) tran.Rollback();
                  MessageBox.Show(sqlexception.Message, "Error 7023", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                 con.Close();
                  GETRESET();
              }
              catch (Exception exception)
              {
+                 if (tran != null && tran.Connection != null) tran.Rollback();
                  MessageBox.Show(exception.Message, "Error 7028", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                 con.Close();
                  GETRESET();
              }
              finally

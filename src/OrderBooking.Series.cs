@@ -9,23 +9,20 @@ namespace POS
 {
     public partial class OrderBooking : Form
     {
-        void GETCUSTCURRSERIES()
+        void GETCUSTCURRSERIES(SqlTransaction tran)
         {
             try
             {
-                // The connection is shared and opened here, so it must be closed on entry; the
-                // finally block closes it again on every path, and closing an already closed
-                // SqlConnection does nothing.
-                cmd = new SqlCommand("GETCUSTCURRSERIES", con);
+                // Runs inside the save's transaction on the shared connection, which the save
+                // opened, so it neither opens nor closes the connection.
+                cmd = new SqlCommand("GETCUSTCURRSERIES", con, tran);
                 cmd.CommandType = CommandType.StoredProcedure;
 
                 cmd.Parameters.AddWithValue("@Transaction_Description", "Customer Code");
                 cmd.Parameters.Add("@CurrNo", SqlDbType.VarChar, 30);
                 cmd.Parameters["@CurrNo"].Direction = ParameterDirection.Output;
 
-                con.Open();
                 cmd.ExecuteNonQuery();
-                con.Close();
 
                 // Output parameters can be read only after ExecuteNonQuery has run. If the
                 // procedure leaves @CurrNo null, DBNull.ToString() gives an empty string, so the
@@ -42,10 +39,6 @@ namespace POS
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "ERROR 5240", MessageBoxButtons.OK, MessageBoxIcon.Error);
-            }
-            finally
-            {
-                con.Close();
             }
         }
 
@@ -120,13 +113,14 @@ namespace POS
             }
         }
 
-        void GETRECEIPTCURRSERIES()
+        void GETRECEIPTCURRSERIES(SqlTransaction tran)
         {
             try
             {
                 // The receipt series is scoped by outlet, session and firm. The customer code
-                // series above is scoped only by its description.
-                cmd = new SqlCommand("GETRECEIPTCURRSERIES", con);
+                // series above is scoped only by its description. Like it, this runs inside the
+                // save's open transaction.
+                cmd = new SqlCommand("GETRECEIPTCURRSERIES", con, tran);
                 cmd.CommandType = CommandType.StoredProcedure;
 
                 cmd.Parameters.AddWithValue("@Transaction_Description", "Receipt");
@@ -136,9 +130,7 @@ namespace POS
                 cmd.Parameters.Add("@CurrNo", SqlDbType.VarChar, 30);
                 cmd.Parameters["@CurrNo"].Direction = ParameterDirection.Output;
 
-                con.Open();
                 cmd.ExecuteNonQuery();
-                con.Close();
 
                 // The result goes to prefno, not to a text box, so nothing on screen shows a
                 // failed fetch apart from the error dialog.
@@ -151,10 +143,6 @@ namespace POS
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "ERROR 5330", MessageBoxButtons.OK, MessageBoxIcon.Error);
-            }
-            finally
-            {
-                con.Close();
             }
         }
 

@@ -437,5 +437,37 @@ namespace POS.Tests
                 Assert.Contains(rows.Rows.Cast<DataRow>(), r => r["PSHORTCODE"].ToString() == "OB-A");
             });
         }
+
+        [Fact]
+        public void OrderBookingSavesNothingOfANewOrOfAModifiedOrderWhoseLineFails()
+        {
+            Run("OB10", login =>
+            {
+                OrderBooking form = Open(login);
+                DataGridView grid = Ui.Find<DataGridView>(form, "dgvOE");
+                // A new order whose second line has no unit conversion.
+                Company.Fill(form, "txtCustPhoneNo", "9000000012", "txtCustName", "Ravi Rao");
+                Line(form, "OB-A", 1);
+                Line(form, "OB-B", 1);
+                grid.Rows[1].Cells["U_C"].Value = null;
+                string failed = Text(form, "txtOrderNo");
+                Assert.NotEmpty(failed);
+                Save(form);
+                Said("Error 7028");
+                Assert.Equal(0, Lines(failed).Rows.Count);
+                Assert.Equal(0, Db.Query(Con, "select * from APOS_OrderPrint where Order_No=@N", "@N", failed).Rows.Count);
+                form.Close();
+                // A booked order whose OB-B line is stored without its unit conversion: its modify fails.
+                form = Open(login);
+                string no = Book(form, "9000000011");
+                Db.Execute(Con, "update APOS_OrderBooking set UC=NULL where Order_No=@N and Item_Code='OB-B'", "@N", no);
+                Ui.Messages.Clear();
+                Pick(form, "M-Modify", no);
+                Save(form, "OBCASH", "50");
+                Said("Error 7028");
+                Assert.Equal(new[] { 2.0, 3.0 }, Lines(no).Rows.Cast<DataRow>().Select(r => (double)r["Quantity"]));
+                Assert.Equal(100m, Header(no)["Advance_Amt"]);
+            });
+        }
     }
 }
