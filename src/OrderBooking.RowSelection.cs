@@ -489,11 +489,23 @@ namespace POS
 					{
 						this.count = 1;
 						this.index = this.dgvOE.CurrentCell.RowIndex;
-						// Type "M" deletes only the selected Billed row. Any Free rows tied to it
-						// are left in the grid.
+						// As in type "N", the Free row tied to the selected Billed row is removed
+						// first, then the Billed row.
 						if (this.dgvOE.Rows[this.index].Cells["Item_Type"].FormattedValue.ToString().Equals("Billed"))
 						{
-							this.dgvOE.Rows[this.index].Cells["Item_Code"].FormattedValue.ToString();
+							string text = this.dgvOE.Rows[this.index].Cells["Item_Code"].FormattedValue.ToString();
+							int num = -1;
+							foreach (System.Windows.Forms.DataGridViewRow dataGridViewRow in this.dgvOE.Rows)
+							{
+								if (dataGridViewRow.Cells["Item_Type"].FormattedValue.ToString().Equals("Free") && dataGridViewRow.Cells["Free_With"].FormattedValue.ToString().Equals(text))
+								{
+									num = dataGridViewRow.Index;
+								}
+							}
+							if (num > -1)
+							{
+								this.dgvOE.Rows.RemoveAt(num);
+							}
 							this.dgvOE.Rows.RemoveAt(this.index);
 							// Unlike type "N", totalquan is not reset or recomputed in this
 							// branch.

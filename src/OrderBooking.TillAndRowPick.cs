@@ -476,8 +476,8 @@ namespace POS
 						return;
 					}
 				}
-				// In mode "M" a delete removes only the selected billed row. Free rows are not
-				// looked up or removed here, and the total quantity is not rebuilt.
+				// In mode "M" a delete removes the selected billed row with its free row, as in
+				// mode "N"; the total quantity is not rebuilt here.
 				if (type == "M")
 				{
 					index = -1;
@@ -525,6 +525,19 @@ namespace POS
 						index = dgvOE.CurrentCell.RowIndex;
 						if (dgvOE.Rows[index].Cells["Item_Type"].FormattedValue.ToString().Equals("Billed"))
 						{
+							string selectedCode = dgvOE.Rows[index].Cells["Item_Code"].FormattedValue.ToString();
+							int num = -1;
+							foreach (global::System.Windows.Forms.DataGridViewRow row in dgvOE.Rows)
+							{
+								if (row.Cells["Item_Type"].FormattedValue.ToString().Equals("Free") && row.Cells["Free_With"].FormattedValue.ToString().Equals(selectedCode))
+								{
+									num = row.Index;
+								}
+							}
+							if (num > -1)
+							{
+								dgvOE.Rows.RemoveAt(num);
+							}
 							dgvOE.Rows.RemoveAt(index);
 							subtotal = 0.0;
 							netamount = 0.0;

@@ -469,5 +469,28 @@ namespace POS.Tests
                 Assert.Equal(100m, Header(no)["Advance_Amt"]);
             });
         }
+
+        [Fact]
+        public void OrderModifyDeletesABilledLineWithItsFreeLine()
+        {
+            Run("OB11", login =>
+            {
+                OrderBooking form = Open(login);
+                string no = Book(form, "9000000013");
+                // The order carries a free OB-T that came with OB-B.
+                const string columns = "Order_No,Prefix,Item_Description,Quantity,SubTotal,Discount_Percentage,Rate,VAT_Percentage,Discount,VAT,Taxable_Amt,NonTax_Amt,Tax_Code,NetAmount,SerialNo,POS_Code,DPOS,Date,Order_Status,Cust_Code,Item_Rate,Location,Session,Firm,Order_Type,VT,VT_Value,ST,ST_Value,MRP,ITYPE,CessPer,CessAmt,SalePerson,SPCommPer,SPCommAmt,Pur_Cost,APur_Cost,IBSuppCode,Pur_GST,SUOM,MUOM,UC,UnitType";
+                Db.Execute(Con, "insert into APOS_OrderBooking(S_No,Item_Code,Type,FreeWith," + columns + ") select '3','OB-T','Free','OB-B'," + columns +
+                    " from APOS_OrderBooking where Order_No=@N and Item_Code='OB-B'", "@N", no);
+                Pick(form, "M-Modify", no);
+                DataGridView grid = Ui.Find<DataGridView>(form, "dgvOE");
+                Assert.Equal(3, grid.Rows.Count);
+                RowHeader(form, 1, DialogResult.No);
+                Assert.Equal(new[] { "OB-A" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Item_Code"].FormattedValue.ToString()));
+                Assert.Equal("200.00", Text(form, "txtNAmount"));
+                Save(form);
+                Said("Order Modified Sucessfully");
+                Assert.Equal(new[] { "OB-A" }, Lines(no).Rows.Cast<DataRow>().Select(r => r["Item_Code"].ToString()));
+            });
+        }
     }
 }
