@@ -366,5 +366,41 @@ namespace POS.Tests
                     .Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1]));
             });
         }
+
+        /// <summary>Sets the form's type, POS or location box and a period of the given day alone.</summary>
+        static void ChooseDay(Form form, string type, string box, string value, DateTime day)
+        {
+            Choose(form, type, box, value);
+            Ui.Find<DateTimePicker>(form, "dateFROM").Value = day;
+            Ui.Find<DateTimePicker>(form, "dateTO").Value = day;
+        }
+
+        [Fact]
+        public void OutputExportPutsAConsumerBillAboveTheLimitInB2clAndNotInB2cs()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start();
+                DateTime later = Day.AddDays(1);
+                SqlConnection con = Db.Session(Company.Firm, Company.Session);
+                Ins(con, "APOS_Billing", "Bill_No", "GL1", "Cust_Code", "GC2", "Item_Code", "GI1", "Item_Description", "Steel Tumbler", "Quantity", 1m, "Rate", 295000m,
+                    "VAT_Percentage", 18m, "Taxable_Amt", 250000m, "NonTax_Amt", 0m, "Tax_Code", "GST18", "VT", "9", "ST", "9", "VT_Value", 22500m, "ST_Value", 22500m, "VAT", 45000m,
+                    "NetAmount", 295000m, "CessAmt", 0m, "ITYPE", "I", "Bill_Status", "Paid", "POS_Code", Pos, "Location", Loc, "Date", later, "Session", Company.Session,
+                    "Type", "Billed", "Sett_Type", "Bill", "DPOS", Pos);
+                Ins(con, "APOS_BillPrint", "Bill_No", "GL1", "Cust_Code", "GC2", "Amount", 295000m, "Bill_Status", "Paid", "Sett_Type", "Bill", "Sett_Mode", "Cash",
+                    "BInvoiceType", "B2CL", "POS_Code", Pos, "DPOS", Pos, "Date", later, "Session", Company.Session);
+                GSTOUTPUTREPORT form = Opened<GSTOUTPUTREPORT>(login, "GST Output Report");
+                string[] Export(string type)
+                {
+                    ChooseDay(form, type, "cmbPOS", Pos, later);
+                    Ui.Messages.Clear();
+                    string dir = InTempFolder(() => Ui.Find<Button>(form, "btnGNEXCEL").PerformClick());
+                    Assert.Contains(Ui.Messages, m => m.Contains(type + " REPORT FOR GSTR1 EXPORT SUCCESSFULLY"));
+                    return File.ReadAllLines(Path.Combine(dir, "GSTR1", type + ".csv"));
+                }
+                Assert.Contains(Export("B2CL"), l => l.StartsWith("GL1\t"));
+                Assert.DoesNotContain(Export("B2CS"), l => l.Contains("250000"));
+            });
+        }
     }
 }
