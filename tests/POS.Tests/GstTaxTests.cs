@@ -402,5 +402,28 @@ namespace POS.Tests
                 Assert.DoesNotContain(Export("B2CS"), l => l.Contains("250000"));
             });
         }
+
+        [Fact]
+        public void InputReportECdnrExportJoinsEachReturnToItsOwnLocationsTotal()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start();
+                DateTime later = Day.AddDays(1);
+                SqlConnection con = Db.Session(Company.Firm, Company.Session);
+                Ins(con, "APOS_Return", "Reference_No", "GRN1", "S_No", "1", "POS_Code", Loc, "Date", later, "Supplier_Code", "GS1", "Supplier_Name", "Bharat Supply",
+                    "Item_Code", "GI1", "Quantity", 1m, "Rate", 100m, "Amount", 118m, "Tax", "GST18", "Session", Company.Session);
+                Ins(con, "APOS_RTotal", "Reference_No", "GRN1", "Location", Loc, "PurInvoice", "PINV1", "Amount", 118m, "Session", Company.Session);
+                Ins(con, "APOS_RTotal", "Reference_No", "GRN1", "Location", "GSTLOC2", "PurInvoice", "PINV2", "Amount", 59m, "Session", Company.Session);
+                GSTINPUTREPORTE form = Opened<GSTINPUTREPORTE>(login, "GST Input Report E");
+                ChooseDay(form, "CDNR", "cmbPOS", Loc, later);
+                Ui.Messages.Clear();
+                string dir = InTempFolder(() => Ui.Find<Button>(form, "btnGNEXCEL").PerformClick());
+                Assert.Contains(Ui.Messages, m => m.Contains("CDNR REPORT FOR GSTR2 EXPORT SUCCESSFULLY"));
+                string[] rows = File.ReadAllLines(Path.Combine(dir, "GSTR2", "CDNRE.csv")).Where(l => l.Contains("GRN1")).ToArray();
+                Assert.Single(rows);
+                Assert.Contains("PINV1", rows[0]);
+            });
+        }
     }
 }
