@@ -94,11 +94,11 @@ namespace POS.Tests
             return login.OwnedForms.OfType<T>().Last();
         }
 
-        /// <summary>Sets the form's period to the seeded day, its type and its POS or location box.</summary>
-        static void Choose(Form form, string type, string box, string value)
+        /// <summary>Sets the form's period to the seeded day (or the given one), its type and its POS or location box.</summary>
+        static void Choose(Form form, string type, string box, string value, DateTime? day = null)
         {
-            Ui.Find<DateTimePicker>(form, "dateFROM").Value = Day;
-            Ui.Find<DateTimePicker>(form, "dateTO").Value = Day;
+            Ui.Find<DateTimePicker>(form, "dateFROM").Value = day ?? Day;
+            Ui.Find<DateTimePicker>(form, "dateTO").Value = day ?? Day;
             Ui.Find<ComboBox>(form, "cmbRPTTYPE").Text = type;
             Ui.Find<ComboBox>(form, box).Text = value;
         }
@@ -367,14 +367,6 @@ namespace POS.Tests
             });
         }
 
-        /// <summary>Sets the form's type, POS or location box and a period of the given day alone.</summary>
-        static void ChooseDay(Form form, string type, string box, string value, DateTime day)
-        {
-            Choose(form, type, box, value);
-            Ui.Find<DateTimePicker>(form, "dateFROM").Value = day;
-            Ui.Find<DateTimePicker>(form, "dateTO").Value = day;
-        }
-
         [Fact]
         public void OutputExportPutsAConsumerBillAboveTheLimitInB2clAndNotInB2cs()
         {
@@ -392,7 +384,7 @@ namespace POS.Tests
                 GSTOUTPUTREPORT form = Opened<GSTOUTPUTREPORT>(login, "GST Output Report");
                 string[] Export(string type)
                 {
-                    ChooseDay(form, type, "cmbPOS", Pos, later);
+                    Choose(form, type, "cmbPOS", Pos, later);
                     Ui.Messages.Clear();
                     string dir = InTempFolder(() => Ui.Find<Button>(form, "btnGNEXCEL").PerformClick());
                     Assert.Contains(Ui.Messages, m => m.Contains(type + " REPORT FOR GSTR1 EXPORT SUCCESSFULLY"));
@@ -416,7 +408,7 @@ namespace POS.Tests
                 Ins(con, "APOS_RTotal", "Reference_No", "GRN1", "Location", Loc, "PurInvoice", "PINV1", "Amount", 118m, "Session", Company.Session);
                 Ins(con, "APOS_RTotal", "Reference_No", "GRN1", "Location", "GSTLOC2", "PurInvoice", "PINV2", "Amount", 59m, "Session", Company.Session);
                 GSTINPUTREPORTE form = Opened<GSTINPUTREPORTE>(login, "GST Input Report E");
-                ChooseDay(form, "CDNR", "cmbPOS", Loc, later);
+                Choose(form, "CDNR", "cmbPOS", Loc, later);
                 Ui.Messages.Clear();
                 string dir = InTempFolder(() => Ui.Find<Button>(form, "btnGNEXCEL").PerformClick());
                 Assert.Contains(Ui.Messages, m => m.Contains("CDNR REPORT FOR GSTR2 EXPORT SUCCESSFULLY"));
