@@ -484,7 +484,7 @@ namespace POS
                 {
                     if (chkEnbaled.Checked == true)
                     {
-                        string com = "update AUTO_ConfigEInvoice set EInvoiceStatus='0' where EInvoiceProvider=@EInvoiceProvider and Firm=@Firm";
+                        string com = "update AUTO_ConfigEInvoice set EInvoiceStatus='0' where EInvoiceProvider<>@EInvoiceProvider and Firm=@Firm";
                         cmd = new SqlCommand(com, con);
                         cmd.Parameters.AddWithValue("@EInvoiceProvider", cmbEInvoiceProvider.Text.Trim());
                         cmd.Parameters.AddWithValue("@Firm", firm);
@@ -528,7 +528,7 @@ namespace POS
                 {
                     if (chkEnbaled.Checked == true)
                     {
-                        string com3 = "update AUTO_ConfigEInvoice set EInvoiceStatus='0' where EInvoiceProvider=@EInvoiceProvider and Firm=@Firm";
+                        string com3 = "update AUTO_ConfigEInvoice set EInvoiceStatus='0' where EInvoiceProvider<>@EInvoiceProvider and Firm=@Firm";
                         cmd = new SqlCommand(com3, con);
                         cmd.Parameters.AddWithValue("@EInvoiceProvider", cmbEInvoiceProvider.Text.Trim());
                         cmd.Parameters.AddWithValue("@Firm", firm);

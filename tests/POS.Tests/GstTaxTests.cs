@@ -361,9 +361,11 @@ namespace POS.Tests
                 Company.Fill(form, "txtEInvoiceUserId", "acme.new");
                 Ui.Find<Button>(form, "btnSAVE").PerformClick();
                 Company.Fill(form, "cmbEInvoiceProvider", "GST Hero", "cmbEInvoiceProvider", "Master India", "cmbEInvoiceProvider", "GST Hero", "txtEInvoiceUserId", "hero.api", "txtEInvoicePassword", "H3ro!");
+                // Enabling a second provider disables the first: one provider is active at a time.
+                Ui.Find<CheckBox>(form, "chkEnbaled").Checked = true;
                 Ui.Find<Button>(form, "btnSAVE").PerformClick();
-                Assert.Equal(new[] { "GST Hero hero.api", "Master India acme.new" }, Db.Query(Db.Session(Company.Firm, Company.Session), "select EInvoiceProvider,EInvoiceUserId from AUTO_ConfigEInvoice where Firm=@Firm order by EInvoiceProvider", "@Firm", Company.Firm)
-                    .Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1]));
+                Assert.Equal(new[] { "GST Hero hero.api True", "Master India acme.new False" }, Db.Query(Db.Session(Company.Firm, Company.Session), "select EInvoiceProvider,EInvoiceUserId,EInvoiceStatus from AUTO_ConfigEInvoice where Firm=@Firm order by EInvoiceProvider", "@Firm", Company.Firm)
+                    .Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1] + " " + r[2]));
             });
         }
 
