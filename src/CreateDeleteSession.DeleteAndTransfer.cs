@@ -153,9 +153,9 @@ namespace POS
                                                         }
                                                         else
                                                         {
-                                                            // This DPFM form also filters on POS_Code, which is
-                                                            // the only difference from the other two branches.
-                                                            deltdata = "delete from " + dsTDATA.Tables["AUTO_TransactionData"].Rows[0]["Table_Name"].ToString() + " where " + dsTDATA.Tables["AUTO_TransactionData"].Rows[0]["TCName"].ToString() + " = @TYPE and  POS_Code=@POS_Code and Session=@Session and Firm=@Firm";
+                                                            // Like the whole-table form above, every POS's rows of
+                                                            // the type go, as the form holds no POS code to keep.
+                                                            deltdata = "delete from " + dsTDATA.Tables["AUTO_TransactionData"].Rows[0]["Table_Name"].ToString() + " where " + dsTDATA.Tables["AUTO_TransactionData"].Rows[0]["TCName"].ToString() + " = @TYPE and Session=@Session and Firm=@Firm";
                                                         }
                                                     }
                                                     else if (dsTDATA.Tables["AUTO_TransactionData"].Rows[0]["DLFM"].ToString().Equals("True"))
@@ -323,9 +323,9 @@ namespace POS
                                                             }
                                                             else
                                                             {
-                                                                // Like the single-firm DPFM case, this also filters
-                                                                // on POS_Code.
-                                                                deltdata = "delete from " + dsTDATA.Tables["AUTO_TransactionData"].Rows[0]["Table_Name"].ToString() + " where " + dsTDATA.Tables["AUTO_TransactionData"].Rows[0]["TCName"].ToString() + " = @TYPE and  POS_Code=@POS_Code and Session=@Session and Firm=@Firm";
+                                                                // Like the single-firm DPFM case, every POS's rows
+                                                                // of the type go.
+                                                                deltdata = "delete from " + dsTDATA.Tables["AUTO_TransactionData"].Rows[0]["Table_Name"].ToString() + " where " + dsTDATA.Tables["AUTO_TransactionData"].Rows[0]["TCName"].ToString() + " = @TYPE and Session=@Session and Firm=@Firm";
                                                             }
                                                         }
                                                         else if (dsTDATA.Tables["AUTO_TransactionData"].Rows[0]["DLFM"].ToString().Equals("True"))

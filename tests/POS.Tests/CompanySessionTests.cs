@@ -162,6 +162,10 @@ namespace POS.Tests
                     "@S", Year(y), "@Start", new DateTime(y, 4, 1), "@End", new DateTime(y + 1, 3, 31), "@F", Company.Firm);
                 string drive = "/tmp/"; // AUTO_Drive.Drive holds 12 characters
                 Db.Execute(Db.Login(), "update AUTO_Drive set Drive=@D", "@D", drive);
+                // A listed table cleared by its type column: the session's rows of that type go for every POS.
+                var data = Db.Session(Company.Firm, Year(y));
+                Db.Execute(data, "insert into AUTO_TransactionData(Transaction_Data,Table_Name,TCName,Type,DPFM)values('TDS','APOS_Billing','Type','S','True'); insert into APOS_Billing(Bill_No,POS_Code,Type,Session,Firm)values('TD1','P1','S',@S,@F),('TD2','P2','S',@S,@F),('TD3','P1','R',@S,@F)",
+                    "@S", Year(y), "@F", Company.Firm);
                 Login login = Company.SignIn(Year(y));
                 Form form = SessionForm(login, Company.StartYear);
                 Ui.Messages.Clear();
@@ -174,6 +178,8 @@ namespace POS.Tests
                 Ui.Pump();
                 Said("Session Deleted Successfully for " + Company.Firm);
                 Assert.Empty(Db.Query(Db.Login(), "select Session from AUTO_Session where Session=@S", "@S", Year(y)).Rows);
+                Assert.Equal(new[] { "TD3" }, Db.Query(data, "select Bill_No from APOS_Billing where Session=@S and Firm=@F", "@S", Year(y), "@F", Company.Firm).Rows.Cast<DataRow>().Select(r => r[0].ToString()));
+                Db.Execute(data, "delete from AUTO_TransactionData where Transaction_Data='TDS'; delete from APOS_Billing where Bill_No='TD3'");
                 Db.Execute(Db.Login(), "update AUTO_Drive set Drive=@D", "@D", ".data" + Path.DirectorySeparatorChar);
                 string[] backups = Directory.GetFiles(drive, "POSLOGIN*.bak");
                 Assert.NotEmpty(backups);
