@@ -392,7 +392,10 @@ namespace POS
                         totalCustCredit = dtBT.Rows[0]["TotalCustCredit"].ToString();
                         totalCheque = dtBT.Rows[0]["TotalCheque"].ToString();
                         totalTransfer = dtBT.Rows[0]["TotalTransferAmt"].ToString();
-                        double calulationTotal = (Convert.ToDouble(totalCash) + Convert.ToDouble(totalCreditCard) + Convert.ToDouble(totalCheque) + Convert.ToDouble(totalTransfer) + Convert.ToDouble(totalCustCredit));
+                        double calulationTotal = (Convert.ToDouble(totalCash) + Convert.ToDouble(totalCreditCard) + Convert.ToDouble(totalCheque) + Convert.ToDouble(totalTransfer));
+                        // As when the customer is shown: paid (without credit) and on credit.
+                        label6.Text = calulationTotal.ToString("0.00");
+                        label44.Text = Convert.ToDouble(totalCustCredit).ToString("0.00");
                         // Unlike the sums, TOP(1) returns no row when the customer has no bills in
                         // this session. Rows[0] is then not read, and the bill list below still
                         // loads.

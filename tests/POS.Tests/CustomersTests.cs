@@ -209,6 +209,9 @@ namespace POS.Tests
                 form.PassValue(code);
                 Assert.Equal("120.00", Ui.Find<Label>(form, "label6").Text);
                 Assert.Equal("80.25", Ui.Find<Label>(form, "label44").Text);
+                // The bill history tab shows the same totals.
+                Ui.Find<TabControl>(form, "tabControl1").SelectedTab = Ui.Find<TabPage>(form, "tbBillHistory");
+                Assert.Equal(new[] { "120.00", "80.25" }, new[] { "label6", "label44" }.Select(l => Ui.Find<Label>(form, l).Text));
             });
         }
 
