@@ -214,5 +214,33 @@ namespace POS.Tests
                 Assert.Empty(Db.Query(Db.Login(), "select Session from AUTO_Session where Session=@S", "@S", Year(Company.StartYear + 20)).Rows);
             });
         }
+
+        [Fact]
+        public void DeleteSessionForAllFirmsClearsListedTablesByType()
+        {
+            Ui.Run(() =>
+            {
+                int y = Company.StartYear + 11;
+                Company.SignIn().Close();
+                Db.Execute(Db.Login(), "insert into AUTO_Session(Session,Running_Date,StartDate,EndDate,SsnType,FileName,Status,Firm)values(@S,'01/04/2000',@Start,@End,'AS','','False',@F)",
+                    "@S", Year(y), "@Start", new DateTime(y, 4, 1), "@End", new DateTime(y + 1, 3, 31), "@F", Company.Firm);
+                string drive = "/tmp/"; // AUTO_Drive.Drive holds 12 characters
+                Db.Execute(Db.Login(), "update AUTO_Drive set Drive=@D", "@D", drive);
+                var data = Db.Session(Company.Firm, Year(y));
+                Db.Execute(data, "insert into AUTO_TransactionData(Transaction_Data,Table_Name,TCName,Type,DPFM)values('TDA','APOS_Billing','Type','S','True'); insert into APOS_Billing(Bill_No,POS_Code,Type,Session,Firm)values('TA1','P1','S',@S,@F),('TA2','P2','S',@S,@F),('TA3','P1','R',@S,@F)",
+                    "@S", Year(y), "@F", Company.Firm);
+                Login login = Company.SignIn(Year(y));
+                Form form = SessionForm(login, y);
+                Ui.Find<RadioButton>(form, "rbtnALLFIRM").Checked = true;
+                Ui.Answer(DialogResult.OK);
+                Ui.Find<Button>(form, "btnDelete").PerformClick();
+                Ui.Pump();
+                Said("Session Deleted Successfully for " + Company.Firm);
+                Assert.Equal(new[] { "TA3" }, Db.Query(data, "select Bill_No from APOS_Billing where Session=@S and Firm=@F", "@S", Year(y), "@F", Company.Firm).Rows.Cast<DataRow>().Select(r => r[0].ToString()));
+                Db.Execute(data, "delete from AUTO_TransactionData where Transaction_Data='TDA'; delete from APOS_Billing where Bill_No='TA3'");
+                Db.Execute(Db.Login(), "update AUTO_Drive set Drive=@D", "@D", ".data" + Path.DirectorySeparatorChar);
+                Array.ForEach(Directory.GetFiles(drive, "POSLOGIN*.bak"), File.Delete);
+            });
+        }
     }
 }
