@@ -31,9 +31,9 @@ namespace POS
                         ? Convert.ToDouble(row.Cells["Group_DiscPer"].Value.ToString())
                         : 0;
 
-                    // The group discount amount is written into the Item_Qty column of this row.
-                    // 500 at 10 gives 50.
-                    row.Cells["Item_Qty"].Value = gAmount * discPer / 100;
+                    // The group discount amount is written into the Group_DiscAmt column of this
+                    // row. 500 at 10 gives 50.
+                    row.Cells["Group_DiscAmt"].Value = gAmount * discPer / 100;
                 }
             }
             catch (Exception ex)
