@@ -800,8 +800,8 @@ namespace POS
 						if (ds.Tables[0].Rows.Count > 0)
 						{
 							// Whole sets only: quantity 7 with billed 3 gives 2 sets, so 2 × fqty
-							// free units. Fractional quantities are truncated by Convert.ToInt32.
-							int billdivisionqty = Convert.ToInt32(numericUpDown3.Value) / Convert.ToInt32(billed);
+							// free units. Fractional quantities are cut down to whole units first.
+							int billdivisionqty = Convert.ToInt32(Math.Floor(numericUpDown3.Value)) / Convert.ToInt32(billed);
 							if (!billdivisionqty.Equals(0))
 							{
 								// Leaving through return skips the field reset and totals below.
@@ -1206,7 +1206,7 @@ namespace POS
 								{
 									// Set count after merging. Example: 2 on the bill + 1 entered
 									// = 3 with billed 3 gives 1 set.
-									int billdivisionqty = Convert.ToInt32(quantity) / Convert.ToInt32(billed);
+									int billdivisionqty = Convert.ToInt32(Math.Floor(quantity)) / Convert.ToInt32(billed);
 									// If the merged quantity no longer fills one set, the free row
 									// linked to this item through Free_With is removed.
 									if (billdivisionqty.Equals(0))
@@ -1291,7 +1291,7 @@ namespace POS
 								da.Fill(ds);
 								if (ds.Tables[0].Rows.Count > 0)
 								{
-									int billdivisionqty = Convert.ToInt32(quantity) / Convert.ToInt32(billed);
+									int billdivisionqty = Convert.ToInt32(Math.Floor(quantity)) / Convert.ToInt32(billed);
 									if (!billdivisionqty.Equals(0))
 									{
 										if (Convert.ToDouble(billed) * billdivisionqty <= Convert.ToDouble(quantity))

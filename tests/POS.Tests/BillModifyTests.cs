@@ -450,5 +450,35 @@ namespace POS.Tests
                 Assert.Empty(Db.Query(Db.Login(), "select Operation from APOS_OperationalLog where Reference_No='BM11'").Rows);
             });
         }
+
+        [Fact]
+        public void SchemeCountsOnlyWholeSetsOfAFractionalQuantity()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Start();
+                SqlConnection con = Con();
+                Db.Execute(con, "update APOS_PurchaseMaster set Free_Qty=20 where Item_Code='BI2'");
+                SaleBillingTests.Scheme(con, "BMFSCH", Pos, "BI1", "BI2", "BI3", "BI2");   // buy 2, get 1 towel free
+                try
+                {
+                    BillModify form = Open(login, "BMFS");
+                    Ui.Call(form, "DISCCHECK");
+                    DataGridView grid = Ui.Find<DataGridView>(form, "dgvBILL");
+                    Item(form, "BI3", 1.6m);   // a new line short of one set (1.6 is no set of 2): no free line, and the line is taken
+                    Assert.Equal(new[] { "", "298.00" }, new[] { "txtCode", "txtSTotal" }.Select(n => Text(form, n)));
+                    Item(form, "BI1", 1.6m);   // the bill's line grows to 3.6: one whole set, a free line is added
+                    Assert.Equal(new[] { "", "458.00" }, new[] { "txtCode", "txtSTotal" }.Select(n => Text(form, n)));
+                    Item(form, "BI1", 2);      // 5.6: two whole sets, the free line grows to 2
+                    Assert.Equal(new[] { "", "658.00" }, new[] { "txtCode", "txtSTotal" }.Select(n => Text(form, n)));
+                    Assert.Equal(new[] { "BI2 2 Free BI1" }, grid.Rows.Cast<DataGridViewRow>().Where(r => r.Cells["Item_Type"].FormattedValue.ToString() == "Free")
+                        .Select(r => string.Join(" ", new[] { "Item_Code", "Item_Qty", "Item_Type", "Free_With" }.Select(c => r.Cells[c].FormattedValue))));
+                }
+                finally
+                {
+                    SaleBillingTests.DropScheme(con, "BMFSCH");
+                }
+            });
+        }
     }
 }
