@@ -615,9 +615,9 @@ namespace POS
 									}
 									// Integer division counts the completed sets. Example: billed
 									// 3, qty 7 gives 2 sets, so the free quantity is 2*fqty.
-									// Convert.ToInt32 rounds a fractional quantity to even first,
-									// so 2.5 becomes 2.
-									int freeSets = Convert.ToInt32(this.newquan) / Convert.ToInt32(this.billed);
+									// A fractional quantity is cut down to whole units first, so
+									// 2.5 becomes 2.
+									int freeSets = Convert.ToInt32(Math.Floor(this.newquan)) / Convert.ToInt32(this.billed);
 									// The comparison is by date only. The offer still applies on
 									// its expiry day.
 									if (!(DateTime.Parse(DateTime.Now.ToShortDateString()) > DateTime.Parse(this.fexpiry)))
@@ -647,9 +647,9 @@ namespace POS
 										}
 										else
 										{
-											// freeSets*billed cannot exceed the quantity after
-											// integer division. Returning here would skip the
-											// renumbering at the end.
+											// freeSets*billed cannot exceed the quantity once it
+											// is cut to whole units. Returning here would skip
+											// the renumbering at the end.
 											if (Convert.ToDouble(this.billed) * freeSets > this.newquan)
 											{
 												return;
@@ -799,7 +799,7 @@ namespace POS
 									this.fexpiry = Convert.ToDateTime(this.fexpiry).ToString();
 									this.fexpiry = Convert.ToDateTime(this.fexpiry).Date.AddDays(1.0).ToString();
 								}
-								int freeSets = Convert.ToInt32(this.newquan) / Convert.ToInt32(this.billed);
+								int freeSets = Convert.ToInt32(Math.Floor(this.newquan)) / Convert.ToInt32(this.billed);
 								// Adds nothing before the first full set or after expiry.
 								if (!(DateTime.Parse(DateTime.Now.ToShortDateString()) > DateTime.Parse(this.fexpiry)) && freeSets != 0)
 								{
@@ -1449,7 +1449,7 @@ namespace POS
 							}
 							// Sets are counted from the spin box value. Example: qty 6, billed 3
 							// gives 2 sets.
-							int freeSets = Convert.ToInt32(this.numericUpDown1.Value) / Convert.ToInt32(this.billed);
+							int freeSets = Convert.ToInt32(Math.Floor(this.numericUpDown1.Value)) / Convert.ToInt32(this.billed);
 							if (!(DateTime.Parse(DateTime.Now.ToShortDateString()) > DateTime.Parse(this.fexpiry)) && freeSets != 0)
 							{
 								if (Convert.ToDouble(this.billed) * freeSets > Convert.ToDouble(this.numericUpDown1.Value))
@@ -2082,7 +2082,7 @@ namespace POS
 									}
 									// Sets come from the merged quantity. Example: 2 + 2 with
 									// billed 3 gives 1 set.
-									int freeSets = Convert.ToInt32(this.newquan) / Convert.ToInt32(this.billed);
+									int freeSets = Convert.ToInt32(Math.Floor(this.newquan)) / Convert.ToInt32(this.billed);
 									if (!(DateTime.Parse(DateTime.Now.ToShortDateString()) > DateTime.Parse(this.fexpiry)))
 									{
 										if (freeSets == 0)
@@ -2249,7 +2249,7 @@ namespace POS
 									this.fexpiry = Convert.ToDateTime(this.fexpiry).ToString();
 									this.fexpiry = Convert.ToDateTime(this.fexpiry).Date.AddDays(1.0).ToString();
 								}
-								int freeSets = Convert.ToInt32(this.newquan) / Convert.ToInt32(this.billed);
+								int freeSets = Convert.ToInt32(Math.Floor(this.newquan)) / Convert.ToInt32(this.billed);
 								if (!(DateTime.Parse(DateTime.Now.ToShortDateString()) > DateTime.Parse(this.fexpiry)) && freeSets != 0)
 								{
 									if (Convert.ToDouble(this.billed) * freeSets > Convert.ToDouble(this.newquan))

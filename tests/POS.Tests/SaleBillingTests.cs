@@ -509,5 +509,38 @@ namespace POS.Tests
                 }
             });
         }
+
+        [Fact]
+        public void QuantityOverrideToAFractionKeepsOnlyTheFreeUnitsOfWholeSets()
+        {
+            Run(() =>
+            {
+                Login login = Start("PBQ1", "PBQ2");
+                Db.Execute(Con, "update APOS_PurchaseMaster set Free_Qty=20 where Item_Code='PBQ2'");
+                Scheme(Con, "PBQSCH", "POS1", "PBQ1", "PBQ2"); // two of PBQ1 bring one PBQ2 free
+                try
+                {
+                    POSBilling form = Open(login);
+                    Ui.Call(form, "DISCCHECK");
+                    Add(form, "PBQ1", 4);
+                    Assert.Equal(new[] { "PBQ1 4", "PBQ2 2" }, Lines(form));
+                    foreach (string[] step in new[] { new[] { "3.6", "PBQ1 3.6", "PBQ2 1" }, new[] { "1.6", "PBQ1 1.6" } }) // 3.6 holds one whole set, 1.6 none
+                    {
+                        form.txtCode.Text = "PBQ1"; // scanned, which reads its scheme, and then the line's quantity is changed instead
+                        Ui.Call(form, "txtCode_Leave", form, EventArgs.Empty);
+                        form.dgvBILL.CurrentCell = form.dgvBILL.Rows[0].Cells["S_No"];
+                        Ui.Find<Button>(form, "btnQTYOVERRIDE").PerformClick();
+                        Form qty = form.OwnedForms.OfType<QUANTITYOVERRIDE>().Last();
+                        Ui.Find<TextBox>(qty, "txtVALUE").Text = step[0];
+                        Ui.Find<Button>(qty, "btnOK").PerformClick();
+                        Assert.Equal(step.Skip(1), Lines(form));
+                    }
+                }
+                finally
+                {
+                    DropScheme(Con, "PBQSCH");
+                }
+            });
+        }
     }
 }
