@@ -433,10 +433,9 @@ namespace POS
 
                                     // The number of times the free offer is earned uses
                                     // whole-number division. For example, quantity 7 with billed 3
-                                    // gives 2, so the free quantity is fqty * 2. Convert.ToInt32
-                                    // rounds a fractional quantity to the nearest whole number
-                                    // first.
-                                    multiply = Convert.ToInt32(numericUpDown1.Value) / Convert.ToInt32(billed);
+                                    // gives 2, so the free quantity is fqty * 2. A fractional
+                                    // quantity is cut down to whole units first.
+                                    multiply = Convert.ToInt32(Math.Floor(numericUpDown1.Value)) / Convert.ToInt32(billed);
                                     freewith = "";
                                     // Only the date part is compared. When the free item has
                                     // expired, the free line is left as it was.
@@ -541,7 +540,7 @@ namespace POS
                                     }
                                     int multiply = 0;
 
-                                    multiply = Convert.ToInt32(numericUpDown1.Value) / Convert.ToInt32(billed);
+                                    multiply = Convert.ToInt32(Math.Floor(numericUpDown1.Value)) / Convert.ToInt32(billed);
                                     if ((!(DateTime.Parse(DateTime.Now.ToShortDateString()) > DateTime.Parse(fexpiry))) && multiply != 0)
                                     {
                                         if (Convert.ToDouble(billed) * multiply <= Convert.ToDouble(numericUpDown1.Value))
@@ -948,7 +947,7 @@ namespace POS
 
                             // Same whole-number multiple as on edit. For example, quantity 10 with
                             // billed 4 gives 2.
-                            multiply = Convert.ToInt32(numericUpDown1.Value) / Convert.ToInt32(billed);
+                            multiply = Convert.ToInt32(Math.Floor(numericUpDown1.Value)) / Convert.ToInt32(billed);
                             // A zero multiple or an expired free item adds no free line.
                             if ((!(DateTime.Parse(DateTime.Now.ToShortDateString()) > DateTime.Parse(fexpiry))) && multiply != 0)
                             {
@@ -1363,7 +1362,7 @@ namespace POS
 
                                     // The free multiple is based on the combined quantity quan1.
                                     // For example, 5 with billed 2 gives 2.
-                                    multiply = Convert.ToInt32(quan1) / Convert.ToInt32(billed);
+                                    multiply = Convert.ToInt32(Math.Floor(quan1)) / Convert.ToInt32(billed);
                                     freewith = "";
                                     if (!(DateTime.Parse(DateTime.Now.ToShortDateString()) > DateTime.Parse(fexpiry)))
                                     {
@@ -1456,7 +1455,7 @@ namespace POS
                                     }
                                     int multiply = 0;
 
-                                    multiply = Convert.ToInt32(quan1) / Convert.ToInt32(billed);
+                                    multiply = Convert.ToInt32(Math.Floor(quan1)) / Convert.ToInt32(billed);
                                     if ((!(DateTime.Parse(DateTime.Now.ToShortDateString()) > DateTime.Parse(fexpiry))) && multiply != 0)
                                     {
                                         if (Convert.ToDouble(billed) * multiply <= Convert.ToDouble(quan1))

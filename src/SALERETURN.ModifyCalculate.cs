@@ -511,11 +511,10 @@ namespace POS
                                         }
                                         // This is integer division, giving how many whole scheme
                                         // multiples the quantity covers. For example, qty 7 with
-                                        // billed 3 gives 2. Convert.ToInt32 rounds a fractional
-                                        // quantity to the nearest whole number (ties to even)
-                                        // first. A non-numeric billed throws, and the error is
-                                        // reported.
-                                        int multiply = Convert.ToInt32(numericUpDown1.Value) / Convert.ToInt32(billed);
+                                        // billed 3 gives 2. A fractional quantity is cut down to
+                                        // whole units first. A non-numeric billed throws, and the
+                                        // error is reported.
+                                        int multiply = Convert.ToInt32(Math.Floor(numericUpDown1.Value)) / Convert.ToInt32(billed);
 
                                         // An expired free item gets no change to its row. The
                                         // empty branch is the "do nothing" case.
@@ -634,7 +633,7 @@ namespace POS
                                         }
                                         // The multiples are computed the same way as above. For
                                         // example, qty 10 with billed 4 gives 2 free lots.
-                                        int multiply = Convert.ToInt32(numericUpDown1.Value) / Convert.ToInt32(billed);
+                                        int multiply = Convert.ToInt32(Math.Floor(numericUpDown1.Value)) / Convert.ToInt32(billed);
 
                                         if (DateTime.Parse((DateTime.Now).ToShortDateString()) > DateTime.Parse(fexpiry))
                                         {
@@ -1136,7 +1135,7 @@ namespace POS
                                         }
                                         // Whole scheme multiples are counted. For example, qty 6
                                         // with billed 2 gives 3 free lots.
-                                        int multiply = Convert.ToInt32(numericUpDown1.Value) / Convert.ToInt32(billed);
+                                        int multiply = Convert.ToInt32(Math.Floor(numericUpDown1.Value)) / Convert.ToInt32(billed);
 
                                         if (DateTime.Parse((DateTime.Now).ToShortDateString()) > DateTime.Parse(fexpiry))
                                         {
@@ -1660,7 +1659,7 @@ namespace POS
                                             }
                                             // Multiples are counted on the combined quantity. For
                                             // example, 8 with billed 3 gives 2.
-                                            int multiply = Convert.ToInt32(totalqty) / Convert.ToInt32(billed);
+                                            int multiply = Convert.ToInt32(Math.Floor(totalqty)) / Convert.ToInt32(billed);
 
                                             if (DateTime.Parse((DateTime.Now).ToShortDateString()) > DateTime.Parse(fexpiry))
                                             {
@@ -1776,7 +1775,7 @@ namespace POS
                                                 fexpiry = Convert.ToDateTime(DateTime.Now.ToShortDateString()).AddDays(1).ToString();
                                             }
                                             // The combined quantity sets the number of free lots.
-                                            int multiply = Convert.ToInt32(totalqty) / Convert.ToInt32(billed);
+                                            int multiply = Convert.ToInt32(Math.Floor(totalqty)) / Convert.ToInt32(billed);
 
                                             if (DateTime.Parse((DateTime.Now).ToShortDateString()) > DateTime.Parse(fexpiry))
                                             {

@@ -508,5 +508,46 @@ namespace POS.Tests
                 Assert.Equal(before, state());
             });
         }
+
+        [Fact]
+        public void AReturnedSchemeLineShortOfASetKeepsNoFreeLine()
+        {
+            Ui.Run(() =>
+            {
+                Login login = Company.SignIn();
+                Bill("SRBF");
+                SaleBillingTests.Scheme(Con, "SRFSCH", Pos, "SRI1", "SRI2");   // two of SRI1 bring one SRI2 free
+                Db.Execute(Con, "update APOS_Discount_Master set Applicable_On='ItemFixed' where Discount_Code='SRFSCH'");
+                object[] free = Flat(Rows("select QOH,Free_Qty from APOS_Item_Master where Item_Code='SRI2' and POS_Code=@P", "@P", Pos));
+                Db.Execute(Con, "update APOS_Item_Master set QOH=10,Free_Qty=10 where Item_Code='SRI2' and POS_Code=@P", "@P", Pos);
+                try
+                {
+                    Form form = SaleReturn(login);
+                    Invoice(form, "SRBF");
+                    DataGridView grid = Ui.Find<DataGridView>(form, "dgvCREDIT");
+                    Func<string[]> lines = () => grid.Rows.Cast<DataGridViewRow>().Select(r => string.Join(" ", new[] { 1, 4, 22 }.Select(c => r.Cells[c].FormattedValue))).ToArray();
+                    Action<DialogResult> header = answer =>
+                    {
+                        grid.CurrentCell = grid[1, 0];
+                        Ui.Answer(answer);
+                        Ui.Call(form, "dataGridView2_RowHeaderMouseClick", grid, new DataGridViewCellMouseEventArgs(-1, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+                    };
+                    Item(form, "SRI1", 1);
+                    header(DialogResult.No);   // the line is deleted, which reads its item's scheme
+                    Item(form, "SRI1", 2);
+                    Assert.Equal(new[] { "SRI1 2 Billed", "SRI2 1 Free" }, lines());
+                    header(DialogResult.Yes);  // the line is changed to 1.6, no whole set of 2: its free line goes
+                    Ui.Call(form, "txtCode_Leave", form, EventArgs.Empty);
+                    Ui.Find<NumericUpDown>(form, "numericUpDown1").Value = 1.6m;
+                    Ui.Find<Button>(form, "btnADD").PerformClick();
+                    Assert.Equal(new[] { "SRI1 1.6 Billed" }, lines());
+                }
+                finally
+                {
+                    SaleBillingTests.DropScheme(Con, "SRFSCH");
+                    Db.Execute(Con, "update APOS_Item_Master set QOH=@Q,Free_Qty=@F where Item_Code='SRI2' and POS_Code=@P", "@Q", free[0], "@F", free[1], "@P", Pos);
+                }
+            });
+        }
     }
 }
