@@ -707,12 +707,12 @@ namespace POS
                                     da.Fill(ds, "APOS_Item_Master");
                                     if (ds.Tables["APOS_Item_Master"].Rows.Count > 0)
                                     {
-                                        // Free units come in whole blocks. Convert.ToInt32 rounds
-                                        // the quantity to the nearest integer, with halves going
-                                        // to even, and the integer division drops the remainder.
+                                        // Free units come in whole blocks. The quantity is cut
+                                        // down to whole units first, and the integer division
+                                        // drops the remainder.
                                         // For example, qty 7 with billed 3 gives 2 blocks, so fqty
                                         // 1 gives 2 free.
-                                        int freemulti = Convert.ToInt32(quantity1) / Convert.ToInt32(billed);
+                                        int freemulti = Convert.ToInt32(Math.Floor(quantity1)) / Convert.ToInt32(billed);
                                         // The quantity has fallen below one block, so the free
                                         // line tied to this item through Free_With is removed.
                                         if (freemulti == 0)
@@ -804,7 +804,7 @@ namespace POS
                                     da.Fill(ds, "APOS_Item_Master");
                                     if (ds.Tables["APOS_Item_Master"].Rows.Count > 0)
                                     {
-                                        int freemulti = Convert.ToInt32(quantity1) / Convert.ToInt32(billed);
+                                        int freemulti = Convert.ToInt32(Math.Floor(quantity1)) / Convert.ToInt32(billed);
                                         if (freemulti != 0)
                                         {
                                             if (Convert.ToDouble(billed) * freemulti <= quantity1)
@@ -1204,7 +1204,7 @@ namespace POS
                                 da.Fill(ds, "APOS_Item_Master");
                                 if (ds.Tables["APOS_Item_Master"].Rows.Count > 0)
                                 {
-                                    int freemulti = Convert.ToInt32(numericUpDown3.Value) / Convert.ToInt32(billed);
+                                    int freemulti = Convert.ToInt32(Math.Floor(numericUpDown3.Value)) / Convert.ToInt32(billed);
                                     if (freemulti != 0)
                                     {
                                         if (Convert.ToDouble(billed) * freemulti <= Convert.ToDouble(numericUpDown3.Value))
@@ -1604,7 +1604,7 @@ namespace POS
                                         // The free multiple is worked out again on the combined
                                         // quantity. A repeat scan can therefore move the free line
                                         // up, or remove it when no full block remains.
-                                        int freemulti = Convert.ToInt32(quantity1) / Convert.ToInt32(billed);
+                                        int freemulti = Convert.ToInt32(Math.Floor(quantity1)) / Convert.ToInt32(billed);
                                         if (freemulti == 0)
                                         {
                                             foreach (DataGridViewRow row in dgvOE.Rows)
@@ -1678,7 +1678,7 @@ namespace POS
                                     da.Fill(ds, "APOS_Item_Master");
                                     if (ds.Tables["APOS_Item_Master"].Rows.Count > 0)
                                     {
-                                        int freemulti = Convert.ToInt32(quantity1) / Convert.ToInt32(billed);
+                                        int freemulti = Convert.ToInt32(Math.Floor(quantity1)) / Convert.ToInt32(billed);
                                         if (freemulti != 0)
                                         {
                                             if (Convert.ToDouble(billed) * freemulti <= quantity1)

@@ -648,9 +648,9 @@ namespace POS
                                         // The offer count is the number of whole "billed" lots in
                                         // the quantity, using integer division. Example: billed 3,
                                         // fqty 1 and a quantity of 7 give n1 = 2, so 2 free units.
-                                        // Convert.ToInt32 rounds a fractional quantity to even
+                                        // A fractional quantity is cut down to whole units
                                         // before dividing.
-                                        int n1 = Convert.ToInt32(reqqty) / Convert.ToInt32(billed);
+                                        int n1 = Convert.ToInt32(Math.Floor(reqqty)) / Convert.ToInt32(billed);
                                         // When the quantity no longer covers one lot, the free
                                         // line tied to this item through Free_With is removed.
                                         // freewith keeps its earlier value if no row matches.
@@ -734,7 +734,7 @@ namespace POS
 
                                     if (ds.Tables["APOS_Item_Master"].Rows.Count > 0)
                                     {
-                                        int n1 = Convert.ToInt32(reqqty) / Convert.ToInt32(billed);
+                                        int n1 = Convert.ToInt32(Math.Floor(reqqty)) / Convert.ToInt32(billed);
                                         if (n1 != 0)
                                         {
                                             if (Convert.ToDouble(billed) * n1 <= Convert.ToDouble(reqqty))
@@ -1109,7 +1109,7 @@ namespace POS
                             {
                                 // Example: a spinner value of 10 with billed 4 gives n1 = 2. A
                                 // value of 3 gives 0, and no free line is added.
-                                int n1 = Convert.ToInt32(numericUpDown3.Value) / Convert.ToInt32(billed);
+                                int n1 = Convert.ToInt32(Math.Floor(numericUpDown3.Value)) / Convert.ToInt32(billed);
                                 if (n1 != 0)
                                 {
                                     if (Convert.ToDouble(billed) * n1 <= Convert.ToDouble(numericUpDown3.Value))
@@ -1476,7 +1476,7 @@ namespace POS
                                         // The offer is recalculated on the combined quantity, so
                                         // an existing free line grows, shrinks or is removed to
                                         // match.
-                                        int n1 = Convert.ToInt32(reqquan) / Convert.ToInt32(billed);
+                                        int n1 = Convert.ToInt32(Math.Floor(reqquan)) / Convert.ToInt32(billed);
 
                                         if (n1 == 0)
                                         {
@@ -1549,7 +1549,7 @@ namespace POS
 
                                     if (ds.Tables["APOS_Item_Master"].Rows.Count > 0)
                                     {
-                                        int n1 = Convert.ToInt32(reqquan) / Convert.ToInt32(billed);
+                                        int n1 = Convert.ToInt32(Math.Floor(reqquan)) / Convert.ToInt32(billed);
                                         if (n1 != 0)
                                         {
                                             if (Convert.ToDouble(billed) * n1 <= Convert.ToDouble(reqquan))

@@ -96,7 +96,7 @@ namespace POS.Tests
         }
 
         /// <summary>Types the item code, leaves the box, sets quantity and discount and presses Add.</summary>
-        static void Line(OrderBooking form, string code, int qty, string disc = "0")
+        static void Line(OrderBooking form, string code, decimal qty, string disc = "0")
         {
             form.txtCode.Text = code;
             Ui.Call(form, "txtCode_Leave", form, EventArgs.Empty);
@@ -490,6 +490,39 @@ namespace POS.Tests
                 Save(form);
                 Said("Order Modified Sucessfully");
                 Assert.Equal(new[] { "OB-A" }, Lines(no).Rows.Cast<DataRow>().Select(r => r["Item_Code"].ToString()));
+            });
+        }
+
+        [Fact]
+        public void SchemeCountsOnlyWholeSetsOfAFractionalQuantity()
+        {
+            Run("OB12", login =>
+            {
+                OrderBooking form = Open(login);
+                string loc = Ui.Field<string>(form, "defloc");
+                Db.Execute(Con, "update APOS_PurchaseMaster set Free_Qty=20 where Item_Code='OB-T' and Location=@L", "@L", loc);
+                SaleBillingTests.Scheme(Con, "OBFSCH", "OBP", "OB-B", "OB-T"); // buy 2 OB-B, get 1 OB-T free
+                try
+                {
+                    Ui.Call(form, "DISCCHECK");
+                    DataGridView grid = Ui.Find<DataGridView>(form, "dgvOE");
+                    Func<string[]> free = () => grid.Rows.Cast<DataGridViewRow>().Where(r => r.Cells["Item_Type"].FormattedValue.ToString() == "Free")
+                        .Select(r => string.Join(" ", new[] { "Item_Code", "Item_Qty", "Free_With" }.Select(c => r.Cells[c].FormattedValue))).ToArray();
+                    Line(form, "OB-B", 1.6m); // a new line short of one set (1.6 is no set of 2): no free line, and the line is taken
+                    Assert.Equal(new[] { "", "80.00" }, new[] { "txtCode", "txtNAmount" }.Select(n => Text(form, n)));
+                    Assert.Empty(free());
+                    Line(form, "OB-B", 2);    // the line grows to 3.6: one whole set, a free line of 1 is added
+                    Assert.Equal(new[] { "", "180.00" }, new[] { "txtCode", "txtNAmount" }.Select(n => Text(form, n)));
+                    Assert.Equal(new[] { "OB-T 1 OB-B" }, free());
+                    Line(form, "OB-B", 2);    // 5.6: two whole sets, the free line grows to 2
+                    Assert.Equal(new[] { "", "280.00" }, new[] { "txtCode", "txtNAmount" }.Select(n => Text(form, n)));
+                    Assert.Equal(new[] { "OB-T 2 OB-B" }, free());
+                }
+                finally
+                {
+                    SaleBillingTests.DropScheme(Con, "OBFSCH");
+                    Db.Execute(Con, "update APOS_PurchaseMaster set Free_Qty=0 where Item_Code='OB-T' and Location=@L", "@L", loc);
+                }
             });
         }
     }
