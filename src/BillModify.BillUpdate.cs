@@ -1196,12 +1196,19 @@ namespace POS
                 tran.Commit();
                 return true;
             }
-            catch (Exception)
+            catch (SqlException sql)
             {
-                // Nothing of the update stays, and the caller shows the error instead of going on
-                // as if the bill were saved.
+                // Nothing of the update stays, and false tells the caller not to go on as if the
+                // bill were saved.
                 if (tran != null && tran.Connection != null) tran.Rollback();
-                throw;
+                MessageBox.Show(sql.Message, "ERROR 6724", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+            catch (Exception ex)
+            {
+                if (tran != null && tran.Connection != null) tran.Rollback();
+                MessageBox.Show(ex.Message, "ERROR 6728", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
             }
             finally
             {

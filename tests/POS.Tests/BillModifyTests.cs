@@ -442,7 +442,7 @@ namespace POS.Tests
                 Ui.Find<Button>(form, "btnSave").PerformClick();
                 Ui.Pump(50);
                 Assert.DoesNotContain(": BILL MODIFIED SUCCESSFULLY", Ui.Messages);
-                Assert.Contains(Ui.Messages, m => m.StartsWith("Error 3612: "));
+                Assert.Contains(Ui.Messages, m => m.StartsWith("ERROR 6728: "));
                 Assert.Equal(lines, string.Join(" ", Saved("BM11", "APOS_Billing", "Item_Code,Quantity").Rows.Cast<DataRow>().Select(r => r[0] + "=" + r[1])));
                 Assert.Equal(286m, Saved("BM11", "APOS_BillPrint", "Amount").Rows[0][0]);
                 Assert.Empty(Saved("BM11", "APOS_BillModify", "Item_Code").Rows);
