@@ -151,21 +151,27 @@ namespace POS.Tests
             });
         }
 
+        /// <summary>Adds the session of year y, with backups going to /tmp/, and lists APOS_Billing as a table cleared by its type column: bills
+        /// prefix1 (P1) and prefix2 (P2) are of type S, prefix3 (P1) of type R.</summary>
+        static System.Data.SqlClient.SqlConnection SessionToDelete(int y, string prefix)
+        {
+            Company.SignIn().Close();
+            Db.Execute(Db.Login(), "insert into AUTO_Session(Session,Running_Date,StartDate,EndDate,SsnType,FileName,Status,Firm)values(@S,'01/04/2000',@Start,@End,'AS','','False',@F)",
+                "@S", Year(y), "@Start", new DateTime(y, 4, 1), "@End", new DateTime(y + 1, 3, 31), "@F", Company.Firm);
+            Db.Execute(Db.Login(), "update AUTO_Drive set Drive=@D", "@D", "/tmp/");   // AUTO_Drive.Drive holds 12 characters
+            var data = Db.Session(Company.Firm, Year(y));
+            Db.Execute(data, "insert into AUTO_TransactionData(Transaction_Data,Table_Name,TCName,Type,DPFM)values(@P,'APOS_Billing','Type','S','True'); insert into APOS_Billing(Bill_No,POS_Code,Type,Session,Firm)values(@B1,'P1','S',@S,@F),(@B2,'P2','S',@S,@F),(@B3,'P1','R',@S,@F)",
+                "@P", prefix, "@B1", prefix + "1", "@B2", prefix + "2", "@B3", prefix + "3", "@S", Year(y), "@F", Company.Firm);
+            return data;
+        }
+
         [Fact]
         public void DeleteSessionBacksUpDatabaseAndRemovesCurrentSessionOnly()
         {
             Ui.Run(() =>
             {
                 int y = Company.StartYear + 10;
-                Company.SignIn().Close();
-                Db.Execute(Db.Login(), "insert into AUTO_Session(Session,Running_Date,StartDate,EndDate,SsnType,FileName,Status,Firm)values(@S,'01/04/2000',@Start,@End,'AS','','False',@F)",
-                    "@S", Year(y), "@Start", new DateTime(y, 4, 1), "@End", new DateTime(y + 1, 3, 31), "@F", Company.Firm);
-                string drive = "/tmp/"; // AUTO_Drive.Drive holds 12 characters
-                Db.Execute(Db.Login(), "update AUTO_Drive set Drive=@D", "@D", drive);
-                // A listed table cleared by its type column: the session's rows of that type go for every POS.
-                var data = Db.Session(Company.Firm, Year(y));
-                Db.Execute(data, "insert into AUTO_TransactionData(Transaction_Data,Table_Name,TCName,Type,DPFM)values('TDS','APOS_Billing','Type','S','True'); insert into APOS_Billing(Bill_No,POS_Code,Type,Session,Firm)values('TD1','P1','S',@S,@F),('TD2','P2','S',@S,@F),('TD3','P1','R',@S,@F)",
-                    "@S", Year(y), "@F", Company.Firm);
+                var data = SessionToDelete(y, "TD");
                 Login login = Company.SignIn(Year(y));
                 Form form = SessionForm(login, Company.StartYear);
                 Ui.Messages.Clear();
@@ -179,9 +185,9 @@ namespace POS.Tests
                 Said("Session Deleted Successfully for " + Company.Firm);
                 Assert.Empty(Db.Query(Db.Login(), "select Session from AUTO_Session where Session=@S", "@S", Year(y)).Rows);
                 Assert.Equal(new[] { "TD3" }, Db.Query(data, "select Bill_No from APOS_Billing where Session=@S and Firm=@F", "@S", Year(y), "@F", Company.Firm).Rows.Cast<DataRow>().Select(r => r[0].ToString()));
-                Db.Execute(data, "delete from AUTO_TransactionData where Transaction_Data='TDS'; delete from APOS_Billing where Bill_No='TD3'");
+                Db.Execute(data, "delete from AUTO_TransactionData where Transaction_Data='TD'; delete from APOS_Billing where Bill_No='TD3'");
                 Db.Execute(Db.Login(), "update AUTO_Drive set Drive=@D", "@D", ".data" + Path.DirectorySeparatorChar);
-                string[] backups = Directory.GetFiles(drive, "POSLOGIN*.bak");
+                string[] backups = Directory.GetFiles("/tmp/", "POSLOGIN*.bak");
                 Assert.NotEmpty(backups);
                 Array.ForEach(backups, File.Delete);
             });
@@ -221,14 +227,7 @@ namespace POS.Tests
             Ui.Run(() =>
             {
                 int y = Company.StartYear + 11;
-                Company.SignIn().Close();
-                Db.Execute(Db.Login(), "insert into AUTO_Session(Session,Running_Date,StartDate,EndDate,SsnType,FileName,Status,Firm)values(@S,'01/04/2000',@Start,@End,'AS','','False',@F)",
-                    "@S", Year(y), "@Start", new DateTime(y, 4, 1), "@End", new DateTime(y + 1, 3, 31), "@F", Company.Firm);
-                string drive = "/tmp/"; // AUTO_Drive.Drive holds 12 characters
-                Db.Execute(Db.Login(), "update AUTO_Drive set Drive=@D", "@D", drive);
-                var data = Db.Session(Company.Firm, Year(y));
-                Db.Execute(data, "insert into AUTO_TransactionData(Transaction_Data,Table_Name,TCName,Type,DPFM)values('TDA','APOS_Billing','Type','S','True'); insert into APOS_Billing(Bill_No,POS_Code,Type,Session,Firm)values('TA1','P1','S',@S,@F),('TA2','P2','S',@S,@F),('TA3','P1','R',@S,@F)",
-                    "@S", Year(y), "@F", Company.Firm);
+                var data = SessionToDelete(y, "TA");
                 Login login = Company.SignIn(Year(y));
                 Form form = SessionForm(login, y);
                 Ui.Find<RadioButton>(form, "rbtnALLFIRM").Checked = true;
@@ -237,9 +236,9 @@ namespace POS.Tests
                 Ui.Pump();
                 Said("Session Deleted Successfully for " + Company.Firm);
                 Assert.Equal(new[] { "TA3" }, Db.Query(data, "select Bill_No from APOS_Billing where Session=@S and Firm=@F", "@S", Year(y), "@F", Company.Firm).Rows.Cast<DataRow>().Select(r => r[0].ToString()));
-                Db.Execute(data, "delete from AUTO_TransactionData where Transaction_Data='TDA'; delete from APOS_Billing where Bill_No='TA3'");
+                Db.Execute(data, "delete from AUTO_TransactionData where Transaction_Data='TA'; delete from APOS_Billing where Bill_No='TA3'");
                 Db.Execute(Db.Login(), "update AUTO_Drive set Drive=@D", "@D", ".data" + Path.DirectorySeparatorChar);
-                Array.ForEach(Directory.GetFiles(drive, "POSLOGIN*.bak"), File.Delete);
+                Array.ForEach(Directory.GetFiles("/tmp/", "POSLOGIN*.bak"), File.Delete);
             });
         }
     }
