@@ -447,6 +447,7 @@ namespace POS.Tests
             pos.SelectedIndex = pos.FindStringExact(Pos);
             Ui.Pump(50);
             Ui.Find<RadioButton>(form, whole ? "rbtnBillRefund" : "rbtnItemRefund").Checked = true;
+            bills.Text = "";   // the list may show its first bill already with no lines loaded: picking it again would change no text
             bills.SelectedIndex = bills.FindStringExact(bill);
             Ui.Pump(50);
             Ui.Find<Button>(form, "btnRefund").PerformClick();
