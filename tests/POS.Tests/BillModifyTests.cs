@@ -212,32 +212,41 @@ namespace POS.Tests
         [Fact]
         public void SchemeItemAddsItsFreeLineWhichIsSaved()
         {
+            WithScheme("BMSCH", "BM8", form =>
+            {
+                Item(form, "BI1", 3);   // the bill's line grows to 5: two whole sets
+                Item(form, "BI3", 2);   // a new line: one set
+                Assert.Equal(new[] { "BI1 5 Billed ", "BI2 1.000 Billed ", "BI2 2 Free BI1", "BI3 2 Billed ", "BI2 1 Free BI3" }, Ui.Find<DataGridView>(form, "dgvBILL").Rows.Cast<DataGridViewRow>()
+                    .Select(r => string.Join(" ", new[] { "Item_Code", "Item_Qty", "Item_Type", "Free_With" }.Select(c => r.Cells[c].FormattedValue))));
+                Assert.Equal("700.00", Text(form, "txtNAmount"));
+                Ui.Find<Control>(form, "cmbReason").Text = "Two more glasses and two pots";
+                Ui.Find<Button>(form, "btnnextbill").PerformClick();
+                Ui.Find<Button>(form, "btnSave").PerformClick();
+                Ui.Pump(50);
+                Assert.Equal(700m, Saved("BM8", "APOS_BillPrint", "Amount").Rows[0][0]);
+                Assert.Equal(new[] { "BI1 5.000 Billed 590.00", "BI2 1.000 Billed 50.00", "BI2 2.000 Free 0.00", "BI2 1.000 Free 0.00", "BI3 2.000 Billed 60.00" },
+                    Saved("BM8", "APOS_Billing", "Item_Code,Quantity,Type,NetAmount").Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)));
+            });
+        }
+
+        /// <summary>Opens the bill with a buy-2-get-1-towel scheme on BI1 and BI3 for the day, and drops the scheme afterwards.</summary>
+        static void WithScheme(string scheme, string bill, Action<BillModify> body)
+        {
             Ui.Run(() =>
             {
                 Login login = Start();
                 SqlConnection con = Con();
                 Db.Execute(con, "update APOS_PurchaseMaster set Free_Qty=20 where Item_Code='BI2'");
-                SaleBillingTests.Scheme(con, "BMSCH", Pos, "BI1", "BI2", "BI3", "BI2");   // buy 2, get 1 towel free
+                SaleBillingTests.Scheme(con, scheme, Pos, "BI1", "BI2", "BI3", "BI2");   // buy 2, get 1 towel free
                 try
                 {
-                    BillModify form = Open(login, "BM8");
+                    BillModify form = Open(login, bill);
                     Ui.Call(form, "DISCCHECK");   // the day's scheme is read for the POS that the window opens with
-                    Item(form, "BI1", 3);   // the bill's line grows to 5: two whole sets
-                    Item(form, "BI3", 2);   // a new line: one set
-                    Assert.Equal(new[] { "BI1 5 Billed ", "BI2 1.000 Billed ", "BI2 2 Free BI1", "BI3 2 Billed ", "BI2 1 Free BI3" }, Ui.Find<DataGridView>(form, "dgvBILL").Rows.Cast<DataGridViewRow>()
-                        .Select(r => string.Join(" ", new[] { "Item_Code", "Item_Qty", "Item_Type", "Free_With" }.Select(c => r.Cells[c].FormattedValue))));
-                    Assert.Equal("700.00", Text(form, "txtNAmount"));
-                    Ui.Find<Control>(form, "cmbReason").Text = "Two more glasses and two pots";
-                    Ui.Find<Button>(form, "btnnextbill").PerformClick();
-                    Ui.Find<Button>(form, "btnSave").PerformClick();
-                    Ui.Pump(50);
-                    Assert.Equal(700m, Saved("BM8", "APOS_BillPrint", "Amount").Rows[0][0]);
-                    Assert.Equal(new[] { "BI1 5.000 Billed 590.00", "BI2 1.000 Billed 50.00", "BI2 2.000 Free 0.00", "BI2 1.000 Free 0.00", "BI3 2.000 Billed 60.00" },
-                        Saved("BM8", "APOS_Billing", "Item_Code,Quantity,Type,NetAmount").Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)));
+                    body(form);
                 }
                 finally
                 {
-                    SaleBillingTests.DropScheme(con, "BMSCH");
+                    SaleBillingTests.DropScheme(con, scheme);
                 }
             });
         }
@@ -454,30 +463,17 @@ namespace POS.Tests
         [Fact]
         public void SchemeCountsOnlyWholeSetsOfAFractionalQuantity()
         {
-            Ui.Run(() =>
+            WithScheme("BMFSCH", "BMFS", form =>
             {
-                Login login = Start();
-                SqlConnection con = Con();
-                Db.Execute(con, "update APOS_PurchaseMaster set Free_Qty=20 where Item_Code='BI2'");
-                SaleBillingTests.Scheme(con, "BMFSCH", Pos, "BI1", "BI2", "BI3", "BI2");   // buy 2, get 1 towel free
-                try
-                {
-                    BillModify form = Open(login, "BMFS");
-                    Ui.Call(form, "DISCCHECK");
-                    DataGridView grid = Ui.Find<DataGridView>(form, "dgvBILL");
-                    Item(form, "BI3", 1.6m);   // a new line short of one set (1.6 is no set of 2): no free line, and the line is taken
-                    Assert.Equal(new[] { "", "298.00" }, new[] { "txtCode", "txtSTotal" }.Select(n => Text(form, n)));
-                    Item(form, "BI1", 1.6m);   // the bill's line grows to 3.6: one whole set, a free line is added
-                    Assert.Equal(new[] { "", "458.00" }, new[] { "txtCode", "txtSTotal" }.Select(n => Text(form, n)));
-                    Item(form, "BI1", 2);      // 5.6: two whole sets, the free line grows to 2
-                    Assert.Equal(new[] { "", "658.00" }, new[] { "txtCode", "txtSTotal" }.Select(n => Text(form, n)));
-                    Assert.Equal(new[] { "BI2 2 Free BI1" }, grid.Rows.Cast<DataGridViewRow>().Where(r => r.Cells["Item_Type"].FormattedValue.ToString() == "Free")
-                        .Select(r => string.Join(" ", new[] { "Item_Code", "Item_Qty", "Item_Type", "Free_With" }.Select(c => r.Cells[c].FormattedValue))));
-                }
-                finally
-                {
-                    SaleBillingTests.DropScheme(con, "BMFSCH");
-                }
+                DataGridView grid = Ui.Find<DataGridView>(form, "dgvBILL");
+                Item(form, "BI3", 1.6m);   // a new line short of one set (1.6 is no set of 2): no free line, and the line is taken
+                Assert.Equal(new[] { "", "298.00" }, new[] { "txtCode", "txtSTotal" }.Select(n => Text(form, n)));
+                Item(form, "BI1", 1.6m);   // the bill's line grows to 3.6: one whole set, a free line is added
+                Assert.Equal(new[] { "", "458.00" }, new[] { "txtCode", "txtSTotal" }.Select(n => Text(form, n)));
+                Item(form, "BI1", 2);      // 5.6: two whole sets, the free line grows to 2
+                Assert.Equal(new[] { "", "658.00" }, new[] { "txtCode", "txtSTotal" }.Select(n => Text(form, n)));
+                Assert.Equal(new[] { "BI2 2 Free BI1" }, grid.Rows.Cast<DataGridViewRow>().Where(r => r.Cells["Item_Type"].FormattedValue.ToString() == "Free")
+                    .Select(r => string.Join(" ", new[] { "Item_Code", "Item_Qty", "Item_Type", "Free_With" }.Select(c => r.Cells[c].FormattedValue))));
             });
         }
     }
