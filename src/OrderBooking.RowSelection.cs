@@ -493,19 +493,7 @@ namespace POS
 						// first, then the Billed row.
 						if (this.dgvOE.Rows[this.index].Cells["Item_Type"].FormattedValue.ToString().Equals("Billed"))
 						{
-							string text = this.dgvOE.Rows[this.index].Cells["Item_Code"].FormattedValue.ToString();
-							int num = -1;
-							foreach (System.Windows.Forms.DataGridViewRow dataGridViewRow in this.dgvOE.Rows)
-							{
-								if (dataGridViewRow.Cells["Item_Type"].FormattedValue.ToString().Equals("Free") && dataGridViewRow.Cells["Free_With"].FormattedValue.ToString().Equals(text))
-								{
-									num = dataGridViewRow.Index;
-								}
-							}
-							if (num > -1)
-							{
-								this.dgvOE.Rows.RemoveAt(num);
-							}
+							this.RemoveFreeRowOf(this.dgvOE.Rows[this.index].Cells["Item_Code"].FormattedValue.ToString());
 							this.dgvOE.Rows.RemoveAt(this.index);
 							// Unlike type "N", totalquan is not reset or recomputed in this
 							// branch.
@@ -671,6 +659,26 @@ namespace POS
 		/// Looks up the customer for the typed mobile number, but only when scmc is "Mobile". An
 		/// empty number with no preset code only prepares a new customer code.
 		/// </summary>
+		/// <summary>
+		/// Removes the Free row whose Free_With is the given billed item's code, if there is one.
+		/// Free rows follow their billed row, so the billed row's index stays as it was.
+		/// </summary>
+		private void RemoveFreeRowOf(string itemCode)
+		{
+			int num = -1;
+			foreach (System.Windows.Forms.DataGridViewRow dataGridViewRow in this.dgvOE.Rows)
+			{
+				if (dataGridViewRow.Cells["Item_Type"].FormattedValue.ToString().Equals("Free") && dataGridViewRow.Cells["Free_With"].FormattedValue.ToString().Equals(itemCode))
+				{
+					num = dataGridViewRow.Index;
+				}
+			}
+			if (num > -1)
+			{
+				this.dgvOE.Rows.RemoveAt(num);
+			}
+		}
+
 		private void txtCustPhoneNo_TextChanged(object sender, System.EventArgs e)
 		{
 			try

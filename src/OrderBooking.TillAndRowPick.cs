@@ -525,19 +525,7 @@ namespace POS
 						index = dgvOE.CurrentCell.RowIndex;
 						if (dgvOE.Rows[index].Cells["Item_Type"].FormattedValue.ToString().Equals("Billed"))
 						{
-							string selectedCode = dgvOE.Rows[index].Cells["Item_Code"].FormattedValue.ToString();
-							int num = -1;
-							foreach (global::System.Windows.Forms.DataGridViewRow row in dgvOE.Rows)
-							{
-								if (row.Cells["Item_Type"].FormattedValue.ToString().Equals("Free") && row.Cells["Free_With"].FormattedValue.ToString().Equals(selectedCode))
-								{
-									num = row.Index;
-								}
-							}
-							if (num > -1)
-							{
-								dgvOE.Rows.RemoveAt(num);
-							}
+							RemoveFreeRowOf(dgvOE.Rows[index].Cells["Item_Code"].FormattedValue.ToString());
 							dgvOE.Rows.RemoveAt(index);
 							subtotal = 0.0;
 							netamount = 0.0;
