@@ -82,6 +82,11 @@ namespace POS.Tests
         static BillModify Open(Login login, string bill, string cust = "BC1")
         {
             SaveBill(bill, cust);
+            return Pick(login, bill);
+        }
+
+        static BillModify Pick(Login login, string bill)
+        {
             Company.Open(login, "Billing", "Bill Modify");
             BillModify form = login.MdiChildren.OfType<BillModify>().Last();
             Ui.Find<ComboBox>(form, "cmbPOS").Text = Pos;
@@ -407,13 +412,7 @@ namespace POS.Tests
         {
             SaveBill(bill);
             Db.Execute(Con(), "update APOS_BillPrint set Loyality_Card=NULL where Bill_No=@b", "@b", bill);
-            Company.Open(login, "Billing", "Bill Modify");
-            BillModify form = login.MdiChildren.OfType<BillModify>().Last();
-            Ui.Find<ComboBox>(form, "cmbPOS").Text = Pos;
-            Ui.Pump(50);
-            ComboBox bills = Ui.Find<ComboBox>(form, "cmbBillNo");
-            bills.SelectedIndex = bills.FindStringExact(bill);
-            Ui.Pump(50);
+            BillModify form = Pick(login, bill);
             Ui.Messages.Clear();
             return form;
         }

@@ -252,16 +252,9 @@ namespace POS.Tests
                 Db.Execute(Con, "update APOS_Billing set Type='Free' where Bill_No='SRB9' and Item_Code='SRI2'");
                 Db.Execute(Con, "update APOS_BillPrint set SubTotal=260,Discount=0,VAT=13,Taxable_Amt=260,Round_Value=0 where Bill_No='SRB9'");
                 decimal ri1 = Qoh("SRI1");
-                Ui.Messages.Clear();
-                Company.Open(login, "Returns", "Bill Refund");
-                Form form = login.MdiChildren.Single(f => f is BillRefund);
-                ComboBox pos = Ui.Find<ComboBox>(form, "cmbPOS"), bills = Ui.Find<ComboBox>(form, "cmbBillNo");
-                pos.SelectedIndex = pos.FindStringExact(Pos);
-                Ui.Pump(50);
-                bills.SelectedIndex = bills.FindStringExact("SRB3");
-                Ui.Pump(50);
+                Form form = Refund(login, "SRB3", false);
+                ComboBox bills = Ui.Find<ComboBox>(form, "cmbBillNo");
                 Assert.Equal(2, Ui.Find<DataGridView>(form, "dgvBILL").Rows.Count);
-                Ui.Find<Button>(form, "btnRefund").PerformClick();
                 Ui.Call(form, "Bill_Refund_KeyDown", form, new KeyEventArgs(Keys.F1));
                 ListofUser list = form.OwnedForms.OfType<ListofUser>().Single();
                 Ui.Find<TextBox>(list, "txtSearch").Text = "SRI1";
