@@ -440,8 +440,9 @@ namespace POS.Tests
             pos.SelectedIndex = pos.FindStringExact(Pos);
             Ui.Pump(50);
             Ui.Find<RadioButton>(form, whole ? "rbtnBillRefund" : "rbtnItemRefund").Checked = true;
-            bills.Text = "";   // the list may show its first bill already with no lines loaded: picking it again would change no text
             bills.SelectedIndex = bills.FindStringExact(bill);
+            // Mono raises no TextChanged when the first bill of a list that a change of till bound again is picked; Windows runs this handler on every pick.
+            Ui.Call(form, "cmbBillNo_TextChanged", bills, EventArgs.Empty);
             Ui.Pump(50);
             Ui.Find<Button>(form, "btnRefund").PerformClick();
             return form;
